@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AntiHackUI : MonoBehaviour
+{
+    public void quit()
+    {
+        Application.Quit();
+    }
+}

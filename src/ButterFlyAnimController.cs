@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ButterFlyAnimController : MonoBehaviour {
+    public void destroyButterFlies()
+    {
+        Destroy(transform.gameObject);
+    }
+}

@@ -1,0 +1,65 @@
+/// <summary>
+/// Names every server request the game can make, covering profile, storage, friends, sales,
+/// notifications, leaderboards and gifts. Values are implicit and run from WELCOME_API at 0, so
+/// inserting a member renumbers every one after it.
+/// </summary>
+public enum HTTP_STATE
+{
+    WELCOME_API,
+    UPDATE_PROFILE,
+    SET_ACCESS_TOKEN,
+    SAVE_STORAGE_DATA,
+    GET_STORAGE_DATA,
+    FRIENDS_FETCH,
+    DELETE_PROFILE,
+    DOWNLOAD_PROFILE_IMAGE,
+    DOWNLOAD_FRIENDS_IMAGE,
+    UPDATE_XP_IN_PROFILE,
+    UPDATE_FARM_NAME,
+    /// <summary>
+    /// The two DEBUG states take values 11 and 12, in the middle of the regular requests rather
+    /// than after them.
+    /// </summary>
+    GET_STORAGE_DATA_DEBUG,
+    SAVE_STORAGE_DATA_DEBUG,
+    GET_FRIENDS_DATA,
+    UPDATE_SALE_SLOTS,
+    PURCHASE_SALE,
+    FETCH_ADVERTISEMENTS,
+    UPDATE_NOTIFICATION_ID,
+    REGISTER_NOTIFICATION_FOR_USER,
+    SEND_NOTIFICATION_FOR_BUY_PRODUCT,
+    SEND_NOTIFICATION_FOR_UPDATE_SALE,
+    UPDATE_SAVE_TIME,
+    GET_DEFAULT_FIRENDS_PROFILE,
+    GET_VISIT_FIRENDS_PROFILE,
+    GET_LEADER_BOARD_GLOBAL,
+    GET_LEADER_BOARD_RICHEST,
+    GET_LEADER_BOARD_MOST_LIKED,
+    GET_LIKES,
+    SEND_NOTIFICATION_FOR_LIKES,
+    GET_CUSTOM_FRIENDS,
+    ADD_CUSTOM_FRIEND,
+    LIKE_USER,
+    LIKE_USER_STATUS,
+    APPROVE_FRIEND,
+    SEND_NOTIFICATION_FOR_FRIEND_REQUEST,
+    SEND_NOTIFICATION_FOR_FRIEND_REQUEST_APPROVE,
+    GET_CUSTOM_FRIENDS_FOR_USER,
+    UN_FRIEND,
+    /// <summary>
+    /// This is a separate value from DOWNLOAD_PROFILE_IMAGE: that one is 7 and this one is 38.
+    /// </summary>
+    DOWNLOAD_PROFILE_IMAGE_AGAIN,
+    UPDATE_LEADER_BOARD_GLOBAL,
+    UPDATE_LEADER_BOARD_RICHEST,
+    UPDATE_LEADER_BOARD_MOST_LIKED,
+    UPDATE_GAME_AVATAR,
+    SEND_GIFT_API,
+    REQUEST_GIFT_API,
+    RECEIVE_GIFT_API,
+    CONSUME_GIFT_API,
+    SEND_NOTIFICATION_FOR_FRIEND_GIFT
+
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ObjectiveAnimationListner : MonoBehaviour {
+
+    public void transitionCompleted()
+    {
+        SupermallEngine.Instance.startGeneratingCustomers();
+    }
+}

@@ -1,0 +1,19 @@
+/*
+ * Power-up kinds. TYPE_NONE is -1, so TYPE_AUTOFILL is 0 and TYPE_VIP_CUSTOMER is 8.
+ */
+using UnityEngine;
+
+public enum POWERUP_TYPE {
+
+    TYPE_NONE = -1,
+    TYPE_AUTOFILL,
+    TYPE_COLLECT_GEM,
+    TYPE_SKATE,
+    TYPE_HAPPYHOUR,
+    TYPE_2XPORFIT,
+    TYPE_GAME_BOOST,
+    TYPE_AUTOCOLLECT,
+    TYPE_COLLECT_ITEM,
+    TYPE_VIP_CUSTOMER
+
+}

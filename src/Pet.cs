@@ -1,0 +1,23 @@
+/// <summary>
+/// Pet kinds, pet activity states, and three growth stages.
+/// </summary>
+public enum Pet 
+{
+    DOG,
+    CAT
+}
+public enum PetState
+{
+    IDLE,
+    HUNGRY,
+    PLAYING,
+    WALKING,
+    RUNNING
+}
+public enum PetStage
+{
+    Stage_1,
+    Stage_2,
+    Stage_3
+
+}

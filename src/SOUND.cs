@@ -1,0 +1,71 @@
+/// <summary>
+/// Names every sound a Sound entry can be keyed by. NONE is -1, so BAKERY_FACTORY is 0 and each
+/// later member takes the next number, ending with FACTORY_OPEN_SOUND at 57.
+/// </summary>
+public enum SOUND
+{
+    NONE = -1,
+    BAKERY_FACTORY,
+    BTN_CLICK,
+    CROP_SELCTION,
+    CROP_PLANTATION,
+    COW,
+    CROP_CUTTING,
+    DAIRY_FACTORY,
+    FACTORY_PLANTED,
+    GAME_POP_OPEN_CLOSE,
+    FEED_ANIMAL,
+    HEN,
+    HUD_GEMS,
+    HUD_COINS,
+    HUD_XP,
+    ITEM_DROP_IN_QUEUE,
+    ITEM_CLICK,
+    /// <summary>
+    /// Background tracks such as MAP_BG (16) sit among the effects. Whether a sound plays as music
+    /// comes from the type field of its Sound entry, not from this enum.
+    /// </summary>
+    MAP_BG,
+    MESSAGES_GOING_UP,
+    PAYMENT_DONE,
+    RESULT_SCREEN,
+    SUPERMARKET_SLECTION,
+    SUPERMARKET_BG,
+    SHELF_FILLING,
+    SHELF_FILLED,
+    SHELF_EMPTY_CUSTOMER_REACHED,
+    SHELF_SLECTION,
+    TAP_ON_MAP,
+    TROLLY_FILLING_UP,
+    UPGRADE_SHELF_BTN_CLICK,
+    BIRD,
+    ANIMAL_SOUND,
+    INVENTORY,
+    EXPRESIONS_GIRL,
+    EXPRESIONS_BOY,
+    CHEERS,
+    HUD_BARN,
+    BUY_ITEM,
+    REPAIR,
+    MARKET,
+    ShelF_Product_Changed,
+    COLLECT_ITEM,
+    FACTORY_SELECTION,
+    LEVEL_UP_CHEEER,
+    ITEM_READY,
+    HORSE,
+    TREE_CUTTING,
+    CONSTRUCTION,
+    RECYCLE,
+    TRUCK_START,
+    POWER_UP_ENABLED,
+    POWER_UP_DISBALED,
+    SPIN_WHEEL,
+    LOGO,
+    STORY_BAGROUND,
+    DOG_SOUND,
+    CAT_SOUND,
+    BELL_SOUND,
+    FACTORY_OPEN_SOUND
+
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// A delegate type for callbacks that take no arguments and return a string.
+/// </summary>
+public delegate string UpdateSellerPackage();
