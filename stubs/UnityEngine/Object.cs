@@ -1,0 +1,2 @@
+// Stands in for the Unity engine: placeholder, filled below.
+namespace UnityEngine { }
