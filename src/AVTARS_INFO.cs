@@ -18,7 +18,10 @@ public enum Game_Avatar
     BOY,
     BOY_1,
     SMALL_GIRL,
-    SMALL_BOY
+    SMALL_BOY,
+    KOKILA,
+    APP_AVATAR,
+    SELFIE
 }
 [System.Serializable]
 public struct GAME_AVATAR_DATA

@@ -232,7 +232,7 @@ public class AdvertisementManager : MonoBehaviour
 
     public void CreateNewSale()
     {
-        Dictionary<string, MapItemView> mapItems = MapEngine.Instance.getItemsOfType((int)ITEM_TYPES.ROADSIDESHOP);
+        Dictionary<string, MapItemView> mapItems = MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.SALE_FACTORY);
         MapItemView[] v = mapItems.Values.ToArray();
         MapItemView mapItemView = null;
         if (v.Length > 0)

@@ -8,5 +8,6 @@ public enum COLLECT_ITEM
     MILK_POT,
     EGG_BASKET,
     Blade,
-    BuildMenu
+    BuildMenu,
+    Product
 } 

@@ -11,7 +11,8 @@ public enum CUSTOMER_TYPE
     NEW_GUY = 6,
     NEW_GIRL = 7,
     NEW_KID = 8,
-    Vip = 9
+    Vip = 9,
+    Normal = 10
 
 
 }

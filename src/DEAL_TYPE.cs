@@ -25,4 +25,5 @@ public enum Deal_Mode
 {
     One_Time,
     Repeating,
+    XP,
 }

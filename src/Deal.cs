@@ -127,7 +127,7 @@ public class Deal
             }
             else
             {
-                if (XP.CurrentXP > (generatedAtXpLevel + 1) && actualDeal.type == Deal_Type.RepeatingDeal)
+                if (XP.CurrentXP > (generatedAtXpLevel + 1) && actualDeal.type == Deal_Type.DEAL_SURPRISE)
                 {
                     return true;
                 }

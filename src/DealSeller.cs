@@ -104,7 +104,7 @@ public class DealSeller : MonoBehaviour
 			if( SellerManagement.getInstance().currentDeal != null)
 			{
 
-				if (SellerManagement.getInstance().currentDeal.dealID == Deal_Type.RepeatingDeal)
+				if (SellerManagement.getInstance().currentDeal.dealID == Deal_Type.DEAL_SURPRISE)
 				{
 					UIManager.ShowPage(UI_PAGES_ID.SupriseDeals);
 				}

@@ -21,6 +21,13 @@ public struct NoOfFactories {
 }
 [System.Serializable]
 public class FactoryDetails {
+	public const int STATE_FACTORYBUILDING_UNDER_CONSTRUCTION = 0;
+	public const int STATE_FACTORYBUILDING_CONSTRUCTION_OVER = 1;
+	public const int STATE_WORKING_ON = 2;
+	public const int STATE_FACTORYBUILDING_WORKING = 3;
+	public const int STATE_ITEM_READY = 4;
+	public const int STATE_ITEM_READY_FOR_COLLECT = 5;
+	public const int STATE_NEW_BUILDING_FOR_TO_DO_HELP = 6;
 	private FACTORY_TYPE pTYPE;
 	private PRODUCT_IDS[] pFactoryItems;
 	private long pConstructionTime;

@@ -1,13 +1,9 @@
 using Facebook.Unity;
 using System.Collections.Generic;
 using UnityEngine;
-using I2.Loc;
 using UnityEngine.UI;
-using Smooth;
 using System.Collections;
-using DG.Tweening;
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 
 public class FriendsMapEngine : MonoBehaviour {
@@ -263,7 +259,7 @@ public class FriendsMapEngine : MonoBehaviour {
                     MapItemsOnMap.Add(handler.Item.ItemId, tempFactory);
                 }
             }
-            else if (item.ItemId == (int)FACTORY_TYPE.DECORATIVE_ITEM)
+            else if (item.ItemId == (int)FACTORY_TYPE.DECORATIVE)
             {
                 MapItemView handler = GameObject.Instantiate(GetFactoryObject((FACTORY_TYPE)item.ItemId, item.DecorativeID).gameObject).GetComponent<MapItemView>();
                 handler.transform.SetParent(transform);
@@ -617,7 +613,7 @@ public class FriendsMapEngine : MonoBehaviour {
         {
             foreach (KeyValuePair<string, MapItemView> pair_internal in pair.Value)
             {
-                pair_internal.Value.CustomLateUpdate();
+                pair_internal.Value.CustomLateUpdate(false);
             }
 
         }

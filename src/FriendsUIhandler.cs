@@ -208,7 +208,7 @@ public class FriendsUIhandler : Singleton<FriendsUIhandler> {
             JSONObject notificationMessage = new JSONObject ();
             notificationMessage.Add(MiveRiaConstants.ATTRIBUTE_USER_ID, PlayerProfile.getInstance().UserID);
             notificationMessage.Add(MiveRiaConstants.ATTRIBUTE_Sent_For, PlayerProfile.SelectedFriend.UserID );
-			notificationMessage.Add("NotificationType", (int)NOTIFICATION_TYPE.LIKE);
+			notificationMessage.Add("NotificationType", (int)NOTIFICATION_TYPE.NOTIFICATION_LIKE);
             notificationParam.Add(MiveRiaConstants.ATTRIBUTE_additionalData, notificationMessage);
             HttpRequestHandler.title = Util.AppendString(PlayerProfile.getInstance().UserName, " liked your Market");
             Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SEND_NOTIFICATION_FOR_LIKES,null, null, notificationParam);

@@ -7,6 +7,7 @@ using SimpleJSON;
 using Assets.SimpleLocalization;
 
 public class FtueManager : Singleton<FtueManager> {
+	public const int INT_SOCIAL_POPUP5 = 6;
 
 	public GameObject dragObject;
 

@@ -52,7 +52,7 @@ public class HeroController : Singleton<HeroController>
 
 	public int getHeroRealDirection()
 	{
-		if (Game.GameData.AvtarID == AvtarID.Boy)
+		if (Game.GameData.AvtarID == AVTAR_ID.BOY)
 		{
 			return this.HeroAnim.GetInteger(SupermallConstants.Walk);
 		}
@@ -86,7 +86,7 @@ public class HeroController : Singleton<HeroController>
 		{
 			this.ShelvesNodesInfo = new List<HeroController.ShelvesNodes>();
 		}
-		if (Game.GameData.AvtarID == AvtarID.Boy)
+		if (Game.GameData.AvtarID == AVTAR_ID.BOY)
 		{
 			this.HeroAnim.gameObject.SetActive(true);
 			this.HeroBuyAnim.gameObject.SetActive(false);
@@ -765,7 +765,7 @@ public class HeroController : Singleton<HeroController>
 
 	public bool isBackObjectActive()
 	{
-		if (Game.GameData.AvtarID == AvtarID.Boy)
+		if (Game.GameData.AvtarID == AVTAR_ID.BOY)
 		{
 			return this.HeroAnimController[0].gameObject.activeSelf;
 		}
@@ -774,7 +774,7 @@ public class HeroController : Singleton<HeroController>
 
 	public bool isFrontObjectActive()
 	{
-		if (Game.GameData.AvtarID == AvtarID.Boy)
+		if (Game.GameData.AvtarID == AVTAR_ID.BOY)
 		{
 			return this.HeroAnimController[1].gameObject.activeSelf;
 		}
@@ -783,7 +783,7 @@ public class HeroController : Singleton<HeroController>
 
 	public Vector3 getbackOBjectScale()
 	{
-		if (Game.GameData.AvtarID == AvtarID.Boy)
+		if (Game.GameData.AvtarID == AVTAR_ID.BOY)
 		{
 			return this.HeroAnimController[0].gameObject.transform.localScale;
 		}
@@ -792,7 +792,7 @@ public class HeroController : Singleton<HeroController>
 
 	public Vector3 getFrontOBjectScale()
 	{
-		if (Game.GameData.AvtarID == AvtarID.Boy)
+		if (Game.GameData.AvtarID == AVTAR_ID.BOY)
 		{
 			return this.HeroAnimController[1].gameObject.transform.localScale;
 		}

@@ -41,7 +41,7 @@ public class IngameDecorativeDeatails{
         
         switch (pTYPE)
         {
-            case INGAME_DECORATIVE_TYPE.BASKET:
+            case INGAME_DECORATIVE_TYPE.DECORATIVE_BASKKET:
             {
                 pricePerDecorative = 20;
                 decorativeName="Basket";
@@ -129,7 +129,7 @@ public class IngameDecorativeDeatails{
     {
         switch (factoryType)
         {
-            case INGAME_DECORATIVE_TYPE.BASKET:
+            case INGAME_DECORATIVE_TYPE.DECORATIVE_BASKKET:
                 {
                     NoOfDecoratives[] ngs1={new NoOfDecoratives(2,4),new NoOfDecoratives(3,4),new NoOfDecoratives(4,4),new NoOfDecoratives(50,28)};
                      

@@ -110,7 +110,7 @@ public class InputIconDetails : MonoBehaviour
 		}
 	}
 
-	public void SetData(ProductInfo info, bool enable, bool enableCount)
+	public void SetData(ProductInfo info, bool enable, bool enableCount = false)
 	{
 		productToCreate = (PRODUCT_IDS)info.Id;
 		rect.localPosition = rectOrignal;

@@ -65,6 +65,8 @@ public class Inventory {
 			new ProductInfo (PRODUCT_IDS.Blade,"Blade",3,6,3,ProductColor.Instance.ToolColor,0,CATEGORY.Tools,false,50,new Ingredient[] { new Ingredient(PRODUCT_IDS.Blade, 1) },1,1,1,false,1),
 			new ProductInfo (PRODUCT_IDS.STRAWBERY_ROLL,"Strawberry Roll",0,35,35,ProductColor.Instance.ToolColor,0,CATEGORY.Grocery,true,50,new Ingredient[] { new Ingredient(PRODUCT_IDS.WHEAT,2),new Ingredient(PRODUCT_IDS.STRAWBERRY,3),new Ingredient(PRODUCT_IDS.EGG,2),new Ingredient(PRODUCT_IDS.BUTTER,1)},294,180,1,false,126),
 			new ProductInfo (PRODUCT_IDS.Blocks,"Blocks",2,7,7,ProductColor.Instance.ToolColor,0,CATEGORY.Tools,false,50,new Ingredient[] { new Ingredient(PRODUCT_IDS.Blocks, 1) },1,5,1,false,1),
+			new ProductInfo (PRODUCT_IDS.ENVELOPE_COLLECTTOR,"Envelope Collector",0,1,1,ProductColor.Instance.ToolColor,0,CATEGORY.Tools,false,50,new Ingredient[] { new Ingredient(PRODUCT_IDS.ENVELOPE_COLLECTTOR, 1) },1,1,1,false,1),
+			new ProductInfo (PRODUCT_IDS.BUILDING_PAPER_BOX,"Building Paper Box",0,1,1,ProductColor.Instance.ToolColor,0,CATEGORY.Tools,false,50,new Ingredient[] { new Ingredient(PRODUCT_IDS.BUILDING_PAPER_BOX, 1) },1,1,1,false,1),
 		new ProductInfo (PRODUCT_IDS.CARROT,"Carrot",0,1,1,ProductColor.Instance.CARROT_COLOR,0,CATEGORY.Grocery,true,50,new Ingredient[] { new Ingredient(PRODUCT_IDS.CARROT, 1) },1,5,1,false,1),
 		new ProductInfo (PRODUCT_IDS.Pineapple,"Pineapple",0,1,1,ProductColor.Instance.PINEAPPLE_COLOR,0,CATEGORY.Grocery,true,50,new Ingredient[] { new Ingredient(PRODUCT_IDS.Pineapple, 1) },15,30,1,false,11),
 		new ProductInfo (PRODUCT_IDS.Fish,"Fish",0,6,6,ProductColor.Instance.FISH_COLOR,0,CATEGORY.Grocery,true,50,new Ingredient[] { new Ingredient(PRODUCT_IDS.Fish, 1) },20,60,1,false,17),

@@ -2,13 +2,13 @@
  * Leaderboard kinds numbered 0 to 2: global, richest and most liked.
  */
 using UnityEngine;
-using LitJson;
 using UnityEngine.UI;
 
 public enum LeaderboardItemType
 {
     global,
     Richest,
-    MostLiked
+    MostLiked,
+    Normal
 
 }

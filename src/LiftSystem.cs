@@ -52,7 +52,7 @@ public class LiftSystem : MonoBehaviour {
 
     public static void RequestToGoInLift(CustomerController customer, ANode.Floor floor)
     {
-        if (floor == ANode.Floor.GROUND)
+        if (floor == ANode.Floor.GROUND_FLOOR)
         {
             Instance.EnqueueForGroundFloor(customer);
         }
@@ -66,7 +66,7 @@ public class LiftSystem : MonoBehaviour {
 
     public static void RequestToGoInLift(HeroController hero , ANode.Floor floor)
     {
-        if (floor == ANode.Floor.GROUND)
+        if (floor == ANode.Floor.GROUND_FLOOR)
         {
             Instance.EnqueueForGroundFloor(hero, 0);
         }

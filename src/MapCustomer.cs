@@ -8,7 +8,6 @@ using UnityEngine.Purchasing.Security;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using IsoTools;
-using Boomlagoon.JSON;
 using Assets.SimpleLocalization;
 
 public class MapCustomer : MonoBehaviour

@@ -2,13 +2,6 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum TRANSPOPRT_STATE
-{
-    WAITING_FOR_ORDER = 0,
-    EXIT_FROM_MAP,
-    COME_BACK
-}
-
 [System.Serializable]
 public class RewardForTransoport
 {

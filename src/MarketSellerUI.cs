@@ -26,7 +26,7 @@ public class MarketSellerUI : Singleton<MarketSellerUI>
         Bottomtxt.color = Green;
         if (_seller.getDealsAvailable() > 0)
         {
-            Bottomtxt.text = Util.AppendString(_seller.getDealsAvailable().ToString(), " ", Constants.SupermallConstants.Deal, " ", Constants.SupermallConstants.availbale);
+            Bottomtxt.text = Util.AppendString(_seller.getDealsAvailable().ToString(), " ", SupermallConstants.Deal, " ", SupermallConstants.availbale);
             Bottomtxt.font = Assets.SimpleLocalization.Localise.getFont();
             ShipmentIcon.SetActive(true);
         }
@@ -44,7 +44,7 @@ public class MarketSellerUI : Singleton<MarketSellerUI>
             SellerIcon.color = new Color(0.5f, 0.5f, 0.5f);
             ProductsIcon.color = new Color(0, 0, 0, 0.5f);
             Bottomtxt.color = Red;
-            Bottomtxt.text = Util.AppendString(Constants.SupermallConstants.Unlocks_at_Lvl," ", Seller.LevelForUnlcok.ToString());
+            Bottomtxt.text = Util.AppendString(SupermallConstants.Unlocks_at_Lvl," ", Seller.LevelForUnlcok.ToString());
             Bottomtxt.font = Assets.SimpleLocalization.Localise.getFont();
             ShipmentIcon.SetActive(false);
             button.enabled=false;
@@ -54,7 +54,7 @@ public class MarketSellerUI : Singleton<MarketSellerUI>
         {
             hand.SetActive(true);
         }
-        else if (!Util.getCurrentSceneName().Equals(Constants.SupermallConstants.MAP_SCENE_NAME) && !Singleton<FtueManager>.Instance.BuyDealInGameShown && _seller.SellerID == 0)
+        else if (!Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && !Singleton<FtueManager>.Instance.BuyDealInGameShown && _seller.SellerID == 0)
         {
             hand.SetActive(true);
         }

@@ -29,7 +29,7 @@ public class MarketUI : MonoBehaviour
             MarketSellerUI obj_seller = Instantiate(MarketSeller);
             obj_seller.transform.SetParent(MarketSellerParent);
             obj_seller.transform.localScale = Vector3.one;
-            if (Util.getCurrentSceneName().Equals(Constants.SupermallConstants.MAP_SCENE_NAME)) {
+            if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME)) {
                 obj_seller.SetData(view.Item.Seller[i], _view);
             }else
                 obj_seller.SetData(Market.Sellers[i], _view);
@@ -39,7 +39,7 @@ public class MarketUI : MonoBehaviour
     {
         SoundManager.Play(SOUND.BTN_CLICK);
         SoundManager.Stop(SOUND.MARKET);
-        if (!Util.getCurrentSceneName().Equals(Constants.SupermallConstants.MAP_SCENE_NAME))
+        if (!Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME))
         {
             if (!Singleton<FtueManager>.Instance.BuyDealInGameShown)
                 return;

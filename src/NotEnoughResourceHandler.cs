@@ -114,7 +114,7 @@ public class NotEnoughResourceHandler : Singleton<NotEnoughResourceHandler>
       {
         CustomAnalytics.Instance.ItemsPurchased(gemCost);
       }
-      if (type == NOT_ENOUGH_RESOURCE_TYPE.TYPE_PRODUCTION_START)
+      if (type == NOT_ENOUGH_RESOURCE_TYPE.TYPE_MAP_ITEM_VIEW)
       {
         ShowInputUI.enableDrag = true;
         ShowInputUI.selectedItemEnabled = true;

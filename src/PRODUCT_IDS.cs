@@ -76,7 +76,27 @@ public enum PRODUCT_IDS
     Peanut_butter,
     Bread_slices,
     Coke,
-    Orange_Juice
+    Orange_Juice,
+    ENVELOPE_COLLECTTOR,
+    BUILDING_PAPER_BOX,
+    SAW_MILL,
+    LOGS,
+    SEWING,
+    CLOTH,
+    TABLE_SAW,
+    PLANKS,
+    DRESS_MAKER,
+    SKIRTS,
+    GLASS_BLOWER,
+    GLASS,
+    CHEMIST,
+    GLOBE,
+    PLUMBING,
+    PIPES,
+    MAPPING,
+    WORLD_MAP,
+    VISION,
+    GLASSES
     
 
 }

@@ -4,7 +4,8 @@
 public enum Pet 
 {
     DOG,
-    CAT
+    CAT,
+    MEPKIN
 }
 public enum PetState
 {

@@ -489,7 +489,7 @@ public class PetController : MonoBehaviour
                 // interrupts roaming and starts play.
                 if(!isplaying && corutine != null && petData.State!=PetState.PLAYING && petData.State!=PetState.IDLE && petData.State!= PetState.RUNNING && petData.State!=PetState.HUNGRY){
                 // DOG plays the dog sound; every other pet type plays the cat sound.
-                if(this.PetdataActual.PetType == PET.DOG)
+                if(this.PetdataActual.PetType == Pet.DOG)
                     SoundManager.Play(SOUND.DOG_SOUND);
                 else
                     SoundManager.Play(SOUND.CAT_SOUND);

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.EventSystems;
-using Supermall;
 
 public class PlantFactoryUI : Singleton<PlantFactoryUI>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SimpleJSON;
-using DG.Tweening;
 using System.Collections.Generic;
 #if UNITY_IOS
 using UnityEngine.iOS;
@@ -699,7 +698,7 @@ public class PlayerProfile {
 		JSONObject additionalData = new JSONObject ();
 		additionalData.Add (MiveRiaConstants.ATTRIBUTE_USER_ID, PlayerProfile.getInstance().UserID);
 		additionalData.Add ("sale_slots", PlayerProfile.getInstance().getJson());
-		additionalData.Add ("NotificationType", (int)NotificationType.UPDATE_SALE_SLOT);
+		additionalData.Add ("NotificationType", (int)NOTIFICATION_TYPE.NOTIFICATION_SALE_UPDATED);
 		broadcastMsg.Add (MiveRiaConstants.ATTRIBUTE_additionalData, additionalData);
 		Singleton<HttpRequestHandler>.Instance.addHttpRequest (HTTP_STATE.SEND_NOTIFICATION_FOR_UPDATE_SALE, null, null, broadcastMsg);
 		Singleton<CustomAnalytics>.Instance.SaleSlotIncremeneted();

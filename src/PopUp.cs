@@ -152,7 +152,7 @@ public class PopUp:Singleton<PopUp>{
 			UIManager.HidePage (UI_PAGES_ID.POP_UP);
 		} 
 		if (Util.getCurrentSceneName ().Equals (SupermallConstants.MAP_SCENE_NAME)) {
-			Dictionary<string, MapItemView>  allBillboards=MapEngine.Instance.getItemsOfType((int)BARN_SHOP.BARN);
+			Dictionary<string, MapItemView>  allBillboards=MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.BARN);
 			MapItemView barnBillboard=null;
 			foreach (var itemview in allBillboards) {
 				barnBillboard=itemview.Value;

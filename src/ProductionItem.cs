@@ -11,6 +11,7 @@ public class ProductionItem : JobCallbacks, ICloneable
     public const int STATE_IS_FREE = 2;
     public const int STATE_IS_LOCKED = 3;
     public const int STATE_IS_SKIP = 4;
+    public const int STATE_PRODUCTION_ON = 0;
     public static event Action<ProductionItem, int> AnimalStateChange;
     private PRODUCT_IDS itemID;
     private Job job;

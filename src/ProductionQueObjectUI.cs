@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Constants;
 
 public class ProductionQueObjectUI : MonoBehaviour
 {

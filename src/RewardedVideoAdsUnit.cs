@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using IsoTools;
-using DG.Tweening;
 
 public class RewardedVideoAdsUnit : MonoBehaviour
 {

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using SimpleJSON;
 using Assets.SimpleLocalization;
 using Game;
-using MiveRia;
 
 public class RoadsideShopUi : Singleton <RoadsideShopUi>
 {
@@ -305,7 +304,7 @@ public class RoadsideShop_Item_UI : MonoBehaviour
         createNewText.font = Assets.SimpleLocalization.Localise.getFont();
         
         button.interactable = true;
-        if (_slot.itemToBeSold == -1)
+        if (_slot.ItemToBeSold == -1)
         {
             icon.gameObject.SetActive(false);
             createNewText.gameObject.SetActive(true);
@@ -332,7 +331,7 @@ public class RoadsideShop_Item_UI : MonoBehaviour
                 qty.gameObject.SetActive(true);
                 price.transform.parent.gameObject.SetActive(true);
 
-            ProductInfo info = Inventory.getProduct((PRODUCT_IDS)_slot.itemToBeSold);
+            ProductInfo info = Inventory.getProduct((PRODUCT_IDS)_slot.ItemToBeSold);
 
 
             icon.sprite = LoadAllAssets.GetProductIconO(info.OrganincProductIconName);

@@ -8,6 +8,7 @@ public enum STORY_STATE
     FIRST_DIALOGUE,
     SECOND_DIALOGUE,
     SELECT_AVTAR,
-    SelectLanguage
+    SelectLanguage,
+    WELCOME_MALL
     
 }

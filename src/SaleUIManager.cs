@@ -38,7 +38,7 @@ public class SaleUIManager:MonoBehaviour{
 	void UpdateUi(){
 		Sale currentSale = SellerManagement.getInstance ().currentSale;
 		if (currentSale != null) {
-			if (currentSale.type == SALE_TYPE.DISCOUNT) {
+			if (currentSale.type == SALE_TYPE.SALE_DISCOUNT) {
 				this.Discount.setData (currentSale);
 				this.Sale.setData (null);
 				this.WeekendSale.setData (null);

@@ -55,7 +55,7 @@ public class SaleUi : MonoBehaviour {
 				}
 			}
 			if (Pecentage != null && currentSale != null) {
-				if (currentSale.type == SALE_TYPE.DISCOUNT) {
+				if (currentSale.type == SALE_TYPE.SALE_DISCOUNT) {
 					Pecentage.text = Util.AppendString (currentSale.SalePercentage.ToString (), " ", SupermallConstants.Discount);
 					Pecentage.font = Assets.SimpleLocalization.Localise.getFont ();
 				} else {

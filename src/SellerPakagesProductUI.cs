@@ -1,4 +1,3 @@
-using Constants;
 using UnityEngine;
 using UnityEngine.UI;
 public class SellerPakagesProductUI : MonoBehaviour

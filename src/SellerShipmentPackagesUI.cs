@@ -2,7 +2,6 @@ using System.Collections;
  
 using UnityEngine;
 using UnityEngine.UI;
-using Constants;
 using Assets.SimpleLocalization;
  
 public class SellerShipmentPackagesUI : MonoBehaviour
@@ -49,7 +48,7 @@ public class SellerShipmentPackagesUI : MonoBehaviour
         OffetText.font = Localise.getFont();
         if (XP.CurrentXP < 5 && pakage.baughtFirstTime == 0)
         {
-            if (pakage.State == (int) ItemState.ITEM_STATE.UNLOCKED || pakage.State == (int) ItemState.ITEM_STATE.AVALIABLE)
+            if (pakage.State == (int) ITEM_STATE.UNLOCKED || pakage.State == (int) ITEM_STATE.AVAILABLE)
             {
                 OffetText.text = SupermallConstants.Offer;
                 OffetText.gameObject.SetActive(true);
@@ -79,7 +78,7 @@ public class SellerShipmentPackagesUI : MonoBehaviour
         {
             hand.SetActive(true);
         }
-        else if (!Util.getCurrentSceneName().Equals(Constants.SupermallConstants.MAP_SCENE_NAME) && !Singleton<FtueManager>.Instance.BuyDealInGameShown && pakage.PackageId == 1)
+        else if (!Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && !Singleton<FtueManager>.Instance.BuyDealInGameShown && pakage.PackageId == 1)
         {
             if (hand != null)
                 hand.SetActive(true);
@@ -186,7 +185,7 @@ public class SellerShipmentPackagesUI : MonoBehaviour
 
         if (XP.CurrentXP < 5 && pakage.baughtFirstTime == 0)
         {
-            if (pakage.State == (int) ItemState.ITEM_STATE.UNLOCKED || pakage.State == (int) ItemState.ITEM_STATE.AVALIABLE)
+            if (pakage.State == (int) ITEM_STATE.UNLOCKED || pakage.State == (int) ITEM_STATE.AVAILABLE)
             {
                 PackagePrice.text = SupermallConstants.Free;
             }
@@ -220,7 +219,7 @@ public class SellerShipmentPackagesUI : MonoBehaviour
             {
                 ProductInfo _product    = Inventory.GetProduct(PakageProduct.SellerPackageProudctsInfo[i].getProductID); 
                 Sprite      sp          = LoadAllAssets.GetProductIcon(_product.Name, true);
-                if (Util.getCurrentSceneName().Equals(Constants.SupermallConstants.MAP_SCENE_NAME)) {
+                if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME)) {
                     Vector3 viewportPosition;
                     viewportPosition = CameraController.mainCamera.WorldToViewportPoint(Icons[i].transform.position);
                     viewportPosition = CameraController.mainCamera.ViewportToScreenPoint(viewportPosition);
@@ -240,7 +239,7 @@ public class SellerShipmentPackagesUI : MonoBehaviour
             {
                 ProductInfo _product = Inventory.GetProduct(PakageProduct.SellerPackageProudctsInfo[i].getProductID);
                 Sprite sp = LoadAllAssets.GetProductIcon(_product.Name, true);
-                if (Util.getCurrentSceneName().Equals(Constants.SupermallConstants.MAP_SCENE_NAME))
+                if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME))
                 {
                     Vector3 viewportPosition;
                     viewportPosition = CameraController.mainCamera.WorldToViewportPoint(Icons[i].transform.position);
@@ -308,7 +307,7 @@ public class SellerShipmentPackagesUI : MonoBehaviour
         {
             return;
         }
-        else if (!Util.getCurrentSceneName().Equals(Constants.SupermallConstants.MAP_SCENE_NAME) && !Singleton<FtueManager>.Instance.BuyDealInGameShown && PakageProduct.PackageId == 0)
+        else if (!Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && !Singleton<FtueManager>.Instance.BuyDealInGameShown && PakageProduct.PackageId == 0)
         {
             return;
         }
@@ -316,7 +315,7 @@ public class SellerShipmentPackagesUI : MonoBehaviour
         bool offset = false;
         if (XP.CurrentXP < 5 && PakageProduct.baughtFirstTime == 0)
         {
-            if (PakageProduct.State == (int)ItemState.ITEM_STATE.UNLOCKED || PakageProduct.State == (int)ItemState.ITEM_STATE.AVALIABLE)
+            if (PakageProduct.State == (int)ITEM_STATE.UNLOCKED || PakageProduct.State == (int)ITEM_STATE.AVAILABLE)
             {
                 offset = true;
             }
@@ -431,7 +430,7 @@ public class SellerShipmentPackagesUI : MonoBehaviour
                 price = (int)(price - package2_Profit);
             PackagePrice.text = price.ToString();
             PackagePrice.font = Localise.getFont();
-            if (Util.getCurrentSceneName().Equals(Constants.SupermallConstants.GAMEPLAY_SCENE_NAME) || Util.getCurrentSceneName().Equals(Constants.SupermallConstants.GLASS_GAMEPLAY_SCENE_NAME))
+            if (Util.getCurrentSceneName().Equals(SupermallConstants.GAMEPLAY_SCENE_NAME) || Util.getCurrentSceneName().Equals(SupermallConstants.GLASS_GAMEPLAY_SCENE_NAME))
             {
                 Singleton<UiTest>.Instance.mainMenuMapButton.GetComponent<Animator>().SetInteger(SupermallConstants.State, 0);
             }

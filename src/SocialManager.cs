@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
 using Facebook.Unity;
-using Firebase.Messaging;
 
 public class SocialManager : MonoBehaviour
 {

@@ -56,7 +56,7 @@ public class SoundManager : Singleton<SoundManager>
             {
                 s.source.mute = !musicOn;
             }
-            else if (s.type == SOUND_TYPE.SOUND)
+            else if (s.type == SOUND_TYPE.SFX)
             {
                 s.source.mute = !soundOn;
             }

@@ -96,7 +96,7 @@ public class StroageUI : Singleton<StroageUI> {
 				previousSell = 0;
 				price = (int)(org * pinfo.SellingCost);
 				
-				saleSot.price = price;
+				saleSot.Price = price;
 			}
 			else
 			{
@@ -510,7 +510,7 @@ public class StroageUI : Singleton<StroageUI> {
 			JSONObject additionalData = new JSONObject();
 			additionalData.Add(MiveRiaConstants.ATTRIBUTE_USER_ID, PlayerProfile.getInstance().UserID);
 			additionalData.Add("sale_slots", PlayerProfile.getInstance().getJson());
-			additionalData.Add("NotificationType",(int)NotificationManager.NotificationType.Update_Sale_Notification);
+			additionalData.Add("NotificationType",(int)NOTIFICATION_TYPE.NOTIFICATION_SALE_UPDATED);
 			notification.Add(MiveRiaConstants.ATTRIBUTE_additionalData, additionalData);
 			Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SEND_NOTIFICATION_FOR_UPDATE_SALE,null,null,notification);	
 			

@@ -59,6 +59,14 @@ public class SupermallConstants
 
 	public const int TAB_SELECTED = 80;
 	public const int TAB_NORMAL = 70;
+	public const int LEFT = 0;
+	public const int TOP = 1;
+	public const int RIGHT = 2;
+	public const int DOWN = 3;
+	public const int MAIN_BODY = 0;
+	public const int RIGHT_HAND = 1;
+	public const string FIRST_MAP_CUSTOMER_SERVED = "First map customer served";
+	public const long MILLISECONDS_IN_2_HOUR = 2 * 60 * 60 * 1000;
 
 	public static int DOG_HOUSE_POSITION_X = 49;
 	public static int DOG_HOUSE_POSITION_Y = 41;

@@ -46,7 +46,8 @@ public class SupermallEngine : Singleton<SupermallEngine>
         POP_UP,
         EDIT_MODE,
         ASSIGN_SHELF,
-        STATE_FINISH
+        STATE_FINISH,
+        IDLE
 
     };
     private List<CustomerController> customers = new List<CustomerController>();

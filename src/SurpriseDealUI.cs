@@ -74,7 +74,7 @@ public class SurpriseDealUI : MonoBehaviour
 
         isShortDeal = false;
         Deal deal = SellerManagement.getInstance().currentDeal;
-        if (deal != null && deal.dealID == Deal_Type.DEAL)
+        if (deal != null && deal.dealID == Deal_Type.DEAL_SURPRISE)
         {            
             xpText.transform.parent.gameObject.SetActive(true);
             if (deal.actualDeal.dealItemsToGift[0].countToReward == 6)
@@ -97,14 +97,14 @@ public class SurpriseDealUI : MonoBehaviour
 
         if (deal != null)
         {
-            if (deal.dealID == Deal_Type.DEAL || deal.dealID == Deal_Type.DEAL_SURPRISE_ONE_TIME || deal.dealID == Deal_Type.DEAL_SPECIAL_OFFER_1 || deal.dealID == Deal_Type.DEAL_SPECIAL_OFFER_2)
+            if (deal.dealID == Deal_Type.DEAL_SURPRISE || deal.dealID == Deal_Type.DEAL_SURPRISE_ONE_TIME || deal.dealID == Deal_Type.DEAL_SPECIAL_OFFER_1 || deal.dealID == Deal_Type.DEAL_SPECIAL_OFFER_2)
             {
                 for (int i = 0; i < deal.actualDeal.dealItemsToGift.Count; i++)
                 {
                     // Gifts beyond the number of slots are not displayed.
                     if (i >= prodcutsUI.Count)
                         break;
-                    if (deal.actualDeal.dealItemsToGift[i].type == DealItemType.BARN_ITEM)
+                    if (deal.actualDeal.dealItemsToGift[i].type == DealItemType.Item_Product)
                     {
                         prodcutsUI[i].gameObject.SetActive(true);
                         // If the product lookup returns null, the slot is hidden again and adds
@@ -240,7 +240,7 @@ public class SurpriseDealUI : MonoBehaviour
         int totalCount = 0;
         for (int i = 0; i < deal.actualDeal.dealItemsToGift.Count; i++)
         {
-            if (deal.actualDeal.dealItemsToGift[i].type == DealItemType.BARN_ITEM)
+            if (deal.actualDeal.dealItemsToGift[i].type == DealItemType.Item_Product)
                 totalCount += deal.actualDeal.dealItemsToGift[i].countToReward;
         }
 
@@ -254,7 +254,7 @@ public class SurpriseDealUI : MonoBehaviour
 
         for (int i = 0; i < deal.actualDeal.dealItemsToGift.Count; i++)
         {
-            if (deal.actualDeal.dealItemsToGift[i].type == DealItemType.BARN_ITEM)
+            if (deal.actualDeal.dealItemsToGift[i].type == DealItemType.Item_Product)
             {
                 ProductInfo _prodcut = Inventory.GetProduct(deal.actualDeal.dealItemsToGift[i].prodcutID);
                 _prodcut.AddCount(deal.actualDeal.dealItemsToGift[i].countToReward, true, true);
@@ -384,7 +384,7 @@ public class SurpriseDealUI : MonoBehaviour
         Deal deal = SellerManagement.getInstance().currentDeal;
         for (int i = 0; i < deal.actualDeal.dealItemsToGift.Count; i++)
         {
-            if (prodcutsUI[i].gameObject.activeSelf && deal.actualDeal.dealItemsToGift[i].type == DealItemType.BARN_ITEM)
+            if (prodcutsUI[i].gameObject.activeSelf && deal.actualDeal.dealItemsToGift[i].type == DealItemType.Item_Product)
             {
                 Sprite _sprite = LoadAllAssets.GetProductIconO(prodcutsUI[i].IconName + "_o");
                 // On the map scene the icon's position is converted through the main camera to

@@ -44,7 +44,7 @@ public class TextManager : Singleton<TextManager>
             return true;
         return false;
     }
-    public void addText(GameObject parent, TEXTS texts, string additionalParameter,bool camera =false,int unlockedAtLevel = -1)
+    public void addText(GameObject parent, TEXTS texts, string additionalParameter = "",bool camera =false,int unlockedAtLevel = -1)
     {
         
        if(! isTextAvailableFor(parent))

@@ -1,7 +1,6 @@
 using System;
 using SimpleJSON;
 using UnityEngine;
-using CustomLog;
 
 [Serializable]
 public class TreeSetData

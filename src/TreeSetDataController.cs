@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine;
-using CustomLog;
 
 [Serializable]
 

@@ -2,7 +2,6 @@
  * Identifies each UI page or popup, from NONE at 0 to Info at 38. Values are implicit, so each
  * member's number depends on its position.
  */
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
-using GameAnalyticsSDK;
 using System;
-using CustomLog;
 
 public class WaterInputManager : MonoBehaviour {
 

@@ -172,7 +172,7 @@ public class powerUP : MonoBehaviour
         {
             SupermallEngine.Instance.showUIEffect(transform.position, 0);
         }
-        else if (type == POWERUP_TYPE.TYPE_REFILL)
+        else if (type == POWERUP_TYPE.TYPE_AUTOFILL)
         {
             SupermallEngine.Instance.showUIEffect(transform.position, 0);
         }
@@ -240,14 +240,14 @@ public class powerUP : MonoBehaviour
             ItemsAddeerCollectItem.Instance.Fill(_transform, ProductToGift);
             if (Inventory.Instance.isNewSamProduct(product))
             {
-                Inventory.addFromShelfRemainingItems((PRODUCT_IDS)product.Id, currentCount);
+                Inventory.addFromShelfRemainingItems((PRODUCT_IDS)product.Id, currentCount, 0);
             }
             else
             {
                 Inventory.AddProductUnitQtyOrganic((PRODUCT_IDS)product.Id, currentCount);
             }
         }
-        else if (type == POWERUP_TYPE.TYPE_REFILL) //refill 
+        else if (type == POWERUP_TYPE.TYPE_AUTOFILL) //refill 
         {
             Trolley.getInstance().fillTrolley();
             bool currentShowStatus = false;

@@ -1,2 +1,0 @@
-// Stands in for the game's HTTP server: placeholder, written in full with the game's request handler.
-namespace GameServer { }

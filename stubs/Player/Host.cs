@@ -1,0 +1,164 @@
+// Stands in for the Unity player: points the game at this machine's data folder and server, gives
+// each scene its objects (Scenes), loads the first scene and runs frames with the player's input.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+    public class Host : IDisposable
+    {
+        public const string DefaultServerUrl = "http://127.0.0.1:5080/";
+
+        public GameServer.Server Server { get; private set; }
+        public string DataFolder { get; private set; }
+        public string ServerUrl { get; private set; }
+
+        /// <summary>
+        /// Sets the data folder and the server address (starting the server stand-in in-process on
+        /// <paramref name="port"/> when no address is given; 0 takes a free port), loads scene 0.
+        /// </summary>
+        public static Host Start(string dataFolder, string serverUrl, int port = 5080)
+        {
+            Host host = new Host();
+            FrameDriver.Reset();
+            host.DataFolder = dataFolder ?? Environment.GetEnvironmentVariable("GAME_DATA")
+                ?? System.IO.Path.Combine(Directory.GetCurrentDirectory(), "PlayerData");
+            Directory.CreateDirectory(host.DataFolder);
+            Environment.SetEnvironmentVariable("GAME_DATA", host.DataFolder);
+            host.ServerUrl = serverUrl ?? Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            if (host.ServerUrl == null)
+            {
+                host.Server = GameServer.Server.Start(port);
+                host.ServerUrl = host.Server.Url;
+            }
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", host.ServerUrl);
+            SceneManager.HostSceneBuilder = Scenes.Build;
+            SceneManager.LoadScene(0);
+            FrameDriver.Step();
+            return host;
+        }
+
+        /// <summary>
+        /// One line of input: "tap NAME", "press COMPONENT.METHOD [ARG]", "wait SECONDS"; '#' starts
+        /// a comment. Returns what the player is told, or null.
+        /// </summary>
+        public string Command(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+            {
+                return null;
+            }
+            string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            switch (words[0])
+            {
+                case "tap":
+                    return Tap(words[1]) ? null : "no object named " + words[1];
+                case "press":
+                    int dot = words[1].LastIndexOf('.');
+                    return Press(words[1].Substring(0, dot), words[1].Substring(dot + 1), words.Length > 2 ? words[2] : null);
+                case "wait":
+                    FrameDriver.RunSeconds(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    return null;
+                default:
+                    return "unknown command " + words[0];
+            }
+        }
+
+        /// <summary>A press of the mouse at the named object's screen point for one frame.</summary>
+        public bool Tap(string objectName)
+        {
+            GameObject target = GameObject.Find(objectName);
+            if (target == null)
+            {
+                return false;
+            }
+            Vector3 point = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : target.transform.position;
+            Input.HostTap(new Vector2(point.x, point.y));
+            FrameDriver.Run(2);
+            return true;
+        }
+
+        /// <summary>
+        /// A button's persistent call: the public method of the first active component of that
+        /// type, with its argument converted to the parameter's type.
+        /// </summary>
+        public string Press(string componentName, string methodName, string argument)
+        {
+            Type type = FindType(componentName);
+            if (type == null)
+            {
+                return "no component " + componentName;
+            }
+            UnityEngine.Object component = UnityEngine.Object.FindObjectOfType(type);
+            if (component == null)
+            {
+                return "no active " + componentName;
+            }
+            int count = argument == null ? 0 : 1;
+            MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == count);
+            if (method == null)
+            {
+                return "no method " + componentName + "." + methodName;
+            }
+            object[] values = count == 0 ? new object[0] : new[] { Convert(argument, method.GetParameters()[0].ParameterType) };
+            try
+            {
+                method.Invoke(component, values);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
+            FrameDriver.Step();
+            return null;
+        }
+
+        /// <summary>Runs frames until the game has settled (at most <paramref name="maxSeconds"/>).</summary>
+        public void Settle(float maxSeconds = 30f)
+        {
+            FrameDriver.RunSeconds(maxSeconds);
+        }
+
+        public static Type FindType(string name)
+        {
+            foreach (Assembly assembly in new[] { Assembly.Load("Game"), typeof(GameObject).Assembly })
+            {
+                Type type = assembly.GetTypes().FirstOrDefault(t => t.Name == name || t.FullName == name);
+                if (type != null)
+                {
+                    return type;
+                }
+            }
+            return null;
+        }
+
+        static object Convert(string text, Type type)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, text);
+            }
+            if (type == typeof(string))
+            {
+                return text;
+            }
+            return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        public void Dispose()
+        {
+            FrameDriver.Quit();
+            if (Server != null)
+            {
+                Server.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for the Unity engine: UploadHandlerRaw, a request body given as bytes.
+namespace UnityEngine.Networking
+{
+    public class UploadHandlerRaw : UploadHandler
+    {
+        public UploadHandlerRaw(byte[] data)
+        {
+            payload = data;
+        }
+    }
+}

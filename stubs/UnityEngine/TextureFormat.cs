@@ -1,0 +1,12 @@
+// Stands in for the Unity engine: the pixel formats a texture is created with.
+namespace UnityEngine
+{
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5,
+        PVRTC_RGBA4 = 33
+    }
+}

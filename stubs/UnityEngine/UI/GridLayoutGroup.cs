@@ -1,0 +1,21 @@
+// Stands in for the Unity engine: GridLayoutGroup, a layout of children in cells of one size with spacing between them.
+namespace UnityEngine.UI
+{
+    public class GridLayoutGroup : LayoutGroup
+    {
+        [SerializeField] protected Vector2 m_CellSize = new Vector2(100f, 100f);
+        [SerializeField] protected Vector2 m_Spacing = Vector2.zero;
+
+        public Vector2 cellSize
+        {
+            get { return m_CellSize; }
+            set { m_CellSize = value; }
+        }
+
+        public Vector2 spacing
+        {
+            get { return m_Spacing; }
+            set { m_Spacing = value; }
+        }
+    }
+}
