@@ -95,7 +95,7 @@ public class DealSeller : MonoBehaviour
 		{
 			if( Util.IsPointerOverUIObject() || SellerManagement.isShowingSellerHelp || UIManager.isUIActive || 
 				CameraController.Scrolling ||CameraController.isMoving || CameraController.moveCamera ||
-				MapEngine.Instance.MapMode != MapEngine.MapModeType.SelectTile)
+				MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL)
 			{
 				return;
 			}

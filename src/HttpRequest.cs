@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 using System.Timers;
 using Ionic.Zlib;
-using MobileNativePopups;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Networking;

@@ -83,7 +83,7 @@ public class MallUpgrader : Singleton<MallUpgrader>
 		
 		if( SellerManagement.isShowingSellerHelp ||SellerManagement.isShowingSellerHelp || UIManager.isUIActive || 
 			CameraController.Scrolling ||CameraController.isMoving || CameraController.moveCamera ||
-			MapEngine.Instance.MapMode != MapEngine.MapModeType.SelectTile)
+			MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL)
 		{
 			return;
 		}

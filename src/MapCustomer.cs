@@ -155,7 +155,7 @@ public class MapCustomer : MonoBehaviour
     void OnMouseUpAsButton()
     {
         if (UIManager.isUIActive || IsPointerOverUIObject() || CameraController.Scrolling ||
-            CameraController.isMoving || CameraController.moveCamera || MapEngine.Instance.MapMode != MAP_MODE.BUILD_MODE)
+            CameraController.isMoving || CameraController.moveCamera || MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL)
         {
             return;
         }

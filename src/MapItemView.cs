@@ -990,7 +990,7 @@ public class MapItemView : MonoBehaviour
 
 			return;
 		}
-		if (CameraController.Scrolling || CameraController.moveCamera || CameraController.isMoving || IsPointerOverUIObject() || (CameraController.moveCamera && !CameraController.moveCameraTouchEnabled) || MapEngine.Instance.MapMode != ModeScreen.Normal || MapEngine.Instance.isShowingHelpForToDo() || MapDemandGenerationUnit.isMapDemandHelpActive || MapDemandGenerationUnit.isMikeHelpActive || SellerManagement.isShowingSellerHelp || MallUpgrader.isShowingHelp)
+		if (CameraController.Scrolling || CameraController.moveCamera || CameraController.isMoving || IsPointerOverUIObject() || (CameraController.moveCamera && !CameraController.moveCameraTouchEnabled) || MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL || MapEngine.Instance.isShowingHelpForToDo() || MapDemandGenerationUnit.isMapDemandHelpActive || MapDemandGenerationUnit.isMikeHelpActive || SellerManagement.isShowingSellerHelp || MallUpgrader.isShowingHelp)
 		{
 			if (MallUpgrader.isShowingHelp && MallUpgrader.isShowingHelp)
 			{
@@ -1116,7 +1116,7 @@ public class MapItemView : MonoBehaviour
 
 			if (!CameraController.Scrolling)
 			{
-				if (MapEngine.Instance.MapMode == ModeScreen.Normal)
+				if (MapEngine.Instance.MapMode == MapEngine.MAP_MODE.NORMAL)
 				{
 					if (Singleton<FtueManager>.Instance.isHelpComplete())
 					{

@@ -570,7 +570,7 @@ public class MapTransport : MonoBehaviour
     {
         if (Util.getCurrentSceneName().Equals(SupermallConstants.FRIENDS_SCENE_NAME)) return;
 
-        if (UIManager.isUIActive || CameraController.Scrolling || CameraController.moveCamera || MapEngine.Instance.MapMode != MapEngine.Editmode.VIEW)
+        if (UIManager.isUIActive || CameraController.Scrolling || CameraController.moveCamera || MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL)
             return;
 
         if (mapTransoportDetails.State == TRANSPOPRT_STATE.WAITING_FOR_ORDER)

@@ -134,7 +134,7 @@ public class NameBoardHandler : MonoBehaviour
 	void OnMouseUpAsButton()
 	{
 		// The tap is ignored while any UI, camera motion, tutorial or help flow is active.
-		if (UIManager.isUIActive || CameraController.Scrolling || CameraController.moveCamera || CameraController.isMoving || Util.IsPointerOverUIObject() || (CameraController.moveCamera && !CameraController.moveCameraTouchEnabled) || MapEngine.Instance.MapMode != MapEngine.MapModes.Normal || !Singleton<FtueManager>.Instance.isHelpComplete()
+		if (UIManager.isUIActive || CameraController.Scrolling || CameraController.moveCamera || CameraController.isMoving || Util.IsPointerOverUIObject() || (CameraController.moveCamera && !CameraController.moveCameraTouchEnabled) || MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL || !Singleton<FtueManager>.Instance.isHelpComplete()
 			|| MapEngine.Instance.isShowingHelpForToDo() || MapDemandGenerationUnit.isMapDemandHelpActive || MapDemandGenerationUnit.isMikeHelpActive || SellerManagement.isShowingSellerHelp || MallUpgrader.isShowingHelp || (DavidPopupHandler.isActive && Singleton<FtueManager>.Instance.IsDavidHelpShown))
 		{
 			return;

@@ -29,7 +29,7 @@ public class RewardedVideoAdsUnit : MonoBehaviour
 	{
 		// Taps are ignored while UI is open, the camera is moving or the map is not in Normal
 		// mode.
-		if (UIManager.isUIActive || CameraController.Scrolling || CameraController.isMoving || CameraController.moveCamera || MapEngine.Instance.MapMode != MapEngine.MapModes.Normal)
+		if (UIManager.isUIActive || CameraController.Scrolling || CameraController.isMoving || CameraController.moveCamera || MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL)
 		{
 			return;
 		}

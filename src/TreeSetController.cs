@@ -177,7 +177,7 @@ public class TreeSetController : MonoBehaviour
             return;
         
         if (ShowInputUI.Instance.isActive() || ShowTimeUI.Instance.isActive() || !Singleton<FtueManager>.Instance.isHelpComplete() || CameraController.Scrolling || CameraController.moveCamera || CameraController.isMoving || IsPointerOverUIObject() ||
-               ((CameraController.moveCamera && !CameraController.moveCameraTouchEnabled) || (MapEngine.Instance.MapMode != MapState.NORMAL) || MapEngine.Instance.isShowingHelpForToDo() || MapDemandGenerationUnit.isMapDemandHelpActive || MapDemandGenerationUnit.isMikeHelpActive || SellerManagement.isShowingSellerHelp || MallUpgrader.isShowingHelp ||
+               ((CameraController.moveCamera && !CameraController.moveCameraTouchEnabled) || (MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL) || MapEngine.Instance.isShowingHelpForToDo() || MapDemandGenerationUnit.isMapDemandHelpActive || MapDemandGenerationUnit.isMikeHelpActive || SellerManagement.isShowingSellerHelp || MallUpgrader.isShowingHelp ||
                  (DavidPopupHandler.isActive && Singleton<FtueManager>.Instance.IsDavidHelpShown))) {
             return;
         }
@@ -260,7 +260,7 @@ public class TreeSetController : MonoBehaviour
             return;
         
         if (!Singleton<FtueManager>.Instance.isHelpComplete() || CameraController.Scrolling || CameraController.moveCamera || CameraController.isMoving || IsPointerOverUIObject() ||
-                ((CameraController.moveCamera && !CameraController.moveCameraTouchEnabled) || (MapEngine.Instance.MapMode != MapState.NORMAL) || MapEngine.Instance.isShowingHelpForToDo() || MapDemandGenerationUnit.isMapDemandHelpActive || MapDemandGenerationUnit.isMikeHelpActive || SellerManagement.isShowingSellerHelp || MallUpgrader.isShowingHelp ||
+                ((CameraController.moveCamera && !CameraController.moveCameraTouchEnabled) || (MapEngine.Instance.MapMode != MapEngine.MAP_MODE.NORMAL) || MapEngine.Instance.isShowingHelpForToDo() || MapDemandGenerationUnit.isMapDemandHelpActive || MapDemandGenerationUnit.isMikeHelpActive || SellerManagement.isShowingSellerHelp || MallUpgrader.isShowingHelp ||
                  (DavidPopupHandler.isActive && Singleton<FtueManager>.Instance.IsDavidHelpShown))) {
             return;
         }

@@ -193,16 +193,6 @@ namespace SimpleJSON
             return !(a == b);
         }
 
-        public override bool Equals(object obj)
-        {
-            return ReferenceEquals(this, obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
         /// <summary>
         /// Reads JSON text into nodes; empty text gives null.
         /// </summary>
