@@ -11,7 +11,7 @@ namespace Game.Tests
     /// </summary>
     public abstract class GameTest : IDisposable
     {
-        protected readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        protected readonly string DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         protected Host Host;
 
         protected Host Launch()
