@@ -27,7 +27,7 @@ public class FarmHelpUIHandler : MonoBehaviour {
 	{
 		isanimationOver = true;
 		text.text = SupermallConstants.TAP_TO_CONTINUE;
-		text.color = LoadAllAssets.Instance.greenliter;
+		text.color = LoadAllAssets.Instance.greenLite;
 		text.gameObject.SetActive (true);
 		loadingImage.SetActive (false);
 		textAnimator.SetInteger (SupermallConstants.State, 1);

@@ -227,7 +227,7 @@ public class SocialManager : MonoBehaviour
 			}
 			else if (tt.Type == TaskType.Create_DeCoratve)
 			{
-				ti.setData(LoadAllAssets.GetDecorativeIcon((Decorative_type)tt.itemID), tt.Title, tt.Msg, tt.Type, tt.ItemID, tt.Target);
+				ti.setData(LoadAllAssets.GetDecorativeIcon((Decorative_type)tt.ItemID), tt.Title, tt.Msg, tt.Type, tt.ItemID, tt.Target);
 			}
 			ti.gameObject.SetActive(true);
 			itemsCreated += 1;
@@ -324,7 +324,7 @@ public class SocialManager : MonoBehaviour
 				TodoTask tasks = ToDoHandler.getInstance().Tasks[i];
 				if (tasks.Type == TaskType.Create_Product)
 				{
-					ProductInfo product = Inventory.GetProduct(tasks.itemID);
+					ProductInfo product = Inventory.GetProduct(tasks.ItemID);
 					if (product.OrganicCreated)
 					{
 						temp.Add(tasks);
@@ -382,7 +382,7 @@ public class SocialManager : MonoBehaviour
 					}
 					else if (tt.Type == TaskType.Create_DeCoratve)
 					{
-						ti.setData(LoadAllAssets.GetDecorativeIcon((Decorative_type)tt.itemID), tt.Title, tt.Msg, tt.Type, tt.ItemID, tt.Target);
+						ti.setData(LoadAllAssets.GetDecorativeIcon((Decorative_type)tt.ItemID), tt.Title, tt.Msg, tt.Type, tt.ItemID, tt.Target);
 					}
 					ti.gameObject.SetActive(true);
 					scrollRect.verticalNormalizedPosition = 1;
@@ -415,7 +415,7 @@ public class SocialManager : MonoBehaviour
 					}
 					else if (tt.Type == TaskType.Create_DeCoratve)
 					{
-						ti.setData(LoadAllAssets.GetDecorativeIcon((Decorative_type)tt.itemID), tt.Title, tt.Msg, tt.Type, tt.ItemID, tt.Target);
+						ti.setData(LoadAllAssets.GetDecorativeIcon((Decorative_type)tt.ItemID), tt.Title, tt.Msg, tt.Type, tt.ItemID, tt.Target);
 					}
 					ti.gameObject.SetActive(true);
 					scrollRect.verticalNormalizedPosition = 1;

@@ -37,7 +37,7 @@ public class SpecialDealOneTimeUI : MonoBehaviour {
                 prodcutsUI[i].setData(gemsSprite, SupermallConstants.Gems, (deal.actualDeal.dealItemsToGift[i].countToReward / 2).ToString(), deal.actualDeal.dealItemsToGift[i].countToReward.ToString());
             }
         }
-        totalCoinsRequired.text = Purchaser.Instance.getProdcut(PURCHASE_ID.DEAL_SPECIAL_ONE_TIME).price;
+        totalCoinsRequired.text = Purchaser.Instance.getProdcut(PURCHASE_ID.DEAL_SPECIAL_ONE_TIME).Price;
     }
 
     public void Close()

@@ -167,17 +167,17 @@ public class SurpriseDealUI : MonoBehaviour
                 case Deal_Type.DEAL_SURPRISE_ONE_TIME:
                     titleText.text = SupermallConstants.Surprise_Deal;
                     messegeText.text = SupermallConstants.Get_these_unique_items;
-                    totalCoinsRequired.text = Purchaser.Instance.getProdcut(PURCHASE_ID.DEAL_SURPRISE_ONE_TIME).price;
+                    totalCoinsRequired.text = Purchaser.Instance.getProdcut(PURCHASE_ID.DEAL_SURPRISE_ONE_TIME).Price;
                     break;
                 case Deal_Type.DEAL_SPECIAL_OFFER_1:
                     titleText.text = SupermallConstants.Surprise_Deal;
                     messegeText.text = SupermallConstants.Get_these_unique_items;
-                    totalCoinsRequired.text = Purchaser.Instance.getProdcut(PURCHASE_ID.DEAL_SPECIAL_OFFER_1).price;
+                    totalCoinsRequired.text = Purchaser.Instance.getProdcut(PURCHASE_ID.DEAL_SPECIAL_OFFER_1).Price;
                     break;
                 case Deal_Type.DEAL_SPECIAL_OFFER_2:
                     titleText.text = SupermallConstants.Surprise_Deal;
                     messegeText.text = SupermallConstants.Get_these_unique_items;
-                    totalCoinsRequired.text = Purchaser.Instance.getProdcut(PURCHASE_ID.DEAL_SPECIAL_OFFER_2).price;
+                    totalCoinsRequired.text = Purchaser.Instance.getProdcut(PURCHASE_ID.DEAL_SPECIAL_OFFER_2).Price;
                     break;
             }
         }

@@ -294,11 +294,11 @@ public class ShopScreen : MonoBehaviour
         pack5CoinsText.text = COINS_PACKS[4].ToString();
         pack6CoinsText.text = COINS_PACKS[5].ToString();
 
-        CoinSpecialPackPrice.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COINS_7).price;
-        GemSpecialPackPrice.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_7).price;
+        CoinSpecialPackPrice.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COINS_7).Price;
+        GemSpecialPackPrice.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_7).Price;
 
-        CoinSpecialPackPricesale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COINS_7).price;
-        GemSpecialPackPricesale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_7).price;
+        CoinSpecialPackPricesale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COINS_7).Price;
+        GemSpecialPackPricesale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_7).Price;
 
         CoinTrolleyCurrentText.text = SupermallDesigner.getTrolleyLimit(FtueManager.Instance.TrolyUpgradeIndex).ToString();
         CoinTrolleyUpgradeText.text = SupermallDesigner.getTrolleyLimitNext(FtueManager.Instance.TrolyUpgradeIndex).ToString();
@@ -328,19 +328,19 @@ public class ShopScreen : MonoBehaviour
         GemProduct1Textsale.text = bladesToGiveOn7Pack.ToString();
         GemProduct2Textsale.text = blocksToGiveOn7Pack.ToString();
 
-        pack1PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_1).price;
-        pack2PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_2).price;
-        pack3PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_3).price;
-        pack4PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_4).price;
-        pack5PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_5).price;
-        pack6PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_6).price;
+        pack1PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_1).Price;
+        pack2PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_2).Price;
+        pack3PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_3).Price;
+        pack4PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_4).Price;
+        pack5PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_5).Price;
+        pack6PriceGemsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_6).Price;
 
-        pack1PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_1).price;
-        pack2PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_2).price;
-        pack3PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_3).price;
-        pack4PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_4).price;
-        pack5PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_5).price;
-        pack6PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_6).price;
+        pack1PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_1).Price;
+        pack2PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_2).Price;
+        pack3PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_3).Price;
+        pack4PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_4).Price;
+        pack5PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_5).Price;
+        pack6PriceCoinsText.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_6).Price;
 
         Originalpack1GemsTextSale.text = GEMS_PACKS[0].ToString();
         Originalpack2GemsTextSale.text = GEMS_PACKS[1].ToString();
@@ -370,19 +370,19 @@ public class ShopScreen : MonoBehaviour
         pack5CoinsTextSale.text = (COINS_PACKS[4] + (COINS_PACKS[4] * salePercentage / 100)).ToString();
         pack6CoinsTextSale.text = (COINS_PACKS[5] + (COINS_PACKS[5] * salePercentage / 100)).ToString();
 
-        pack1PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_1).price;
-        pack2PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_2).price;
-        pack3PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_3).price;
-        pack4PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_4).price;
-        pack5PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_5).price;
-        pack6PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_6).price;
+        pack1PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_1).Price;
+        pack2PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_2).Price;
+        pack3PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_3).Price;
+        pack4PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_4).Price;
+        pack5PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_5).Price;
+        pack6PriceGemsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.GEM_6).Price;
 
-        pack1PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_1).price;
-        pack2PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_2).price;
-        pack3PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_3).price;
-        pack4PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_4).price;
-        pack5PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_5).price;
-        pack6PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_6).price;
+        pack1PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_1).Price;
+        pack2PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_2).Price;
+        pack3PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_3).Price;
+        pack4PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_4).Price;
+        pack5PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_5).Price;
+        pack6PriceCoinsTextSale.text = Purchaser.Instance.getProdcut(PURCHASE_ID.COIN_6).Price;
 
         gemsScreen.SetActive(false);
         coinsScreen.SetActive(false);

@@ -29,6 +29,7 @@ namespace Player
             roots.Clear();
             rootActive.Clear();
             placed.Clear();
+            pages.Clear();
             Root("EventSystem", "EventSystem");
             Camera camera = Root("Main Camera", "Camera").GetComponent<Camera>();
             camera.tag = "MainCamera";
@@ -44,10 +45,18 @@ namespace Player
                 case "GameplayGlass":
                     Mall(true);
                     break;
+                case "Map":
+                    Map();
+                    break;
+                case "FriendsMarket":
+                    FriendsMarket();
+                    break;
             }
+            GivePages();
             LinkSingles();
             foreach (GameObject go in roots)
             {
+                Held(go);
                 PlayClips(go);
             }
             for (int i = 0; i < roots.Count; i++)
@@ -90,6 +99,579 @@ namespace Player
             Root("FenvotroLogoHandler", "FenvotroLogoHandler");
         }
 
+        // ---- Map: the farm ----
+
+        // The map is MapInfo.MAP_SIZE tiles square; the scene's fixed buildings stand around its middle (iso
+        // row, column and size in tiles), Mike the supplier first.
+        private static readonly object[] fixedBuildings =
+        {
+            "SUPPLIER", 28, 36, 3, "MARKET", 32, 36, 3, "SUPERMALL", 28, 28, 6, "GLASS_SUPERMALL", 36, 28, 6,
+            "BARN", 24, 32, 3, "LUCKY_WHEEL", 24, 28, 2, "SALE_FACTORY", 36, 36, 3
+        };
+
+        // What a new map starts with: the apple tree and three fields.
+        private static readonly object[] newMapItems =
+        {
+            "APPLE_TREE", 22, 26, "FARM", 26, 22, "FARM", 28, 22, "FARM", 30, 22
+        };
+
+        private static void Map()
+        {
+            Managers();
+            GameInterface();
+            Root("IsoWorld", "IsoWorld");
+            Root("GridMap", "GridMap");
+            Root("PathRequestManagerMap", "PathRequestManagerMap");
+            GameObject loading = Root("LoadingGame", "LoadingGame");
+            GameObject cameraObject = Find("Main Camera");
+            AddComponents(cameraObject, new[] { "CameraController" });
+            Set("CameraController", "loadingGame", loading);
+            cameraObject.transform.position = MapPoint(30, 30, -10f);
+
+            int mapSize = StaticInt("MapInfo", "MAP_SIZE", 60);
+            GameObject tile = Prefab("MapTile", "IsoObject");
+            tile.tag = "Tiles";
+            Root("CreateMap", "CreateMap");
+            Set("CreateMap", "Tile", tile.GetComponent(GameType("IsoTools.IsoObject")));
+            Set("CreateMap", "size", mapSize);
+
+            GameObject engine = Root("MapEngine", "MapEngine");
+            Component mapEngine = engine.GetComponent(GameType("MapEngine"));
+            List<Component> defaults = new List<Component>();
+            for (int i = 0; i < fixedBuildings.Length; i += 4)
+            {
+                string type = (string)fixedBuildings[i];
+                GameObject building = Root(type, "MapItemView", "IsoObject");
+                MapItem(building, type, null, (int)fixedBuildings[i + 3]);
+                IsoAt(building, (int)fixedBuildings[i + 1], (int)fixedBuildings[i + 2]);
+                defaults.Add(building.GetComponent(GameType("MapItemView")));
+            }
+            Set(mapEngine, "DefaultFactory", ArrayOf("MapItemView", defaults));
+            Set(mapEngine, "Factories", ArrayOf("MapEngine+FactoryObj", MapItemPrefabs()));
+            Type defaultItemType = GameType("DefaultItemOnMap");
+            if (defaultItemType != null)
+            {
+                Array items = Array.CreateInstance(defaultItemType, newMapItems.Length / 3);
+                for (int i = 0; i < newMapItems.Length; i += 3)
+                {
+                    object item = Activator.CreateInstance(defaultItemType);
+                    item = SetBoxed(item, "FactoryType", EnumValue("FACTORY_TYPE", (string)newMapItems[i]));
+                    item = SetBoxed(item, "row", newMapItems[i + 1]);
+                    item = SetBoxed(item, "col", newMapItems[i + 2]);
+                    items.SetValue(item, i / 3);
+                }
+                Set(mapEngine, "DefaultItemsOnMap", items);
+            }
+            Set(mapEngine, "effect", PrefabComponent("Effect", "EffectHandler"));
+            Set(mapEngine, "puffEffect", PrefabComponent("PuffEffect", "EffectHandler"));
+            Set(mapEngine, "uiEffect", UIEffect(engine));
+            Set(mapEngine, "barn", Find("BARN"));
+            Set(mapEngine, "luckyWheelObject", Find("LUCKY_WHEEL"));
+
+            MapCharacters();
+            Root("DealSeller", "DealSeller");
+            Root("PetManager", "PetManager");
+            Set("PetManager", "petDog", PrefabComponent("Dog", "PetController"));
+            Set("PetManager", "petCat", PrefabComponent("Cat", "PetController"));
+            Root("BirdsGenerator", "BirdsGenerator");
+            foreach (string kind in new[] { "bird1", "bird2" })
+            {
+                Set("BirdsGenerator", kind, Prefab("Bird", "Bird"));
+            }
+            foreach (string kind in new[] { "butterFly1", "butterFly2" })
+            {
+                Set("BirdsGenerator", kind, Prefab("ButterFly", "ButterFly"));
+            }
+            Root("WaterInputManager", "WaterInputManager");
+            Set("WaterInputManager", "waterEffetObject", Prefab("WaterEffect"));
+            // The trees that cover part of the map until the player clears them (3 by 3 tiles each).
+            GameObject trees = Root("TreeSetVisibilityHandler", "TreeSetVisibilityHandler");
+            int[] treeSets = { 10, 10, 10, 46, 46, 10, 46, 46, 16, 28, 42, 20 };
+            for (int i = 0; i < treeSets.Length; i += 2)
+            {
+                GameObject set = Child(trees, "TreeSet " + i / 2, "TreeSetController", "IsoObject");
+                set.tag = "TreeSet";
+                Set(set.GetComponent(GameType("TreeSetController")), "isoObj", set.GetComponent(GameType("IsoTools.IsoObject")));
+                Set(set.GetComponent(GameType("IsoTools.IsoObject")), "isoSize", new Vector3(3f, 3f, 1f));
+                IsoAt(set, treeSets[i], treeSets[i + 1]);
+                Collider(set, new Vector2(2.4f, 1.2f));
+            }
+            Root("FactoryGridMap", "FactoryGridMap");
+            Root("MallUpgrader", "MallUpgrader");
+            Root("ShowInputUI", "ShowInputUI");
+            Set("ShowInputUI", "Seeds", PrefabComponent("Seeds", "Seeds"));
+            Set("ShowInputUI", "CutCrops", PrefabComponent("CutCrops", "CutCrops"));
+            Set("ShowInputUI", "cuttingUIEffect", PrefabComponent("CuttingEffect", "CutCrops"));
+            Root("ShowTimeUI", "ShowTimeUI");
+            Root("ProductInputDetails", "ProductInputDetails");
+            Root("SaleUIManager", "SaleUIManager");
+            foreach (string sale in new[] { "Discount", "Sale", "WeekendSale" })
+            {
+                Set("SaleUIManager", sale, Hidden(sale, "SaleUi"));
+            }
+            Root("CharactorHelpUIHandler", "CharactorHelpUIHandler");
+            Root("NameBoardHandler", "NameBoardHandler");
+            Hidden("CustomerPopup", "CustomerPopup");
+
+            Page("PLANT_FACTORY", "PlantFactoryUI", "PlantFactoryUI");
+            Page("ITEM_PRODUCTION", "FactoryProductionViewScreen", "FactoryProductionViewScreen");
+            Page("BARN", "BarnUI", "BarnUI");
+            Set("BarnUI", "trashUI", Hidden("TrashUI", "TrashUI"));
+            Set("BarnUI", "BarnProduct", PrefabComponent("BarnProduct", "BarnProductUI"));
+            Page("SELLER_SHOP", "SellerShopUI", "SellerShopUI");
+            Page("MARKETPLACE", "MarketUI", "MarketUI");
+            Set("MarketUI", "MarketSeller", PrefabComponent("MarketSeller", "MarketSellerUI"));
+            Page("SocialUi", "SocialManager", "SocialManager");
+            Page("DemandPopup", "DemandPopUp", "DemandPopUp");
+            Page("SARA_POPUP", "SaraPopupHandler", "SaraPopupHandler");
+            Page("MIKE_POPUP", "MikePopupHandler", "MikePopupHandler");
+            Page("SupriseDeals", "SurpriseDealUI", "SurpriseDealUI");
+            Page("SupriseDealsOneTime", "SurpriseDealOneTimeUI", "SurpriseDealUI");
+            Page("SpecialDealsOneTime", "SpecialDealOneTimeUI", "SpecialDealOneTimeUI");
+            Page("SellerHelp", "SellerHelpUI", "SellerHelpUI");
+            Page("MallUpGradePopup", "MalllUpgradePopupHandler", "MalllUpgradePopupHandler");
+            Page("LuckkyWheelUI", "SpinWheelUIHandler", "SpinWheelUIHandler");
+            Set("SpinWheelUIHandler", "spinWheel", Child(Find("SpinWheelUIHandler"), "SpinWheelHandler", "SpinWheelHandler").GetComponent(GameType("SpinWheelHandler")));
+            Page("RoadsideShopUI", "RoadsideShopUi", "RoadsideShopUi");
+            Page("StorageUI", "StroageUI", "StroageUI");
+            Page("LanguageSelect", "LanguageSelectionHandler", "LanguageSelectionHandler");
+            Page("settings", "SettingsHandler", "SettingsHandler");
+            Page("Advertisements", "AdvertisementManager", "AdvertisementManager");
+            Page("DAVID_POPUP", "DavidPopupHandler", "DavidPopupHandler");
+        }
+
+        // The map's roads: a graph per PATH_ID, each a two-way chain from where its walkers come in (111) by the
+        // thinking spots (333, 444) and the stall (555), where the truck stops (888), to where they leave (666);
+        // and the map's customers, cart and truck that walk them.
+        private static void MapCharacters()
+        {
+            GameObject paths = Root("PathManager", "PathManager");
+            Type dataType = GameType("PathManager+PATH_DATA");
+            Type idType = GameType("PATH_ID");
+            if (dataType == null || idType == null)
+            {
+                return;
+            }
+            IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(dataType));
+            int[] ids = { 111, 333, 444, 555, 888, 666 };
+            int road = 0;
+            foreach (object id in System.Enum.GetValues(idType))
+            {
+                if ((int)id < 0)
+                {
+                    continue;
+                }
+                GameObject graphObject = Child(paths, id.ToString(), "Graphs");
+                Component graph = graphObject.GetComponent(GameType("Graphs"));
+                IList nodes = (IList)Field(graph, "nodes");
+                Component previous = null;
+                for (int i = 0; i < ids.Length; i++)
+                {
+                    GameObject nodeObject = Child(graphObject, "Node " + ids[i], "Node");
+                    nodeObject.transform.position = MapPoint(20 + i * 3, 40 + road * 2, 0f);
+                    Component node = nodeObject.GetComponent(GameType("Node"));
+                    Set(node, "id", ids[i]);
+                    if (previous != null)
+                    {
+                        ((IList)Field(node, "twoWayNodes")).Add(previous);
+                    }
+                    if (nodes != null)
+                    {
+                        nodes.Add(node);
+                    }
+                    previous = node;
+                }
+                object data = Activator.CreateInstance(dataType);
+                data = SetBoxed(data, "id", id);
+                data = SetBoxed(data, "graph", graph);
+                list.Add(data);
+                road++;
+            }
+            Set("PathManager", "path", list);
+
+            Root("MapDemandGenerationUnit", "MapDemandGenerationUnit");
+            GameObject customer = Prefab("MapCustomer", "MapCustomer");
+            customer.tag = "MapCustomer";
+            Collider(customer, new Vector2(0.5f, 1f));
+            foreach (string kind in new[] { "grandMaPrefeb", "grandPaPrefeb", "girlPrefeb", "boyPrefeb", "kidPrefeb", "boyNewPrefeb", "girlNewPrefeb", "kidNewPrefeb" })
+            {
+                Set("MapDemandGenerationUnit", kind, customer);
+            }
+            GameObject cart = Prefab("Cart", "MapTransport");
+            GameObject truck = Prefab("Truck", "MapTransport");
+            foreach (GameObject transport in new[] { cart, truck })
+            {
+                transport.tag = "Transport";
+                Collider(transport, new Vector2(1f, 0.5f));
+            }
+            Set("MapDemandGenerationUnit", "cartObj", cart);
+            Set("MapDemandGenerationUnit", "truckObj", truck);
+            GameObject start = Child(Find("MapDemandGenerationUnit"), "firstCustomerStartPotion");
+            start.transform.position = MapPoint(20, 40, 0f);
+            Set("MapDemandGenerationUnit", "firstCustomerStartPotion", start.transform);
+        }
+
+        // A map item's view: its iso object of size by size tiles, its tag and page by its type, the parts its
+        // type's code drives (the field's soil, the tree's animators, the animals, the factory's animators, the
+        // counters of Mike, Sam and the roadside shop) and a collider for taps.
+        private static void MapItem(GameObject go, string type, string decorative, int size)
+        {
+            Component view = go.GetComponent(GameType("MapItemView"));
+            Component iso = go.GetComponent(GameType("IsoTools.IsoObject"));
+            if (view == null || iso == null)
+            {
+                return;
+            }
+            Set(view, "isoObject", iso);
+            Set(iso, "isoSize", new Vector3(size, size, 1f));
+            Set(view, "FactoryType", EnumValue("FACTORY_TYPE", type));
+            if (decorative != null)
+            {
+                Set(view, "decorative_type", EnumValue("Decorative_type", decorative));
+            }
+            string tag = "Factory";
+            string page = "NONE";
+            switch (type)
+            {
+                case "APPLE_TREE": tag = "AppleTree"; break;
+                case "FARM": tag = "Farm"; break;
+                case "COWSHED": tag = "CowShed"; break;
+                case "HENCOOP": tag = "HenCoop"; break;
+                case "MARKET": tag = "Market"; page = "MARKETPLACE"; break;
+                case "SUPPLIER": tag = "Supplier"; page = "DemandPopup"; break;
+                case "DECORATIVE": tag = "Decorative"; break;
+                case "LUCKY_WHEEL": tag = "LuckyWheel"; page = "LuckkyWheelUI"; break;
+                case "ROAD_SODE_SHOP":
+                case "SALE_FACTORY": tag = "RoadSideShop"; page = "RoadsideShopUI"; break;
+                case "SUPERMALL": tag = "SuperMarket"; page = "SUPER_MALL"; break;
+                case "GLASS_SUPERMALL": tag = "GlassSupermall"; page = "GLASS_SUPER_MALL"; break;
+                case "BARN": tag = "Barn"; page = "BARN"; break;
+                case "DOG_HOUSE": tag = "Dog_HOuse"; break;
+                case "CAT_HOUSE": tag = "Cat_HOuse"; break;
+                default: page = "ITEM_PRODUCTION"; break;
+            }
+            go.tag = tag;
+            Set(view, "PageID", EnumValue("UI_PAGES_ID", page));
+            Collider(go, new Vector2(size * 0.79f, size * 0.4f));
+            GameObject layer = Child(go, "Layer", "FactoryLayer");
+            Set(view, "Layer", layer.GetComponent(GameType("FactoryLayer")));
+            Set(layer.GetComponent(GameType("FactoryLayer")), "sprites", new[] { Child(layer, "sprite", "SpriteRenderer").GetComponent<SpriteRenderer>() });
+            if (type == "SUPERMALL")
+            {
+                // The supermarket's look (repaired or not) is its first child's animator.
+                Child(go, "Look", "Animator").transform.SetSiblingIndex(0);
+            }
+            switch (type)
+            {
+                case "APPLE_TREE":
+                    GameObject tree = Child(go, "AppleTree", "AppleTreeController");
+                    Set(view, "AppleTreeAnimation", tree.GetComponent(GameType("AppleTreeController")));
+                    SizedArrays(tree.GetComponent(GameType("AppleTreeController")), "Anim", 1);
+                    break;
+                case "FARM":
+                    GameObject field = Child(go, "Field", "FarmController");
+                    Component farm = field.GetComponent(GameType("FarmController"));
+                    Set(view, "Farm", farm);
+                    Set(farm, "parent", Child(field, "Plant").transform);
+                    break;
+                case "COWSHED":
+                case "HENCOOP":
+                    GameObject[] animals = new GameObject[type == "COWSHED" ? 2 : 3];
+                    for (int i = 0; i < animals.Length; i++)
+                    {
+                        animals[i] = Child(go, "Animal" + i, "AnimalController");
+                        Component animal = animals[i].GetComponent(GameType("AnimalController"));
+                        Set(animal, "id", i);
+                        Set(animal, "mapItemView", view);
+                        Set(animal, "AnimPostions", new Vector3[3]);
+                    }
+                    Set(view, "animalControllers", animals);
+                    break;
+                case "DECORATIVE":
+                case "MARKET":
+                case "SUPPLIER":
+                case "BARN":
+                case "DOG_HOUSE":
+                case "CAT_HOUSE":
+                case "SALE_FACTORY":
+                    break;
+                default:
+                    GameObject animation = Child(go, "FactoryAnimation", "FactoryAnimationController");
+                    Set(view, "FactoryAnimation", animation.GetComponent(GameType("FactoryAnimationController")));
+                    SizedArrays(animation.GetComponent(GameType("FactoryAnimationController")), "Anim", 1);
+                    break;
+            }
+        }
+
+        // The prefab of each item the map makes: every building type, and the decorations by their kind.
+        private static List<Component> MapItemPrefabs()
+        {
+            List<Component> prefabs = new List<Component>();
+            Type factoryObj = GameType("MapEngine+FactoryObj");
+            if (factoryObj == null)
+            {
+                return prefabs;
+            }
+            string[] buildings = { "APPLE_TREE", "FARM", "COWSHED", "BAKERY", "HENCOOP", "DAIRY", "MARKET", "TEXTILE", "TAILOR", "SNACK", "ICECREAM", "PASTRY", "DOG_HOUSE", "CAT_HOUSE", "SALE_FACTORY", "FLOWER_FACTORY", "PRODUCT_ORDERING_FACTORY" };
+            foreach (string type in buildings)
+            {
+                int size = type == "FARM" || type == "APPLE_TREE" || type == "DOG_HOUSE" || type == "CAT_HOUSE" ? 2 : 3;
+                prefabs.Add(MapItemPrefab(type, null, size));
+            }
+            foreach (object decorative in System.Enum.GetValues(GameType("Decorative_type")))
+            {
+                if ((int)decorative >= 0)
+                {
+                    prefabs.Add(MapItemPrefab("DECORATIVE", decorative.ToString(), 1));
+                }
+            }
+            return prefabs;
+        }
+
+        private static Component MapItemPrefab(string type, string decorative, int size)
+        {
+            GameObject prefab = Prefab(decorative ?? type, "MapItemView", "IsoObject", "MapEngine+FactoryObj");
+            Component factoryObj = prefab.GetComponent(GameType("MapEngine+FactoryObj"));
+            if (prefab.transform.Find("Layer") == null)
+            {
+                MapItem(prefab, type, decorative, size);
+                Set(factoryObj, "type", EnumValue("FACTORY_TYPE", type));
+                Set(factoryObj, "decorativeType", EnumValue("Decorative_type", decorative ?? "NONE"));
+                Held(prefab);
+            }
+            return factoryObj;
+        }
+
+        private static Component UIEffect(GameObject parent)
+        {
+            // The effect is copied next to this one, on the screen's canvas.
+            GameObject holder = Child(parent, "UIEffects");
+            GameObject effect = Child(holder, "UIEffect", "UIEffectHandler");
+            effect.SetActive(false);
+            return effect.GetComponent(GameType("UIEffectHandler"));
+        }
+
+        // The point of an iso map tile in the world.
+        private static Vector3 MapPoint(float x, float y, float z)
+        {
+            return new Vector3((x - y) * 1.58f / 2f, (x + y) * 0.79f / 2f, z);
+        }
+
+        // Puts an iso object on the map's tile (row, col), as its iso position places it in the world.
+        private static void IsoAt(GameObject go, int row, int col)
+        {
+            Component iso = go.GetComponent(GameType("IsoTools.IsoObject"));
+            Set(iso, "isoPosition", new Vector3(row, col, 0f));
+            Vector3 point = MapPoint(row, col, 0f);
+            go.transform.position = new Vector3(point.x, point.y, go.transform.position.z);
+        }
+
+        // ---- FriendsMarket: a friend's farm ----
+
+        private static void FriendsMarket()
+        {
+            Managers();
+            GameInterface();
+            Root("IsoWorld", "IsoWorld");
+            Root("GridMap", "GridMap");
+            Root("PathRequestManagerMap", "PathRequestManagerMap");
+            GameObject cameraObject = Find("Main Camera");
+            AddComponents(cameraObject, new[] { "FriendsCameraController" });
+            cameraObject.transform.position = MapPoint(30, 30, -10f);
+
+            GameObject engine = Root("FriendsMapEngine", "FriendsMapEngine");
+            Component friendsEngine = engine.GetComponent(GameType("FriendsMapEngine"));
+            List<Component> defaults = new List<Component>();
+            for (int i = 0; i < fixedBuildings.Length; i += 4)
+            {
+                string type = (string)fixedBuildings[i];
+                GameObject building = Root(type, "MapItemView", "IsoObject");
+                MapItem(building, type, null, (int)fixedBuildings[i + 3]);
+                IsoAt(building, (int)fixedBuildings[i + 1], (int)fixedBuildings[i + 2]);
+                defaults.Add(building.GetComponent(GameType("MapItemView")));
+            }
+            Set(friendsEngine, "DefaultFactory", ArrayOf("MapItemView", defaults));
+            Set(friendsEngine, "Factories", ArrayOf("MapEngine+FactoryObj", MapItemPrefabs()));
+            Set(friendsEngine, "uiEffect", UIEffect(engine));
+            Set(friendsEngine, "supermallAnimator", Find("SUPERMALL").transform.Find("Look").GetComponent<Animator>());
+            MapCharacters();
+            foreach (string field in new[] { "grandMaPrefeb", "grandPaPrefeb", "girlPrefeb", "boyPrefeb", "kidPrefeb", "boyNewPrefeb", "girlNewPrefeb", "kidNewPrefeb", "cartObj", "truckObj" })
+            {
+                Set(friendsEngine, field, Field(Get("MapDemandGenerationUnit"), field));
+            }
+            // The friend's map has no demand unit of its own: FriendsMapEngine walks its customers.
+            rootActive[roots.IndexOf(Find("MapDemandGenerationUnit"))] = false;
+            Root("BirdsGenerator", "BirdsGenerator");
+            foreach (string kind in new[] { "bird1", "bird2" })
+            {
+                Set("BirdsGenerator", kind, Prefab("Bird", "Bird"));
+            }
+            foreach (string kind in new[] { "butterFly1", "butterFly2" })
+            {
+                Set("BirdsGenerator", kind, Prefab("ButterFly", "ButterFly"));
+            }
+            Root("ShowInputUI", "ShowInputUI");
+            Root("ShowTimeUI", "ShowTimeUI");
+            foreach (string hud in new[] { "FriendsCoinHud", "FriendsGemHud", "FriendsHudXp" })
+            {
+                Root(hud, hud);
+            }
+            Root("FriendsUIhandler", "FriendsUIhandler");
+            Page("BARN", "BarnUI", "BarnUI");
+            Set("BarnUI", "trashUI", Hidden("TrashUI", "TrashUI"));
+            Set("BarnUI", "BarnProduct", PrefabComponent("BarnProduct", "BarnProductUI"));
+            Page("RoadsideShopUI", "RoadsideShopUi", "RoadsideShopUi");
+            Page("SELLER_SHOP", "SellerShopUI", "SellerShopUI");
+        }
+
+        // ---- the interface of the game's scenes (map, mall, friend's map) ----
+
+        // UIManager with the pages every game scene opens, the HUD, and the managers behind them.
+        private static void GameInterface()
+        {
+            Root("GameEngine", "GameEngine");
+            GameObject ui = Root("UIManager", "UIManager");
+            Set("UIManager", "LevelUpPopUp", Hidden("LevelUp", "LevelUp"));
+            foreach (string item in new[] { "CusotomerUnlocked", "Shelfunlocked", "FactoryUnlockItem", "FenceUnlokced", "otherUnlockItem" })
+            {
+                Set("LevelUp", item, Prefab("LevelUpItem", "ItemUnlockedDetails"));
+            }
+            Set("UIManager", "adsPopUp", Hidden("AdsPopUp", "AdsPopUPHandler"));
+            Root("FtueManager", "FtueManager");
+            Set("FtueManager", "IngameArrow", Prefab("HelpArrow", "HelpArrow"));
+            Set("FtueManager", "butterFliesObject", Prefab("ButterFlies", "ButterFlyAnimController"));
+            GameObject feed = Blank(Find("FtueManager"), "FarmFeedHelpUI", false);
+            feed.AddComponent(GameType("FarmHelpUIHandler"));
+            Set("FtueManager", "FarmFeedHelpUI", feed);
+            Child(feed, "text", "Text");
+            Child(Blank(Find("FtueManager"), "HintObject", false), "text", "Text");
+            Set("FtueManager", "HintObject", Find("FtueManager").transform.Find("HintObject").gameObject);
+            Root("GiftManager", "GiftManager");
+            Gifts();
+            Root("Purchaser", "Purchaser");
+            Catalogue();
+            Root("ToastManager", "ToastManager");
+            Set("ToastManager", "toast", PrefabComponent("Toast", "ToastHandler"));
+            Root("TextManager", "TextManager");
+            Set("TextManager", "textObject", Prefab("FloatingText", "TextController"));
+            Root("TickManager", "TickManager");
+            Set("TickManager", "tick", Prefab("Tick", "Ticker"));
+            Root("HudEffect", "HudEffect");
+            GameObject hudEffect = Prefab("HudEffectItem");
+            if (hudEffect.transform.childCount == 0)
+            {
+                Child(hudEffect, "icon", "Image");
+                Child(hudEffect, "value", "Text");
+            }
+            Set("HudEffect", "HudEffectObj", hudEffect.transform);
+            foreach (string hud in new[] { "UpdateCoins", "UpdateGems", "UpdateXP", "UpdateBarn" })
+            {
+                Root(hud, hud);
+            }
+            Root("DummyLoading", "DummyLoading");
+            Root("LocalNotificationManager", "LocalNotificationManager");
+            Root("FacebookManager", "FacebookManager");
+            Root("GooglePlaySericesHandler", "GooglePlaySericesHandler");
+            Page("POP_UP", "PopUp", "PopUp");
+            Page("MISSING_RESOURCE", "NotEnoughResourceHandler", "NotEnoughResourceHandler");
+            Set("NotEnoughResourceHandler", "notEnoughItem", Prefab("NotEnoughItem", "NotEnoughItem"));
+            Page("SHOP_SCREEN", "ShopScreen", "ShopScreen");
+            Page("SAVE_SHOP_SCREEN", "SaveShopScreen", "SaveShopScreen");
+            Page("ConnectionErrorPopup", "ConnectionErrorPopup", "ConnectionErrorPopup");
+            Page("RewardedAdPopUP", "RewardedVideoAdHandler", "RewardedVideoAdHandler");
+            Page("DailyRewards", "DayRewardsUiHandler", "DayRewardsUiHandler");
+            Page("SAM_POPUP", "SamPopupHandler", "SamPopupHandler");
+        }
+
+        // GiftManager's data: the level-up gift (XpLevel -1 is every level's) and the level each booster opens at.
+        private static void Gifts()
+        {
+            Type giftType = GameType("GIFT");
+            Type actualType = GameType("ACTUAL_GIFT");
+            Type unlockType = GameType("BOOSTER_UNLOCKED");
+            if (giftType == null || actualType == null || unlockType == null || Get("GiftManager") == null)
+            {
+                return;
+            }
+            IList gifts = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(actualType));
+            object gems = Activator.CreateInstance(actualType);
+            gems = SetBoxed(gems, "giftType", EnumValue("ITEM_UNLOCK_TYPE", "ITEM_TYPE_GIFT_GEMS"));
+            gems = SetBoxed(gems, "giftAmount", 2);
+            gifts.Add(gems);
+            object coins = Activator.CreateInstance(actualType);
+            coins = SetBoxed(coins, "giftType", EnumValue("ITEM_UNLOCK_TYPE", "ITEM_TYPE_GIFT_COINS"));
+            coins = SetBoxed(coins, "giftAmount", 100);
+            gifts.Add(coins);
+            object gift = Activator.CreateInstance(giftType);
+            gift = SetBoxed(gift, "XpLevel", -1);
+            gift = SetBoxed(gift, "gifts", gifts);
+            IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(giftType));
+            list.Add(gift);
+            Set("GiftManager", "listOfGift", list);
+            IList unlocks = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(unlockType));
+            int level = 3;
+            foreach (object type in System.Enum.GetValues(GameType("POWERUP_TYPE")))
+            {
+                if ((int)type < 0)
+                {
+                    continue;
+                }
+                object unlock = Activator.CreateInstance(unlockType);
+                unlock = SetBoxed(unlock, "XpLevel", level++);
+                unlock = SetBoxed(unlock, "type", type);
+                unlocks.Add(unlock);
+            }
+            Set("GiftManager", "boosterUnlock", unlocks);
+        }
+
+        // Purchaser's catalogue: a store product for every PURCHASE_ID.
+        private static void Catalogue()
+        {
+            Type productType = GameType("PRODUCT");
+            Type idType = GameType("PURCHASE_ID");
+            if (productType == null || idType == null || Get("Purchaser") == null)
+            {
+                return;
+            }
+            IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(productType));
+            foreach (object id in System.Enum.GetValues(idType))
+            {
+                if ((int)id < 0)
+                {
+                    continue;
+                }
+                object product = Activator.CreateInstance(productType);
+                product = SetBoxed(product, "purchaseID", id);
+                product = SetBoxed(product, "purchaseKey", "com.supermarket.farm." + id.ToString().ToLowerInvariant());
+                list.Add(product);
+            }
+            Set("Purchaser", "prodcuts", list);
+        }
+
+        // A page of the scene (a UI_PAGES_ID): held inactive until UIManager shows it.
+        private static GameObject Page(string pageId, string name, params string[] componentNames)
+        {
+            GameObject page = Hidden(name, componentNames);
+            pages[pageId] = page;
+            return page;
+        }
+
+        // UIManager's pages, at the index of their UI_PAGES_ID.
+        private static void GivePages()
+        {
+            Type idType = GameType("UI_PAGES_ID");
+            if (idType == null || Get("UIManager") == null)
+            {
+                return;
+            }
+            GameObject[] all = new GameObject[System.Enum.GetValues(idType).Length];
+            foreach (KeyValuePair<string, GameObject> page in pages)
+            {
+                all[(int)System.Enum.Parse(idType, page.Key)] = page.Value;
+            }
+            Set("UIManager", "pages", all);
+        }
+
         // ---- Gameplay and GameplayGlass: the supermarket ----
 
         // The mall's floor is a walkable grid of tiles, 17 by 16, holding every spot of SupermallConstants.NODE_IDS
@@ -108,24 +690,27 @@ namespace Player
         };
 
         private static Component grid;
+        private static readonly Dictionary<string, GameObject> pages = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Component> tiles = new Dictionary<string, Component>();
 
         private static void Mall(bool glass)
         {
             Managers();
-            Root("GameEngine", "GameEngine");
+            GameInterface();
             GameObject gridObject = Root("Grid", "Grid");
             grid = gridObject.GetComponent(GameType("Grid"));
             MallTiles(gridObject, glass);
             Root("PathRequestManager", "PathRequestManager");
             Root("LoadinShutter", "LoadinShutter");
-            Root("TextManager", "TextManager");
-            Root("TickManager", "TickManager");
             Root("CustomerGenerationDetails", "CustomerGenerationDetails");
             CustomerAttributes();
 
             GameObject engine = Root("SupermallEngine", "SupermallEngine");
             Component supermall = engine.GetComponent(GameType("SupermallEngine"));
+            // The mall itself: its look (by renovation) is its first child's animator.
+            GameObject building = Root("SuperMarket");
+            building.tag = "SuperMarket";
+            Set(supermall, "supermallAnimator", Child(building, "Look", "Animator").GetComponent<Animator>());
             int[,] shelvesAt = glass ? glassShelfTiles : shelfTiles;
             Array shelves = Array.CreateInstance(GameType("ShelfView") ?? typeof(Component), shelvesAt.GetLength(0));
             for (int i = 0; i < shelvesAt.GetLength(0); i++)
@@ -146,6 +731,11 @@ namespace Player
             Set(supermall, "escalatorOut", Blank(engine, "escalatorOut", false));
             GameObject customer = Prefab("Customer", "CustomerController", "CustomerSpriteSorting");
             customer.tag = "Customer";
+            Component customerController = customer.GetComponent(GameType("CustomerController"));
+            if (customerController != null && ((Array)Field(customerController, "customerAnimators")).Length == 0)
+            {
+                SizedArrays(customerController, "customerAnimators", 2);
+            }
             Collider(customer, new Vector2(0.5f, 1f));
             foreach (string kind in new[] { "girl", "grandma", "grandpa", "kid", "guy", "vip", "newGuy", "newGirl", "newKid" })
             {
@@ -197,7 +787,28 @@ namespace Player
             {
                 At(Root("LiftSystem", "LiftSystem"), 13, 12);
             }
+            Root("HoleInImage", "HoleInImage");
+            Root("IngGameCameraController", "IngGameCameraController");
             Root("UiTest", "UiTest");
+            Page("SHELF", "ShelfViewUI", "ShelfViewUI");
+            Set("ShelfViewUI", "ShelfProduct", PrefabComponent("ShelfProduct", "ShelfViewProductsUI"));
+            GameObject finish = Page("GAME_FINISH", "GameOverScreen", "GameOverScreen");
+            GameObject stars = Child(finish, "starContainer");
+            Set("GameOverScreen", "starContainer", stars);
+            for (int i = 0; i < 3; i++)
+            {
+                Child(stars, "star" + i, "StarHandler");
+            }
+            Set("GameOverScreen", "productSoldPrefeb", Prefab("ProductSold", "ProductSold"));
+            Set("GameOverScreen", "perfectionRewardPopup", Hidden("PerfectionRewardPopup", "PerfectionRewardPopup"));
+            Set("GameOverScreen", "Organic_POpup", Hidden("OrganicPopup", "OrganicPopup"));
+            Set("OrganicPopup", "productSoldPrefeb", Prefab("ProductSold", "ProductSold"));
+            Set("GameOverScreen", "more", Hidden("Summary", "Summary"));
+            Set("Summary", "productSoldPrefeb", Prefab("ProductSold", "ProductSold"));
+            Page("Objctive_PopUp", "ObjectiveContainer", "ObjectiveContainer", "ObjectiveAnimationListner");
+            Page("Pause", "PauseMenuHandler", "PauseMenuHandler");
+            Page("HireMeCashierUI", "HIremePopupHandler", "HIremePopupHandler");
+            Page("SELLER_SHOP", "SellerShopUI", "SellerShopUI");
         }
 
         // The tiles under the grid: every cell walkable but the shelves' (and, in the glass mall, the wall between
@@ -410,6 +1021,7 @@ namespace Player
         {
             Once("HttpRequestHandler", "HttpRequestHandler");
             Once("CustomAnalytics", "CustomAnalytics");
+            Root("LoadAllAssets", "LoadAllAssets");
             GameObject localise = Root("Localise", "Localise");
             Set("Localise", "EnglishFont", Resources.Load<Font>("Fonts/EnglishFont"));
             Set("Localise", "hindiFont", Resources.Load<Font>("Fonts/HindiFont"));
@@ -565,6 +1177,8 @@ namespace Player
                     prefab.AddComponent(type);
                 }
             }
+            LinkWithin(prefab);
+            Held(prefab);
             PlayClips(prefab);
             return prefab;
         }
@@ -686,6 +1300,75 @@ namespace Player
             return box;
         }
 
+        private static int StaticInt(string typeName, string field, int otherwise)
+        {
+            Type type = GameType(typeName);
+            FieldInfo f = type == null ? null : type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            return f == null ? otherwise : Convert.ToInt32(f.GetValue(null));
+        }
+
+        // An array of a game type from the components given.
+        private static object ArrayOf(string typeName, List<Component> items)
+        {
+            Type type = GameType(typeName);
+            if (type == null)
+            {
+                return null;
+            }
+            Array array = Array.CreateInstance(type, items.Count);
+            for (int i = 0; i < items.Count; i++)
+            {
+                array.SetValue(items[i], i);
+            }
+            return array;
+        }
+
+        // The references whose parent the code shows, hides or reads (a count's badge, a button's frame, the
+        // animator of Mike's cowboy): each blank the engine gave such a field gets a parent of its own.
+        private static readonly string[] heldFields =
+        {
+            "AchivementUI.gemReward", "CustomerController.msgBox", "DemandPopUp.cartButton", "DemandPopUp.messegeText",
+            "DemandPopUp.truckButton", "DemandPopUp.truckBuyText", "GameOverScreen.mapCount", "InputIconDetails.Count",
+            "MapCustomer.productIcon", "MapEngine.factoryCountText", "MapItemView.countUi", "MapItemView.cowBoyObject+Animator",
+            "RoadSideShopUi.info", "RoadSideShopUi.price", "SamPopupHandler.marketCountUI", "SellerShipmentPackagesUI.profitText",
+            "StoreCapacityBarControl.marketCountUI", "SurpriseDealUI.xpText", "UiTest.marketCountUI", "XPEffect.text",
+            "powerUP.ProgressBar", "HelpArrow.tapToContine"
+        };
+
+        private static void Held(GameObject go)
+        {
+            foreach (string entry in heldFields)
+            {
+                string[] parts = entry.Split('.', '+');
+                Type type = GameType(parts[0]);
+                Component c = type == null ? null : go.GetComponent(type);
+                if (c == null)
+                {
+                    continue;
+                }
+                object value = Field(c, parts[1]);
+                Transform blank = value is GameObject ? ((GameObject)value).transform : value is Component ? ((Component)value).transform : null;
+                if (blank == null || blank.parent != go.transform)
+                {
+                    continue;
+                }
+                GameObject holder = Child(go, parts[1] + "Holder");
+                if (parts.Length > 2)
+                {
+                    holder.AddComponent(GameType(parts[2]));
+                }
+                blank.SetParent(holder.transform, false);
+            }
+            for (int i = 0; i < go.transform.childCount; i++)
+            {
+                GameObject child = go.transform.GetChild(i).gameObject;
+                if (!child.name.EndsWith("Holder"))
+                {
+                    Held(child);
+                }
+            }
+        }
+
         // The scene's first component of that type.
         private static Component Get(string componentName)
         {
@@ -770,7 +1453,7 @@ namespace Player
 
         private static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0)
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
             {
                 return false;
             }
@@ -820,6 +1503,44 @@ namespace Player
             }
         }
 
+        // A prefab's own references: each empty field of a game component type gets the prefab's one component of
+        // that type.
+        private static void LinkWithin(GameObject prefab)
+        {
+            MonoBehaviour[] all = prefab.GetComponentsInChildren<MonoBehaviour>(true);
+            foreach (MonoBehaviour c in all)
+            {
+                for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(AllFields))
+                    {
+                        if (!IsSerialized(f) || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.Assembly == typeof(Component).Assembly)
+                        {
+                            continue;
+                        }
+                        if (f.GetValue(c) as UnityEngine.Object != null)
+                        {
+                            continue;
+                        }
+                        Component single = null;
+                        int count = 0;
+                        foreach (MonoBehaviour other in all)
+                        {
+                            if (f.FieldType.IsInstanceOfType(other))
+                            {
+                                single = other;
+                                count++;
+                            }
+                        }
+                        if (count == 1)
+                        {
+                            f.SetValue(c, single);
+                        }
+                    }
+                }
+            }
+        }
+
         // ---- animation events ----
 
         // The clips whose events the game relies on. Each row: the component whose object holds the animator (the
@@ -845,6 +1566,10 @@ namespace Player
             new ClipEvent("StarHandler", "starHandler", "Recieved", 1, 0.5f, "addSubXp"),
             // The lucky wheel's prize, shown, is awarded at the end of its clip.
             new ClipEvent("GiftItemUI", null, null, 0, 1.5f, "animOver"),
+            // An XP label floats up, then hands its XP to the HUD and goes back to the pool.
+            new ClipEvent("XPEffect", null, null, 0, 1f, "DestroyEffect"),
+            // The tutorial's hint over a field takes taps once its clip is over.
+            new ClipEvent("FarmHelpUIHandler", null, null, 0, 1f, "animationOver"),
             // One-shot effects remove themselves at their end.
             new ClipEvent("UIEffectHandler", "animator", null, 0, 1f, "effectComletedDestroyTheobject"),
         };
