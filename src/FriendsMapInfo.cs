@@ -109,7 +109,7 @@ public class FriendsMapInfo
 
     /// <summary>
     /// The friend's save game, as Game.GameData writes it: "xp", "inv" (Inventory.getJsonData),
-    /// "map" (MapInfo.getJson), "market" (Market.getJson) and "ftue" (FtueManager's fields by name).
+    /// "map" (MapInfo.getJson), "market" (Market.getJson) and "ftue" (FtueManager.getJosn).
     /// </summary>
     public void setJson(JSONNode root)
     {
@@ -117,7 +117,7 @@ public class FriendsMapInfo
         currentXp = xp["xp"] != null ? xp["xp"].AsInt : 1;
         currentsubXp = xp["subXp"].AsFloat;
 
-        friendsSupermallUPgradeIndex = root["ftue"]["superMallIndex"].AsInt;
+        friendsSupermallUPgradeIndex = root["ftue"]["smI"].AsInt;
 
         sellerPackageStates.Clear();
         JSONArray sellers = root["market"]["sellers"].AsArray;

@@ -166,6 +166,22 @@ public class MapInfo
         {
             for (int i = 0; i < queue.Count; i++)
             {
+                // A production item queued itself (the apple tree's) is saved twice alike: it is
+                // the same item again, not a copy.
+                int same = -1;
+                for (int k = 0; production != null && k < production.Count && k < item.ProductionItems.Length; k++)
+                {
+                    if (production[k].ToString() == queue[i].ToString() && !item.QueueForProduction.Contains(item.ProductionItems[k]))
+                    {
+                        same = k;
+                        break;
+                    }
+                }
+                if (same != -1)
+                {
+                    item.QueueForProduction.Add(item.ProductionItems[same]);
+                    continue;
+                }
                 ProductionItem queued = item.getProductionItem((PRODUCT_IDS)queue[i]["i_ID"].AsInt);
                 if (queued != null)
                 {

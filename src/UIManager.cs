@@ -31,6 +31,14 @@ public class UIManager : Singleton<UIManager>
 
     private const string ADS_POPUP_SHOWN = "adsPopupShown";
 
+    // A new scene's pages start closed: the pages of the scene before are gone with it.
+    void Awake()
+    {
+        openPages.Clear();
+        CurrentPage = UI_PAGES_ID.NONE;
+        isUIActive = false;
+    }
+
     public static void ShowPage(UI_PAGES_ID id)
     {
         Instance.pages[(int)id].SetActive(true);

@@ -23,6 +23,7 @@ public static class Util
 
     // The wall-clock instant the game clock counts from; taken on first use.
     private static long startMillis = -1;
+    private static long lastSinceStart;
 
     private static uint buildCrc;
 
@@ -43,11 +44,18 @@ public static class Util
 
     private static long deviceMillis()
     {
+        long sinceStart = (long)(Time.realtimeSinceStartup * 1000);
         if (startMillis < 0)
         {
-            startMillis = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            startMillis = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - sinceStart;
         }
-        return startMillis + (long)(Time.realtimeSinceStartup * 1000);
+        else if (sinceStart < lastSinceStart)
+        {
+            // The engine started again: the clock goes on from where it was.
+            startMillis += lastSinceStart - sinceStart;
+        }
+        lastSinceStart = sinceStart;
+        return startMillis + sinceStart;
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -52,9 +51,6 @@ namespace Game
         public static int TotalShipenetsPurchased;
         public static int AchivementsUnlockedPerXpLevel;
 
-        // When the game was first played, for the count of days played.
-        private static long firstPlayedTime = -1;
-
         private static GameData instance;
 
         // The FtueManager the saved tutorial state was last put into.
@@ -77,7 +73,14 @@ namespace Game
         // The save game is restored before the scene's scripts start using it.
         private static void onSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            if (instance == null)
+            // The game starts over at the story board: the save is read again (it may have come
+            // from the server meanwhile) when the next scene loads.
+            if (scene.name.Equals(SupermallConstants.StoryBoard_SCENE_NAME))
+            {
+                instance = null;
+                ftueRestored = null;
+            }
+            else if (instance == null)
             {
                 GameData loaded = Instance;
             }
@@ -99,6 +102,7 @@ namespace Game
                     {
                         instance.ReadJsonFile(JSON.Parse(File.ReadAllText(path)));
                     }
+                    GameEngine.xpDetails = XP.Instance.GetXPDetails(XP.CurrentXP);
                 }
                 return instance;
             }
@@ -115,17 +119,13 @@ namespace Game
         }
 
         /// <summary>
-        /// Whole days since the game was first played: 0 on the first day.
+        /// The day of the daily rewards the welcome answer counted (-1 when none is due).
         /// </summary>
         public static int PysicalDay
         {
             get
             {
-                if (firstPlayedTime < 0)
-                {
-                    firstPlayedTime = Util.getCurrentMillis();
-                }
-                return (int)((Util.getCurrentMillis() - firstPlayedTime) / (24L * 60 * 60 * 1000));
+                return DayRewardsUiHandler.PhyscialDay;
             }
         }
 
@@ -159,7 +159,7 @@ namespace Game
             json.Add("todo", ToDoHandler.getInstance().getJson());
             if (Singleton<FtueManager>.Instance != null)
             {
-                ftueJson = writeFtue();
+                ftueJson = Singleton<FtueManager>.Instance.getJosn();
             }
             if (ftueJson != null)
             {
@@ -167,11 +167,6 @@ namespace Game
             }
 
             JSONObject counts = new JSONObject();
-            if (firstPlayedTime < 0)
-            {
-                firstPlayedTime = Util.getCurrentMillis();
-            }
-            counts.Add("firstPlayed", firstPlayedTime);
             counts.Add("avtar", (int)AvtarID);
             counts.Add("coinsMade", CoinsMadeCount);
             counts.Add("gemsMade", GemsMadeCount);
@@ -230,11 +225,11 @@ namespace Game
             {
                 readFtue(ftueJson);
             }
+            GameEngine.xpDetails = XP.Instance.GetXPDetails(XP.CurrentXP);
 
             JSONNode counts = json["counts"];
             if (counts != null)
             {
-                firstPlayedTime = counts["firstPlayed"].AsLong;
                 avtarID = (AVTAR_ID)counts["avtar"].AsInt;
                 CoinsMadeCount = counts["coinsMade"].AsInt;
                 GemsMadeCount = counts["gemsMade"].AsInt;
@@ -279,67 +274,10 @@ namespace Game
             }
         }
 
-        // The tutorial's progress: FtueManager's own fields of plain types, by name.
-        private static JSONObject writeFtue()
-        {
-            JSONObject json = new JSONObject();
-            FtueManager ftue = Singleton<FtueManager>.Instance;
-            foreach (FieldInfo field in ftueFields())
-            {
-                object value = field.GetValue(ftue);
-                if (field.FieldType == typeof(bool))
-                {
-                    json.Add(field.Name, (bool)value);
-                }
-                else if (field.FieldType == typeof(int))
-                {
-                    json.Add(field.Name, (int)value);
-                }
-                else if (field.FieldType == typeof(long))
-                {
-                    json.Add(field.Name, (long)value);
-                }
-                else if (field.FieldType == typeof(float))
-                {
-                    json.Add(field.Name, (float)value);
-                }
-            }
-            return json;
-        }
-
         private static void readFtue(JSONNode json)
         {
-            FtueManager ftue = Singleton<FtueManager>.Instance;
-            ftueRestored = ftue;
-            foreach (FieldInfo field in ftueFields())
-            {
-                JSONNode value = json[field.Name];
-                if (value == null)
-                {
-                    continue;
-                }
-                if (field.FieldType == typeof(bool))
-                {
-                    field.SetValue(ftue, value.AsBool);
-                }
-                else if (field.FieldType == typeof(int))
-                {
-                    field.SetValue(ftue, value.AsInt);
-                }
-                else if (field.FieldType == typeof(long))
-                {
-                    field.SetValue(ftue, value.AsLong);
-                }
-                else if (field.FieldType == typeof(float))
-                {
-                    field.SetValue(ftue, value.AsFloat);
-                }
-            }
-        }
-
-        private static FieldInfo[] ftueFields()
-        {
-            return typeof(FtueManager).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            ftueRestored = Singleton<FtueManager>.Instance;
+            ftueRestored.setJosn(json.AsObject);
         }
     }
 }

@@ -30,6 +30,7 @@ namespace Player
             rootActive.Clear();
             placed.Clear();
             pages.Clear();
+            afterWake.Clear();
             Root("EventSystem", "EventSystem");
             Camera camera = Root("Main Camera", "Camera").GetComponent<Camera>();
             camera.tag = "MainCamera";
@@ -66,7 +67,15 @@ namespace Player
                     roots[i].SetActive(true);
                 }
             }
+            foreach (Action data in afterWake)
+            {
+                data();
+            }
         }
+
+        // Scene data that is a game object built by the game's own constructors (they reach managers that are
+        // only awake once the scene is): given once the scene's objects are awake, before the scene is loaded.
+        private static readonly List<Action> afterWake = new List<Action>();
 
         // ---- StoryBoard: the logo, the story, the first requests, then the Map loads ----
 
@@ -146,6 +155,7 @@ namespace Player
                 IsoAt(building, (int)fixedBuildings[i + 1], (int)fixedBuildings[i + 2]);
                 defaults.Add(building.GetComponent(GameType("MapItemView")));
             }
+            FixedItems(defaults);
             Set(mapEngine, "DefaultFactory", ArrayOf("MapItemView", defaults));
             Set(mapEngine, "Factories", ArrayOf("MapEngine+FactoryObj", MapItemPrefabs()));
             Type defaultItemType = GameType("DefaultItemOnMap");
@@ -198,11 +208,10 @@ namespace Player
             }
             Root("FactoryGridMap", "FactoryGridMap");
             Root("MallUpgrader", "MallUpgrader");
-            Root("ShowInputUI", "ShowInputUI");
+            InputAndTimeUI();
             Set("ShowInputUI", "Seeds", PrefabComponent("Seeds", "Seeds"));
             Set("ShowInputUI", "CutCrops", PrefabComponent("CutCrops", "CutCrops"));
             Set("ShowInputUI", "cuttingUIEffect", PrefabComponent("CuttingEffect", "CutCrops"));
-            Root("ShowTimeUI", "ShowTimeUI");
             Root("ProductInputDetails", "ProductInputDetails");
             Root("SaleUIManager", "SaleUIManager");
             foreach (string sale in new[] { "Discount", "Sale", "WeekendSale" })
@@ -311,6 +320,36 @@ namespace Player
             Set("MapDemandGenerationUnit", "firstCustomerStartPotion", start.transform);
         }
 
+        // The popups over a tapped map item: the inputs (a panel per number of choices, choice i under the child
+        // named i, after a background child), and the timer (its panel: the progress, then the skip button; the
+        // production queue's slots after its first child).
+        private static void InputAndTimeUI()
+        {
+            GameObject input = Root("ShowInputUI", "ShowInputUI");
+            GameObject[] panels = new GameObject[10];
+            for (int k = 0; k < panels.Length; k++)
+            {
+                panels[k] = Blank(input, "Object" + k, false);
+                Child(panels[k], "bg");
+                for (int i = 1; i <= Math.Max(1, k); i++)
+                {
+                    Child(panels[k], i.ToString(), "InputIconDetails");
+                }
+            }
+            Set("ShowInputUI", "Object", panels);
+            GameObject time = Root("ShowTimeUI", "ShowTimeUI");
+            GameObject panel = Blank(time, "Object", false);
+            Child(panel, "Progress");
+            Child(panel, "Skip");
+            Set("ShowTimeUI", "Object", panel);
+            foreach (string queue in new[] { "productionQueueObject", "productionQueueObjectlower" })
+            {
+                GameObject q = Blank(time, queue, false);
+                Child(q, "first");
+                Set("ShowTimeUI", queue, q);
+            }
+        }
+
         // A map item's view: its iso object of size by size tiles, its tag and page by its type, the parts its
         // type's code drives (the field's soil, the tree's animators, the animals, the factory's animators, the
         // counters of Mike, Sam and the roadside shop) and a collider for taps.
@@ -361,12 +400,32 @@ namespace Player
                 // The supermarket's look (repaired or not) is its first child's animator.
                 Child(go, "Look", "Animator").transform.SetSiblingIndex(0);
             }
+            // Only the buildings the player builds go through a construction.
+            switch (type)
+            {
+                case "COWSHED":
+                case "HENCOOP":
+                case "BAKERY":
+                case "DAIRY":
+                case "TEXTILE":
+                case "TAILOR":
+                case "SNACK":
+                case "ICECREAM":
+                case "PASTRY":
+                case "FLOWER_FACTORY":
+                case "PRODUCT_ORDERING_FACTORY":
+                case "DOG_HOUSE":
+                case "CAT_HOUSE":
+                    break;
+                default:
+                    SetNull(view, "ConstructionAnimator");
+                    break;
+            }
             switch (type)
             {
                 case "APPLE_TREE":
                     GameObject tree = Child(go, "AppleTree", "AppleTreeController");
                     Set(view, "AppleTreeAnimation", tree.GetComponent(GameType("AppleTreeController")));
-                    SizedArrays(tree.GetComponent(GameType("AppleTreeController")), "Anim", 1);
                     break;
                 case "FARM":
                     GameObject field = Child(go, "Field", "FarmController");
@@ -398,9 +457,27 @@ namespace Player
                 default:
                     GameObject animation = Child(go, "FactoryAnimation", "FactoryAnimationController");
                     Set(view, "FactoryAnimation", animation.GetComponent(GameType("FactoryAnimationController")));
-                    SizedArrays(animation.GetComponent(GameType("FactoryAnimationController")), "Anim", 1);
                     break;
             }
+        }
+
+        // The scene's fixed buildings hold their map item (a building of their type that counts for nothing).
+        private static void FixedItems(List<Component> views)
+        {
+            Type itemType = GameType("MapItem");
+            if (itemType == null)
+            {
+                return;
+            }
+            afterWake.Add(delegate
+            {
+                foreach (Component view in views)
+                {
+                    object type = Field(view, "FactoryType");
+                    object item = Activator.CreateInstance(itemType, Convert.ToInt32(type), -1, false);
+                    Set(view, "item", item);
+                }
+            });
         }
 
         // The prefab of each item the map makes: every building type, and the decorations by their kind.
@@ -490,6 +567,7 @@ namespace Player
                 IsoAt(building, (int)fixedBuildings[i + 1], (int)fixedBuildings[i + 2]);
                 defaults.Add(building.GetComponent(GameType("MapItemView")));
             }
+            FixedItems(defaults);
             Set(friendsEngine, "DefaultFactory", ArrayOf("MapItemView", defaults));
             Set(friendsEngine, "Factories", ArrayOf("MapEngine+FactoryObj", MapItemPrefabs()));
             Set(friendsEngine, "uiEffect", UIEffect(engine));
@@ -510,8 +588,7 @@ namespace Player
             {
                 Set("BirdsGenerator", kind, Prefab("ButterFly", "ButterFly"));
             }
-            Root("ShowInputUI", "ShowInputUI");
-            Root("ShowTimeUI", "ShowTimeUI");
+            InputAndTimeUI();
             foreach (string hud in new[] { "FriendsCoinHud", "FriendsGemHud", "FriendsHudXp" })
             {
                 Root(hud, hud);
@@ -731,11 +808,7 @@ namespace Player
             Set(supermall, "escalatorOut", Blank(engine, "escalatorOut", false));
             GameObject customer = Prefab("Customer", "CustomerController", "CustomerSpriteSorting");
             customer.tag = "Customer";
-            Component customerController = customer.GetComponent(GameType("CustomerController"));
-            if (customerController != null && ((Array)Field(customerController, "customerAnimators")).Length == 0)
-            {
-                SizedArrays(customerController, "customerAnimators", 2);
-            }
+
             Collider(customer, new Vector2(0.5f, 1f));
             foreach (string kind in new[] { "girl", "grandma", "grandpa", "kid", "guy", "vip", "newGuy", "newGirl", "newKid" })
             {
@@ -749,10 +822,9 @@ namespace Player
             Set(supermall, "DirtObject", dirt);
             Set(supermall, "uieffect", Prefab("UIEffect", "UIEffectHandler"));
 
-            GameObject hero = Root("Hero", "HeroController", "HeroSpriteSorting");
+            Root("Hero", "HeroController", "HeroSpriteSorting");
             Set("HeroController", "StartNode", tiles["11,12"]);
             Set("HeroController", "CleaningNodes", TileList(new[] { 10, 9, 7, 9 }));
-            SizedArrays(hero.GetComponent(GameType("HeroController")), "ProductCount", 2, "ProductCountCirlce", 2, "HalfFill", 4, "FullFill", 4, "HeroAnimController", 4, "ProgressBar", 2);
 
             GameObject counter = At(Root("biilingCounter", "BillingCounter"), 11, 13);
             counter.tag = "biilingCounter";
@@ -1021,6 +1093,7 @@ namespace Player
         {
             Once("HttpRequestHandler", "HttpRequestHandler");
             Once("CustomAnalytics", "CustomAnalytics");
+            Root("ProductColor", "ProductColor");
             Root("LoadAllAssets", "LoadAllAssets");
             GameObject localise = Root("Localise", "Localise");
             Set("Localise", "EnglishFont", Resources.Load<Font>("Fonts/EnglishFont"));
@@ -1158,7 +1231,7 @@ namespace Player
                     continue;
                 }
                 Component c = go.GetComponent(type) ?? go.AddComponent(type);
-                if (c != null && !placed.Contains(c))
+                if (c != null && !placed.Exists(x => ReferenceEquals(x, c)))
                 {
                     placed.Add(c);
                 }
@@ -1293,6 +1366,23 @@ namespace Player
             return f == null ? null : f.GetValue(target);
         }
 
+        // A reference the scene leaves empty (the engine gave it a blank): the blank goes.
+        private static void SetNull(object target, string field)
+        {
+            FieldInfo f = target == null ? null : FieldOf(target.GetType(), field);
+            UnityEngine.Object blank = f == null ? null : f.GetValue(target) as UnityEngine.Object;
+            if (blank == null)
+            {
+                return;
+            }
+            GameObject blankObject = blank is Component ? ((Component)blank).gameObject : blank as GameObject;
+            f.SetValue(target, null);
+            if (blankObject != null)
+            {
+                UnityEngine.Object.DestroyImmediate(blankObject);
+            }
+        }
+
         // Sets a field of a boxed struct and gives the box back.
         private static object SetBoxed(object box, string field, object value)
         {
@@ -1335,8 +1425,32 @@ namespace Player
             "powerUP.ProgressBar", "HelpArrow.tapToContine"
         };
 
+        // Array references the code reads element by element (by fixed indices): how many elements the scene
+        // gives each, as blank objects with their engine component.
+        private static readonly object[] sizedArrays =
+        {
+            "HeroController.ProductCount", 2, "HeroController.ProductCountCirlce", 2, "HeroController.HalfFill", 4,
+            "HeroController.FullFill", 4, "HeroController.HeroAnimController", 4, "HeroController.ProgressBar", 2,
+            "CustomerController.customerAnimators", 2, "MapCustomer.customerAnimators", 2, "MapTransport.customerAnimators", 2,
+            "MapTransport.CartAnimators", 2, "PetController.animators", 2, "CrabHandler.backFrontAnimators", 2,
+            "FishController.backFrontAnimators", 2, "BillingCounterTrolleyHandler.HalfFill", 2, "BillingCounterTrolleyHandler.FullFill", 2,
+            "SocialManager.tabBgImages", 4, "SocialManager.tabArrowImages", 4, "SocialManager.tabTexts", 4,
+            "FactoryAnimationController.Anim", 1, "AppleTreeController.Anim", 1, "TreeSetController.animators", 1
+        };
+
         private static void Held(GameObject go)
         {
+            for (int i = 0; i < sizedArrays.Length; i += 2)
+            {
+                string[] parts = ((string)sizedArrays[i]).Split('.');
+                Type type = GameType(parts[0]);
+                Component c = type == null ? null : go.GetComponent(type);
+                Array current = c == null ? null : Field(c, parts[1]) as Array;
+                if (current != null && current.Length == 0)
+                {
+                    SizedArrays(c, parts[1], (int)sizedArrays[i + 1]);
+                }
+            }
             foreach (string entry in heldFields)
             {
                 string[] parts = entry.Split('.', '+');

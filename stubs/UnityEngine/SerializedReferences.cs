@@ -79,13 +79,9 @@ namespace UnityEngine
                         Transform blank = Blank(c, f.Name);
                         f.SetValue(c, type == typeof(Transform) ? blank : blank.gameObject.AddComponent(type));
                     }
-                    else if (type.IsArray)
+                    else
                     {
-                        f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
-                    }
-                    else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-                    {
-                        f.SetValue(c, Activator.CreateInstance(type));
+                        f.SetValue(c, Empty(type));
                     }
                 }
             }
@@ -96,6 +92,37 @@ namespace UnityEngine
                     filling.Remove(ownType);
                 }
             }
+        }
+
+        // What the serializer gives a plain field: an empty one-dimensional array or list, or a new
+        // [Serializable] class instance with its own fields given the same way (not past a few levels).
+        // Multi-dimensional arrays, like any other type, are not serialized and stay null.
+        private static object Empty(Type type, int depth = 0)
+        {
+            if (type.IsArray)
+            {
+                return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return Activator.CreateInstance(type);
+            }
+            if (depth > 3 || !type.IsClass || type.IsAbstract || type == typeof(string) || !type.IsSerializable
+                || typeof(Object).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type))
+            {
+                return null;
+            }
+            object value = type.GetConstructor(Type.EmptyTypes) != null
+                ? Activator.CreateInstance(type, true)
+                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (IsSerialized(f) && f.GetValue(value) == null && f.FieldType != type)
+                {
+                    f.SetValue(value, Empty(f.FieldType, depth + 1));
+                }
+            }
+            return value;
         }
 
         private static Transform Blank(Component owner, string name)
