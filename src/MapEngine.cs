@@ -31,6 +31,12 @@ public class MapEngine : MonoBehaviour
     {
         public FACTORY_TYPE type;
         public Decorative_type decorativeType = Decorative_type.NONE;
+
+        // A copy made from the prefab comes with an item of its kind, that it is placed with.
+        void Awake()
+        {
+            GetComponent<MapItemView>().Item = new MapItem((int)type, (int)decorativeType, false);
+        }
     }
 
     private static MapEngine instance;

@@ -140,7 +140,8 @@ namespace Player
             int mapSize = StaticInt("MapInfo", "MAP_SIZE", 60);
             GameObject tile = Prefab("MapTile", "IsoObject");
             tile.tag = "Tiles";
-            Root("CreateMap", "CreateMap");
+            // The map's tiles, made by CreateMap, are the children ShowTiles holds.
+            Root("CreateMap", "CreateMap", "ShowTiles");
             Set("CreateMap", "Tile", tile.GetComponent(GameType("IsoTools.IsoObject")));
             Set("CreateMap", "size", mapSize);
 
@@ -199,7 +200,7 @@ namespace Player
             int[] treeSets = { 10, 10, 10, 46, 46, 10, 46, 46, 16, 28, 42, 20 };
             for (int i = 0; i < treeSets.Length; i += 2)
             {
-                GameObject set = Child(trees, "TreeSet " + i / 2, "TreeSetController", "IsoObject");
+                GameObject set = Child(trees, "TreeSet" + i / 2, "TreeSetController", "IsoObject");
                 set.tag = "TreeSet";
                 Set(set.GetComponent(GameType("TreeSetController")), "isoObj", set.GetComponent(GameType("IsoTools.IsoObject")));
                 Set(set.GetComponent(GameType("IsoTools.IsoObject")), "isoSize", new Vector3(3f, 3f, 1f));
@@ -223,11 +224,17 @@ namespace Player
             Hidden("CustomerPopup", "CustomerPopup");
 
             Page("PLANT_FACTORY", "PlantFactoryUI", "PlantFactoryUI");
+            // The build shop's two tabs scroll their buttons.
+            foreach (string tab in new[] { "factoriesController", "decorativesController" })
+            {
+                Set("PlantFactoryUI", tab, Child(Find("PlantFactoryUI"), tab, "ScrollRect", "ButtonSelectionController"));
+            }
             Page("ITEM_PRODUCTION", "FactoryProductionViewScreen", "FactoryProductionViewScreen");
             Page("BARN", "BarnUI", "BarnUI");
             Set("BarnUI", "trashUI", Hidden("TrashUI", "TrashUI"));
             Set("BarnUI", "BarnProduct", PrefabComponent("BarnProduct", "BarnProductUI"));
             Page("SELLER_SHOP", "SellerShopUI", "SellerShopUI");
+            SamPackages();
             Page("MARKETPLACE", "MarketUI", "MarketUI");
             Set("MarketUI", "MarketSeller", PrefabComponent("MarketSeller", "MarketSellerUI"));
             Page("SocialUi", "SocialManager", "SocialManager");
@@ -241,12 +248,64 @@ namespace Player
             Page("MallUpGradePopup", "MalllUpgradePopupHandler", "MalllUpgradePopupHandler");
             Page("LuckkyWheelUI", "SpinWheelUIHandler", "SpinWheelUIHandler");
             Set("SpinWheelUIHandler", "spinWheel", Child(Find("SpinWheelUIHandler"), "SpinWheelHandler", "SpinWheelHandler").GetComponent(GameType("SpinWheelHandler")));
+            WheelSlots(Find("SpinWheelUIHandler").transform.Find("SpinWheelHandler").gameObject);
             Page("RoadsideShopUI", "RoadsideShopUi", "RoadsideShopUi");
             Page("StorageUI", "StroageUI", "StroageUI");
             Page("LanguageSelect", "LanguageSelectionHandler", "LanguageSelectionHandler");
             Page("settings", "SettingsHandler", "SettingsHandler");
             Page("Advertisements", "AdvertisementManager", "AdvertisementManager");
             Page("DAVID_POPUP", "DavidPopupHandler", "DavidPopupHandler");
+        }
+
+        // Sam's two shipment packages on the seller shop page: each lists its five products in a grid, with their
+        // icons, and a timer holding the skip button.
+        private static void SamPackages()
+        {
+            List<Component> packages = new List<Component>();
+            for (int p = 0; p < 2; p++)
+            {
+                GameObject package = Child(Find("SellerShopUI"), "Package" + p, "SellerShipmentPackagesUI");
+                Component packageUI = package.GetComponent(GameType("SellerShipmentPackagesUI"));
+                GameObject grid = Child(package, "Products");
+                grid.AddComponent<GridLayoutGroup>();
+                List<Component> products = new List<Component>();
+                for (int i = 0; i < 5; i++)
+                {
+                    products.Add(Child(grid, "Product" + i, "SellerPakagesProductUI").GetComponent(GameType("SellerPakagesProductUI")));
+                }
+                Set(packageUI, "PakagesProduct", ArrayOf("SellerPakagesProductUI", products));
+                Set(packageUI, "Icons", Blanks(package, "Icon", 5, null));
+                Blank(((Component)Field(packageUI, "Timer")).gameObject, "Skip", false);
+                packages.Add(packageUI);
+            }
+            Set("SellerShopUI", "Pakages", ArrayOf("SellerShipmentPackagesUI", packages));
+        }
+
+        // The lucky wheel: its body turns, its eight slots (the prize kinds round the wheel) and the prize shown when
+        // it stops.
+        private static readonly string[] wheelSlots =
+        {
+            "SPIN_ITEM_COINS", "SPIN_ITEM_PRODCUT", "SPIN_ITEM_GEMS", "SPIN_ITEM_STAR", "SPIN_ITEM_COINS", "SPIN_ITEM_PRODCUT",
+            "SPIN_ITEM_REPLAY", "SPIN_ITEM_NONE"
+        };
+
+        private static void WheelSlots(GameObject wheel)
+        {
+            Rigidbody2D body = wheel.AddComponent<Rigidbody2D>();
+            body.angularDrag = 1f;
+            Component handler = wheel.GetComponent(GameType("SpinWheelHandler"));
+            Set(handler, "torqueSpeed", 100f);
+            List<Component> slots = new List<Component>();
+            for (int i = 0; i < wheelSlots.Length; i++)
+            {
+                Component slot = Child(wheel, "Slot" + i, "SpeenWheelItem").GetComponent(GameType("SpeenWheelItem"));
+                Set(slot, "type", EnumValue("SPIN_ITEM_TYPE", wheelSlots[i]));
+                slots.Add(slot);
+            }
+            Set(handler, "items", ArrayOf("SpeenWheelItem", slots));
+            GameObject gift = Child(wheel, "Gift", "GiftItemUI");
+            gift.SetActive(false);
+            Set(handler, "giftUi", gift.GetComponent(GameType("GiftItemUI")));
         }
 
         // The map's roads: a graph per PATH_ID, each a two-way chain from where its walkers come in (111) by the
@@ -333,7 +392,7 @@ namespace Player
                 Child(panels[k], "bg");
                 for (int i = 1; i <= Math.Max(1, k); i++)
                 {
-                    Child(panels[k], i.ToString(), "InputIconDetails");
+                    Child(panels[k], i.ToString(), "RectTransform", "InputIconDetails");
                 }
             }
             Set("ShowInputUI", "Object", panels);
@@ -615,7 +674,13 @@ namespace Player
             }
             Set("UIManager", "adsPopUp", Hidden("AdsPopUp", "AdsPopUPHandler"));
             Root("FtueManager", "FtueManager");
-            Set("FtueManager", "IngameArrow", Prefab("HelpArrow", "HelpArrow"));
+            GameObject arrow = Prefab("HelpArrow", "HelpArrow");
+            GameObject hint = ((GameObject)Field(arrow.GetComponent(GameType("HelpArrow")), "hint"));
+            if (hint != null && hint.transform.childCount == 0)
+            {
+                Child(hint, "text", "Text");
+            }
+            Set("FtueManager", "IngameArrow", arrow);
             Set("FtueManager", "butterFliesObject", Prefab("ButterFlies", "ButterFlyAnimController"));
             GameObject feed = Blank(Find("FtueManager"), "FarmFeedHelpUI", false);
             feed.AddComponent(GameType("FarmHelpUIHandler"));
@@ -774,6 +839,7 @@ namespace Player
         {
             Managers();
             GameInterface();
+            Find("Main Camera").transform.position = new Vector3(0f, 4f, -10f);
             GameObject gridObject = Root("Grid", "Grid");
             grid = gridObject.GetComponent(GameType("Grid"));
             MallTiles(gridObject, glass);
@@ -853,13 +919,32 @@ namespace Player
             PowerUps();
             Root("InGameDecorationsHandler", "InGameDecorationsHandler");
             Root("StoreCapacityBarControl", "StoreCapacityBarControl");
+            Set("StoreCapacityBarControl", "samPopup", pages["SAM_POPUP"]);
             Root("UpdatePopularity", "UpdatePopularity");
             Root("UpdateCustomers", "UpdateCustomers");
             if (glass)
             {
                 At(Root("LiftSystem", "LiftSystem"), 13, 12);
             }
-            Root("HoleInImage", "HoleInImage");
+            // The tutorial's overlay: a texture the hole is cut into over the spot it shows (by HOLE_AT: the
+            // cashier, the ten shelves, Sam's button, the way back to the map).
+            GameObject hole = Root("HoleInImage", "HoleInImage");
+            Component holeInImage = hole.GetComponent(GameType("HoleInImage"));
+            if (holeInImage != null)
+            {
+                ((RawImage)Field(holeInImage, "image")).texture = new Texture2D(128, 128, TextureFormat.RGBA32, false);
+                RectTransform rect = (RectTransform)Field(holeInImage, "rect");
+                rect.sizeDelta = new Vector2(800f, 400f);
+                List<Transform> spots = new List<Transform>();
+                spots.Add(Find("Casher Girl").transform);
+                foreach (Component shelf in shelves)
+                {
+                    spots.Add(shelf.transform);
+                }
+                spots.Add(Child(hole, "BuyFromSam").transform);
+                spots.Add(Child(hole, "FinishMap").transform);
+                Set(holeInImage, "postions", spots);
+            }
             Root("IngGameCameraController", "IngGameCameraController");
             Root("UiTest", "UiTest");
             Page("SHELF", "ShelfViewUI", "ShelfViewUI");
@@ -934,7 +1019,7 @@ namespace Player
         // waiting spots leading to the cell beside the shelf.
         private static Component Shelf(int index, int x, int y)
         {
-            GameObject shelfObject = At(Root("Shelf " + index, "ShelfView"), x, y);
+            GameObject shelfObject = At(Root("Shelf" + index, "ShelfView"), x, y);
             Collider(shelfObject, new Vector2(1f, 0.5f));
             Component view = shelfObject.GetComponent(GameType("ShelfView"));
             if (view == null)

@@ -514,7 +514,8 @@ namespace UnityEngine
                 }
                 Forget(mb);
             }
-            c.gameObjectValue.components.Remove(c);
+            // By reference: a game class may override Equals for its own kind only.
+            c.gameObjectValue.components.RemoveAll(x => ReferenceEquals(x, c));
             c.destroyed = true;
         }
 
@@ -589,7 +590,7 @@ namespace UnityEngine
         {
             Coroutine.StopAll(mb);
             CancelInvokes(mb, null);
-            behaviours.Remove(mb);
+            behaviours.RemoveAll(x => ReferenceEquals(x, mb));
         }
     }
 }
