@@ -205,6 +205,21 @@ public class AdsManager : MonoBehaviour {
         RequestRewardBasedVideo();
     }
 
+    // The video ad is one for the whole app: a manager of a scene that closed stops handling it.
+    void OnDestroy()
+    {
+        if (rewardBasedVideo != null)
+        {
+            rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+            rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+            rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
+            rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
+            rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+            rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+            rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+        }
+    }
+
     int daysToConsideForInterestials = 3;
 
     public int DaysToConsideForInterestials

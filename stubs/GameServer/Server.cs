@@ -88,12 +88,26 @@ namespace GameServer
             }
             catch (Exception e)
             {
-                Console.Error.WriteLine("GameServer: " + e);
-                context.Response.StatusCode = 500;
+                Console.Error.WriteLine("GameServer: " + e.Message);
+                try
+                {
+                    context.Response.StatusCode = 500;
+                }
+                catch (Exception)
+                {
+                    // the answer had already begun
+                }
             }
             finally
             {
-                context.Response.Close();
+                try
+                {
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // the server was closed while answering: no one is left to answer
+                }
             }
         }
 

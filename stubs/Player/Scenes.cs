@@ -6,6 +6,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -131,6 +132,7 @@ namespace Player
             Root("IsoWorld", "IsoWorld");
             Root("GridMap", "GridMap");
             Root("PathRequestManagerMap", "PathRequestManagerMap");
+            IsoAt(Root("RewardedVideoAdsUnit", "RewardedVideoAdsUnit", "IsoObject"), 28, 32);
             GameObject loading = Root("LoadingGame", "LoadingGame");
             GameObject cameraObject = Find("Main Camera");
             AddComponents(cameraObject, new[] { "CameraController" });
@@ -147,16 +149,7 @@ namespace Player
 
             GameObject engine = Root("MapEngine", "MapEngine");
             Component mapEngine = engine.GetComponent(GameType("MapEngine"));
-            List<Component> defaults = new List<Component>();
-            for (int i = 0; i < fixedBuildings.Length; i += 4)
-            {
-                string type = (string)fixedBuildings[i];
-                GameObject building = Root(type, "MapItemView", "IsoObject");
-                MapItem(building, type, null, (int)fixedBuildings[i + 3]);
-                IsoAt(building, (int)fixedBuildings[i + 1], (int)fixedBuildings[i + 2]);
-                defaults.Add(building.GetComponent(GameType("MapItemView")));
-            }
-            FixedItems(defaults);
+            List<Component> defaults = FixedBuildings();
             Set(mapEngine, "DefaultFactory", ArrayOf("MapItemView", defaults));
             Set(mapEngine, "Factories", ArrayOf("MapEngine+FactoryObj", MapItemPrefabs()));
             Type defaultItemType = GameType("DefaultItemOnMap");
@@ -178,6 +171,8 @@ namespace Player
             Set(mapEngine, "uiEffect", UIEffect(engine));
             Set(mapEngine, "barn", Find("BARN"));
             Set(mapEngine, "luckyWheelObject", Find("LUCKY_WHEEL"));
+            // The hand over the advertisements button shows only when the help asks for it.
+            ((GameObject)Field(mapEngine, "AdvertisementsBtnHandObject")).SetActive(false);
 
             MapCharacters();
             Root("DealSeller", "DealSeller");
@@ -213,7 +208,7 @@ namespace Player
             Set("ShowInputUI", "Seeds", PrefabComponent("Seeds", "Seeds"));
             Set("ShowInputUI", "CutCrops", PrefabComponent("CutCrops", "CutCrops"));
             Set("ShowInputUI", "cuttingUIEffect", PrefabComponent("CuttingEffect", "CutCrops"));
-            Root("ProductInputDetails", "ProductInputDetails");
+            Root("ProductInputDetails", "RectTransform", "ProductInputDetails");
             Root("SaleUIManager", "SaleUIManager");
             foreach (string sale in new[] { "Discount", "Sale", "WeekendSale" })
             {
@@ -224,12 +219,12 @@ namespace Player
             Hidden("CustomerPopup", "CustomerPopup");
 
             Page("PLANT_FACTORY", "PlantFactoryUI", "PlantFactoryUI");
-            // The build shop's two tabs scroll their buttons.
-            foreach (string tab in new[] { "factoriesController", "decorativesController" })
-            {
-                Set("PlantFactoryUI", tab, Child(Find("PlantFactoryUI"), tab, "ScrollRect", "ButtonSelectionController"));
-            }
+            ShopButtons();
             Page("ITEM_PRODUCTION", "FactoryProductionViewScreen", "FactoryProductionViewScreen");
+            // The factory page: its product rows, its queue rows and the item being made.
+            Set("FactoryProductionViewScreen", "ProductItem", PrefabComponent("FactoryProductRow", "FactoryProductViewUI"));
+            Set("FactoryProductionViewScreen", "QueueItem", PrefabComponent("FactoryQueueRow", "FactoryProductQueueViewUI"));
+            Child(Find("FactoryProductionViewScreen"), "CurrentProduction", "FactoryCurrentProductionItemUI");
             Page("BARN", "BarnUI", "BarnUI");
             Set("BarnUI", "trashUI", Hidden("TrashUI", "TrashUI"));
             Set("BarnUI", "BarnProduct", PrefabComponent("BarnProduct", "BarnProductUI"));
@@ -238,11 +233,23 @@ namespace Player
             Page("MARKETPLACE", "MarketUI", "MarketUI");
             Set("MarketUI", "MarketSeller", PrefabComponent("MarketSeller", "MarketSellerUI"));
             Page("SocialUi", "SocialManager", "SocialManager");
+            SocialPage();
             Page("DemandPopup", "DemandPopUp", "DemandPopUp");
+            MikesOrders();
             Page("SARA_POPUP", "SaraPopupHandler", "SaraPopupHandler");
             Page("MIKE_POPUP", "MikePopupHandler", "MikePopupHandler");
             Page("SupriseDeals", "SurpriseDealUI", "SurpriseDealUI");
             Page("SupriseDealsOneTime", "SurpriseDealOneTimeUI", "SurpriseDealUI");
+            foreach (string dealPage in new[] { "SurpriseDealUI", "SurpriseDealOneTimeUI" })
+            {
+                // Each deal page lists up to four gifts.
+                IList slots = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(GameType("SurpriseDealProduct")));
+                for (int i = 0; i < 4; i++)
+                {
+                    slots.Add(Child(Find(dealPage), "Gift" + i, "SurpriseDealProduct").GetComponent(GameType("SurpriseDealProduct")));
+                }
+                Set(Find(dealPage).GetComponent(GameType("SurpriseDealUI")), "prodcutsUI", slots);
+            }
             Page("SpecialDealsOneTime", "SpecialDealOneTimeUI", "SpecialDealOneTimeUI");
             Page("SellerHelp", "SellerHelpUI", "SellerHelpUI");
             Page("MallUpGradePopup", "MalllUpgradePopupHandler", "MalllUpgradePopupHandler");
@@ -251,10 +258,71 @@ namespace Player
             WheelSlots(Find("SpinWheelUIHandler").transform.Find("SpinWheelHandler").gameObject);
             Page("RoadsideShopUI", "RoadsideShopUi", "RoadsideShopUi");
             Page("StorageUI", "StroageUI", "StroageUI");
+            RoadsidePages();
             Page("LanguageSelect", "LanguageSelectionHandler", "LanguageSelectionHandler");
             Page("settings", "SettingsHandler", "SettingsHandler");
             Page("Advertisements", "AdvertisementManager", "AdvertisementManager");
+            Set("AdvertisementManager", "facebookPrefeb", PrefabComponent("FacebookLike", "FacebookLikeUI"));
+            Set("AdvertisementManager", "dealsUI", PrefabComponent("DailyDeal", "DailyDealsUI"));
             Page("DAVID_POPUP", "DavidPopupHandler", "DavidPopupHandler");
+            // The supermarkets open no page of their own (the way in is a scene load).
+            Page("SUPER_MALL", "SuperMallPage");
+            Page("GLASS_SUPER_MALL", "GlassSuperMallPage");
+        }
+
+        // The roadside shop's slot rows, its buy-a-slot row and edit panel, and the storage page's product cells.
+        private static void RoadsidePages()
+        {
+            Set("RoadsideShopUi", "slotObj", Prefab("RoadsideSlot", "RoadsideShop_Item_UI"));
+            Set("RoadsideShopUi", "buySlotObj", Prefab("BuySlot", "ShopItemBuy"));
+            GameObject delete = Child(Find("RoadsideShopUi"), "RoadSideSlotDeleteUI", "RoadSideSlotDeleteUI");
+            delete.SetActive(false);
+            Set("RoadsideShopUi", "deleteUI", delete.GetComponent(GameType("RoadSideSlotDeleteUI")));
+            if (Get("StroageUI") == null)
+            {
+                return;
+            }
+            GameObject loading = Child(Find("StroageUI"), "Loading", "LoadingRotator");
+            loading.SetActive(false);
+            Set(loading.GetComponent(GameType("LoadingRotator")), "childs", Blanks(loading, "Dot", 8, null));
+            Set("StroageUI", "loadingRotater", loading.GetComponent(GameType("LoadingRotator")));
+            Set("StroageUI", "ShopProdcutPrefeb", Prefab("ShopProduct", "ShopProductUi"));
+            GameObject none = Prefab("ShopProductNone");
+            if (none.transform.childCount == 0)
+            {
+                Child(none, "Text").AddComponent<Text>();
+            }
+            Set("StroageUI", "ShopProdcutNotAvaiable", none);
+        }
+
+        // The social page's leaderboard and avatar choice (both shown on demand) and the rows its lists instantiate.
+        private static void SocialPage()
+        {
+            GameObject social = Find("SocialManager");
+            GameObject board = Child(social, "LeaderBoardHandler", "LeaderBoardHandler");
+            board.SetActive(false);
+            Component boardUI = board.GetComponent(GameType("LeaderBoardHandler"));
+            foreach (string row in new[] { "globalItem", "RichestItem", "mostLikedItem" })
+            {
+                Set(boardUI, row, PrefabComponent("LeaderBoardItem", "LeaderBoardItemUI"));
+            }
+            Set(boardUI, "messegeui", PrefabComponent("LeaderBoardMessege", "LeaderBoardMessegeUi"));
+            SizedArrays(boardUI, "tabImages", 3);
+            GameObject avatars = Child(social, "GameAvatarSelectionManager", "GameAvatarSelectionManager");
+            avatars.SetActive(false);
+            IList items = (IList)Field(avatars.GetComponent(GameType("GameAvatarSelectionManager")), "avatarItems");
+            foreach (string avatar in new[] { "GRANDPA", "GIRL", "BOY", "GRANDMA" })
+            {
+                Component item = Child(avatars, avatar, "GameAvatarItem").GetComponent(GameType("GameAvatarItem"));
+                Set(item, "avatar", EnumValue("Game_Avatar", avatar));
+                items.Add(item);
+            }
+            Set(avatars.GetComponent(GameType("GameAvatarSelectionManager")), "finalAvatrSelected", Child(avatars, "Final", "GameAvatarItem").GetComponent(GameType("GameAvatarItem")));
+            Set("SocialManager", "friends", PrefabComponent("FriendsRow", "FriendsHorizontalHandler"));
+            Set("SocialManager", "freindsRequest", PrefabComponent("FriendRequest", "FriendRequestUI"));
+            Set("SocialManager", "giftRecieved", PrefabComponent("GiftRecieved", "GiftRecieved"));
+            Set("SocialManager", "socialExtraItem", PrefabComponent("SocialExtra", "SocialExtraHandler"));
+            Set("SocialManager", "SocialUiMessege", Prefab("SocialUiMessege", "SocialUiMessege"));
         }
 
         // Sam's two shipment packages on the seller shop page: each lists its five products in a grid, with their
@@ -306,6 +374,35 @@ namespace Player
             GameObject gift = Child(wheel, "Gift", "GiftItemUI");
             gift.SetActive(false);
             Set(handler, "giftUi", gift.GetComponent(GameType("GiftItemUI")));
+        }
+
+        // Mike's orders page: a row per order (and the next order's timer) from their prefabs, and each of the
+        // customers who order (by DEMAND_CUSTOMERS) with their figure (an animator) and location pin.
+        private static void MikesOrders()
+        {
+            Component popup = Get("DemandPopUp");
+            Type rowType = GameType("CUSTOMERS");
+            if (popup == null || rowType == null)
+            {
+                return;
+            }
+            Set(popup, "demandObject", Prefab("DemandItem", "DemandItem"));
+            Set(popup, "nextDemandItem", Prefab("NextOrderGanaItem", "NextOrderGanaItem"));
+            IList rows = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(rowType));
+            foreach (object id in System.Enum.GetValues(GameType("DEMAND_CUSTOMERS")))
+            {
+                if ((int)id < 0)
+                {
+                    continue;
+                }
+                object row = Activator.CreateInstance(rowType);
+                row = SetBoxed(row, "customerID", id);
+                row = SetBoxed(row, "customerObj", Blank(popup.gameObject, id.ToString(), false));
+                ((GameObject)Field(row, "customerObj")).AddComponent<Animator>();
+                row = SetBoxed(row, "locationPin", Blank(popup.gameObject, id + "Pin", false));
+                rows.Add(row);
+            }
+            Set(popup, "allCustomerUI", rows);
         }
 
         // The map's roads: a graph per PATH_ID, each a two-way chain from where its walkers come in (111) by the
@@ -379,6 +476,55 @@ namespace Player
             Set("MapDemandGenerationUnit", "firstCustomerStartPotion", start.transform);
         }
 
+        // The build shop's two tabs: a button for each building and each decoration the shop sells (its lock, icon,
+        // texts and badge), each tab scrolling its own buttons.
+        private static void ShopButtons()
+        {
+            GameObject shop = Find("PlantFactoryUI");
+            string[] buildings = { "APPLE_TREE", "FARM", "COWSHED", "BAKERY", "HENCOOP", "DAIRY", "TEXTILE", "TAILOR", "SNACK", "ICECREAM", "PASTRY", "DOG_HOUSE", "CAT_HOUSE" };
+            List<string> decorations = new List<string>();
+            foreach (object decorative in System.Enum.GetValues(GameType("Decorative_type")))
+            {
+                if ((int)decorative >= 0)
+                {
+                    decorations.Add(decorative.ToString());
+                }
+            }
+            string[][] tabs = { buildings, decorations.ToArray() };
+            string[] fields = { "factory", "decorative" };
+            string[] controllers = { "factoriesController", "decorativesController" };
+            for (int k = 0; k < 2; k++)
+            {
+                GameObject content = Child(shop, controllers[k], "ScrollRect", "ButtonSelectionController");
+                Set("PlantFactoryUI", controllers[k], content);
+                Type rowType = GameType("PlantFactoryUI+" + (k == 0 ? "FactoryObj" : "DecorativeObj"));
+                Array rows = Array.CreateInstance(rowType, tabs[k].Length);
+                Button[] buttons = new Button[tabs[k].Length];
+                for (int i = 0; i < tabs[k].Length; i++)
+                {
+                    GameObject button = Child(content, tabs[k][i], "Button", "Image");
+                    buttons[i] = button.GetComponent<Button>();
+                    object row = Activator.CreateInstance(rowType);
+                    row = SetBoxed(row, "type", EnumValue(k == 0 ? "FACTORY_TYPE" : "Decorative_type", tabs[k][i]));
+                    row = SetBoxed(row, "btn", buttons[i]);
+                    row = SetBoxed(row, "Lock", Child(button, "Lock"));
+                    row = SetBoxed(row, "icon", Child(button, "icon", "Image"));
+                    row = SetBoxed(row, "buyIcon", Child(button, "buyIcon", "Image"));
+                    row = SetBoxed(row, "newParent", Child(button, "newParent", "Image"));
+                    row = SetBoxed(row, "newText", Child(button, "newText", "Text"));
+                    row = SetBoxed(row, "particles", Child(button, "particles", "UIParticleSystem"));
+                    foreach (string text in new[] { "limitText", "unlockedAt", "nameText" })
+                    {
+                        row = SetBoxed(row, text, Child(button, text, "Text"));
+                    }
+                    row = SetBoxed(row, "coinsText", Child(Child(button, "coins"), "coinsText", "Text"));
+                    rows.SetValue(row, i);
+                }
+                Set("PlantFactoryUI", fields[k], rows);
+                Set(content.GetComponent(GameType("ButtonSelectionController")), "m_buttons", buttons);
+            }
+        }
+
         // The popups over a tapped map item: the inputs (a panel per number of choices, choice i under the child
         // named i, after a background child), and the timer (its panel: the progress, then the skip button; the
         // production queue's slots after its first child).
@@ -407,6 +553,9 @@ namespace Player
                 Child(q, "first");
                 Set("ShowTimeUI", queue, q);
             }
+            // A production queue's slot, and the slot to buy after them.
+            Set("ShowTimeUI", "queObject", Prefab("QueObject", "ProductionQueObjectUI"));
+            Set("ShowTimeUI", "queBuyObject", Prefab("QueBuyObject", "BuyProductionQueItem"));
         }
 
         // A map item's view: its iso object of size by size tiles, its tag and page by its type, the parts its
@@ -504,6 +653,10 @@ namespace Player
                         Set(animal, "AnimPostions", new Vector3[3]);
                     }
                     Set(view, "animalControllers", animals);
+                    // The hungry bubble shows the feed's icon.
+                    GameObject hungry = Child(go, "HungryAnimObj");
+                    Child(Child(hungry, "Bubble"), "Icon", "Image");
+                    Set(view, "HungryAnimObj", hungry);
                     break;
                 case "DECORATIVE":
                 case "MARKET":
@@ -518,6 +671,29 @@ namespace Player
                     Set(view, "FactoryAnimation", animation.GetComponent(GameType("FactoryAnimationController")));
                     break;
             }
+        }
+
+        // The scene's fixed buildings, in the order of DefaultFactory (Mike's first). The supermarket's object comes
+        // first in the scene: the map's play button calls its view (MapItemView.CustomMouseUp).
+        private static List<Component> FixedBuildings()
+        {
+            Dictionary<string, Component> views = new Dictionary<string, Component>();
+            int super = Array.IndexOf(fixedBuildings, "SUPERMALL");
+            foreach (int i in new[] { super }.Concat(Enumerable.Range(0, fixedBuildings.Length / 4).Select(k => k * 4).Where(k => k != super)))
+            {
+                string type = (string)fixedBuildings[i];
+                GameObject building = Root(type, "MapItemView", "IsoObject");
+                MapItem(building, type, null, (int)fixedBuildings[i + 3]);
+                IsoAt(building, (int)fixedBuildings[i + 1], (int)fixedBuildings[i + 2]);
+                views[type] = building.GetComponent(GameType("MapItemView"));
+            }
+            List<Component> defaults = new List<Component>();
+            for (int i = 0; i < fixedBuildings.Length; i += 4)
+            {
+                defaults.Add(views[(string)fixedBuildings[i]]);
+            }
+            FixedItems(defaults);
+            return defaults;
         }
 
         // The scene's fixed buildings hold their map item (a building of their type that counts for nothing).
@@ -615,18 +791,12 @@ namespace Player
             AddComponents(cameraObject, new[] { "FriendsCameraController" });
             cameraObject.transform.position = MapPoint(30, 30, -10f);
 
+            // The map's engine stands by (disabled): the map items' code reaches it for the item being placed and
+            // the selected one, neither of which a friend's map has.
+            ((Behaviour)Root("MapEngine", "MapEngine").GetComponent(GameType("MapEngine"))).enabled = false;
             GameObject engine = Root("FriendsMapEngine", "FriendsMapEngine");
             Component friendsEngine = engine.GetComponent(GameType("FriendsMapEngine"));
-            List<Component> defaults = new List<Component>();
-            for (int i = 0; i < fixedBuildings.Length; i += 4)
-            {
-                string type = (string)fixedBuildings[i];
-                GameObject building = Root(type, "MapItemView", "IsoObject");
-                MapItem(building, type, null, (int)fixedBuildings[i + 3]);
-                IsoAt(building, (int)fixedBuildings[i + 1], (int)fixedBuildings[i + 2]);
-                defaults.Add(building.GetComponent(GameType("MapItemView")));
-            }
-            FixedItems(defaults);
+            List<Component> defaults = FixedBuildings();
             Set(friendsEngine, "DefaultFactory", ArrayOf("MapItemView", defaults));
             Set(friendsEngine, "Factories", ArrayOf("MapEngine+FactoryObj", MapItemPrefabs()));
             Set(friendsEngine, "uiEffect", UIEffect(engine));
@@ -653,10 +823,13 @@ namespace Player
                 Root(hud, hud);
             }
             Root("FriendsUIhandler", "FriendsUIhandler");
+            // The friend's market name board.
+            Root("NameBoardHandler", "NameBoardHandler");
             Page("BARN", "BarnUI", "BarnUI");
             Set("BarnUI", "trashUI", Hidden("TrashUI", "TrashUI"));
             Set("BarnUI", "BarnProduct", PrefabComponent("BarnProduct", "BarnProductUI"));
             Page("RoadsideShopUI", "RoadsideShopUi", "RoadsideShopUi");
+            RoadsidePages();
             Page("SELLER_SHOP", "SellerShopUI", "SellerShopUI");
         }
 
@@ -674,6 +847,7 @@ namespace Player
             }
             Set("UIManager", "adsPopUp", Hidden("AdsPopUp", "AdsPopUPHandler"));
             Root("FtueManager", "FtueManager");
+            Tutorial();
             GameObject arrow = Prefab("HelpArrow", "HelpArrow");
             GameObject hint = ((GameObject)Field(arrow.GetComponent(GameType("HelpArrow")), "hint"));
             if (hint != null && hint.transform.childCount == 0)
@@ -723,6 +897,46 @@ namespace Player
             Page("RewardedAdPopUP", "RewardedVideoAdHandler", "RewardedVideoAdHandler");
             Page("DailyRewards", "DayRewardsUiHandler", "DayRewardsUiHandler");
             Page("SAM_POPUP", "SamPopupHandler", "SamPopupHandler");
+        }
+
+        // FtueManager's steps (its help list): the hero greets the player at the old market and has it renovated
+        // (steps 0 to 2), Sam introduces himself and points at his market (3 to 6), the player buys the first deal
+        // there (7), then the hero opens the market for its first day (8). Each
+        // step: who speaks (HERO, SAM, NONE), the action that ends it, and the tag of the object it points at.
+        private static readonly string[] tutorial =
+        {
+            "HERO", "NONE", "SuperMarket",
+            "HERO", "CLICK_ON_OBJECT", "SuperMarket",
+            "HERO", "NONE", "SuperMarket",
+            "SAM", "NONE", "Market",
+            "SAM", "NONE", "Market",
+            "SAM", "NONE", "Market",
+            "SAM", "NONE", "Market",
+            "NONE", "CLICK_ON_OBJECT", "Market",
+            "HERO", "CLICK_ON_OBJECT", "SuperMarket"
+        };
+
+        private static void Tutorial()
+        {
+            Type helpType = GameType("Help");
+            if (helpType == null || Get("FtueManager") == null)
+            {
+                return;
+            }
+            Array steps = Array.CreateInstance(helpType, tutorial.Length / 3);
+            for (int i = 0; i < tutorial.Length; i += 3)
+            {
+                object step = Activator.CreateInstance(helpType);
+                Set(step, "type", EnumValue("CONVERSATION_TYPE", tutorial[i]));
+                Set(step, "emotionType", EnumValue("HELP_EMOTIONS", "NORMAL"));
+                Set(step, "action", EnumValue("ACTION_TO_DO", tutorial[i + 1]));
+                Set(step, "actionObjectTag", tutorial[i + 2]);
+                Set(step, "messege", string.Empty);
+                Set(step, "srcActionTagForDrag", string.Empty);
+                Set(step, "factoryToBuild", EnumValue("FACTORY_TYPE", "NONE"));
+                steps.SetValue(step, i / 3);
+            }
+            Set("FtueManager", "help", steps);
         }
 
         // GiftManager's data: the level-up gift (XpLevel -1 is every level's) and the level each booster opens at.
@@ -874,8 +1088,11 @@ namespace Player
             Set(supermall, "escalatorOut", Blank(engine, "escalatorOut", false));
             GameObject customer = Prefab("Customer", "CustomerController", "CustomerSpriteSorting");
             customer.tag = "Customer";
-
-            Collider(customer, new Vector2(0.5f, 1f));
+            // The shopper's outline; the mall switches it off as each shopper comes in.
+            if (customer.GetComponent<PolygonCollider2D>() == null)
+            {
+                customer.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.25f, -0.5f), new Vector2(0.25f, -0.5f), new Vector2(0.25f, 0.5f), new Vector2(-0.25f, 0.5f) };
+            }
             foreach (string kind in new[] { "girl", "grandma", "grandpa", "kid", "guy", "vip", "newGuy", "newGirl", "newKid" })
             {
                 Set(supermall, kind, customer);
@@ -894,7 +1111,7 @@ namespace Player
 
             GameObject counter = At(Root("biilingCounter", "BillingCounter"), 11, 13);
             counter.tag = "biilingCounter";
-            Collider(counter, new Vector2(1f, 0.5f));
+            Collider(counter, new Vector2(0.8f, 0.4f));
             Set(supermall, "billingDesk", counter.transform);
             GameObject cashier = At(Root("Casher Girl", "CashierHandler"), 12, 13);
             Collider(cashier, new Vector2(0.5f, 1f));
@@ -949,9 +1166,16 @@ namespace Player
             Root("UiTest", "UiTest");
             Page("SHELF", "ShelfViewUI", "ShelfViewUI");
             Set("ShelfViewUI", "ShelfProduct", PrefabComponent("ShelfProduct", "ShelfViewProductsUI"));
+            // A product card is a button.
+            Prefab("ShelfProduct", "Button");
             GameObject finish = Page("GAME_FINISH", "GameOverScreen", "GameOverScreen");
             GameObject stars = Child(finish, "starContainer");
             Set("GameOverScreen", "starContainer", stars);
+            GameObject dayContainer = (GameObject)Field(Get("GameOverScreen"), "dayContainer");
+            if (dayContainer != null && dayContainer.transform.childCount == 0)
+            {
+                Child(dayContainer, "dayText", "Text");
+            }
             for (int i = 0; i < 3; i++)
             {
                 Child(stars, "star" + i, "StarHandler");
@@ -1503,9 +1727,9 @@ namespace Player
         private static readonly string[] heldFields =
         {
             "AchivementUI.gemReward", "CustomerController.msgBox", "DemandPopUp.cartButton", "DemandPopUp.messegeText",
-            "DemandPopUp.truckButton", "DemandPopUp.truckBuyText", "GameOverScreen.mapCount", "InputIconDetails.Count",
+            "DemandPopUp.truckButton", "DemandPopUp.truckBuyText", "GameOverScreen.mapCount+Image", "InputIconDetails.Count",
             "MapCustomer.productIcon", "MapEngine.factoryCountText", "MapItemView.countUi", "MapItemView.cowBoyObject+Animator",
-            "RoadSideShopUi.info", "RoadSideShopUi.price", "SamPopupHandler.marketCountUI", "SellerShipmentPackagesUI.profitText",
+            "RoadsideShop_Item_UI.price", "SamPopupHandler.marketCountUI", "SellerShipmentPackagesUI.profitText",
             "StoreCapacityBarControl.marketCountUI", "SurpriseDealUI.xpText", "UiTest.marketCountUI", "XPEffect.text",
             "powerUP.ProgressBar", "HelpArrow.tapToContine"
         };
@@ -1520,7 +1744,7 @@ namespace Player
             "MapTransport.CartAnimators", 2, "PetController.animators", 2, "CrabHandler.backFrontAnimators", 2,
             "FishController.backFrontAnimators", 2, "BillingCounterTrolleyHandler.HalfFill", 2, "BillingCounterTrolleyHandler.FullFill", 2,
             "SocialManager.tabBgImages", 4, "SocialManager.tabArrowImages", 4, "SocialManager.tabTexts", 4,
-            "FactoryAnimationController.Anim", 1, "AppleTreeController.Anim", 1, "TreeSetController.animators", 1
+            "FactoryAnimationController.Anim", 1, "AppleTreeController.Anim", 1, "TreeSetController.animators", 1, "LoadingRotator.childs", 8
         };
 
         private static void Held(GameObject go)
@@ -1666,7 +1890,8 @@ namespace Player
             Assembly game = GameType("StoryHandler") != null ? GameType("StoryHandler").Assembly : null;
             foreach (Component c in placed.ToArray())
             {
-                if (c == null || c.GetType().Assembly != game)
+                // A map item's parts are its own (MapItem wires them); another item's are not.
+                if (c == null || c.GetType().Assembly != game || c.GetType().Name == "MapItemView")
                 {
                     continue;
                 }

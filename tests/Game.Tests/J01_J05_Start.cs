@@ -1,0 +1,338 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The start: launch and intro, save and restore, language, settings, tutorial.</summary>
+    public class J01_J05_Start : GameTest
+    {
+        // Hosts of earlier launches in this test: their server stays up for the later ones.
+        private readonly System.Collections.Generic.List<Player.Host> earlier = new System.Collections.Generic.List<Player.Host>();
+        private GameServer.Server restarted;
+
+        private GameServer.State ServerState
+        {
+            get { return (earlier.Count > 0 ? earlier[0] : Host).Server.Api.State; }
+        }
+
+        private static bool InScene(string name)
+        {
+            return SceneManager.GetActiveScene().name == name;
+        }
+
+        private static bool MapRunning()
+        {
+            return InScene("Map") && MapEngine.Instance != null && MapEngine.Instance.Map != null && LoadingGame.loadingComplete;
+        }
+
+        // A data folder whose player has launched before: the story is skipped.
+        private void LaunchedBefore(string folder)
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA", folder);
+            System.IO.Directory.CreateDirectory(folder);
+            PlayerPrefs.SetInt("launchCount", 1);
+            PlayerPrefs.Save();
+        }
+
+        private void LaunchToMap()
+        {
+            LaunchedBefore(DataFolder);
+            Launch();
+            RunUntil(MapRunning, 120f);
+            FrameDriver.RunSeconds(2f);
+        }
+
+        // The game quits, and starts again on that data folder against the same server.
+        private void Relaunch(string folder, Action beforeStart = null)
+        {
+            FrameDriver.Quit();
+            if (beforeStart != null)
+            {
+                beforeStart();
+            }
+            earlier.Add(Host);
+            Host = Player.Host.Start(folder, earlier[0].ServerUrl, 0);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            foreach (Player.Host host in earlier)
+            {
+                if (host.Server != null)
+                {
+                    host.Server.Dispose();
+                }
+            }
+            if (restarted != null)
+            {
+                restarted.Dispose();
+            }
+            try
+            {
+                System.IO.Directory.Delete(OtherDevice, true);
+            }
+            catch (System.IO.IOException)
+            {
+            }
+        }
+
+        private string OtherDevice
+        {
+            get { return DataFolder + "-other"; }
+        }
+
+        private string Saved(string folder, string file)
+        {
+            return System.IO.File.ReadAllText(System.IO.Path.Combine(folder, file));
+        }
+
+        // ---- J01 launch and intro ----
+
+        [Fact]
+        public void J01_LaunchPlaysTheStoryAndLoadsTheMap()
+        {
+            Launch();
+            RunUntil(() => StoryHandler.Instance != null && StoryHandler.Instance.state == STORY_STATE.SELECT_AVTAR, 60f);
+            Assert.Null(GameObject.Find("FenvotroLogoHandler"));
+            Assert.Equal(1, PlayerPrefs.GetInt("launchCount", 0));
+            Assert.Contains(SupermallConstants.story_2_3, StoryHandler.Instance.secondDialogue.txt.text);
+            Assert.DoesNotContain(ServerState.Users.Values, u => u.UserID != "1");
+
+            Assert.Null(Host.Press("StoryHandler", "SelectAvtar", "1"));
+            RunUntil(() => StoryHandler.Instance.languageSelect.activeSelf, 10f);
+            Assert.Equal(1, PlayerPrefs.GetInt("avtarID", 0));
+            Assert.Null(Host.Press("LanguageSelectionHandler", "Use", null));
+            RunUntil(MapRunning, 120f);
+            FrameDriver.RunSeconds(5f);
+
+            string id = PlayerProfile.getInstance().UserID;
+            Assert.NotNull(ServerState.FindUser(id));
+            Assert.Equal(AVTAR_ID.BOY, Game.GameData.AvtarID);
+        }
+
+        [Fact]
+        public void J01_SecondLaunchSkipsTheStory()
+        {
+            Launch();
+            RunUntil(() => StoryHandler.Instance.firstDialgue.txt.text.Length > 0, 60f);
+            Relaunch(DataFolder);
+            bool typed = false;
+            RunUntil(() =>
+            {
+                typed |= StoryHandler.Instance != null && StoryHandler.Instance.firstDialgue.txt.text.Length > 0;
+                return MapRunning();
+            }, 60f);
+            Assert.False(typed);
+            Assert.Equal(2, PlayerPrefs.GetInt("launchCount", 0));
+        }
+
+        [Fact]
+        public void J01_ServerUnreachableShowsConnectionErrorAndRetryGoesOn()
+        {
+            LaunchedBefore(DataFolder);
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Host = Player.Host.Start(DataFolder, "http://127.0.0.1:" + port + "/", 0);
+            RunUntil(() => StoryHandler.Instance.connectionerrorPopup.gameObject.activeSelf, 60f);
+            Assert.True(StoryHandler.Instance.connectionerrorPopup.InternetLost);
+            Assert.True(InScene("StoryBoard"));
+
+            restarted = GameServer.Server.Start(port);
+            Assert.Null(Host.Press("ConnectionErrorPopup", "OkClicked", null));
+            Assert.False(StoryHandler.Instance.connectionerrorPopup.gameObject.activeSelf);
+            RunUntil(MapRunning, 60f);
+        }
+
+        [Fact]
+        public void J01_HigherServerVersionShowsForceUpdate()
+        {
+            LaunchedBefore(DataFolder);
+            Launch();
+            Host.Server.Api.State.Version = "2.0";
+            RunUntil(() => StoryHandler.Instance.forceUpdatePopup.gameObject.activeSelf, 60f);
+            FrameDriver.RunSeconds(10f);
+            Assert.True(InScene("StoryBoard"));
+        }
+
+        [Fact]
+        public void J01_BlockedProfileShowsBlockedPopup()
+        {
+            LaunchToMap();
+            GameServer.User me = ServerState.FindUser(PlayerProfile.getInstance().UserID);
+            me.Blocked = true;
+            me.BlockedMessage = "Blocked for a test";
+            Relaunch(DataFolder);
+            RunUntil(() => StoryHandler.Instance != null && StoryHandler.Instance.blockedPopup.gameObject.activeSelf, 60f);
+            Assert.Equal("Blocked for a test", StoryHandler.Instance.blockedPopup.messege.text);
+            FrameDriver.RunSeconds(10f);
+            Assert.True(InScene("StoryBoard"));
+        }
+
+        // ---- J02 save and restore progress ----
+
+        // What a new process starts with: nothing of the farm or the profile in memory.
+        private static void NewProcess()
+        {
+            XP.Coins = 0f;
+            Game.GameData.setInstance(null);
+            MapInfo.setInstanceToNull();
+            Inventory.SetInstanceToNull();
+            typeof(PlayerProfile).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+
+        [Fact]
+        public void J02_SaveOnQuitNewerThanTheServerStaysLocal()
+        {
+            LaunchToMap();
+            XP.Coins = 4321f;
+            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.SAVE_STORAGE_DATA);
+            GameServer.User me = ServerState.FindUser(PlayerProfile.getInstance().UserID);
+            RunUntil(() => me.Storage != null, 30f);
+            XP.Coins = 99f;
+            FrameDriver.RunSeconds(1f);
+            Relaunch(DataFolder, NewProcess);
+            Assert.Contains("\"coins\":99,", Saved(DataFolder, "gameData.txt"));
+            RunUntil(MapRunning, 120f);
+            Assert.Equal(99f, XP.Coins);
+            Assert.True(me.LastSavedTime < PlayerProfile.getInstance().LastSavedTime);
+        }
+
+        [Fact]
+        public void J02_SaveOnPauseAndRestoreOnAnotherDevice()
+        {
+            LaunchToMap();
+            XP.Coins = 4321f;
+            FrameDriver.Pause(true);
+            Assert.Contains("\"coins\":4321", Saved(DataFolder, "gameData.txt"));
+            FrameDriver.Pause(false);
+
+            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.SAVE_STORAGE_DATA);
+            GameServer.User me = ServerState.FindUser(PlayerProfile.getInstance().UserID);
+            RunUntil(() => me.Storage != null, 30f);
+            byte[] blob = Convert.FromBase64String((string)me.Storage["gameData"]["data"]);
+            Assert.Contains("\"coins\":4321", HttpRequestHandler.UnzipData(blob));
+
+            // The other device knows the player (the profile as it was uploaded) and nothing of the farm.
+            System.IO.Directory.CreateDirectory(OtherDevice);
+            System.IO.File.Copy(System.IO.Path.Combine(DataFolder, "PlayerProfile.txt"), System.IO.Path.Combine(OtherDevice, "PlayerProfile.txt"));
+            Relaunch(OtherDevice, () =>
+            {
+                LaunchedBefore(OtherDevice);
+                // A new process: nothing of the farm in memory, the profile read from its file.
+                NewProcess();
+            });
+            RunUntil(MapRunning, 120f);
+            Assert.Equal(me.UserID, PlayerProfile.getInstance().UserID);
+            Assert.Equal(4321f, XP.Coins);
+            Assert.Contains("\"coins\":4321", Saved(OtherDevice, "gameData.txt"));
+        }
+
+        // ---- J03 language ----
+
+        private void OpenLanguagePage()
+        {
+            UIManager.ShowPage(UI_PAGES_ID.settings);
+            FrameDriver.Step();
+            Assert.Null(Host.Press("SettingsHandler", "chooselanguageClicked", null));
+            Assert.True(LanguageSelectionHandler.Instance.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void J03_HindiIsSavedAndTakesTheHindiFont()
+        {
+            LaunchToMap();
+            OpenLanguagePage();
+            Assert.Null(Host.Press("LanguageSelectionHandler", "selectLanguage", "Hindi"));
+            Assert.True(LanguageSelectionHandler.Instance.HindiTick.gameObject.activeSelf);
+            Assert.False(LanguageSelectionHandler.Instance.EnglishTick.gameObject.activeSelf);
+            Assert.Null(Host.Press("LanguageSelectionHandler", "Use", null));
+
+            Assert.False(LanguageSelectionHandler.Instance.gameObject.activeSelf);
+            Assert.Equal("Hindi", PlayerPrefs.GetString("lang"));
+            Assert.Equal("Hindi", Assets.SimpleLocalization.LocalizationManager.Language);
+            Assert.NotNull(Assets.SimpleLocalization.Localise.Instance.hindiFont);
+            Assert.Same(Assets.SimpleLocalization.Localise.Instance.hindiFont, Assets.SimpleLocalization.Localise.getFont());
+            Assert.NotSame(Assets.SimpleLocalization.Localise.getEnglishFont(), Assets.SimpleLocalization.Localise.getFont());
+        }
+
+        [Fact]
+        public void J03_UnknownLanguageFallsBackToEnglish()
+        {
+            LaunchToMap();
+            OpenLanguagePage();
+            Assert.Null(Host.Press("LanguageSelectionHandler", "selectLanguage", "Klingon"));
+            Assert.True(LanguageSelectionHandler.Instance.EnglishTick.gameObject.activeSelf);
+            Assert.Null(Host.Press("LanguageSelectionHandler", "Use", null));
+            Assert.Equal("English", PlayerPrefs.GetString("lang"));
+            Assert.Equal("English", Assets.SimpleLocalization.LocalizationManager.Language);
+            Assert.Same(Assets.SimpleLocalization.Localise.getEnglishFont(), Assets.SimpleLocalization.Localise.getFont());
+        }
+
+        // ---- J04 settings ----
+
+        private static void AssertMuted(SOUND_TYPE type, bool muted)
+        {
+            int count = 0;
+            foreach (Sound sound in SoundManager.Instance.Sounds)
+            {
+                if (sound.type == type)
+                {
+                    Assert.Equal(muted, sound.source.mute);
+                    count++;
+                }
+            }
+            Assert.True(count > 0);
+        }
+
+        [Fact]
+        public void J04_MusicAndSoundTogglesMuteByType()
+        {
+            LaunchToMap();
+            UIManager.ShowPage(UI_PAGES_ID.settings);
+            FrameDriver.Step();
+            SettingsHandler settings = (SettingsHandler)UnityEngine.Object.FindObjectOfType(typeof(SettingsHandler));
+
+            Assert.Null(Host.Press("SettingsHandler", "musicToggle", null));
+            Assert.Equal(0, PlayerPrefs.GetInt("musicOn", 1));
+            AssertMuted(SOUND_TYPE.MUSIC, true);
+            AssertMuted(SOUND_TYPE.SFX, false);
+            Assert.Same(settings.musicOff, settings.music.sprite);
+
+            Assert.Null(Host.Press("SettingsHandler", "soundToggle", null));
+            Assert.Equal(0, PlayerPrefs.GetInt("soundOn", 1));
+            AssertMuted(SOUND_TYPE.SFX, true);
+
+            Assert.Null(Host.Press("SettingsHandler", "musicToggle", null));
+            Assert.Equal(1, PlayerPrefs.GetInt("musicOn", 0));
+            AssertMuted(SOUND_TYPE.MUSIC, false);
+            AssertMuted(SOUND_TYPE.SFX, true);
+            Assert.Same(settings.musicOn, settings.music.sprite);
+        }
+
+        [Fact]
+        public void J04_NotificationsOffAndFacebookLoginRefused()
+        {
+            LaunchToMap();
+            UIManager.ShowPage(UI_PAGES_ID.settings);
+            FrameDriver.Step();
+            SettingsHandler settings = (SettingsHandler)UnityEngine.Object.FindObjectOfType(typeof(SettingsHandler));
+            Assert.True(LocalNotificationManager.Instance.Notification);
+
+            Assert.Null(Host.Press("SettingsHandler", "toggleNotification", null));
+            Assert.False(LocalNotificationManager.Instance.Notification);
+            Assert.Equal(0, PlayerPrefs.GetInt("Notification", 1));
+            Assert.Same(settings.notificationOff, settings.notificationImage.sprite);
+
+            // Facebook answers "not signed in": the button still offers to connect.
+            Assert.Null(Host.Press("SettingsHandler", "facebookClicked", null));
+            FrameDriver.RunSeconds(2f);
+            Assert.False(Facebook.Unity.FB.IsLoggedIn);
+            Assert.Equal(SupermallConstants.Facebook_Connect, settings.facebookText.text);
+        }
+    }
+}

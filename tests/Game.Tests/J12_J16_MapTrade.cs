@@ -1,0 +1,226 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Game.Tests
+{
+    /// <summary>Trees, barn, buying what is missing, street customers and Mike's orders on the farm map.</summary>
+    public class J12_J16_MapTrade : GameTest
+    {
+        private readonly ITestOutputHelper output;
+
+        private readonly System.IO.StringWriter log = new System.IO.StringWriter();
+
+        public J12_J16_MapTrade(ITestOutputHelper output)
+        {
+            this.output = output;
+            Console.SetOut(log);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            // The game's static state outlives the scene: a new launch starts from its files.
+            TreeSetDataController.setNull();
+            DemandGenerationDetails.setNull();
+            MapDemandGenerationUnit.isMapDemandHelpActive = false;
+            MapDemandGenerationUnit.isMikeHelpActive = false;
+            MapDemandGenerationUnit.firstCustomerPopupShown = false;
+            UIManager.isUIActive = false;
+            foreach (string line in log.ToString().Split('\n').Where(l => l.StartsWith("Exception") || l.StartsWith("Error") || l.StartsWith("   at")).Take(60))
+            {
+                output.WriteLine(line);
+            }
+        }
+
+        // A second launch: the story is skipped and the Map scene loads.
+        private void LaunchToMap()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
+            System.IO.Directory.CreateDirectory(DataFolder);
+            PlayerPrefs.SetInt("launchCount", 1);
+            PlayerPrefs.Save();
+            Launch();
+            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null, 120f);
+            FrameDriver.RunSeconds(3f);
+        }
+
+        // The player scrolls the map to the object, then taps it.
+        private void TapOnScreen(string name)
+        {
+            Vector3 at = GameObject.Find(name).transform.position;
+            Camera.main.transform.position = new Vector3(at.x, at.y, Camera.main.transform.position.z);
+            Assert.True(Host.Tap(name));
+        }
+
+        private static TreeSetController TreeSet(int index)
+        {
+            return GameObject.Find("TreeSet" + index).GetComponent<TreeSetController>();
+        }
+
+        // The blade is chosen on the tree set's input popup and dragged over the tree set.
+        private void DragBladeOver(TreeSetController tree)
+        {
+            Assert.True(Host.Tap(tree.name));
+            Assert.Equal(tree.uniqueId, ShowInputUI.Instance.SelectedUniqueId);
+            ShowInputUI.Instance.Object[0].transform.Find("1").GetComponent<InputIconDetails>().SelectIcon();
+            Assert.True(Host.Tap(tree.name));
+        }
+
+        [Fact]
+        public void J12_ClearTrees()
+        {
+            LaunchToMap();
+            TreeSetController tree = TreeSet(0);
+            string id = tree.uniqueId;
+            int blades = Inventory.GetProduct(PRODUCT_IDS.Blade).Qty;
+            Assert.True(blades > 0);
+            DragBladeOver(tree);
+            Assert.Equal(blades - 1, Inventory.GetProduct(PRODUCT_IDS.Blade).Qty);
+            Assert.NotNull(TreeSetDataController.getInstacne().ListOfTreeSet[id].job);
+            // The blade's job takes its product's time (a minute).
+            FrameDriver.RunSeconds(30f);
+            Assert.False(tree == null);
+            FrameDriver.RunSeconds(35f);
+            Assert.True(tree == null);
+            Assert.Contains(id, TreeSetDataController.getInstacne().ListOfTreeSetCleared);
+            Assert.False(TreeSetDataController.getInstacne().ListOfTreeSet.ContainsKey(id));
+            // Saved: a fresh read of the file holds the cleared tree set.
+            TreeSetDataController.setNull();
+            Assert.Contains(id, TreeSetDataController.getInstacne().ListOfTreeSetCleared);
+        }
+
+        [Fact]
+        public void J13_Barn()
+        {
+            LaunchToMap();
+            // What the barn's OpenPage does.
+            UIManager.ShowPage(UI_PAGES_ID.BARN);
+            Singleton<BarnUI>.Instance.SetData(true);
+            Assert.True(BarnUI.Instance.gameObject.activeInHierarchy);
+            Assert.Equal(Inventory.Instance.totalItems().ToString(), BarnUI.Instance.currentCount.text);
+            Assert.Equal(XP.getCurrentBarnCapacity().ToString(), BarnUI.Instance.limit.text);
+            Assert.True(BarnUI.Instance.BarnProductParent.childCount > 0);
+
+            // Trash from the first product shown: five (or all) of it go.
+            BarnProductUI row = BarnUI.Instance.BarnProductParent.GetChild(0).GetComponent<BarnProductUI>();
+            ProductInfo info = row.products[0].info;
+            int before = row.products[0].organic ? info.OrganicCount : info.NonOrganic;
+            row.Trash(0);
+            Assert.True(BarnUI.Instance.trashUI.gameObject.activeSelf);
+            BarnUI.Instance.trashUI.Trash();
+            int after = row.products[0].organic ? info.OrganicCount : info.NonOrganic;
+            Assert.Equal(Math.Max(0, before - TrashUI.defaultTrashCount), after);
+            Assert.False(BarnUI.Instance.trashUI.gameObject.activeSelf);
+
+            // Upgrade: gems and blocks of the current tier are spent, the capacity grows.
+            int capacity = XP.getCurrentBarnCapacity();
+            int gemsNeeded = XP.getGemsRequiredForUpgrade();
+            int blocksNeeded = XP.getBlocksRequiredForUpgrade();
+            XP.Gems = gemsNeeded + 3;
+            Inventory.AddProductUnitQtyOrganic(PRODUCT_IDS.Blocks, blocksNeeded);
+            int blocks = Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty;
+            BarnUI.Instance.barnUpgrade();
+            Assert.Equal(3, (int)XP.Gems);
+            Assert.Equal(blocks - blocksNeeded, Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty);
+            Assert.True(XP.getCurrentBarnCapacity() > capacity);
+            Assert.Equal(XP.getCurrentBarnCapacity().ToString(), BarnUI.Instance.limit.text);
+        }
+
+        [Fact]
+        public void J14_BuyMissingWithGems()
+        {
+            LaunchToMap();
+            TreeSetController tree = TreeSet(1);
+            ProductInfo blade = Inventory.GetProduct(PRODUCT_IDS.Blade);
+            blade.RemoveCount(blade.Qty);
+            XP.Gems = 100;
+            DragBladeOver(tree);
+            // No blade: the missing-resources page asks the blade's gem price for exactly one blade.
+            Assert.True(NotEnoughResourceHandler.Instance.gameObject.activeInHierarchy);
+            Assert.Null(TreeSetDataController.getInstacne().ListOfTreeSet[tree.uniqueId].job);
+            Assert.Equal((1 * Inventory.BladeCost).ToString(), NotEnoughResourceHandler.Instance.gemText.text);
+            NotEnoughResourceHandler.Instance.doitNow();
+            // Bought and used at once: the cutting goes on.
+            Assert.Equal(100 - Inventory.BladeCost, (int)XP.Gems);
+            Assert.Equal(0, blade.Qty);
+            Assert.NotNull(TreeSetDataController.getInstacne().ListOfTreeSet[tree.uniqueId].job);
+        }
+
+        // A street customer waiting with an order.
+        private MapCustomer WaitingCustomer()
+        {
+            MapCustomer found = null;
+            // The street demands start once the first cream is made (the first customer comes for it).
+            DemandGenerationDetails.getInstance().startSingleDemand();
+            FrameDriver.RunSeconds(60f);
+            output.WriteLine("customers " + MapDemandGenerationUnit.Instance.listofMapCustomers.Count + " details " + DemandGenerationDetails.getInstance().customers.Count + " demands " + DemandGenerationDetails.getInstance().multipleDemand.Count + " " + string.Join(",", MapDemandGenerationUnit.Instance.listofMapCustomers.Select(c => c.MapCustomerDetails.CustomerState + "/" + (c.MapCustomerDetails.Order != null))));
+            RunUntil(() =>
+            {
+                found = MapDemandGenerationUnit.Instance.listofMapCustomers.FirstOrDefault(c => c != null && c.MapCustomerDetails.Order != null
+                    && c.MapCustomerDetails.CustomerState == MAP_CUSTOMER_STATE.WAITING_FOR_ORDER && !c.MapCustomerDetails.IsFirstCustomer);
+                return found != null;
+            }, 120f);
+            return found;
+        }
+
+        [Fact]
+        public void J15_StreetCustomers()
+        {
+            LaunchToMap();
+            MapCustomer customer = WaitingCustomer();
+            output.WriteLine("customers " + MapDemandGenerationUnit.Instance.listofMapCustomers.Count + " details " + DemandGenerationDetails.getInstance().customers.Count + " demands " + DemandGenerationDetails.getInstance().singleDemand.Count + " " + string.Join(",", MapDemandGenerationUnit.Instance.listofMapCustomers.Select(c => c.MapCustomerDetails.CustomerState + "/" + (c.MapCustomerDetails.Order != null))));
+            Order order = customer.MapCustomerDetails.Order;
+            ProductInfo product = Inventory.GetProduct(order.ProductID);
+            Inventory.AddProductUnitQtyOrganic((PRODUCT_IDS)order.ProductID, order.Qty);
+            int have = product.OrganicCount;
+            float coins = XP.Coins;
+            float xp = XP.CurrentSubXP;
+            customer.customMouseUp();
+            Assert.True(CustomerPopup.Instance.isActive());
+            Assert.Equal(order.Qty.ToString(), CustomerPopup.Instance.countText.text);
+            CustomerPopup.Instance.YesSure();
+            Assert.False(CustomerPopup.Instance.isActive());
+            Assert.Equal(coins + order.Qty * product.SellingCost, XP.Coins);
+            Assert.Equal(have - order.Qty, product.OrganicCount);
+            Assert.True(customer.MapCustomerDetails.Served);
+            FrameDriver.RunSeconds(5f);
+            Assert.True(XP.CurrentSubXP > xp || XP.CurrentXP > 1);
+        }
+
+        [Fact]
+        public void J16_MikesOrders()
+        {
+            LaunchToMap();
+            // Mike's orders start at their level.
+            DemandGenerationDetails.getInstance().startMultipleDemand(false);
+            RunUntil(() => DemandGenerationDetails.getInstance().multipleDemand.Count > 0 && MapDemandGenerationUnit.Instance.cart != null, 600f);
+            // What Mike's OpenPage does when no transport has a reward waiting.
+            UIManager.ShowPage(UI_PAGES_ID.DemandPopup);
+            FrameDriver.RunSeconds(1f);
+            Assert.True(((DemandPopUp)UnityEngine.Object.FindObjectOfType(typeof(DemandPopUp))).gameObject.activeInHierarchy);
+            ActualDemand demand = DemandGenerationDetails.getInstance().multipleDemand[0];
+            foreach (Order o in demand.order)
+            {
+                Inventory.AddProductUnitQtyOrganic((PRODUCT_IDS)o.ProductID, o.Qty);
+            }
+            output.WriteLine("orders " + demand.order.Count);
+            float coins = XP.Coins;
+            ((DemandPopUp)UnityEngine.Object.FindObjectOfType(typeof(DemandPopUp))).supplyByCart();
+            Assert.DoesNotContain(demand, DemandGenerationDetails.getInstance().multipleDemand);
+            MapTransport cart = MapDemandGenerationUnit.Instance.cart;
+            Assert.NotNull(cart.MapTransoportDetails.Reward);
+            Assert.NotEqual(TRANSPOPRT_STATE.WAITING_FOR_ORDER, cart.MapTransoportDetails.State);
+            // The cart drives off and comes back with the reward, collected by a tap.
+            RunUntil(() => cart.MapTransoportDetails.State == TRANSPOPRT_STATE.WAITING_FOR_ORDER, 600f);
+            Assert.Equal(coins, XP.Coins);
+            Assert.True(Host.Tap(cart.name));
+            FrameDriver.RunSeconds(3f);
+            Assert.True(XP.Coins > coins);
+            Assert.Null(cart.MapTransoportDetails.Reward);
+        }
+    }
+}

@@ -1,0 +1,395 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Game.Tests
+{
+    /// <summary>Sam's shipments, seller deals, renovation, lucky wheel, daily rewards, level up, tasks, daily deal and ads page on the farm map.</summary>
+    public class J17_J25_MapRewards : GameTest
+    {
+        private readonly ITestOutputHelper output;
+
+        public J17_J25_MapRewards(ITestOutputHelper output)
+        {
+            this.output = output;
+        }
+
+        // A second launch: the story is skipped and the Map scene loads.
+        private void LaunchToMap()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
+            System.IO.Directory.CreateDirectory(DataFolder);
+            PlayerPrefs.SetInt("launchCount", 1);
+            PlayerPrefs.Save();
+            Launch();
+            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && LoadingGame.loadingComplete, 120f);
+            FrameDriver.RunSeconds(3f);
+        }
+
+        // The market building's page: Sam's shop (as the camera opens it once it reaches the tapped building).
+        private static void OpenMarket()
+        {
+            ((MapItemView)GameObject.Find("MARKET").GetComponent(typeof(MapItemView))).OpenPage();
+            FrameDriver.Step();
+        }
+
+        private static void Fill(int free)
+        {
+            int room = GameEngine.xpDetails.BARN_CAPACITY - Inventory.Instance.totalItems() - free;
+            Inventory.AddProductUnitQty(PRODUCT_IDS.WHEAT, room);
+        }
+
+        // ---- J17 Sam's shipments ----
+
+        [Fact]
+        public void J17_SamShipment_BuyTimerSkip()
+        {
+            LaunchToMap();
+            Singleton<FtueManager>.Instance.BaughtFirstDeal = true;
+            XP.CurrentXP = 5;
+            XP.Coins = 5000;
+            XP.Gems = 100;
+            OpenMarket();
+            Assert.Equal(UI_PAGES_ID.SELLER_SHOP, UIManager.CurrentPage);
+            SellerShipmentPackagesUI package = SellerShopUI.Instance.Pakages[0];
+            SellerPackages sam = Market.getSamSeller().Packages[0];
+            int price = 0;
+            foreach (SellerProduct p in sam.SellerPackageProudctsInfo)
+            {
+                price += (int)(Inventory.GetProduct(p.ProductId).SellingCost * p.getQty(0));
+            }
+            price -= 20;
+            Assert.Equal(price.ToString(), package.PackagePrice.text);
+            int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
+
+            package.BuyPackages();
+            FrameDriver.RunSeconds(2f);
+
+            Assert.Equal(5000 - price, (int)XP.Coins);
+            Assert.Equal(milk + SellerProduct.FIRST_SELLER_PACK_QTY, Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
+            Assert.Equal(SellerPackages.STATE_IS_WORKING, sam.State);
+            Assert.InRange(sam.Job.RemainingTime, 29 * 60 * 1000L, 30 * 60 * 1000L);
+
+            // Skip the wait with the gems its timer asks for.
+            OpenMarket();
+            FrameDriver.Step();
+            int gems = int.Parse(package.GemPrice.text);
+            Assert.True(gems > 0);
+            package.Skip();
+            FrameDriver.RunSeconds(1f);
+            Assert.Equal(100 - gems, XP.Gems);
+            Assert.Equal(SellerPackages.STATE_IS_COMPLETE, sam.State);
+        }
+
+        [Fact]
+        public void J17_SamShipment_NoBarnRoomOrCoins()
+        {
+            LaunchToMap();
+            Singleton<FtueManager>.Instance.BaughtFirstDeal = true;
+            XP.CurrentXP = 5;
+            XP.Coins = 5000;
+            Fill(10);
+            OpenMarket();
+            SellerShipmentPackagesUI package = SellerShopUI.Instance.Pakages[0];
+            package.BuyPackages();
+            FrameDriver.Step();
+            Assert.Equal(UI_PAGES_ID.POP_UP, UIManager.CurrentPage);
+            Assert.Equal(5000, (int)XP.Coins);
+
+            UIManager.HidePage(UI_PAGES_ID.POP_UP);
+            Inventory.GetProduct(PRODUCT_IDS.WHEAT).RemoveCount(Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
+            XP.Coins = 10;
+            OpenMarket();
+            SellerShopUI.Instance.Pakages[0].BuyPackages();
+            FrameDriver.Step();
+            Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
+            Assert.Equal(SellerPackages.STATE_IS_FREE, Market.getSamSeller().Packages[0].State);
+        }
+
+        // ---- J19 Market renovation ----
+
+        [Fact]
+        public void J19_MallRenovation_Buy()
+        {
+            LaunchToMap();
+            XP.CurrentXP = MallUpgrader.XP_LEVEL_TO_ULCOK;
+            XP.Gems = 20;
+            Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, 3);
+            int blocks = Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty;
+            Assert.Equal(0, MallUpgrader.getProfitPercentage(Singleton<FtueManager>.Instance.SupermMallIndex));
+            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
+            FrameDriver.Step();
+            Assert.Null(Host.Command("press MalllUpgradePopupHandler.Buy"));
+            Assert.Equal(1, Singleton<FtueManager>.Instance.SupermMallIndex);
+            Assert.Equal(10, MallUpgrader.getProfitPercentage(Singleton<FtueManager>.Instance.SupermMallIndex));
+            Assert.Equal(17, XP.Gems);
+            Assert.Equal(blocks - 3, Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty);
+            Assert.False(Singleton<MallUpgrader>.Instance.giftBox.activeSelf);
+        }
+
+        [Fact]
+        public void J19_MallRenovation_MissingBlocksOrGems()
+        {
+            LaunchToMap();
+            XP.CurrentXP = MallUpgrader.XP_LEVEL_TO_ULCOK;
+            XP.Gems = 20;
+            Inventory.GetProduct(PRODUCT_IDS.Blocks).RemoveCount(Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty);
+            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
+            Host.Command("press MalllUpgradePopupHandler.Buy");
+            Assert.Equal(UI_PAGES_ID.MISSING_RESOURCE, UIManager.CurrentPage);
+            Assert.Equal(0, Singleton<FtueManager>.Instance.SupermMallIndex);
+            Assert.Equal(20, XP.Gems);
+
+            UIManager.HidePage(UI_PAGES_ID.MISSING_RESOURCE);
+            XP.Gems = 2;
+            Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, 3);
+            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
+            Host.Command("press MalllUpgradePopupHandler.Buy");
+            Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
+            Assert.Equal(0, Singleton<FtueManager>.Instance.SupermMallIndex);
+        }
+
+        // ---- J20 Lucky wheel ----
+
+        private static SpeenWheelItem Slot(SPIN_ITEM_TYPE type)
+        {
+            return SpinWheelHandler.Instance.items.First(i => i.type == type);
+        }
+
+        [Fact]
+        public void J20_LuckyWheel_FreeSpinPaysCoins()
+        {
+            LaunchToMap();
+            UIManager.ShowPage(UI_PAGES_ID.LuckkyWheelUI);
+            FrameDriver.Step();
+            Assert.Equal(30 * 60 * 1000L, SpinWheelHandler.SPINNER_HOLD_TIME);
+            int coins = (int)XP.Coins;
+            Assert.Null(Host.Command("press SpinWheelUIHandler.spinWheelClicked"));
+            FrameDriver.RunSeconds(1f);
+            Assert.True(SpinWheelHandler.Instance.Spinning);
+            Assert.False(SpinWheelUIHandler.isSpinWheelAvaible());
+
+            // The stopper comes to rest on a coins slot.
+            SpinWheelHandler.Instance.currentItemSelected = Slot(SPIN_ITEM_TYPE.SPIN_ITEM_COINS);
+            RunUntil(() => !SpinWheelHandler.Instance.Spinning, 60f);
+            RunUntil(() => !SpinWheelHandler.Instance.giftUi.gameObject.activeSelf, 10f);
+            Assert.Equal(coins + 50, (int)XP.Coins);
+
+            // No second free spin within the hold time.
+            SpinWheelHandler.Instance.currentItemSelected = null;
+            Host.Command("press SpinWheelUIHandler.spinWheelClicked");
+            FrameDriver.RunSeconds(1f);
+            Assert.False(SpinWheelHandler.Instance.Spinning);
+        }
+
+        [Fact]
+        public void J20_LuckyWheel_PrizeKinds()
+        {
+            LaunchToMap();
+            UIManager.ShowPage(UI_PAGES_ID.LuckkyWheelUI);
+            FrameDriver.Step();
+            GiftItemUI gift = SpinWheelHandler.Instance.giftUi;
+            Singleton<FtueManager>.Instance.LastSpinnTime = Util.getCurrentMillis(true) - 1000;
+
+            int gems = XP.Gems;
+            SpinWheelHandler.Instance.currentItemSelected = Slot(SPIN_ITEM_TYPE.SPIN_ITEM_GEMS);
+            gift.animOver();
+            Assert.Equal(gems + 1, XP.Gems);
+
+            SpeenWheelItem product = Slot(SPIN_ITEM_TYPE.SPIN_ITEM_PRODCUT);
+            int qty = Inventory.GetProduct(product.ProdcutID).Qty;
+            SpinWheelHandler.Instance.currentItemSelected = product;
+            gift.animOver();
+            Assert.Equal(qty + 1, Inventory.GetProduct(product.ProdcutID).Qty);
+
+            // Replay gives the free spin back.
+            Assert.False(SpinWheelUIHandler.isSpinWheelAvaible());
+            SpinWheelHandler.Instance.currentItemSelected = Slot(SPIN_ITEM_TYPE.SPIN_ITEM_REPLAY);
+            gift.animOver();
+            Assert.True(SpinWheelUIHandler.isSpinWheelAvaible());
+
+            // Each star raises the jackpot and pays it; the third pays the top jackpot.
+            int coins = (int)XP.Coins;
+            SpinWheelHandler.Instance.currentItemSelected = Slot(SPIN_ITEM_TYPE.SPIN_ITEM_STAR);
+            gift.animOver();
+            Assert.Equal(0, SpinWheelHandler.Instance.JackPotIndex);
+            Assert.Equal(coins + SpinWheelHandler.JACKPOT_1, (int)XP.Coins);
+            gift.animOver();
+            gift.animOver();
+            Assert.Equal(coins + SpinWheelHandler.JACKPOT_1 + SpinWheelHandler.JACKPOT_2 + SpinWheelHandler.JACKPOT_3, (int)XP.Coins);
+
+            // Nothing: the jackpot starts again.
+            SpinWheelHandler.Instance.currentItemSelected = Slot(SPIN_ITEM_TYPE.SPIN_ITEM_NONE);
+            gift.animOver();
+            Assert.Equal(-1, SpinWheelHandler.Instance.JackPotIndex);
+
+            // A product with a full barn: the barn popup, nothing added.
+            Fill(0);
+            qty = Inventory.GetProduct(product.ProdcutID).Qty;
+            SpinWheelHandler.Instance.currentItemSelected = product;
+            gift.animOver();
+            Assert.Equal(qty, Inventory.GetProduct(product.ProdcutID).Qty);
+            Assert.Equal(UI_PAGES_ID.POP_UP, UIManager.CurrentPage);
+        }
+
+        // ---- J21 Daily rewards ----
+
+        [Fact]
+        public void J21_DailyRewards_ByDay()
+        {
+            // The first day of play (day 0 pays 100 coins); the server's welcome counts the days.
+            LaunchToMap();
+            Assert.Equal(0, DayRewardsUiHandler.PhyscialDay);
+            int coins = (int)XP.Coins;
+            UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
+            FrameDriver.Step();
+            Assert.Equal("100", ((DayRewardsUiHandler)UnityEngine.Object.FindObjectOfType(typeof(DayRewardsUiHandler))).rewardText.text);
+            Host.Command("press DayRewardsUiHandler.Collect");
+            Assert.Equal(coins + 100, (int)XP.Coins);
+            // Collected once only.
+            UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
+            FrameDriver.Step();
+            Host.Command("press DayRewardsUiHandler.Collect");
+            Assert.Equal(coins + 100, (int)XP.Coins);
+        }
+
+        // ---- J22 Level up ----
+
+        [Fact]
+        public void J22_LevelUp_PaysGifts()
+        {
+            LaunchToMap();
+            Assert.Equal(1, XP.CurrentXP);
+            GIFT gift = Singleton<GiftManager>.Instance.getGiftForXpLevel(2);
+            int giftCoins = gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS).Sum(g => g.giftAmount);
+            int giftGems = gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_GEMS).Sum(g => g.giftAmount);
+            output.WriteLine("gift " + giftCoins + " coins " + giftGems + " gems");
+            int coins = (int)XP.Coins;
+            int gems = XP.Gems;
+            int need = GameEngine.xpDetails.SubXp - (int)XP.CurrentSubXP;
+            HudEffect.Insatnce.addXpEffect(Vector3.zero, need);
+            RunUntil(() => XP.CurrentXP == 2, 30f);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null, 10f);
+            FrameDriver.RunSeconds(5f);
+            Assert.Equal(coins + giftCoins, (int)XP.Coins);
+            Assert.Equal(gems + giftGems, XP.Gems);
+            Assert.True(giftCoins + giftGems > 0);
+        }
+
+        // ---- J18 Seller deals and sales ----
+
+        private static void Idle(int xp)
+        {
+            XP.CurrentXP = xp;
+            Singleton<FtueManager>.Instance.IsDavidHelpShown = true;
+            UIManager.isUIActive = false;
+        }
+
+        [Fact]
+        public void J18_SellerDeal_ByXpBoughtWithCoins()
+        {
+            LaunchToMap();
+            Idle(6);
+            RunUntil(() => SellerManagement.getInstance().currentDeal != null, 10f);
+            Deal deal = SellerManagement.getInstance().currentDeal;
+            Assert.Equal(Deal_Type.DEAL_SURPRISE, deal.dealID);
+            Assert.All(deal.actualDeal.dealItemsToGift, d => Assert.Equal(SellerManagement.getShortDealItemCount(), d.countToReward));
+            // A deal in this session: no sale with it.
+            Assert.Null(SellerManagement.getInstance().currentSale);
+
+            XP.Coins = 5000;
+            int first = deal.actualDeal.dealItemsToGift[0].prodcutID;
+            int qty = Inventory.GetProduct(first).Qty;
+            UIManager.ShowPage(UI_PAGES_ID.SupriseDeals);
+            FrameDriver.Step();
+            Assert.Null(Host.Command("press SurpriseDealUI.Buy"));
+            FrameDriver.RunSeconds(3f);
+            Assert.True(XP.Coins < 5000);
+            Assert.Equal(qty + SellerManagement.getShortDealItemCount(), Inventory.GetProduct(first).Qty);
+            Assert.True(SellerManagement.getInstance().currentDeal.isBaught);
+        }
+
+        [Fact]
+        public void J18_Sales_ByXp()
+        {
+            LaunchToMap();
+            XP.CurrentXP = 4;
+            RunUntil(() => SellerManagement.getInstance().currentSale != null, 10f);
+            Sale sale = SellerManagement.getInstance().currentSale;
+            Assert.Equal(SALE_TYPE.SALE_DISCOUNT, sale.type);
+            Assert.InRange(sale.getRemainingTime(), 11 * 3600 * 1000L, 12 * 3600 * 1000L);
+
+            // Level 9 (no purchase yet): the strip sale once the first has run out.
+            XP.CurrentXP = 9;
+            SellerManagement.getInstance().currentSale = null;
+            RunUntil(() => SellerManagement.getInstance().currentSale != null, 10f);
+            Assert.Equal(SALE_TYPE.SALE_STRIP, SellerManagement.getInstance().currentSale.type);
+        }
+
+        [Fact]
+        public void J18_StoreDeal_UnpaidThenPaid()
+        {
+            LaunchToMap();
+            Idle(13);
+            RunUntil(() => SellerManagement.getInstance().currentDeal != null, 10f);
+            Assert.Equal(Deal_Type.DEAL_SURPRISE_ONE_TIME, SellerManagement.getInstance().currentDeal.dealID);
+            int gems = XP.Gems;
+            int coins = (int)XP.Coins;
+            UIManager.ShowPage(UI_PAGES_ID.SupriseDealsOneTime);
+            FrameDriver.Step();
+            Host.Command("press SurpriseDealUI.Buy");
+            FrameDriver.RunSeconds(3f);
+            Assert.Equal(gems, XP.Gems);
+            Assert.False(SellerManagement.getInstance().currentDeal.isBaught);
+
+            UnityEngine.Purchasing.UnityPurchasing.PaidForTests = true;
+            try
+            {
+                Host.Command("press SurpriseDealUI.Buy");
+                FrameDriver.RunSeconds(3f);
+            }
+            finally
+            {
+                UnityEngine.Purchasing.UnityPurchasing.PaidForTests = false;
+            }
+            Assert.Equal(gems + 25, XP.Gems);
+            Assert.Equal(coins + 100, (int)XP.Coins);
+        }
+
+        // ---- J25 Advertisements page, J24 daily deal card ----
+
+        [Fact]
+        public void J25_Advertisements_FilledFromServer()
+        {
+            LaunchToMap();
+            UIManager.ShowPage(UI_PAGES_ID.Advertisements);
+            AdvertisementManager page = AdvertisementManager.Instance;
+            Assert.True(page.loadingObject.activeSelf);
+            RunUntil(() => !page.loadingObject.activeSelf, 20f);
+            output.WriteLine("advertised friends " + PlayerProfile.AdvertisedFriends.Count + ", cards " + page.contentParent.childCount);
+            Assert.True(page.contentParent.childCount > 0);
+        }
+
+        [Fact]
+        public void J24_DailyDeal_Buy()
+        {
+            LaunchToMap();
+            XP.CurrentXP = 4;
+            XP.Gems = 100;
+            RunUntil(() => DemandGenerationDetails.getInstance().getMaxDemandedProduct() != null, 30f);
+            ProductInfo demanded = DemandGenerationDetails.getInstance().getMaxDemandedProduct();
+            UIManager.ShowPage(UI_PAGES_ID.Advertisements);
+            FrameDriver.Step();
+            DailyDealsUI card = AdvertisementManager.Instance.contentParent.GetComponentsInChildren<DailyDealsUI>(true).First();
+            int cost = int.Parse(card.productGemCost.text);
+            int qty = Inventory.GetProduct(demanded.Id).Qty;
+            card.dailyDealsBuy();
+            FrameDriver.Step();
+            Assert.Equal(100 - cost, XP.Gems);
+            Assert.Equal(qty + demanded.Qty, Inventory.GetProduct(demanded.Id).Qty);
+        }
+    }
+}

@@ -1,0 +1,198 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The supermarket: a day, shelves, boosters and the cashier (J26 to J29).</summary>
+    public class J26_Supermarket : GameTest
+    {
+        // A second launch to the map, products in the barn, then the mall loads as the game's SceneLoader does.
+        private void ToMall(string scene)
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
+            System.IO.Directory.CreateDirectory(DataFolder);
+            PlayerPrefs.SetInt("launchCount", 1);
+            PlayerPrefs.Save();
+            Launch();
+            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && MapEngine.Instance.Map != null, 120f);
+            FrameDriver.RunSeconds(5f);
+            foreach (ProductInfo product in Inventory.Instance.GetProductForMall())
+            {
+                Inventory.AddProductUnitQty((PRODUCT_IDS)product.Id, 10);
+            }
+            ShelvesInfo.setInstace(null);
+            Singleton<SceneLoader>.Instance.LoadScene(scene);
+            RunUntil(() => SceneManager.GetActiveScene().name == scene && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
+            FrameDriver.RunSeconds(3f);
+        }
+
+        private static ShelfView[] ActiveShelves()
+        {
+            return Singleton<SupermallEngine>.Instance.Shelves.Where(s => s.gameObject.activeInHierarchy).ToArray();
+        }
+
+        // The player's part of a day: the storage room refills the trolley, each shelf is stocked, the counter
+        // bills, baskets and dirt are seen to, until the results page shows.
+        private void PlayDay(float maxSeconds, bool billing = true)
+        {
+            Host.Tap("inventory");
+            FrameDriver.RunSeconds(8f);
+            foreach (ShelfView shelf in ActiveShelves())
+            {
+                Host.Tap(shelf.name);
+                FrameDriver.RunSeconds(4f);
+            }
+            float end = Time.time + maxSeconds;
+            while (UIManager.CurrentPage != UI_PAGES_ID.GAME_FINISH && Time.time < end)
+            {
+                if (Trolley.getInstance().CurrentItemsCount <= 0)
+                {
+                    Host.Tap("inventory");
+                    FrameDriver.RunSeconds(4f);
+                }
+                foreach (ShelfView shelf in ActiveShelves())
+                {
+                    if (shelf.Shelf.CurrentItemsCount == 0 && Trolley.getInstance().CurrentItemsCount > 0)
+                    {
+                        Host.Tap(shelf.name);
+                    }
+                }
+                if (billing)
+                {
+                    Host.Tap("biilingCounter");
+                }
+                Host.Tap("OutBucketStand");
+                FrameDriver.RunSeconds(3f);
+            }
+        }
+
+        [Fact]
+        public void J26_SupermarketDay()
+        {
+            UnityEngine.Random.InitState(26);
+            ToMall("Gameplay");
+            Assert.True(ActiveShelves().All(s => s.Shelf.CurrentItemId >= 0));
+            float coins = XP.Coins;
+            int day = XP.CurrentDAY;
+            int barn = Inventory.Instance.totalItems();
+            Host.Press("UiTest", "StartGame", null);
+            Assert.Equal(SupermallEngine.STATE.STATE_PLAY, SupermallEngine.State);
+            PlayDay(900f);
+            Console.WriteLine("served " + SupermallEngine.NumberOfCustomerServed + " of " + CustomerGenerationLogic.maxCustomers + " generated " + SupermallEngine.NumberOfCustomerGenerated + " page " + UIManager.CurrentPage + " in " + InBucketStandController.Instance.BucketsAvailableCount + " out " + OutBucketStandController.Instance.BucketsAvailableCount + " trolley " + Trolley.getInstance().CurrentItemsCount + " hero " + Singleton<HeroController>.Instance.State);
+            foreach (CustomerController c in Singleton<SupermallEngine>.Instance.Customers) Console.WriteLine("customer " + c.name + " " + c.state + " at " + c.transform.position);
+            foreach (ShelfView s in ActiveShelves()) Console.WriteLine("shelf " + s.name + " item " + s.Shelf.CurrentItemId + " count " + s.Shelf.CurrentItemsCount + " barn " + Inventory.GetProduct(s.Shelf.CurrentItemId).Qty);
+            Assert.Equal(UI_PAGES_ID.GAME_FINISH, UIManager.CurrentPage);
+            Assert.Equal(SupermallEngine.STATE.STATE_FINISH, SupermallEngine.State);
+            Assert.Equal(day + 1, XP.CurrentDAY);
+            Assert.True(CustomerGenerationLogic.maxCustomers > 0);
+            Assert.Equal(CustomerGenerationLogic.maxCustomers, SupermallEngine.NumberOfCustomerServed);
+            Assert.True(SupermallEngine.itemsServed > 0);
+            Assert.True(XP.Coins > coins);
+            // What stayed on the shelves went back to the barn: the barn lost exactly what was sold.
+            Assert.Equal(barn - SupermallEngine.itemsServed, Inventory.Instance.totalItems());
+        }
+
+        [Fact]
+        public void J26_EmptyBarnShowsShortagePopup()
+        {
+            UnityEngine.Random.InitState(26);
+            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
+            System.IO.Directory.CreateDirectory(DataFolder);
+            PlayerPrefs.SetInt("launchCount", 1);
+            PlayerPrefs.Save();
+            Launch();
+            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && MapEngine.Instance.Map != null, 120f);
+            FrameDriver.RunSeconds(5f);
+            foreach (ProductInfo product in Inventory.Instance.GetProductForMall())
+            {
+                Inventory.RemoveProductQty((PRODUCT_IDS)product.Id, product.Qty);
+            }
+            ShelvesInfo.setInstace(null);
+            Singleton<SceneLoader>.Instance.LoadScene("Gameplay");
+            RunUntil(() => SceneManager.GetActiveScene().name == "Gameplay" && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
+            FrameDriver.RunSeconds(3f);
+            Assert.Equal(UI_PAGES_ID.POP_UP, UIManager.CurrentPage);
+            Assert.False(SupermallEngine.CanPlay);
+        }
+
+        [Fact]
+        public void J27_ShelfUpgradeCapacity()
+        {
+            ToMall("Gameplay");
+            ShelfView view = ActiveShelves()[0];
+            XP.Gems = 0;
+            UIManager.ShowPage(UI_PAGES_ID.SHELF);
+            Singleton<ShelfViewUI>.Instance.SetData(view);
+            Host.Press("ShelfViewUI", "UpgradeCapacity", null);
+            Assert.Equal(0, view.Shelf.CurrentUpgradeId);
+            Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
+
+            int gems = ShelvesInfo.getGemsRequiredForThisUpgrade(0);
+            int blocks = ShelvesInfo.getBlcksRequiredForThisUpgrade(0);
+            XP.Gems = gems + 5;
+            Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, blocks);
+            int blocksHeld = Inventory.getProduct(PRODUCT_IDS.Blocks).Qty;
+            UIManager.ShowPage(UI_PAGES_ID.SHELF);
+            Singleton<ShelfViewUI>.Instance.SetData(view);
+            Host.Press("ShelfViewUI", "UpgradeCapacity", null);
+            Assert.Equal(1, view.Shelf.CurrentUpgradeId);
+            Assert.Equal(5, XP.Gems);
+            Assert.Equal(blocksHeld - blocks, Inventory.getProduct(PRODUCT_IDS.Blocks).Qty);
+        }
+
+        [Fact]
+        public void J28_BoosterCostsGems()
+        {
+            ToMall("Gameplay");
+            Singleton<FtueManager>.Instance.HelpShownForSpeedShoe = true;
+            // The booster bar shows the happy-hour button once boosters are unlocked.
+            PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_HAPPYHOUR).gameObject.SetActive(true);
+            XP.Gems = 0;
+            Host.Press("PowerUpHandler", "EnablePowerUP", ((int)POWERUP_TYPE.TYPE_HAPPYHOUR).ToString());
+            Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
+
+            XP.Gems = PowerUpHandler.BoosterCost + 2;
+            Host.Press("PowerUpHandler", "EnablePowerUP", ((int)POWERUP_TYPE.TYPE_HAPPYHOUR).ToString());
+            Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
+            Assert.Equal(2, XP.Gems);
+            FrameDriver.RunSeconds(40f);
+            Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
+        }
+
+        [Fact]
+        public void J29_HireCashierFor7Days()
+        {
+            UnityEngine.Random.InitState(29);
+            ToMall("Gameplay");
+            XP.Gems = 0;
+            UIManager.ShowPage(UI_PAGES_ID.HireMeCashierUI);
+            Host.Press("HIremePopupHandler", "hireFor7Days", null);
+            Assert.False(Singleton<CashierHandler>.Instance.isCashierBaught());
+            Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
+            UIManager.HidePage(UI_PAGES_ID.SHOP_SCREEN);
+
+            XP.Gems = CashierHandler.COST_FOR_7_DAYS + 1;
+            UIManager.ShowPage(UI_PAGES_ID.HireMeCashierUI);
+            Host.Press("HIremePopupHandler", "hireFor7Days", null);
+            Assert.True(Singleton<CashierHandler>.Instance.isCashierBaught());
+            Assert.Equal(1, XP.Gems);
+            // The hired cashier bills the day's customers: the counter is never tapped.
+            float coins = XP.Coins;
+            Host.Press("UiTest", "StartGame", null);
+            PlayDay(900f, false);
+            Assert.Equal(UI_PAGES_ID.GAME_FINISH, UIManager.CurrentPage);
+            Assert.Equal(CustomerGenerationLogic.maxCustomers, SupermallEngine.NumberOfCustomerServed);
+            Assert.True(XP.Coins > coins);
+
+            // The store answers unpaid: no cashier for ever.
+            FtueManager.Instance.CashierBaught = false;
+            UIManager.ShowPage(UI_PAGES_ID.HireMeCashierUI);
+            Host.Press("HIremePopupHandler", "hireForUnlimitedDays", null);
+            FrameDriver.RunSeconds(2f);
+            Assert.False(Singleton<CashierHandler>.Instance.isCashierBaught());
+        }
+    }
+}

@@ -1,0 +1,354 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using GameServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Game.Tests
+{
+    /// <summary>Friends, visiting a friend, the roadside shop, leaderboards and the profile, against the server stand-in.</summary>
+    public class J30_J34_Friends : GameTest
+    {
+        private readonly ITestOutputHelper output;
+
+        public J30_J34_Friends(ITestOutputHelper output)
+        {
+            this.output = output;
+        }
+
+        private State Server
+        {
+            get { return Host.Server.Api.State; }
+        }
+
+        // A second launch: the story is skipped and the Map scene loads.
+        private void LaunchToMap()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
+            System.IO.Directory.CreateDirectory(DataFolder);
+            PlayerPrefs.SetInt("launchCount", 1);
+            PlayerPrefs.Save();
+            Launch();
+            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && LoadingGame.loadingComplete, 120f);
+            FrameDriver.RunSeconds(3f);
+        }
+
+        private User Me
+        {
+            get { return Server.FindUser(PlayerProfile.getInstance().UserID); }
+        }
+
+        private User AddUser(string id, string name, int level)
+        {
+            User user = Server.AddUser(id);
+            user.UserName = name;
+            user.XpLevel = level;
+            return user;
+        }
+
+        private static void OpenSocial(int tab)
+        {
+            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
+            FrameDriver.Run(3);
+            SocialManager.Instance.SelectTab(tab);
+            FrameDriver.Run(3);
+        }
+
+        // ---- J30 Friends ----
+
+        [Fact]
+        public void J30_Friends_AcceptGiftAndApproveRequest()
+        {
+            LaunchToMap();
+            User alice = AddUser("A", "Alice", 20);
+            User bob = AddUser("B", "Bob", 10);
+            alice.Friends.Add(Me.UserID);
+            Me.Friends.Add("A");
+            Me.FriendRequests.Add("B");
+            Server.Gifts.Add(new Gift { GiftAutoId = Server.NextGiftId(), From = "A", To = Me.UserID, GiftProductId = (int)PRODUCT_IDS.WHEAT, GiftGemsCount = 2 });
+            Server.Gifts.Add(new Gift { GiftAutoId = Server.NextGiftId(), From = "B", To = "A", GiftProductId = (int)PRODUCT_IDS.WHEAT });
+            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.RECEIVE_GIFT_API);
+            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.GET_CUSTOM_FRIENDS);
+            RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1 && PlayerProfile.UnApporvedFriends.Count == 1, 20f);
+            int gems = XP.Gems;
+            int organic = Inventory.Instance.totalItemsOrganic();
+
+            OpenSocial(0);
+            GiftRecieved gift = SocialManager.Instance.contentParent.GetComponentInChildren<GiftRecieved>();
+            gift.approveFriend();
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal(gems + 2, XP.Gems);
+            Assert.Equal(organic + 1, Inventory.Instance.totalItemsOrganic());
+            Assert.Single(Server.Gifts);
+            Assert.Equal("A", Server.Gifts[0].To);
+
+            OpenSocial(0);
+            FriendRequestUI request = SocialManager.Instance.contentParent.GetComponentInChildren<FriendRequestUI>();
+            request.approveFriend();
+            FrameDriver.RunSeconds(2f);
+            Assert.Contains("B", Me.Friends);
+            Assert.Contains(Me.UserID, bob.Friends);
+            Assert.Empty(Me.FriendRequests);
+        }
+
+        // ---- J31 Visit a friend ----
+
+        // Alice: a market holding the player's own saved farm, with wheat on sale in slot 0.
+        private User FriendWithMarket()
+        {
+            FrameDriver.Pause(true);
+            FrameDriver.Pause(false);
+            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.SAVE_STORAGE_DATA);
+            RunUntil(() => Me.Storage != null, 20f);
+            User alice = AddUser("A", "Alice", 20);
+            alice.Storage = (JsonObject)Me.Storage.DeepClone();
+            JsonArray slots = new JsonArray();
+            for (int i = 0; i < 2; i++)
+            {
+                slots.Add(new SaleSlot(i, i == 0 ? (int)PRODUCT_IDS.WHEAT : -1, i == 0 ? 4 : 0, i == 0 ? 40 : 0).getJson().ToString() is string text ? JsonNode.Parse(text) : null);
+            }
+            alice.Wallet = new JsonObject { ["all_items_sold"] = false, ["sale_slots"] = slots, ["AvtarId"] = 0, ["GameAvatar"] = 2 };
+            return alice;
+        }
+
+        [Fact]
+        public void J31_VisitFriend_LikeAddFriendBuyGoHome()
+        {
+            LaunchToMap();
+            User alice = FriendWithMarket();
+            OpenSocial(3);
+            LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
+            RunUntil(() => board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().Length > 1, 20f);
+            board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().First(r => r.NameText.text == "Alice").Visit();
+            RunUntil(() => SceneManager.GetActiveScene().name == "FriendsMarket" && FriendsUIhandler.Instance != null, 60f);
+            FrameDriver.RunSeconds(3f);
+            Assert.Equal("A", PlayerProfile.SelectedFriend.UserID);
+            Assert.Contains("A", Me.Following);
+
+            Host.Press("FriendsUIhandler", "Like", null);
+            Host.Press("FriendsUIhandler", "addFriend", null);
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal(new[] { Me.UserID }, alice.LikedBy.ToArray());
+            Assert.Contains(Me.UserID, alice.FriendRequests);
+
+            // Unfriend withdraws the request.
+            Host.Press("FriendsUIhandler", "unfirend", null);
+            FrameDriver.RunSeconds(2f);
+            Assert.DoesNotContain(Me.UserID, alice.FriendRequests);
+
+            // Too few coins: the coin shop opens and nothing is bought.
+            XP.Coins = 10;
+            Host.Press("FriendsUIhandler", "clickedShop", null);
+            ShopRows()[0].onClicked();
+            FrameDriver.RunSeconds(2f);
+            Assert.True(FriendsUIhandler.Instance.shopScreen.gameObject.activeSelf);
+            Assert.False((bool)ServerSlot(alice, 0)["isBaught"]);
+            FriendsUIhandler.Instance.shopScreen.gameObject.SetActive(false);
+
+            // Buy Alice's wheat: coins go, wheat comes, her slot shows sold.
+            XP.Coins = 100;
+            int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
+            Host.Press("FriendsUIhandler", "clickedShop", null);
+            ShopRows()[0].onClicked();
+            FrameDriver.RunSeconds(3f);
+            Assert.Equal(60, (int)XP.Coins);
+            Assert.Equal(wheat + 4, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
+            Assert.True((bool)ServerSlot(alice, 0)["isBaught"]);
+            Assert.Equal(Me.UserID, (string)ServerSlot(alice, 0)["baughtBy"]);
+
+            Host.Press("FriendsUIhandler", "homeClicked", null);
+            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null, 60f);
+        }
+
+        // ---- J32 Own roadside shop ----
+
+        private static RoadsideShop_Item_UI[] ShopRows()
+        {
+            return RoadsideShopUi.Instance.contentParent.GetComponentsInChildren<RoadsideShop_Item_UI>();
+        }
+
+        private static JsonObject ServerSlot(User user, int saleId)
+        {
+            return user.Wallet["sale_slots"].AsArray().Select(n => n.AsObject()).First(n => (int)n["SaleID"] == saleId);
+        }
+
+        [Fact]
+        public void J32_RoadsideShop_CreateClaimDelete()
+        {
+            LaunchToMap();
+            AddUser("A", "Alice", 20);
+            Inventory.AddProductUnitQtyOrganic(PRODUCT_IDS.WHEAT, 10);
+            int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).OrganicCount;
+            UIManager.ShowPage(UI_PAGES_ID.RoadsideShopUI);
+            FrameDriver.Step();
+            RoadsideShop_Item_UI row = ShopRows()[0];
+            SaleSlot slot = row.slot;
+            Assert.Equal(-1, slot.ItemToBeSold);
+
+            // An empty slot opens the storage page; put wheat on sale.
+            row.onClicked();
+            FrameDriver.Step();
+            Assert.Equal(UI_PAGES_ID.StorageUI, UIManager.CurrentPage);
+            StroageUI.Instance.selectProdcut(new ProductDetails(Inventory.GetProduct(PRODUCT_IDS.WHEAT), 0, 0));
+            Host.Press("StroageUI", "PutOnSale", null);
+            RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 20f);
+            Assert.Equal((int)PRODUCT_IDS.WHEAT, slot.ItemToBeSold);
+            Assert.True(slot.Qty > 0);
+            Assert.Equal(wheat - slot.Qty, Inventory.GetProduct(PRODUCT_IDS.WHEAT).OrganicCount);
+            Assert.Equal((int)PRODUCT_IDS.WHEAT, (int)ServerSlot(Me, slot.SaleID)["ItemToBeSold"]);
+        }
+
+        [Fact]
+        public void J32_RoadsideShop_ClaimDeleteBuySlot()
+        {
+            LaunchToMap();
+            AddUser("A", "Alice", 20);
+            // Slot 1 sold (as the server's wallet tells after a friend bought it), slot 2 still on sale.
+            SaleSlot sold = PlayerProfile.getInstance().SaleSlots[1];
+            sold.ItemToBeSold = (int)PRODUCT_IDS.WHEAT;
+            sold.Qty = 2;
+            sold.Price = 30;
+            sold.isBaught = true;
+            SaleSlot onSale = PlayerProfile.getInstance().SaleSlots[2];
+            onSale.ItemToBeSold = (int)PRODUCT_IDS.WHEAT;
+            onSale.Qty = 3;
+            onSale.Price = 9;
+            XP.Coins = 100;
+            XP.Gems = 0;
+            int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
+            UIManager.ShowPage(UI_PAGES_ID.RoadsideShopUI);
+            FrameDriver.Step();
+
+            // Claim the sold slot's coins.
+            ShopRows()[1].onClicked();
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal(130, (int)XP.Coins);
+            Assert.Equal(-1, sold.ItemToBeSold);
+            Assert.Equal(-1, (int)ServerSlot(Me, 1)["ItemToBeSold"]);
+
+            // Deleting a sale costs a gem: without one the gem shop opens.
+            ShopRows()[2].onClicked();
+            FrameDriver.Step();
+            Assert.True(RoadsideShopUi.Instance.deleteUI.gameObject.activeSelf);
+            RoadsideShopUi.Instance.deleteUI.deleteSlot();
+            FrameDriver.Step();
+            Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
+            Assert.Equal((int)PRODUCT_IDS.WHEAT, onSale.ItemToBeSold);
+            UIManager.HidePage(UI_PAGES_ID.SHOP_SCREEN);
+            XP.Gems = 25;
+            RoadsideShopUi.Instance.deleteUI.deleteSlot();
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal(24, XP.Gems);
+            Assert.Equal(-1, onSale.ItemToBeSold);
+            Assert.Equal(wheat + 3, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
+            Assert.Equal(-1, (int)ServerSlot(Me, 2)["ItemToBeSold"]);
+
+            // A sixth slot for 20 gems.
+            ShopItemBuy buy = RoadsideShopUi.Instance.contentParent.GetComponentInChildren<ShopItemBuy>();
+            Assert.Equal("20", buy.price.text);
+            buy.buySlot();
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal(4, XP.Gems);
+            Assert.Equal(6, PlayerProfile.getInstance().SaleSlots.Count);
+            Assert.Equal(6, Me.Wallet["sale_slots"].AsArray().Count);
+            Assert.Equal(6, ShopRows().Length);
+        }
+
+        // ---- J33 Leaderboards ----
+
+        [Fact]
+        public void J33_Leaderboards_GlobalOrder()
+        {
+            LaunchToMap();
+            AddUser("A", "Alice", 20);
+            AddUser("B", "Bob", 10);
+            OpenSocial(3);
+            LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
+            RunUntil(() => board.contentParent.childCount > 1, 20f);
+            string[] names = board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().Select(i => i.NameText.text).ToArray();
+            output.WriteLine(string.Join(",", names));
+            Assert.Equal("Alice", names[0]);
+            Assert.Equal("Bob", names[1]);
+            Assert.Equal("1", board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>()[0].rankText.text);
+        }
+
+        [Fact]
+        public void J33_Leaderboards_RichestMostLikedAndNoConnection()
+        {
+            LaunchToMap();
+            AddUser("A", "Alice", 20).Coins = 50;
+            User bob = AddUser("B", "Bob", 10);
+            bob.Coins = 90000;
+            bob.LikedBy.Add("A");
+            OpenSocial(3);
+            LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
+            RunUntil(() => board.contentParent.childCount > 1, 20f);
+            board.selectTab(1);
+            RunUntil(() => !board.loadingObject.activeSelf, 20f);
+            LeaderBoardItemUI[] rows = board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>();
+            Assert.Equal("Bob", rows[0].NameText.text);
+            Assert.Equal("90000", rows[0].extraText.text);
+            board.selectTab(2);
+            RunUntil(() => !board.loadingObject.activeSelf, 20f);
+            rows = board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>();
+            Assert.Equal("Bob", rows[0].NameText.text);
+            Assert.Equal("1", rows[0].extraText.text);
+
+            // No answer from the server: the loading mark goes and the list stays as it was.
+            board.selectTab(0);
+            RunUntil(() => !board.loadingObject.activeSelf, 20f);
+            Host.Server.Dispose();
+            typeof(LeaderBoardHandler).GetField("globalLeaderBoardListFetchTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(board, -1L);
+            board.selectTab(1);
+            board.selectTab(0);
+            Assert.True(board.loadingObject.activeSelf);
+            RunUntil(() => !board.loadingObject.activeSelf, 30f);
+            Assert.Empty(board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>());
+        }
+
+        // ---- J34 Profile ----
+
+        [Fact]
+        public void J34_Profile_AvatarSavedToServer()
+        {
+            LaunchToMap();
+            AddUser("A", "Alice", 20);
+            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
+            FrameDriver.Run(3);
+            Host.Press("SocialManager", "profileImageClicked", null);
+            Host.Press("GameAvatarSelectionManager", "selectAvatarItem", ((int)Game_Avatar.GRANDMA).ToString());
+            Host.Press("GameAvatarSelectionManager", "Use", null);
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal(Game_Avatar.GRANDMA, PlayerProfile.getInstance().GameAvatar);
+            Assert.Equal((int)Game_Avatar.GRANDMA, Me.GameAvatar);
+
+            // Closed without Use: the choice is not taken.
+            Host.Press("SocialManager", "profileImageClicked", null);
+            Host.Press("GameAvatarSelectionManager", "selectAvatarItem", ((int)Game_Avatar.BOY).ToString());
+            Host.Press("SocialManager", "close", null);
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal(Game_Avatar.GRANDMA, PlayerProfile.getInstance().GameAvatar);
+            Assert.Equal((int)Game_Avatar.GRANDMA, Me.GameAvatar);
+        }
+
+        [Fact]
+        public void J34_Profile_MarketNameSavedToServer()
+        {
+            LaunchToMap();
+            AddUser("A", "Alice", 20);
+            Singleton<FtueManager>.Instance.isHelpComplete();
+            Assert.True(Host.Tap("NameBoardHandler"));
+            CharactorHelpUIHandler help = Singleton<CharactorHelpUIHandler>.Instance;
+            Assert.True(help.inputField.gameObject.activeInHierarchy);
+            help.inputField.text = "Green Acres";
+            help.OnEditNameCompleted(help.inputField.text);
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal("Green Acres", XP.Name);
+            Assert.Equal("Green Acres", Me.UserName);
+            Assert.Equal("Alice", Server.FindUser("A").UserName);
+        }
+    }
+}
