@@ -318,7 +318,25 @@ namespace Player
                 items.Add(item);
             }
             Set(avatars.GetComponent(GameType("GameAvatarSelectionManager")), "finalAvatrSelected", Child(avatars, "Final", "GameAvatarItem").GetComponent(GameType("GameAvatarItem")));
-            Set("SocialManager", "friends", PrefabComponent("FriendsRow", "FriendsHorizontalHandler"));
+            Component friendsRow = PrefabComponent("FriendsRow", "FriendsHorizontalHandler");
+            Type friendType = GameType("FriendsHorizontalHandler+Friend");
+            Array cells = Array.CreateInstance(friendType, 3);
+            for (int i = 0; i < cells.Length; i++)
+            {
+                object friend = Activator.CreateInstance(friendType);
+                GameObject cell = Child(friendsRow.gameObject, "Friend" + i);
+                Set(friend, "gameobject", cell);
+                Set(friend, "Icon", Child(cell, "Icon").AddComponent<Image>());
+                Set(friend, "xp", Child(cell, "Xp").AddComponent<Text>());
+                Set(friend, "Name", Child(cell, "Name").AddComponent<Text>());
+                Set(friend, "loadingObject", Child(cell, "Loading"));
+                GameObject gift = Child(cell, "GiftButton");
+                Blanks(gift, "State", 3, null);
+                Set(friend, "GiftButton", gift);
+                cells.SetValue(friend, i);
+            }
+            Set(friendsRow, "friends", cells);
+            Set("SocialManager", "friends", friendsRow);
             Set("SocialManager", "freindsRequest", PrefabComponent("FriendRequest", "FriendRequestUI"));
             Set("SocialManager", "giftRecieved", PrefabComponent("GiftRecieved", "GiftRecieved"));
             Set("SocialManager", "socialExtraItem", PrefabComponent("SocialExtra", "SocialExtraHandler"));

@@ -94,6 +94,31 @@ namespace Game.Tests
             Assert.Empty(Me.FriendRequests);
         }
 
+        [Fact]
+        public void J30_Friends_SendGiftArrivesForFriend()
+        {
+            LaunchToMap();
+            User alice = AddUser("A", "Alice", 20);
+            alice.Friends.Add(Me.UserID);
+            Me.Friends.Add("A");
+            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.GET_CUSTOM_FRIENDS);
+            RunUntil(() => PlayerProfile.Friends.Any(f => f.UserID == "A"), 20f);
+            OpenSocial(2);
+            FriendsHorizontalHandler row = SocialManager.Instance.contentParent.GetComponentInChildren<FriendsHorizontalHandler>();
+            int index = Array.FindIndex(row.friends, f => f.friend != null && f.friend.UserID == "A");
+            row.SendFriendGift(index);
+            FrameDriver.RunSeconds(2f);
+            Gift gift = Assert.Single(Server.Gifts);
+            Assert.Equal("A", gift.To);
+            Assert.Equal(Me.UserID, gift.From);
+            Assert.Contains("A", PlayerProfile.GiftSentToFriends);
+
+            // A second gift to the same friend is not sent.
+            row.SendFriendGift(index);
+            FrameDriver.RunSeconds(2f);
+            Assert.Single(Server.Gifts);
+        }
+
         // ---- J31 Visit a friend ----
 
         // Alice: a market holding the player's own saved farm, with wheat on sale in slot 0.
@@ -108,7 +133,7 @@ namespace Game.Tests
             JsonArray slots = new JsonArray();
             for (int i = 0; i < 2; i++)
             {
-                slots.Add(new SaleSlot(i, i == 0 ? (int)PRODUCT_IDS.WHEAT : -1, i == 0 ? 4 : 0, i == 0 ? 40 : 0).getJson().ToString() is string text ? JsonNode.Parse(text) : null);
+                slots.Add(JsonNode.Parse(new SaleSlot(i, i == 0 ? (int)PRODUCT_IDS.WHEAT : -1, i == 0 ? 4 : 0, i == 0 ? 40 : 0).getJson().ToString()));
             }
             alice.Wallet = new JsonObject { ["all_items_sold"] = false, ["sale_slots"] = slots, ["AvtarId"] = 0, ["GameAvatar"] = 2 };
             return alice;
@@ -339,7 +364,6 @@ namespace Game.Tests
         {
             LaunchToMap();
             AddUser("A", "Alice", 20);
-            Singleton<FtueManager>.Instance.isHelpComplete();
             Assert.True(Host.Tap("NameBoardHandler"));
             CharactorHelpUIHandler help = Singleton<CharactorHelpUIHandler>.Instance;
             Assert.True(help.inputField.gameObject.activeInHierarchy);
