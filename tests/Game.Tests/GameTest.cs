@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Player;
 using UnityEngine;
 
@@ -13,6 +17,36 @@ namespace Game.Tests
     {
         protected readonly string DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         protected Host Host;
+
+        /// <summary>The game's static fields as a fresh process holds them, taken before any test runs.</summary>
+        private static readonly List<KeyValuePair<FieldInfo, object>> freshStatics = typeof(Game.GameData).Assembly.GetTypes()
+            .Where(type => !type.ContainsGenericParameters)
+            .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(field => !field.IsLiteral && !field.IsInitOnly)
+            .Select(field => new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null))))
+            .ToList();
+
+        /// <summary>Each test starts as a new process would: the game's statics back to their first values.</summary>
+        protected GameTest()
+        {
+            foreach (KeyValuePair<FieldInfo, object> entry in freshStatics)
+            {
+                entry.Key.SetValue(null, Copy(entry.Value));
+            }
+        }
+
+        private static object Copy(object value)
+        {
+            if (value is Array array)
+            {
+                return array.Clone();
+            }
+            if (value is ICollection && value.GetType().IsGenericType)
+            {
+                return Activator.CreateInstance(value.GetType(), value);
+            }
+            return value;
+        }
 
         protected Host Launch()
         {

@@ -101,7 +101,7 @@ namespace Game.Tests
             Assert.True(XP.CurrentSubXP > xp);
         }
 
-        [Fact(Skip = "Does not work yet: passes or fails with the game state earlier tests leave in statics")]
+        [Fact]
         public void J06_ShopPricesAndLimitsByLevel()
         {
             LaunchToMap();
@@ -132,7 +132,7 @@ namespace Game.Tests
             Assert.Equal(4, Factory.GetFactory(FACTORY_TYPE.COWSHED).getNextUnlockXpLevel());
         }
 
-        [Fact(Skip = "Does not work yet: a tap on a field opens no input popup in the Player scene")]
+        [Fact]
         public void J07_FieldsPlantGrowHarvest()
         {
             LaunchToMap();

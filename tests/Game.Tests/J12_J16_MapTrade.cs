@@ -70,7 +70,7 @@ namespace Game.Tests
             Assert.True(Host.Tap(tree.name));
         }
 
-        [Fact(Skip = "Does not work yet: fails after other tests in one process: game state kept in statics")]
+        [Fact(Skip = "Does not work yet: a tap on a tree set opens no input popup in the Player scene")]
         public void J12_ClearTrees()
         {
             LaunchToMap();
@@ -93,7 +93,7 @@ namespace Game.Tests
             Assert.Contains(id, TreeSetDataController.getInstacne().ListOfTreeSetCleared);
         }
 
-        [Fact(Skip = "Does not work yet: the barn rows (BarnProductUI.products) are not in the Player scene")]
+        [Fact]
         public void J13_Barn()
         {
             LaunchToMap();
@@ -130,7 +130,7 @@ namespace Game.Tests
             Assert.Equal(XP.getCurrentBarnCapacity().ToString(), BarnUI.Instance.limit.text);
         }
 
-        [Fact(Skip = "Does not work yet: Assert.Equal() Failure: Strings differ")]
+        [Fact(Skip = "Does not work yet: a tap on a tree set opens no input popup in the Player scene")]
         public void J14_BuyMissingWithGems()
         {
             LaunchToMap();
@@ -167,7 +167,7 @@ namespace Game.Tests
             return found;
         }
 
-        [Fact(Skip = "Does not work yet: the first street customer never reaches the waiting state")]
+        [Fact]
         public void J15_StreetCustomers()
         {
             LaunchToMap();
@@ -191,7 +191,7 @@ namespace Game.Tests
             Assert.True(XP.CurrentSubXP > xp || XP.CurrentXP > 1);
         }
 
-        [Fact(Skip = "Does not work yet: not yet seen to pass")]
+        [Fact]
         public void J16_MikesOrders()
         {
             LaunchToMap();

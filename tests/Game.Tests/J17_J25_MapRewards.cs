@@ -44,7 +44,7 @@ namespace Game.Tests
 
         // ---- J17 Sam's shipments ----
 
-        [Fact(Skip = "Does not work yet: Assert.Equal() Failure: Values differ")]
+        [Fact]
         public void J17_SamShipment_BuyTimerSkip()
         {
             LaunchToMap();
@@ -258,7 +258,7 @@ namespace Game.Tests
 
         // ---- J22 Level up ----
 
-        [Fact(Skip = "Does not work yet: Assert.Equal() Failure: Values differ")]
+        [Fact]
         public void J22_LevelUp_PaysGifts()
         {
             LaunchToMap();
@@ -288,7 +288,7 @@ namespace Game.Tests
             UIManager.isUIActive = false;
         }
 
-        [Fact(Skip = "Does not work yet: Assert.Null() Failure: Value is not null")]
+        [Fact]
         public void J18_SellerDeal_ByXpBoughtWithCoins()
         {
             LaunchToMap();
@@ -312,7 +312,7 @@ namespace Game.Tests
             Assert.True(SellerManagement.getInstance().currentDeal.isBaught);
         }
 
-        [Fact(Skip = "Does not work yet: timed out")]
+        [Fact]
         public void J18_Sales_ByXp()
         {
             LaunchToMap();
@@ -329,7 +329,7 @@ namespace Game.Tests
             Assert.Equal(SALE_TYPE.SALE_STRIP, SellerManagement.getInstance().currentSale.type);
         }
 
-        [Fact(Skip = "Does not work yet: Assert.Equal() Failure: Values differ")]
+        [Fact]
         public void J18_StoreDeal_UnpaidThenPaid()
         {
             LaunchToMap();
@@ -373,7 +373,7 @@ namespace Game.Tests
             Assert.True(page.contentParent.childCount > 0);
         }
 
-        [Fact(Skip = "Does not work yet: timed out")]
+        [Fact]
         public void J24_DailyDeal_Buy()
         {
             LaunchToMap();

@@ -69,7 +69,7 @@ namespace Game.Tests
             }
         }
 
-        [Fact(Skip = "Does not work yet: Assert.Equal() Failure: Values differ")]
+        [Fact]
         public void J26_SupermarketDay()
         {
             UnityEngine.Random.InitState(26);
@@ -118,7 +118,7 @@ namespace Game.Tests
             Assert.False(SupermallEngine.CanPlay);
         }
 
-        [Fact(Skip = "Does not work yet: System.NullReferenceException : Object reference not set to an instance of an object.")]
+        [Fact]
         public void J27_ShelfUpgradeCapacity()
         {
             ToMall("Gameplay");
@@ -143,7 +143,7 @@ namespace Game.Tests
             Assert.Equal(blocksHeld - blocks, Inventory.getProduct(PRODUCT_IDS.Blocks).Qty);
         }
 
-        [Fact(Skip = "Does not work yet: Assert.True() Failure")]
+        [Fact]
         public void J28_BoosterCostsGems()
         {
             ToMall("Gameplay");
@@ -162,7 +162,7 @@ namespace Game.Tests
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
         }
 
-        [Fact(Skip = "Does not work yet: Assert.Equal() Failure: Values differ")]
+        [Fact]
         public void J29_HireCashierFor7Days()
         {
             UnityEngine.Random.InitState(29);
