@@ -41,6 +41,11 @@ public class UIManager : Singleton<UIManager>
 
     public static void ShowPage(UI_PAGES_ID id)
     {
+        // An id the scene has no page for (the supermarket: its way in is a scene load) opens nothing.
+        if (Instance.pages[(int)id] == null)
+        {
+            return;
+        }
         Instance.pages[(int)id].SetActive(true);
         openPages.Remove(id);
         openPages.Add(id);

@@ -216,7 +216,9 @@ namespace Player
             }
             Root("CharactorHelpUIHandler", "CharactorHelpUIHandler");
             Root("NameBoardHandler", "NameBoardHandler");
-            Hidden("CustomerPopup", "CustomerPopup");
+            // The street customer's popup: its object is awake, its panel shown on a tap.
+            GameObject customerPopup = Root("CustomerPopup", "CustomerPopup");
+            ((GameObject)Field(customerPopup.GetComponent(GameType("CustomerPopup")), "popup")).SetActive(false);
 
             Page("PLANT_FACTORY", "PlantFactoryUI", "PlantFactoryUI");
             ShopButtons();
@@ -227,7 +229,7 @@ namespace Player
             Child(Find("FactoryProductionViewScreen"), "CurrentProduction", "FactoryCurrentProductionItemUI");
             Page("BARN", "BarnUI", "BarnUI");
             Set("BarnUI", "trashUI", Hidden("TrashUI", "TrashUI"));
-            Set("BarnUI", "BarnProduct", PrefabComponent("BarnProduct", "BarnProductUI"));
+            Set("BarnUI", "BarnProduct", BarnRow());
             Page("SELLER_SHOP", "SellerShopUI", "SellerShopUI");
             SamPackages();
             Page("MARKETPLACE", "MarketUI", "MarketUI");
@@ -266,8 +268,6 @@ namespace Player
             Set("AdvertisementManager", "dealsUI", PrefabComponent("DailyDeal", "DailyDealsUI"));
             Page("DAVID_POPUP", "DavidPopupHandler", "DavidPopupHandler");
             // The supermarkets open no page of their own (the way in is a scene load).
-            Page("SUPER_MALL", "SuperMallPage");
-            Page("GLASS_SUPER_MALL", "GlassSuperMallPage");
         }
 
         // The roadside shop's slot rows, its buy-a-slot row and edit panel, and the storage page's product cells.
@@ -293,6 +293,32 @@ namespace Player
                 Child(none, "Text").AddComponent<Text>();
             }
             Set("StroageUI", "ShopProdcutNotAvaiable", none);
+        }
+
+        // A row of the barn page: its four product cells (icon, count, name, lock and header each).
+        private static Component BarnRow()
+        {
+            Component row = PrefabComponent("BarnProduct", "BarnProductUI");
+            Type cellType = GameType("BarnProductUI+product");
+            if (row == null || cellType == null)
+            {
+                return row;
+            }
+            Array cells = Array.CreateInstance(cellType, 4);
+            for (int i = 0; i < cells.Length; i++)
+            {
+                object product = Activator.CreateInstance(cellType);
+                GameObject cell = Child(row.gameObject, "Product" + i);
+                Set(product, "gameobject", cell);
+                Set(product, "Icon", Child(cell, "Icon").AddComponent<Image>());
+                Set(product, "Qty", Child(cell, "Qty").AddComponent<Text>());
+                Set(product, "Name", Child(cell, "Name").AddComponent<Text>());
+                Set(product, "Lock", Child(cell, "Lock"));
+                Set(product, "Header", Child(cell, "Header").AddComponent<Image>());
+                cells.SetValue(product, i);
+            }
+            Set(row, "products", cells);
+            return row;
         }
 
         // The social page's leaderboard and avatar choice (both shown on demand) and the rows its lists instantiate.
@@ -341,6 +367,10 @@ namespace Player
             Set("SocialManager", "giftRecieved", PrefabComponent("GiftRecieved", "GiftRecieved"));
             Set("SocialManager", "socialExtraItem", PrefabComponent("SocialExtra", "SocialExtraHandler"));
             Set("SocialManager", "SocialUiMessege", Prefab("SocialUiMessege", "SocialUiMessege"));
+            // The achievements tab, shown by its tab, lists its rows.
+            GameObject achivements = (GameObject)Field(Get("SocialManager"), "achivementsObject");
+            AddComponents(achivements, new[] { "AchivementsHandler" });
+            achivements.SetActive(false);
         }
 
         // Sam's two shipment packages on the seller shop page: each lists its five products in a grid, with their
@@ -476,6 +506,8 @@ namespace Player
             GameObject customer = Prefab("MapCustomer", "MapCustomer");
             customer.tag = "MapCustomer";
             Collider(customer, new Vector2(0.5f, 1f));
+            // Walkers and carts move a world unit a second.
+            Set(customer.GetComponent(GameType("MapCustomer")), "CUSTOMER_WALK_SPEED", 1f);
             foreach (string kind in new[] { "grandMaPrefeb", "grandPaPrefeb", "girlPrefeb", "boyPrefeb", "kidPrefeb", "boyNewPrefeb", "girlNewPrefeb", "kidNewPrefeb" })
             {
                 Set("MapDemandGenerationUnit", kind, customer);
@@ -486,6 +518,7 @@ namespace Player
             {
                 transport.tag = "Transport";
                 Collider(transport, new Vector2(1f, 0.5f));
+                Set(transport.GetComponent(GameType("MapTransport")), "CUSTOMER_WALK_SPEED", 1f);
             }
             Set("MapDemandGenerationUnit", "cartObj", cart);
             Set("MapDemandGenerationUnit", "truckObj", truck);
@@ -558,6 +591,8 @@ namespace Player
                 {
                     Child(panels[k], i.ToString(), "RectTransform", "InputIconDetails");
                 }
+                // The tutorial's drag steps drag from the first icon (their srcActionTagForDrag).
+                ((Image)Field(panels[k].transform.Find("1").GetComponent(GameType("InputIconDetails")), "Icon")).gameObject.tag = "FeedCow";
             }
             Set("ShowInputUI", "Object", panels);
             GameObject time = Root("ShowTimeUI", "ShowTimeUI");
@@ -676,12 +711,15 @@ namespace Player
                     Child(Child(hungry, "Bubble"), "Icon", "Image");
                     Set(view, "HungryAnimObj", hungry);
                     break;
+                case "DOG_HOUSE":
+                case "CAT_HOUSE":
+                    // The pet houses have nothing to collect: no ready-to-collect bubble.
+                    SetNull(view, "UI");
+                    break;
                 case "DECORATIVE":
                 case "MARKET":
                 case "SUPPLIER":
                 case "BARN":
-                case "DOG_HOUSE":
-                case "CAT_HOUSE":
                 case "SALE_FACTORY":
                     break;
                 default:
@@ -919,19 +957,50 @@ namespace Player
 
         // FtueManager's steps (its help list): the hero greets the player at the old market and has it renovated
         // (steps 0 to 2), Sam introduces himself and points at his market (3 to 6), the player buys the first deal
-        // there (7), then the hero opens the market for its first day (8). Each
-        // step: who speaks (HERO, SAM, NONE), the action that ends it, and the tag of the object it points at.
+        // there (7), then the hero opens the market for its first day (8). Back on the map (9) the hero has a
+        // cowshed built (10), the cows fed with wheat (11, 12), their milk job skipped and the milk collected
+        // (13 to 16); then more fields (17, 18), wheat planted, skipped and harvested with the sickle (19 to 24),
+        // the cows fed again and skipped (25 to 28), the apples collected (29, 30), the market named (31, 32),
+        // and the organic goods taken to the market (33, 34). Each step: who speaks (HERO, SAM, NONE), the
+        // action that ends it, the tag of the object it points at, the tag of the icon a DRAG step drags from
+        // (the first icon of the input popup), and the building a CREATE_FACTORY step builds.
         private static readonly string[] tutorial =
         {
-            "HERO", "NONE", "SuperMarket",
-            "HERO", "CLICK_ON_OBJECT", "SuperMarket",
-            "HERO", "NONE", "SuperMarket",
-            "SAM", "NONE", "Market",
-            "SAM", "NONE", "Market",
-            "SAM", "NONE", "Market",
-            "SAM", "NONE", "Market",
-            "NONE", "CLICK_ON_OBJECT", "Market",
-            "HERO", "CLICK_ON_OBJECT", "SuperMarket"
+            "HERO", "NONE", "SuperMarket", "", "NONE",
+            "HERO", "CLICK_ON_OBJECT", "SuperMarket", "", "NONE",
+            "HERO", "NONE", "SuperMarket", "", "NONE",
+            "SAM", "NONE", "Market", "", "NONE",
+            "SAM", "NONE", "Market", "", "NONE",
+            "SAM", "NONE", "Market", "", "NONE",
+            "SAM", "NONE", "Market", "", "NONE",
+            "NONE", "CLICK_ON_OBJECT", "Market", "", "NONE",
+            "HERO", "CLICK_ON_OBJECT", "SuperMarket", "", "NONE",
+            "HERO", "NONE", "SuperMarket", "", "NONE",
+            "HERO", "CREATE_FACTORY", "SuperMarket", "", "COWSHED",
+            "HERO", "CLICK_ON_OBJECT", "CowShed", "", "NONE",
+            "NONE", "DRAG", "CowShed", "FeedCow", "NONE",
+            "HERO", "CLICK_ON_OBJECT", "CowShed", "", "NONE",
+            "NONE", "NONE", "CowShed", "", "NONE",
+            "HERO", "CLICK_ON_OBJECT", "CowShed", "", "NONE",
+            "NONE", "DRAG", "CowShed", "FeedCow", "NONE",
+            "HERO", "NONE", "Farm", "", "NONE",
+            "NONE", "CREATE_FACTORY", "Farm", "", "FARM",
+            "NONE", "CLICK_ON_OBJECT", "Farm", "", "NONE",
+            "NONE", "DRAG", "Farm", "FeedCow", "NONE",
+            "NONE", "CLICK_ON_OBJECT", "Farm", "", "NONE",
+            "NONE", "NONE", "Farm", "", "NONE",
+            "NONE", "CLICK_ON_OBJECT", "Farm", "", "NONE",
+            "NONE", "DRAG", "Farm", "FeedCow", "NONE",
+            "NONE", "CLICK_ON_OBJECT", "CowShed", "", "NONE",
+            "NONE", "DRAG", "CowShed", "FeedCow", "NONE",
+            "NONE", "CLICK_ON_OBJECT", "CowShed", "", "NONE",
+            "NONE", "NONE", "CowShed", "", "NONE",
+            "NONE", "CLICK_ON_OBJECT", "AppleTree", "", "NONE",
+            "NONE", "DRAG", "AppleTree", "FeedCow", "NONE",
+            "HERO", "NONE", "SuperMarket", "", "NONE",
+            "HERO", "NONE", "SuperMarket", "", "NONE",
+            "HERO", "NONE", "SuperMarket", "", "NONE",
+            "HERO", "CLICK_ON_OBJECT", "SuperMarket", "", "NONE"
         };
 
         private static void Tutorial()
@@ -941,8 +1010,8 @@ namespace Player
             {
                 return;
             }
-            Array steps = Array.CreateInstance(helpType, tutorial.Length / 3);
-            for (int i = 0; i < tutorial.Length; i += 3)
+            Array steps = Array.CreateInstance(helpType, tutorial.Length / 5);
+            for (int i = 0; i < tutorial.Length; i += 5)
             {
                 object step = Activator.CreateInstance(helpType);
                 Set(step, "type", EnumValue("CONVERSATION_TYPE", tutorial[i]));
@@ -950,9 +1019,9 @@ namespace Player
                 Set(step, "action", EnumValue("ACTION_TO_DO", tutorial[i + 1]));
                 Set(step, "actionObjectTag", tutorial[i + 2]);
                 Set(step, "messege", string.Empty);
-                Set(step, "srcActionTagForDrag", string.Empty);
-                Set(step, "factoryToBuild", EnumValue("FACTORY_TYPE", "NONE"));
-                steps.SetValue(step, i / 3);
+                Set(step, "srcActionTagForDrag", tutorial[i + 3]);
+                Set(step, "factoryToBuild", EnumValue("FACTORY_TYPE", tutorial[i + 4]));
+                steps.SetValue(step, i / 5);
             }
             Set("FtueManager", "help", steps);
         }
@@ -1184,6 +1253,15 @@ namespace Player
             Root("UiTest", "UiTest");
             Page("SHELF", "ShelfViewUI", "ShelfViewUI");
             Set("ShelfViewUI", "ShelfProduct", PrefabComponent("ShelfProduct", "ShelfViewProductsUI"));
+            // The hint blinks (its animator) when there is nothing to sell.
+            ((Text)Field(Get("ShelfViewUI"), "HintText")).gameObject.AddComponent<Animator>();
+            // The category tabs, each named after its CATEGORY (ChangeTab reads the name).
+            List<Image> tabs = new List<Image>();
+            foreach (string category in System.Enum.GetNames(GameType("CATEGORY")))
+            {
+                tabs.Add(Child(Find("ShelfViewUI"), category, "Image").GetComponent<Image>());
+            }
+            Set("ShelfViewUI", "tabs", tabs);
             // A product card is a button.
             Prefab("ShelfProduct", "Button");
             GameObject finish = Page("GAME_FINISH", "GameOverScreen", "GameOverScreen");
@@ -1418,7 +1496,9 @@ namespace Player
         // The managers every scene holds: the ones kept across scenes are made once.
         private static void Managers()
         {
-            Once("HttpRequestHandler", "HttpRequestHandler");
+            // The ads manager sits on the request handler's object, which the game keeps across scenes:
+            // the welcome answer's ad settings reach it once, at the story board.
+            Once("HttpRequestHandler", "HttpRequestHandler", "AdsManager");
             Once("CustomAnalytics", "CustomAnalytics");
             Root("ProductColor", "ProductColor");
             Root("LoadAllAssets", "LoadAllAssets");
@@ -1427,7 +1507,6 @@ namespace Player
             Set("Localise", "hindiFont", Resources.Load<Font>("Fonts/HindiFont"));
             Sounds(Root("SoundManager", "SoundManager"));
             Root("SceneLoader", "SceneLoader");
-            Root("AdsManager", "AdsManager");
             Pooling(Root("GameObjectPooling", "GameObjectPooling"));
         }
 
@@ -1472,7 +1551,13 @@ namespace Player
                 return;
             }
             Set(pool, "TodoTaskItemPrefeb", Prefab("TaskItem", "TaskItemUI"));
-            Set(pool, "achivementItem", Prefab("AchivementItem", "AchivementUI"));
+            // An achievement row is an image (its colour marks a claimed one).
+            GameObject achivementRow = Prefab("AchivementItem", "AchivementUI");
+            if (achivementRow.GetComponent<Image>() == null)
+            {
+                achivementRow.AddComponent<Image>();
+            }
+            Set(pool, "achivementItem", achivementRow);
             Set(pool, "ticker", PrefabComponent("Ticker", "Ticker"));
             Set(pool, "seed", PrefabComponent("Seeds", "Seeds"));
             Set(pool, "effect", PrefabComponent("XPEffect", "XPEffect"));
@@ -1513,9 +1598,9 @@ namespace Player
         }
 
         // An object kept across scenes (DontDestroyOnLoad): made only when none of its kind exists yet.
-        private static GameObject Once(string name, string componentName)
+        private static GameObject Once(string name, params string[] componentNames)
         {
-            Type type = GameType(componentName);
+            Type type = GameType(componentNames[0]);
             if (type == null)
             {
                 return null;
@@ -1526,7 +1611,7 @@ namespace Player
                 placed.Add((Component)existing);
                 return ((Component)existing).gameObject;
             }
-            return Make(name, true, new[] { componentName });
+            return Make(name, true, componentNames);
         }
 
         private static GameObject Make(string name, bool active, string[] componentNames)
@@ -1744,8 +1829,8 @@ namespace Player
         // animator of Mike's cowboy): each blank the engine gave such a field gets a parent of its own.
         private static readonly string[] heldFields =
         {
-            "AchivementUI.gemReward", "CustomerController.msgBox", "DemandPopUp.cartButton", "DemandPopUp.messegeText",
-            "DemandPopUp.truckButton", "DemandPopUp.truckBuyText", "GameOverScreen.mapCount+Image", "InputIconDetails.Count",
+            "AchivementUI.gemReward", "CustomerController.msgBox", "DemandPopUp.cartButton+Animator", "DemandPopUp.messegeText",
+            "DemandPopUp.truckButton+Animator", "DemandPopUp.truckBuyText", "GameOverScreen.mapCount+Image", "InputIconDetails.Count",
             "MapCustomer.productIcon", "MapEngine.factoryCountText", "MapItemView.countUi", "MapItemView.cowBoyObject+Animator",
             "RoadsideShop_Item_UI.price", "SamPopupHandler.marketCountUI", "SellerShipmentPackagesUI.profitText",
             "StoreCapacityBarControl.marketCountUI", "SurpriseDealUI.xpText", "UiTest.marketCountUI", "XPEffect.text",

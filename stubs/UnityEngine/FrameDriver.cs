@@ -367,9 +367,10 @@ namespace UnityEngine
                     Coroutine.StopAll(mb);
                 }
             }
+            // On deactivation, a child its parent's OnDisable has just deactivated is still owed its OnDisable.
             foreach (Transform child in go.transform.children.ToArray())
             {
-                if (child.gameObject.activeSelfValue && !child.gameObject.destroyed)
+                if ((child.gameObject.activeSelfValue || !active) && !child.gameObject.destroyed)
                 {
                     HierarchyActiveChanged(child.gameObject, active);
                 }

@@ -334,5 +334,70 @@ namespace Game.Tests
             Assert.False(Facebook.Unity.FB.IsLoggedIn);
             Assert.Equal(SupermallConstants.Facebook_Connect, settings.facebookText.text);
         }
+
+        // ---- J05 tutorial ----
+
+        [Fact]
+        public void J05_TutorialStepsToTheFirstDayAndSurvivesARestart()
+        {
+            LaunchToMap();
+            FtueManager ftue = FtueManager.Instance;
+            Assert.Equal(0, ftue.FTUE_INDEX);
+            Assert.True(CharactorHelpUIHandler.Instance.isActive());
+
+            // The hero has the old market renovated.
+            Assert.Null(Host.Press("CharactorHelpUIHandler", "onNextClicked", null));
+            FrameDriver.RunSeconds(1f);
+            Assert.Equal(1, ftue.FTUE_INDEX);
+            Assert.True(Host.Tap("SUPERMALL"));
+            FrameDriver.RunSeconds(3f);
+            Assert.Equal(2, ftue.FTUE_INDEX);
+            Assert.True(ftue.SuperMarketRepaired);
+            Assert.Null(Host.Press("CharactorHelpUIHandler", "onNextClicked", null));
+            FrameDriver.RunSeconds(1f);
+
+            // Sam speaks, then points at his market.
+            for (int step = 3; step < 7; step++)
+            {
+                Assert.Equal(step, ftue.FTUE_INDEX);
+                Assert.True(SamPopupHandler.Instance.gameObject.activeSelf);
+                Assert.Null(Host.Press("SamPopupHandler", "buttonPressed", null));
+                FrameDriver.RunSeconds(1f);
+            }
+            Assert.Equal(7, ftue.FTUE_INDEX);
+            Assert.False(SamPopupHandler.Instance.gameObject.activeSelf);
+            Assert.True(ftue.Hand.activeSelf);
+
+            // The step and the renovation come back after a restart.
+            Relaunch(DataFolder, NewProcess);
+            RunUntil(MapRunning, 120f);
+            FrameDriver.RunSeconds(2f);
+            ftue = FtueManager.Instance;
+            Assert.Equal(7, ftue.FTUE_INDEX);
+            Assert.True(ftue.SuperMarketRepaired);
+            Assert.False(ftue.BaughtFirstDeal);
+            Assert.True(ftue.Hand.activeSelf);
+
+            // The first deal at Sam's market.
+            Assert.True(Host.Tap("MARKET"));
+            FrameDriver.RunSeconds(1f);
+            Assert.Equal(UI_PAGES_ID.SELLER_SHOP, UIManager.CurrentPage);
+            int before = Inventory.Instance.totalItems();
+            SellerShopUI.Instance.Pakages[0].BuyPackages();
+            FrameDriver.RunSeconds(1f);
+            Assert.Equal(8, ftue.FTUE_INDEX);
+            Assert.True(ftue.BaughtFirstDeal);
+            Assert.True(Inventory.Instance.totalItems() > before);
+            Assert.True(CharactorHelpUIHandler.Instance.isActive());
+
+            // The shop closes by itself; out of the market, the play button opens the supermarket for its first day.
+            Assert.Equal(UI_PAGES_ID.MARKETPLACE, UIManager.CurrentPage);
+            Assert.Null(Host.Press("MarketUI", "Close", null));
+            ((MapItemView)GameObject.Find("SUPERMALL").GetComponent(typeof(MapItemView))).OpenPage();
+            RunUntil(() => InScene("Gameplay"), 60f);
+            Assert.Equal(9, FtueManager.Instance.FTUE_INDEX);
+            Assert.False(FtueManager.Instance.isHelpComplete());
+            Assert.Contains("\"ftI\":9", Saved(DataFolder, "gameData.txt"));
+        }
     }
 }

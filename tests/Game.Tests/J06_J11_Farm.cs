@@ -24,6 +24,16 @@ namespace Game.Tests
             Launch();
             RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && MapEngine.Instance.Map != null, 120f);
             FrameDriver.RunSeconds(5f);
+            // A player past the tutorial: while it runs, taps reach only the object its step points at.
+            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
+        }
+
+        // Waits out a job of minutes in frames of a second each.
+        private static void WaitFor(Func<bool> done, float maxSeconds)
+        {
+            FrameDriver.DeltaTime = 1f;
+            RunUntil(done, maxSeconds);
+            FrameDriver.DeltaTime = 0.1f;
         }
 
         private static int CountOnMap(FACTORY_TYPE type)
@@ -44,10 +54,12 @@ namespace Game.Tests
             return null;
         }
 
-        // A tap on the map item, as the player's finger gives it.
+        // A tap on the map item, as the player's finger gives it once the map is scrolled to it.
         private static void TapOn(MapItemView view)
         {
-            Vector3 point = Camera.main.WorldToScreenPoint(view.transform.position);
+            Vector3 at = view.transform.position;
+            Camera.main.transform.position = new Vector3(at.x, at.y, Camera.main.transform.position.z);
+            Vector3 point = Camera.main.WorldToScreenPoint(at);
             Input.HostTap(new Vector2(point.x, point.y));
             FrameDriver.Run(2);
             // The camera comes to the item, then hands it the tap.
@@ -145,7 +157,7 @@ namespace Game.Tests
             farm.CustomMouseOver();
             Assert.Equal(FactoryDetails.STATE_WORKING_ON, farm.Item.State);
             Assert.Equal(PRODUCT_IDS.WHEAT, farm.Farm.plantId);
-            RunUntil(() => farm.Item.State == FactoryDetails.STATE_ITEM_READY, 600f);
+            WaitFor(() => farm.Item.State == FactoryDetails.STATE_ITEM_READY, 600f);
 
             float xp = XP.CurrentSubXP;
             TapOn(farm);
@@ -159,7 +171,7 @@ namespace Game.Tests
             Assert.True(XP.CurrentSubXP > xp);
         }
 
-        [Fact(Skip = "Does not work yet: a tap on a field opens no input popup in the Player scene")]
+        [Fact]
         public void J07_FullBarnRefusesTheHarvest()
         {
             LaunchToMap();
@@ -167,7 +179,7 @@ namespace Game.Tests
             TapOn(farm);
             Pick(1);
             farm.CustomMouseOver();
-            RunUntil(() => farm.Item.State == FactoryDetails.STATE_ITEM_READY, 600f);
+            WaitFor(() => farm.Item.State == FactoryDetails.STATE_ITEM_READY, 600f);
             FillBarn();
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
             TapOn(farm);
@@ -205,7 +217,7 @@ namespace Game.Tests
             FrameDriver.Step();
         }
 
-        [Fact(Skip = "Does not work yet: the production job never reaches the collect list")]
+        [Fact]
         public void J08_FactoryProduction()
         {
             LaunchToMap();
@@ -219,7 +231,7 @@ namespace Game.Tests
             DropFirstProduct(bakery);
             Assert.Single(bakery.Item.QueueForProduction);
             Assert.Equal(8, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
-            RunUntil(() => bakery.Item.ProductToCollect.Count == 1, 3600f);
+            WaitFor(() => bakery.Item.ProductToCollect.Count == 1, 3600f);
             float xp = XP.CurrentSubXP;
             TapOn(bakery);
             Assert.Equal(bread + 1, Inventory.GetProduct(PRODUCT_IDS.BREAD).Qty);
@@ -228,7 +240,7 @@ namespace Game.Tests
             Assert.True(XP.CurrentSubXP > xp);
         }
 
-        [Fact(Skip = "Does not work yet: ShowTimeUI.Skip takes no gems: its price is worked out only while the progress child is active")]
+        [Fact]
         public void J08_QueueLimitSlotPurchaseAndSkip()
         {
             LaunchToMap();
@@ -272,7 +284,7 @@ namespace Game.Tests
             Assert.Equal(Factory.DEFAULT_QUE_COUNT, bakery.Item.QueueForProduction.Count);
         }
 
-        [Fact(Skip = "Does not work yet: a tap on the cowshed opens no input popup in the Player scene")]
+        [Fact]
         public void J09_AnimalsFedThenCollected()
         {
             LaunchToMap();
@@ -284,14 +296,14 @@ namespace Game.Tests
             Pick(2);
             cowshed.CustomMouseOver();
             Assert.Equal(8, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
-            RunUntil(() => cowshed.Item.ProductionItems[0].State == ProductionItem.STATE_IS_COMPLETE, 3600f);
+            WaitFor(() => cowshed.Item.ProductionItems[0].State == ProductionItem.STATE_IS_COMPLETE, 3600f);
             TapOn(cowshed);
             Pick(1);
             cowshed.CustomMouseOver();
-            Assert.Equal(milk + 1, Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
+            Assert.Equal(milk + Inventory.GetProduct(PRODUCT_IDS.MILK).ProductionUnit, Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
         }
 
-        [Fact(Skip = "Does not work yet: a tap on the cowshed opens no input popup in the Player scene")]
+        [Fact]
         public void J09_FeedingNeedsTheFeed()
         {
             LaunchToMap();
@@ -305,27 +317,27 @@ namespace Game.Tests
             Assert.True(NotEnoughResourceHandler.Instance.gameObject.activeInHierarchy);
         }
 
-        [Fact(Skip = "Does not work yet: a tap on the apple tree opens no input popup in the Player scene")]
+        [Fact]
         public void J10_AppleTreeHarvestAndRegrow()
         {
             LaunchToMap();
             MapItemView tree = FirstOfType(FACTORY_TYPE.APPLE_TREE);
-            RunUntil(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
+            WaitFor(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
             int apples = Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty;
             TapOn(tree);
             Pick(1);
             tree.CustomMouseOver();
             Assert.Equal(apples + Inventory.GetProduct(PRODUCT_IDS.APPLE).ProductionUnit, Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty);
             Assert.NotEqual(FactoryDetails.STATE_ITEM_READY, tree.Item.State);
-            RunUntil(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
+            WaitFor(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
         }
 
-        [Fact(Skip = "Does not work yet: a tap on the apple tree opens no input popup in the Player scene")]
+        [Fact]
         public void J10_FullBarnLeavesTheApples()
         {
             LaunchToMap();
             MapItemView tree = FirstOfType(FACTORY_TYPE.APPLE_TREE);
-            RunUntil(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
+            WaitFor(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
             FillBarn();
             int apples = Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty;
             TapOn(tree);
@@ -336,7 +348,7 @@ namespace Game.Tests
             Assert.True(PopUp.Instance.gameObject.activeInHierarchy);
         }
 
-        [Fact(Skip = "Does not work yet: MapItemView.onStateChange throws while the dog house is built: its parts are missing from the scene")]
+        [Fact]
         public void J11_PetUnlockedAndFedWithMilk()
         {
             LaunchToMap();
@@ -346,7 +358,7 @@ namespace Game.Tests
             PetController pet = (PetController)UnityEngine.Object.FindObjectOfType(typeof(PetController));
             Assert.NotNull(pet);
             Inventory.AddProductUnitQty(PRODUCT_IDS.MILK, 3);
-            RunUntil(() => pet.PetdataActual.State == PetState.HUNGRY, 3600f);
+            WaitFor(() => pet.PetdataActual.State == PetState.HUNGRY, 3600f);
             int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
             TapOn(house);
             Pick(1);

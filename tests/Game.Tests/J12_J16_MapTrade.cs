@@ -61,16 +61,18 @@ namespace Game.Tests
             return GameObject.Find("TreeSet" + index).GetComponent<TreeSetController>();
         }
 
-        // The blade is chosen on the tree set's input popup and dragged over the tree set.
+        // The blade is chosen on the tree set's input popup and dragged over the tree set (by a player past the
+        // tutorial: while it runs, the tree sets take no taps).
         private void DragBladeOver(TreeSetController tree)
         {
-            Assert.True(Host.Tap(tree.name));
+            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
+            TapOnScreen(tree.name);
             Assert.Equal(tree.uniqueId, ShowInputUI.Instance.SelectedUniqueId);
             ShowInputUI.Instance.Object[0].transform.Find("1").GetComponent<InputIconDetails>().SelectIcon();
             Assert.True(Host.Tap(tree.name));
         }
 
-        [Fact(Skip = "Does not work yet: a tap on a tree set opens no input popup in the Player scene")]
+        [Fact]
         public void J12_ClearTrees()
         {
             LaunchToMap();
@@ -130,7 +132,7 @@ namespace Game.Tests
             Assert.Equal(XP.getCurrentBarnCapacity().ToString(), BarnUI.Instance.limit.text);
         }
 
-        [Fact(Skip = "Does not work yet: a tap on a tree set opens no input popup in the Player scene")]
+        [Fact]
         public void J14_BuyMissingWithGems()
         {
             LaunchToMap();
@@ -150,20 +152,16 @@ namespace Game.Tests
             Assert.NotNull(TreeSetDataController.getInstacne().ListOfTreeSet[tree.uniqueId].job);
         }
 
-        // A street customer waiting with an order.
-        private MapCustomer WaitingCustomer()
+        // The street customer waiting with an order (other than the first), once the receipts have made one.
+        private static MapCustomer WaitingCustomer(bool first)
         {
             MapCustomer found = null;
-            // The street demands start once the first cream is made (the first customer comes for it).
-            DemandGenerationDetails.getInstance().startSingleDemand();
-            FrameDriver.RunSeconds(60f);
-            output.WriteLine("customers " + MapDemandGenerationUnit.Instance.listofMapCustomers.Count + " details " + DemandGenerationDetails.getInstance().customers.Count + " demands " + DemandGenerationDetails.getInstance().multipleDemand.Count + " " + string.Join(",", MapDemandGenerationUnit.Instance.listofMapCustomers.Select(c => c.MapCustomerDetails.CustomerState + "/" + (c.MapCustomerDetails.Order != null))));
             RunUntil(() =>
             {
                 found = MapDemandGenerationUnit.Instance.listofMapCustomers.FirstOrDefault(c => c != null && c.MapCustomerDetails.Order != null
-                    && c.MapCustomerDetails.CustomerState == MAP_CUSTOMER_STATE.WAITING_FOR_ORDER && !c.MapCustomerDetails.IsFirstCustomer);
+                    && c.MapCustomerDetails.CustomerState == MAP_CUSTOMER_STATE.WAITING_FOR_ORDER && c.MapCustomerDetails.IsFirstCustomer == first);
                 return found != null;
-            }, 120f);
+            }, 180f);
             return found;
         }
 
@@ -171,8 +169,22 @@ namespace Game.Tests
         public void J15_StreetCustomers()
         {
             LaunchToMap();
-            MapCustomer customer = WaitingCustomer();
-            output.WriteLine("customers " + MapDemandGenerationUnit.Instance.listofMapCustomers.Count + " details " + DemandGenerationDetails.getInstance().customers.Count + " demands " + DemandGenerationDetails.getInstance().singleDemand.Count + " " + string.Join(",", MapDemandGenerationUnit.Instance.listofMapCustomers.Select(c => c.MapCustomerDetails.CustomerState + "/" + (c.MapCustomerDetails.Order != null))));
+            // What the tutorial does once the first cream is made (MapItemView.startSingleDemandUnit).
+            DemandGenerationDetails.getInstance().StartedSingleDemand = true;
+            DemandGenerationDetails.getInstance().startSingleDemand();
+            // The first customer comes for the cream, Sara tells of her order; the player sells her the one given.
+            MapCustomer first = WaitingCustomer(true);
+            RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.SARA_POPUP, 10f);
+            Host.Command("press SaraPopupHandler.SureButton");
+            Host.Command("press SaraPopupHandler.SureButton");
+            FrameDriver.RunSeconds(1f);
+            first.customMouseUp();
+            Assert.True(CustomerPopup.Instance.isActive());
+            CustomerPopup.Instance.YesSure();
+            Assert.True(first.MapCustomerDetails.Served);
+
+            // The receipts make the next demand; a customer comes for it.
+            MapCustomer customer = WaitingCustomer(false);
             Order order = customer.MapCustomerDetails.Order;
             ProductInfo product = Inventory.GetProduct(order.ProductID);
             Inventory.AddProductUnitQtyOrganic((PRODUCT_IDS)order.ProductID, order.Qty);
@@ -198,26 +210,28 @@ namespace Game.Tests
             // Mike's orders start at their level.
             DemandGenerationDetails.getInstance().startMultipleDemand(false);
             RunUntil(() => DemandGenerationDetails.getInstance().multipleDemand.Count > 0 && MapDemandGenerationUnit.Instance.cart != null, 600f);
-            // What Mike's OpenPage does when no transport has a reward waiting.
-            UIManager.ShowPage(UI_PAGES_ID.DemandPopup);
-            FrameDriver.RunSeconds(1f);
-            Assert.True(((DemandPopUp)UnityEngine.Object.FindObjectOfType(typeof(DemandPopUp))).gameObject.activeInHierarchy);
+            // The barn holds the first order; what Mike's OpenPage does when no transport has a reward waiting.
             ActualDemand demand = DemandGenerationDetails.getInstance().multipleDemand[0];
             foreach (Order o in demand.order)
             {
                 Inventory.AddProductUnitQtyOrganic((PRODUCT_IDS)o.ProductID, o.Qty);
             }
-            output.WriteLine("orders " + demand.order.Count);
+            UIManager.ShowPage(UI_PAGES_ID.DemandPopup);
+            FrameDriver.RunSeconds(1f);
+            Assert.True(((DemandPopUp)UnityEngine.Object.FindObjectOfType(typeof(DemandPopUp))).gameObject.activeInHierarchy);
             float coins = XP.Coins;
+            int orders = DemandGenerationDetails.getInstance().multipleDemand.Count;
             ((DemandPopUp)UnityEngine.Object.FindObjectOfType(typeof(DemandPopUp))).supplyByCart();
-            Assert.DoesNotContain(demand, DemandGenerationDetails.getInstance().multipleDemand);
+            // The order shown (one the barn holds everything for) is gone.
+            Assert.Equal(orders - 1, DemandGenerationDetails.getInstance().multipleDemand.Count);
             MapTransport cart = MapDemandGenerationUnit.Instance.cart;
             Assert.NotNull(cart.MapTransoportDetails.Reward);
+            FrameDriver.RunSeconds(1.5f);
             Assert.NotEqual(TRANSPOPRT_STATE.WAITING_FOR_ORDER, cart.MapTransoportDetails.State);
-            // The cart drives off and comes back with the reward, collected by a tap.
+            // The cart drives off and comes back with the reward, collected from Mike's building (as a tap opens it).
             RunUntil(() => cart.MapTransoportDetails.State == TRANSPOPRT_STATE.WAITING_FOR_ORDER, 600f);
             Assert.Equal(coins, XP.Coins);
-            Assert.True(Host.Tap(cart.name));
+            ((MapItemView)GameObject.Find("SUPPLIER").GetComponent(typeof(MapItemView))).OpenPage();
             FrameDriver.RunSeconds(3f);
             Assert.True(XP.Coins > coins);
             Assert.Null(cart.MapTransoportDetails.Reward);

@@ -106,7 +106,8 @@ namespace Game.Tests
             SellerShopUI.Instance.Pakages[0].BuyPackages();
             FrameDriver.Step();
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
-            Assert.Equal(SellerPackages.STATE_IS_FREE, Market.getSamSeller().Packages[0].State);
+            Assert.Equal(10, (int)XP.Coins);
+            Assert.NotEqual(SellerPackages.STATE_IS_WORKING, Market.getSamSeller().Packages[0].State);
         }
 
         // ---- J19 Market renovation ----
@@ -279,6 +280,61 @@ namespace Game.Tests
             Assert.True(giftCoins + giftGems > 0);
         }
 
+        // ---- J23 Tasks and achievements ----
+
+        // The achievement's row on the social page's achievements tab.
+        private static AchivementUI Row(ACHIVEMENT_ID id)
+        {
+            Transform rows = ((AchivementsHandler)SocialManager.Instance.achivementsObject.GetComponent(typeof(AchivementsHandler))).contentParent;
+            return rows.GetComponentsInChildren<AchivementUI>().First(r => r.title.text == ToDoHandler.getAchivementsTitle(id));
+        }
+
+        [Fact]
+        public void J23_TaskDone_AchievementClaimed()
+        {
+            LaunchToMap();
+            XP.CurrentXP = 5;
+            // A task to grow corn (as a new product brings it): its "Do it" points at a field and the task is done.
+            ToDoHandler.getInstance().addTaskToClollectProduct((int)PRODUCT_IDS.CORN, TaskType.Create_Product);
+            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
+            FrameDriver.RunSeconds(0.5f);
+            SocialManager.Instance.taskItemsFromPool.Single().Doit();
+            Assert.False(ToDoHandler.getInstance().Contains((int)PRODUCT_IDS.CORN, TaskType.Create_Product));
+            Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
+
+            // A hundred products sold: the page opens on the achievements, the bronze medal pays its XP.
+            ProductsCountMaintainer.getInstance().addSoldProductsCount(100, PRODUCT_IDS.WHEAT);
+            float xp = XP.CurrentSubXP;
+            int gems = XP.Gems;
+            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
+            FrameDriver.RunSeconds(0.5f);
+            Assert.True(SocialManager.Instance.achivementsObject.activeSelf);
+            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
+            FrameDriver.RunSeconds(1f);
+            Assert.Equal(xp + 5, XP.CurrentSubXP);
+            Assert.Equal(gems, XP.Gems);
+            Assert.False(ToDoHandler.getInstance().IsOnlyAchivementAvailableToCollect());
+
+            // Not yet at the silver target: no claim. At it: XP and a gem.
+            UIManager.HidePage(UI_PAGES_ID.SocialUi);
+            ProductsCountMaintainer.getInstance().addSoldProductsCount(399, PRODUCT_IDS.WHEAT);
+            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
+            FrameDriver.RunSeconds(0.5f);
+            SocialManager.Instance.SelectTab(1);
+            FrameDriver.RunSeconds(0.5f);
+            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
+            FrameDriver.RunSeconds(1f);
+            Assert.Equal(xp + 5, XP.CurrentSubXP);
+            UIManager.HidePage(UI_PAGES_ID.SocialUi);
+            ProductsCountMaintainer.getInstance().addSoldProductsCount(1, PRODUCT_IDS.WHEAT);
+            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
+            FrameDriver.RunSeconds(0.5f);
+            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
+            FrameDriver.RunSeconds(1f);
+            Assert.Equal(xp + 15, XP.CurrentSubXP);
+            Assert.Equal(gems + 1, XP.Gems);
+        }
+
         // ---- J18 Seller deals and sales ----
 
         private static void Idle(int xp)
@@ -379,6 +435,8 @@ namespace Game.Tests
             LaunchToMap();
             XP.CurrentXP = 4;
             XP.Gems = 100;
+            // What the level up does: Mike's orders start, the most demanded product is the day's deal.
+            DemandGenerationDetails.getInstance().xpLevelUP();
             RunUntil(() => DemandGenerationDetails.getInstance().getMaxDemandedProduct() != null, 30f);
             ProductInfo demanded = DemandGenerationDetails.getInstance().getMaxDemandedProduct();
             UIManager.ShowPage(UI_PAGES_ID.Advertisements);

@@ -76,14 +76,12 @@ namespace Game.Tests
             ToMall("Gameplay");
             Assert.True(ActiveShelves().All(s => s.Shelf.CurrentItemId >= 0));
             float coins = XP.Coins;
+            float xp = XP.CurrentSubXP;
             int day = XP.CurrentDAY;
             int barn = Inventory.Instance.totalItems();
             Host.Press("UiTest", "StartGame", null);
             Assert.Equal(SupermallEngine.STATE.STATE_PLAY, SupermallEngine.State);
             PlayDay(900f);
-            Console.WriteLine("served " + SupermallEngine.NumberOfCustomerServed + " of " + CustomerGenerationLogic.maxCustomers + " generated " + SupermallEngine.NumberOfCustomerGenerated + " page " + UIManager.CurrentPage + " in " + InBucketStandController.Instance.BucketsAvailableCount + " out " + OutBucketStandController.Instance.BucketsAvailableCount + " trolley " + Trolley.getInstance().CurrentItemsCount + " hero " + Singleton<HeroController>.Instance.State);
-            foreach (CustomerController c in Singleton<SupermallEngine>.Instance.Customers) Console.WriteLine("customer " + c.name + " " + c.state + " at " + c.transform.position);
-            foreach (ShelfView s in ActiveShelves()) Console.WriteLine("shelf " + s.name + " item " + s.Shelf.CurrentItemId + " count " + s.Shelf.CurrentItemsCount + " barn " + Inventory.GetProduct(s.Shelf.CurrentItemId).Qty);
             Assert.Equal(UI_PAGES_ID.GAME_FINISH, UIManager.CurrentPage);
             Assert.Equal(SupermallEngine.STATE.STATE_FINISH, SupermallEngine.State);
             Assert.Equal(day + 1, XP.CurrentDAY);
@@ -91,8 +89,29 @@ namespace Game.Tests
             Assert.Equal(CustomerGenerationLogic.maxCustomers, SupermallEngine.NumberOfCustomerServed);
             Assert.True(SupermallEngine.itemsServed > 0);
             Assert.True(XP.Coins > coins);
+            Assert.True(XP.CurrentSubXP > xp || XP.CurrentXP > 1);
+            // Each bill (and each wait at a shelf) rates the customer's patience into the popularity.
+            Assert.True(CustomerGenerationDetails.PopularityIndex > SupermallEngine.NumberOfCustomerServed);
             // What stayed on the shelves went back to the barn: the barn lost exactly what was sold.
             Assert.Equal(barn - SupermallEngine.itemsServed, Inventory.Instance.totalItems());
+        }
+
+        [Fact]
+        public void J26_GlassMallLiftToFirstFloor()
+        {
+            UnityEngine.Random.InitState(26);
+            ToMall("GameplayGlass");
+            ShelfView upstairs = ActiveShelves().First(s => s.tile.node.floor == ANode.Floor.FIRST_FLOOR);
+            Host.Press("UiTest", "StartGame", null);
+            Host.Tap("inventory");
+            FrameDriver.RunSeconds(8f);
+            // The hero rides the lift up to stock a first-floor shelf.
+            Host.Tap(upstairs.name);
+            RunUntil(() => upstairs.Shelf.CurrentItemsCount > 0, 120f);
+            Assert.Equal(ANode.Floor.FIRST_FLOOR, Grid.Instance.NodeFromWorldPointToIsoPoint(Singleton<HeroController>.Instance.transform.position).floor);
+            PlayDay(900f);
+            Assert.Equal(UI_PAGES_ID.GAME_FINISH, UIManager.CurrentPage);
+            Assert.Equal(CustomerGenerationLogic.maxCustomers, SupermallEngine.NumberOfCustomerServed);
         }
 
         [Fact]
@@ -130,9 +149,18 @@ namespace Game.Tests
             Assert.Equal(0, view.Shelf.CurrentUpgradeId);
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
 
+            // Gems enough but blocks short: the missing blocks are offered instead.
             int gems = ShelvesInfo.getGemsRequiredForThisUpgrade(0);
             int blocks = ShelvesInfo.getBlcksRequiredForThisUpgrade(0);
             XP.Gems = gems + 5;
+            Inventory.RemoveProductQty(PRODUCT_IDS.Blocks, Inventory.getProduct(PRODUCT_IDS.Blocks).Qty);
+            UIManager.ShowPage(UI_PAGES_ID.SHELF);
+            Singleton<ShelfViewUI>.Instance.SetData(view);
+            Host.Press("ShelfViewUI", "UpgradeCapacity", null);
+            Assert.Equal(0, view.Shelf.CurrentUpgradeId);
+            Assert.Equal(UI_PAGES_ID.MISSING_RESOURCE, UIManager.CurrentPage);
+            Assert.Equal(gems + 5, XP.Gems);
+
             Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, blocks);
             int blocksHeld = Inventory.getProduct(PRODUCT_IDS.Blocks).Qty;
             UIManager.ShowPage(UI_PAGES_ID.SHELF);
@@ -144,12 +172,66 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J28_BoosterCostsGems()
+        public void J27_ShelfProductChange()
         {
             ToMall("Gameplay");
+            XP.CurrentDAY = 2;
+            ShelfView view = ActiveShelves()[0];
+            int before = view.Shelf.CurrentItemId;
+            Host.Tap(view.name);
+            Assert.Equal(UI_PAGES_ID.SHELF, UIManager.CurrentPage);
+            ShelfViewProductsUI[] cards = Singleton<ShelfViewUI>.Instance.ShelfProductParent.GetComponentsInChildren<ShelfViewProductsUI>();
+            // A product with fewer than four in the barn is refused.
+            ShelfViewProductsUI scarce = cards.First(c => !ActiveShelves().Any(s => s.Shelf.CurrentItemId == c.ProductID));
+            Inventory.RemoveProductQty((PRODUCT_IDS)scarce.ProductID, Inventory.GetProduct(scarce.ProductID).Qty - 3);
+            scarce.OnSelectProduct();
+            Assert.Equal(before, view.Shelf.CurrentItemId);
+
+            ShelfViewProductsUI card = cards.First(c => c.ProductID != scarce.ProductID && !ActiveShelves().Any(s => s.Shelf.CurrentItemId == c.ProductID)
+                && ShelvesInfo.getShelfTypeForProductID((PRODUCT_IDS)c.ProductID) != ShelvesInfo.getShelfTypeForProductID((PRODUCT_IDS)before));
+            card.OnSelectProduct();
+            Assert.Equal(card.ProductID, view.Shelf.CurrentItemId);
+            Assert.Equal(ShelvesInfo.getShelfTypeForProductID((PRODUCT_IDS)card.ProductID), view.shelfAnimator.GetInteger(SupermallConstants.Type));
+            Assert.NotEqual(UI_PAGES_ID.SHELF, UIManager.CurrentPage);
+            Assert.Contains(card.ProductID, Singleton<SupermallEngine>.Instance.ProductItemAvailableInMall);
+            Assert.DoesNotContain(before, Singleton<SupermallEngine>.Instance.ProductItemAvailableInMall);
+        }
+
+        [Fact]
+        public void J27_EditModeMovesShelf()
+        {
+            ToMall("Gameplay");
+            ShelfView view = ActiveShelves()[0];
+            Host.Press("UiTest", "EditShelves", null);
+            Assert.Equal(SupermallEngine.STATE.EDIT_MODE, SupermallEngine.State);
+            Host.Tap(view.name);
+            Assert.True(UIManager.Instance.editMode.activeSelf);
+            // The shelf is carried to the tile under the next press, then the move is confirmed once every shelf stays reachable.
+            Host.Tap("Dustbin");
+            Assert.Equal("5,6", view.tile.x + "," + view.tile.y);
+            Host.Press("SupermallEngine", "EditModeOk", null);
+            FrameDriver.RunSeconds(2f);
+            Assert.False(UIManager.Instance.editMode.activeSelf);
+            Assert.False(view.tile.node.Walkable);
+        }
+
+        // A player past the tutorial, at the level that opens the happy hour (and the boosters before it), starts a day.
+        private void StartDayWithBoosters()
+        {
+            ToMall("Gameplay");
+            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
             Singleton<FtueManager>.Instance.HelpShownForSpeedShoe = true;
+            XP.CurrentXP = Singleton<GiftManager>.Instance.boosterUnlock.First(b => b.type == POWERUP_TYPE.TYPE_HAPPYHOUR).XpLevel;
+            Host.Press("UiTest", "StartGame", null);
+            FrameDriver.RunSeconds(3f);
+        }
+
+        [Fact]
+        public void J28_BoosterCostsGems()
+        {
+            StartDayWithBoosters();
             // The booster bar shows the happy-hour button once boosters are unlocked.
-            PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_HAPPYHOUR).gameObject.SetActive(true);
+            Assert.True(PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_HAPPYHOUR).gameObject.activeInHierarchy);
             XP.Gems = 0;
             Host.Press("PowerUpHandler", "EnablePowerUP", ((int)POWERUP_TYPE.TYPE_HAPPYHOUR).ToString());
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
@@ -158,8 +240,30 @@ namespace Game.Tests
             Host.Press("PowerUpHandler", "EnablePowerUP", ((int)POWERUP_TYPE.TYPE_HAPPYHOUR).ToString());
             Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
             Assert.Equal(2, XP.Gems);
-            FrameDriver.RunSeconds(40f);
+            // It lasts its time of play: the day goes on around it, the tutorial's taps answered.
+            PlayDay(40f);
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
+        }
+
+        [Fact]
+        public void J28_SpeedShoeCoolsDown()
+        {
+            StartDayWithBoosters();
+            int skate = (int)POWERUP_TYPE.TYPE_SKATE;
+            Assert.True(PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_SKATE).gameObject.activeInHierarchy);
+            XP.Gems = 5;
+            Host.Press("PowerUpHandler", "EnablePowerUP", skate.ToString());
+            Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
+            Assert.Equal(5, XP.Gems);
+            PlayDay(40f);
+            Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
+
+            // Cooling down: a press pays to end the cool-down, the next one puts the shoes on again.
+            Host.Press("PowerUpHandler", "EnablePowerUP", skate.ToString());
+            Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
+            Assert.Equal(5 - PowerUpHandler.BoosterCost, XP.Gems);
+            Host.Press("PowerUpHandler", "EnablePowerUP", skate.ToString());
+            Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
         }
 
         [Fact]
@@ -179,7 +283,9 @@ namespace Game.Tests
             Host.Press("HIremePopupHandler", "hireFor7Days", null);
             Assert.True(Singleton<CashierHandler>.Instance.isCashierBaught());
             Assert.Equal(1, XP.Gems);
-            // The hired cashier bills the day's customers: the counter is never tapped.
+            // The hired cashier bills the day's customers: the counter is never tapped. (A player who may hire one,
+            // from level CashierUnlockLevel, has long been shown the counter's first-bill help.)
+            FtueManager.Instance.Is_Show_BillingHelp = true;
             float coins = XP.Coins;
             Host.Press("UiTest", "StartGame", null);
             PlayDay(900f, false);

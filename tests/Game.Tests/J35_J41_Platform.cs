@@ -170,7 +170,7 @@ namespace Game.Tests
         }
 
 
-        [Fact(Skip = "The welcome config enables interstitials on the loading scene's AdsManager (an instance field); the Map scene's own AdsManager never gets it, so no interstitial is shown there")]
+        [Fact]
         public void J36_Ads_InterstitialOnlyWhenConfigEnablesIt()
         {
             LaunchToMap(api => api.State.Config["enableInterestialAd"] = true);
@@ -179,7 +179,7 @@ namespace Game.Tests
             UIManager.Instance.shownAdsPopup();
             ((AdsPopUPHandler)UnityEngine.Object.FindObjectOfType(typeof(AdsPopUPHandler))).okPressed();
             FrameDriver.RunSeconds(2f);
-            Assert.True(server.AnalyticsEvents.Any(e => e.Name == "Interstitial_Ad_Shown"), "enabled=" + typeof(AdsManager).GetField("enableInterestialAds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AdsManager.Instance));
+            Assert.Contains(server.AnalyticsEvents, e => e.Name == "Interstitial_Ad_Shown");
         }
 
         [Fact]

@@ -107,7 +107,15 @@ namespace UnityEngine.SceneManagement
             }
             if (sceneLoaded != null)
             {
-                sceneLoaded(GetActiveScene(), LoadSceneMode.Single);
+                // As in Unity, a handler's exception is logged and the frame goes on.
+                try
+                {
+                    sceneLoaded(GetActiveScene(), LoadSceneMode.Single);
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
 
