@@ -7,11 +7,18 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
 
+        // The camera tagged MainCamera found last, kept (as Unity keeps it) while it stays so.
+        private static Camera mainFound;
+
         // The first enabled camera tagged MainCamera, else the first enabled camera.
         public static Camera main
         {
             get
             {
+                if (mainFound != null && mainFound.enabled && mainFound.gameObject.activeInHierarchy && mainFound.CompareTag("MainCamera"))
+                {
+                    return mainFound;
+                }
                 Camera first = null;
                 foreach (Camera cam in FindObjectsOfType<Camera>())
                 {
@@ -21,6 +28,7 @@ namespace UnityEngine
                     }
                     if (cam.CompareTag("MainCamera"))
                     {
+                        mainFound = cam;
                         return cam;
                     }
                     if (first == null)

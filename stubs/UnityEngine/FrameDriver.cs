@@ -27,6 +27,8 @@ namespace UnityEngine
 
         private static readonly List<GameObject> gameObjects = new List<GameObject>();
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        // The bodies the physics step moves, as they were added.
+        private static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
         private static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         private static readonly List<DestroyEntry> destroys = new List<DestroyEntry>();
         private static readonly ConcurrentQueue<AsyncOperation> completedOperations = new ConcurrentQueue<AsyncOperation>();
@@ -64,9 +66,13 @@ namespace UnityEngine
                 try
                 {
                     SendToRunning("FixedUpdate");
-                    foreach (Object body in FindActiveObjects(typeof(Rigidbody2D), false))
+                    bodies.RemoveAll(body => body.destroyed);
+                    foreach (Rigidbody2D body in bodies.ToArray())
                     {
-                        ((Rigidbody2D)body).Step(Time.fixedDeltaTime);
+                        if (body.gameObject.activeInHierarchy)
+                        {
+                            body.Step(Time.fixedDeltaTime);
+                        }
                     }
                 }
                 finally
@@ -126,6 +132,7 @@ namespace UnityEngine
             }
             gameObjects.Clear();
             behaviours.Clear();
+            bodies.Clear();
             invokes.Clear();
             destroys.Clear();
             completedOperations.Clear();
@@ -277,6 +284,11 @@ namespace UnityEngine
             if (mb != null)
             {
                 behaviours.Add(mb);
+            }
+            Rigidbody2D body = c as Rigidbody2D;
+            if (body != null)
+            {
+                bodies.Add(body);
             }
         }
 
