@@ -304,21 +304,31 @@ namespace Player
             {
                 return row;
             }
-            Array cells = Array.CreateInstance(cellType, 4);
-            for (int i = 0; i < cells.Length; i++)
+            Array cells = Cells(row, cellType, 4, "Product", (product, cell) =>
             {
-                object product = Activator.CreateInstance(cellType);
-                GameObject cell = Child(row.gameObject, "Product" + i);
-                Set(product, "gameobject", cell);
                 Set(product, "Icon", Child(cell, "Icon").AddComponent<Image>());
                 Set(product, "Qty", Child(cell, "Qty").AddComponent<Text>());
                 Set(product, "Name", Child(cell, "Name").AddComponent<Text>());
                 Set(product, "Lock", Child(cell, "Lock"));
                 Set(product, "Header", Child(cell, "Header").AddComponent<Image>());
-                cells.SetValue(product, i);
-            }
+            });
             Set(row, "products", cells);
             return row;
+        }
+
+        // A row's cells (a serializable class each, its object a child of the row named prefix and index), filled by fill.
+        private static Array Cells(Component row, Type cellType, int count, string prefix, Action<object, GameObject> fill)
+        {
+            Array cells = Array.CreateInstance(cellType, count);
+            for (int i = 0; i < count; i++)
+            {
+                object cell = Activator.CreateInstance(cellType);
+                GameObject cellObject = Child(row.gameObject, prefix + i);
+                Set(cell, "gameobject", cellObject);
+                fill(cell, cellObject);
+                cells.SetValue(cell, i);
+            }
+            return cells;
         }
 
         // The social page's leaderboard and avatar choice (both shown on demand) and the rows its lists instantiate.
@@ -346,12 +356,8 @@ namespace Player
             Set(avatars.GetComponent(GameType("GameAvatarSelectionManager")), "finalAvatrSelected", Child(avatars, "Final", "GameAvatarItem").GetComponent(GameType("GameAvatarItem")));
             Component friendsRow = PrefabComponent("FriendsRow", "FriendsHorizontalHandler");
             Type friendType = GameType("FriendsHorizontalHandler+Friend");
-            Array cells = Array.CreateInstance(friendType, 3);
-            for (int i = 0; i < cells.Length; i++)
+            Array cells = Cells(friendsRow, friendType, 3, "Friend", (friend, cell) =>
             {
-                object friend = Activator.CreateInstance(friendType);
-                GameObject cell = Child(friendsRow.gameObject, "Friend" + i);
-                Set(friend, "gameobject", cell);
                 Set(friend, "Icon", Child(cell, "Icon").AddComponent<Image>());
                 Set(friend, "xp", Child(cell, "Xp").AddComponent<Text>());
                 Set(friend, "Name", Child(cell, "Name").AddComponent<Text>());
@@ -359,8 +365,7 @@ namespace Player
                 GameObject gift = Child(cell, "GiftButton");
                 Blanks(gift, "State", 3, null);
                 Set(friend, "GiftButton", gift);
-                cells.SetValue(friend, i);
-            }
+            });
             Set(friendsRow, "friends", cells);
             Set("SocialManager", "friends", friendsRow);
             Set("SocialManager", "freindsRequest", PrefabComponent("FriendRequest", "FriendRequestUI"));
@@ -912,6 +917,10 @@ namespace Player
             }
             Set("FtueManager", "IngameArrow", arrow);
             Set("FtueManager", "butterFliesObject", Prefab("ButterFlies", "ButterFlyAnimController"));
+            // The tutorial's drag hint, an icon flying from the popup's icon to the item.
+            GameObject drag = Blank(Find("FtueManager"), "dragObject", false);
+            drag.AddComponent(GameType("DragEffect"));
+            Set("FtueManager", "dragObject", drag);
             GameObject feed = Blank(Find("FtueManager"), "FarmFeedHelpUI", false);
             feed.AddComponent(GameType("FarmHelpUIHandler"));
             Set("FtueManager", "FarmFeedHelpUI", feed);
