@@ -44,7 +44,7 @@ namespace Player
         }
 
         /// <summary>
-        /// One line of input: "tap NAME", "press COMPONENT.METHOD [ARG]", "wait SECONDS"; '#' starts
+        /// One line of input: "tap NAME", "drag NAME NAME", "press COMPONENT.METHOD [ARG]", "wait SECONDS"; '#' starts
         /// a comment. Returns what the player is told, or null.
         /// </summary>
         public string Command(string line)
@@ -59,6 +59,8 @@ namespace Player
             {
                 case "tap":
                     return Tap(words[1]) ? null : "no object named " + words[1];
+                case "drag":
+                    return Drag(words[1], words[2]) ? null : "no object named " + words[1] + " or " + words[2];
                 case "press":
                     int dot = words[1].LastIndexOf('.');
                     return Press(words[1].Substring(0, dot), words[1].Substring(dot + 1), words.Length > 2 ? words[2] : null);
@@ -78,10 +80,29 @@ namespace Player
             {
                 return false;
             }
-            Vector3 point = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : target.transform.position;
-            Input.HostTap(new Vector2(point.x, point.y));
+            Input.HostTap(ScreenPoint(target));
             FrameDriver.Run(2);
             return true;
+        }
+
+        /// <summary>A press at one named object's screen point, held while moved to the other's, released there.</summary>
+        public bool Drag(string fromName, string toName)
+        {
+            GameObject from = GameObject.Find(fromName);
+            GameObject to = GameObject.Find(toName);
+            if (from == null || to == null)
+            {
+                return false;
+            }
+            Input.HostDrag(ScreenPoint(from), ScreenPoint(to));
+            FrameDriver.Run(3);
+            return true;
+        }
+
+        private static Vector2 ScreenPoint(GameObject target)
+        {
+            Vector3 point = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : target.transform.position;
+            return new Vector2(point.x, point.y);
         }
 
         /// <summary>

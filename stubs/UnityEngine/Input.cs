@@ -5,7 +5,10 @@ namespace UnityEngine
 {
     public static class Input
     {
-        private static readonly Queue<Vector2> pendingTaps = new Queue<Vector2>();
+        // The host's presses: each the points the pointer is held at, a frame each, then released.
+        private static readonly Queue<Vector2[]> pendingPresses = new Queue<Vector2[]>();
+        private static Vector2[] press;
+        private static int pressPoint;
         private static readonly Queue<KeyCode> pendingKeys = new Queue<KeyCode>();
 
         private static Vector3 pointer;
@@ -21,7 +24,14 @@ namespace UnityEngine
         // The host presses the mouse at this screen point for one frame and releases it the next.
         public static void HostTap(Vector2 screenPoint)
         {
-            pendingTaps.Enqueue(screenPoint);
+            pendingPresses.Enqueue(new[] { screenPoint });
+        }
+
+        // The host presses the mouse at one screen point, moves it held to the other the next frame and
+        // releases it there the frame after.
+        public static void HostDrag(Vector2 from, Vector2 to)
+        {
+            pendingPresses.Enqueue(new[] { from, to });
         }
 
         // The host holds this key down for one frame.
@@ -60,15 +70,20 @@ namespace UnityEngine
         {
             mouseDown = false;
             mouseUp = false;
-            if (mouseHeld)
+            if (mouseHeld && pressPoint < press.Length)
+            {
+                pointer = press[pressPoint++];
+            }
+            else if (mouseHeld)
             {
                 mouseHeld = false;
                 mouseUp = true;
             }
-            else if (pendingTaps.Count > 0)
+            else if (pendingPresses.Count > 0)
             {
-                Vector2 p = pendingTaps.Dequeue();
-                pointer = new Vector3(p.x, p.y, 0f);
+                press = pendingPresses.Dequeue();
+                pointer = press[0];
+                pressPoint = 1;
                 mouseHeld = true;
                 mouseDown = true;
             }
@@ -153,7 +168,7 @@ namespace UnityEngine
         // Forgets all host input and pointer state.
         internal static void Reset()
         {
-            pendingTaps.Clear();
+            pendingPresses.Clear();
             pendingKeys.Clear();
             pointer = Vector3.zero;
             mouseHeld = false;

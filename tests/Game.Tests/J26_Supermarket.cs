@@ -215,6 +215,30 @@ namespace Game.Tests
             Assert.False(view.tile.node.Walkable);
         }
 
+        [Fact]
+        public void J27_EditModeRefusesAMoveThatBlocksAShelf()
+        {
+            ToMall("Gameplay");
+            ShelfView[] shelves = ActiveShelves();
+            Host.Press("UiTest", "EditShelves", null);
+            // Into the corner, then beside it: the corner shelf is still reached from its other side.
+            Host.Drag(shelves[0].name, "[0,0]");
+            Host.Press("SupermallEngine", "EditModeOk", null);
+            Host.Drag(shelves[1].name, "[0,1]");
+            Host.Press("SupermallEngine", "EditModeOk", null);
+            FrameDriver.RunSeconds(2f);
+            Assert.Equal("0,1", shelves[1].tile.x + "," + shelves[1].tile.y);
+            Assert.False(UIManager.Instance.editMode.activeSelf);
+            // Closing its last side would leave the corner shelf out of reach: the move is not confirmed.
+            Host.Drag(shelves[2].name, "[1,0]");
+            Host.Press("SupermallEngine", "EditModeOk", null);
+            FrameDriver.RunSeconds(2f);
+            Assert.True(UIManager.Instance.editMode.activeSelf);
+            Host.Press("SupermallEngine", "EditModeCancel", null);
+            Assert.Equal("8,7", shelves[2].tile.x + "," + shelves[2].tile.y);
+            Assert.True(Grid.GetNode(1, 0).Walkable);
+        }
+
         // A player past the tutorial, at the level that opens the happy hour (and the boosters before it), starts a day.
         private void StartDayWithBoosters()
         {
