@@ -26,6 +26,14 @@ namespace Game.Tests
             .Select(field => new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null))))
             .ToList();
 
+        /// <summary>The game's tables kept in readonly lists (Sam's and Bob's packages), as first made.</summary>
+        private static readonly List<KeyValuePair<IList, IList>> freshTables = typeof(Game.GameData).Assembly.GetTypes()
+            .Where(type => !type.ContainsGenericParameters)
+            .SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(field => field.IsInitOnly && field.GetValue(null) is IList && !(field.GetValue(null) is Array))
+            .Select(field => new KeyValuePair<IList, IList>((IList)field.GetValue(null), (IList)DeepCopy(field.GetValue(null), new Dictionary<object, object>(ReferenceEqualityComparer.Instance))))
+            .ToList();
+
         /// <summary>Each test starts as a new process would: the game's statics back to their first values.</summary>
         protected GameTest()
         {
@@ -33,6 +41,44 @@ namespace Game.Tests
             {
                 entry.Key.SetValue(null, Copy(entry.Value));
             }
+            foreach (KeyValuePair<IList, IList> table in freshTables)
+            {
+                table.Key.Clear();
+                foreach (object row in (IList)DeepCopy(table.Value, new Dictionary<object, object>(ReferenceEqualityComparer.Instance)))
+                {
+                    table.Key.Add(row);
+                }
+            }
+        }
+
+        private static object DeepCopy(object value, Dictionary<object, object> copies)
+        {
+            if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum || value is Type || value is UnityEngine.Object)
+            {
+                return value;
+            }
+            if (copies.TryGetValue(value, out object done))
+            {
+                return done;
+            }
+            object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+            copies[value] = copy;
+            if (copy is Array array)
+            {
+                for (int i = 0; i < array.Length; i++)
+                {
+                    array.SetValue(DeepCopy(array.GetValue(i), copies), i);
+                }
+                return copy;
+            }
+            for (Type type = value.GetType(); type != null; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    field.SetValue(copy, DeepCopy(field.GetValue(value), copies));
+                }
+            }
+            return copy;
         }
 
         private static object Copy(object value)

@@ -107,7 +107,7 @@ namespace Game.Tests
             FrameDriver.Step();
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
             Assert.Equal(10, (int)XP.Coins);
-            Assert.NotEqual(SellerPackages.STATE_IS_WORKING, Market.getSamSeller().Packages[0].State);
+            Assert.Equal(SellerPackages.STATE_IS_FREE, Market.getSamSeller().Packages[0].State);
         }
 
         // ---- J19 Market renovation ----
