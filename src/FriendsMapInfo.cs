@@ -153,84 +153,8 @@ public class FriendsMapInfo
         JSONArray items = root["map"]["items"].AsArray;
         for (int i = 0; items != null && i < items.Count; i++)
         {
-            itemsOnMap.Add(readItem(items[i]));
+            itemsOnMap.Add(MapInfo.readItem(items[i], false));
         }
-    }
-
-    /// <summary>
-    /// One item of the friend's map as MapItem.getJson writes it. Unlike the player's own map it
-    /// adds nothing to the player's planted counts and its jobs run in no JobController: the
-    /// friend's farm is shown as it stands.
-    /// </summary>
-    static MapItem readItem(JSONNode node)
-    {
-        MapItem item = new MapItem(node["i_Id"].AsInt, node["d_Id"].AsInt, false);
-        item.MapItemPositionRow = node["row"].AsInt;
-        item.MapItemPositionCol = node["col"].AsInt;
-        item.setFlipID(node["f_Id"].AsInt);
-        item.FlipAnimID = node["f_AId"].AsInt;
-        item.CurrentQueCount = node["cQCnt"].AsInt;
-        Job job = readJob(node["j_mapI"]);
-        if (job != null)
-        {
-            job.Callback = item;
-            item.JobAssign = job;
-        }
-
-        JSONArray production = node["pro_Items"].AsArray;
-        for (int i = 0; production != null && item.ProductionItems != null && i < production.Count && i < item.ProductionItems.Length; i++)
-        {
-            readProductionItem(production[i], item.ProductionItems[i]);
-        }
-        JSONArray queue = node["qForPro"].AsArray;
-        for (int i = 0; queue != null && item.QueueForProduction != null && i < queue.Count; i++)
-        {
-            ProductionItem queued = item.getProductionItem((PRODUCT_IDS)queue[i]["i_ID"].AsInt);
-            if (queued != null)
-            {
-                readProductionItem(queue[i], queued);
-                item.QueueForProduction.Add(queued);
-            }
-        }
-        JSONArray toCollect = node["proToClct"].AsArray;
-        for (int i = 0; toCollect != null && item.ProductToCollect != null && i < toCollect.Count; i++)
-        {
-            item.ProductToCollect.Add((PRODUCT_IDS)toCollect[i].AsInt);
-        }
-        item.State = node["st"].AsInt;
-        return item;
-    }
-
-    static void readProductionItem(JSONNode node, ProductionItem productionItem)
-    {
-        PRODUCT_IDS id = (PRODUCT_IDS)node["i_ID"].AsInt;
-        if (id != productionItem.ItemID)
-        {
-            if (id == PRODUCT_IDS.NONE)
-            {
-                productionItem.ResetProductInfo();
-            }
-            else
-            {
-                productionItem.SetProductInfo(Inventory.GetProduct(id));
-            }
-        }
-        productionItem.State = node["st"].AsInt;
-        Job job = readJob(node["j"]);
-        productionItem.Job = job;
-        if (job != null)
-        {
-            job.Callback = productionItem;
-        }
-    }
-
-    static Job readJob(JSONNode node)
-    {
-        if (node == null || node.Count == 0)
-        {
-            return null;
-        }
-        return new Job().set_JSON_Object_Job(node.ToString());
     }
 
     /// <summary>

@@ -122,7 +122,7 @@ public class MapInfo
         JSONArray items = json["items"].AsArray;
         for (int i = 0; items != null && i < items.Count; i++)
         {
-            itemsOnMap.Add(readItem(items[i]));
+            itemsOnMap.Add(readItem(items[i], true));
         }
         JSONArray stored = json["stored"].AsArray;
         for (int i = 0; stored != null && i < stored.Count; i++)
@@ -135,9 +135,13 @@ public class MapInfo
         }
     }
 
-    static MapItem readItem(JSONNode node)
+    /// <summary>
+    /// One map item as MapItem.getJson writes it. Only the player's own map (ownMap) adds to the
+    /// player's planted counts and runs its jobs in JobController; a friend's farm is shown as it stands.
+    /// </summary>
+    public static MapItem readItem(JSONNode node, bool ownMap)
     {
-        MapItem item = new MapItem(node["i_Id"].AsInt, node["d_Id"].AsInt, true);
+        MapItem item = new MapItem(node["i_Id"].AsInt, node["d_Id"].AsInt, ownMap);
         item.MapItemPositionRow = node["row"].AsInt;
         item.MapItemPositionCol = node["col"].AsInt;
         item.setFlipID(node["f_Id"].AsInt);
@@ -149,7 +153,10 @@ public class MapInfo
         {
             job.Callback = item;
             item.JobAssign = job;
-            JobController.getInstance().addJob(job);
+            if (ownMap)
+            {
+                JobController.getInstance().addJob(job);
+            }
         }
 
         JSONArray production = node["pro_Items"].AsArray;
@@ -157,7 +164,7 @@ public class MapInfo
         {
             for (int i = 0; i < production.Count && i < item.ProductionItems.Length; i++)
             {
-                readProductionItem(production[i], item.ProductionItems[i]);
+                readProductionItem(production[i], item.ProductionItems[i], ownMap);
             }
         }
 
@@ -185,7 +192,7 @@ public class MapInfo
                 ProductionItem queued = item.getProductionItem((PRODUCT_IDS)queue[i]["i_ID"].AsInt);
                 if (queued != null)
                 {
-                    readProductionItem(queue[i], queued);
+                    readProductionItem(queue[i], queued, ownMap);
                     item.QueueForProduction.Add(queued);
                 }
             }
@@ -207,7 +214,7 @@ public class MapInfo
     /// <summary>
     /// A production item's product, state and job; only a job that is being worked on runs.
     /// </summary>
-    static void readProductionItem(JSONNode node, ProductionItem productionItem)
+    static void readProductionItem(JSONNode node, ProductionItem productionItem, bool ownMap)
     {
         PRODUCT_IDS id = (PRODUCT_IDS)node["i_ID"].AsInt;
         if (id != productionItem.ItemID)
@@ -227,7 +234,7 @@ public class MapInfo
         if (job != null)
         {
             job.Callback = productionItem;
-            if (productionItem.State == ProductionItem.STATE_IS_WORKING || productionItem.State == ProductionItem.STATE_IS_SKIP)
+            if (ownMap && (productionItem.State == ProductionItem.STATE_IS_WORKING || productionItem.State == ProductionItem.STATE_IS_SKIP))
             {
                 JobController.getInstance().addJob(job);
             }

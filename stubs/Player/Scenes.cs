@@ -598,6 +598,16 @@ namespace Player
                 }
                 // The tutorial's drag steps drag from the first icon (their srcActionTagForDrag).
                 ((Image)Field(panels[k].transform.Find("1").GetComponent(GameType("InputIconDetails")), "Icon")).gameObject.tag = "FeedCow";
+                // What a drag hides of the panel (ShowInputUI.DisableOther), each icon shows again as it is set.
+                GameObject[] shown = new GameObject[panels[k].transform.childCount];
+                for (int c = 0; c < shown.Length; c++)
+                {
+                    shown[c] = panels[k].transform.GetChild(c).gameObject;
+                }
+                for (int i = 1; i < shown.Length; i++)
+                {
+                    Set(shown[i].GetComponent(GameType("InputIconDetails")), "Disable", shown);
+                }
             }
             Set("ShowInputUI", "Object", panels);
             GameObject time = Root("ShowTimeUI", "ShowTimeUI");
@@ -925,8 +935,9 @@ namespace Player
             feed.AddComponent(GameType("FarmHelpUIHandler"));
             Set("FtueManager", "FarmFeedHelpUI", feed);
             Child(feed, "text", "Text");
-            Child(Blank(Find("FtueManager"), "HintObject", false), "text", "Text");
-            Set("FtueManager", "HintObject", Find("FtueManager").transform.Find("HintObject").gameObject);
+            GameObject hintObject = Blank(Find("FtueManager"), "HintObject", false);
+            Child(hintObject, "text", "Text");
+            Set("FtueManager", "HintObject", hintObject);
             Root("GiftManager", "GiftManager");
             Gifts();
             Root("Purchaser", "Purchaser");
@@ -969,7 +980,8 @@ namespace Player
         // there (7), then the hero opens the market for its first day (8). Back on the map (9) the hero has a
         // cowshed built (10), the cows fed with wheat (11, 12), their milk job skipped and the milk collected
         // (13 to 16); then more fields (17, 18), wheat planted, skipped and harvested with the sickle (19 to 24),
-        // the cows fed again and skipped (25 to 28), the apples collected (29, 30), the market named (31, 32),
+        // the cows fed again and their milk,
+        // skipped, collected (25 to 28; after the fields' skip a skip ends no step), the apples collected (29, 30), the market named (31, 32),
         // and the organic goods taken to the market (33, 34). Each step: who speaks (HERO, SAM, NONE), the
         // action that ends it, the tag of the object it points at, the tag of the icon a DRAG step drags from
         // (the first icon of the input popup), and the building a CREATE_FACTORY step builds.
@@ -1003,7 +1015,7 @@ namespace Player
             "NONE", "CLICK_ON_OBJECT", "CowShed", "", "NONE",
             "NONE", "DRAG", "CowShed", "FeedCow", "NONE",
             "NONE", "CLICK_ON_OBJECT", "CowShed", "", "NONE",
-            "NONE", "NONE", "CowShed", "", "NONE",
+            "NONE", "DRAG", "CowShed", "FeedCow", "NONE",
             "NONE", "CLICK_ON_OBJECT", "AppleTree", "", "NONE",
             "NONE", "DRAG", "AppleTree", "FeedCow", "NONE",
             "HERO", "NONE", "SuperMarket", "", "NONE",

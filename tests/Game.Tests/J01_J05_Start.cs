@@ -399,5 +399,147 @@ namespace Game.Tests
             Assert.False(FtueManager.Instance.isHelpComplete());
             Assert.Contains("\"ftI\":9", Saved(DataFolder, "gameData.txt"));
         }
+
+        // A tap on a map item once the camera has scrolled to it (the camera hands it the tap).
+        private static void TapOn(MapItemView view)
+        {
+            Vector3 at = view.transform.position;
+            Camera.main.transform.position = new Vector3(at.x, at.y, Camera.main.transform.position.z);
+            Vector3 point = Camera.main.WorldToScreenPoint(at);
+            Input.HostTap(new Vector2(point.x, point.y));
+            FrameDriver.RunSeconds(1.5f);
+        }
+
+        // Drags the input popup's icon (1 is the first) over the item and lets go.
+        private static void DragIcon(int choice, params MapItemView[] over)
+        {
+            GameObject panel = Array.Find(ShowInputUI.Instance.Object, p => p.activeSelf);
+            Assert.NotNull(panel);
+            InputIconDetails icon = panel.transform.Find(choice.ToString()).GetComponent<InputIconDetails>();
+            icon.SelectIcon();
+            icon.DragIcon(null);
+            foreach (MapItemView view in over)
+            {
+                view.CustomMouseOver();
+            }
+            icon.DeselectIcon();
+            FrameDriver.RunSeconds(1f);
+        }
+
+        // Opens the build shop, takes the building and drags it to a free spot before the OK.
+        private static void Build(FACTORY_TYPE type)
+        {
+            UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY);
+            FrameDriver.Step();
+            PlantFactoryUI.Instance.CreateFacory((int)type);
+            MapItemView item = MapEngine.Instance.menuItem;
+            Assert.NotNull(item);
+            int[] free = MapEngine.Instance.getNewLocationForPlantingFactory((int)type, (int)item.decorative_type, (int)item.size.x, (int)item.size.y);
+            item.positionX = free[0];
+            item.positionY = free[1];
+            MapEngine.Instance.EditOk();
+            FrameDriver.RunSeconds(3f);
+        }
+
+        private static System.Collections.Generic.List<MapItemView> OfType(FACTORY_TYPE type)
+        {
+            return new System.Collections.Generic.List<MapItemView>(MapEngine.Instance.getItemsOfType((int)type).Values);
+        }
+
+        // The hero's next button; the step it ends.
+        private static void Next(FtueManager ftue, int step)
+        {
+            Assert.Equal(step, ftue.FTUE_INDEX);
+            CharactorHelpUIHandler.Instance.onNextClicked();
+            FrameDriver.RunSeconds(1f);
+        }
+
+        [Fact]
+        public void J05_TutorialFarmStepsToTheEnd()
+        {
+            LaunchToMap();
+            FtueManager ftue = FtueManager.Instance;
+            // A save at step 9: the market renovated, Sam's first deal bought, the first day over. No step
+            // before brings the cows' wheat (the first deal holds none), so the barn is given some.
+            ftue.SuperMarketRepaired = true;
+            ftue.BaughtFirstDeal = true;
+            ftue.FTUE_INDEX = 9;
+            ftue.showCurrentHelp();
+            FrameDriver.RunSeconds(1f);
+            Inventory.AddProductUnitQty(PRODUCT_IDS.WHEAT, 10);
+            Next(ftue, 9);
+
+            // 10-16: a cowshed built and opened, the cows fed, the milk job skipped, the milk collected.
+            Build(FACTORY_TYPE.COWSHED);
+            MapItemView cowshed = OfType(FACTORY_TYPE.COWSHED)[0];
+            TapOn(cowshed);
+            Assert.Equal(11, ftue.FTUE_INDEX);
+            TapOn(cowshed);
+            int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
+            DragIcon(2, cowshed);
+            Assert.Equal(wheat - 2, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
+            int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
+            TapOn(cowshed);
+            Assert.Equal(14, ftue.FTUE_INDEX);
+            ShowTimeUI.Instance.Skip();
+            FrameDriver.RunSeconds(1f);
+            TapOn(cowshed);
+            DragIcon(1, cowshed);
+            Assert.True(Inventory.GetProduct(PRODUCT_IDS.MILK).Qty > milk);
+            Next(ftue, 17);
+
+            // 18-24: a field built, wheat planted over the free fields, skipped field by field, cut with the sickle.
+            int fields = OfType(FACTORY_TYPE.FARM).Count;
+            Build(FACTORY_TYPE.FARM);
+            Assert.Equal(fields + 1, OfType(FACTORY_TYPE.FARM).Count);
+            MapItemView field = OfType(FACTORY_TYPE.FARM).Find(f => f.Item.State == FactoryDetails.STATE_FACTORYBUILDING_WORKING);
+            TapOn(field);
+            DragIcon(1, OfType(FACTORY_TYPE.FARM).FindAll(f => f.Item.State == FactoryDetails.STATE_FACTORYBUILDING_WORKING).ToArray());
+            TapOn(field);
+            Assert.Equal(22, ftue.FTUE_INDEX);
+            while (ftue.FTUE_INDEX == 22 && ShowTimeUI.Instance.isActive())
+            {
+                ShowTimeUI.Instance.Skip();
+                FrameDriver.RunSeconds(1f);
+            }
+            wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
+            TapOn(field);
+            DragIcon(1, OfType(FACTORY_TYPE.FARM).FindAll(f => f.Item.State == FactoryDetails.STATE_ITEM_READY).ToArray());
+            Assert.Equal(wheat + fields + 1, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
+
+            // 25-28: the cows fed again; their job skipped (the skip is no step now), the milk collected.
+            TapOn(cowshed);
+            DragIcon(2, cowshed);
+            TapOn(cowshed);
+            ShowTimeUI.Instance.Skip();
+            FrameDriver.RunSeconds(1f);
+            Assert.Equal(28, ftue.FTUE_INDEX);
+            milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
+            TapOn(cowshed);
+            DragIcon(1, cowshed);
+            Assert.True(Inventory.GetProduct(PRODUCT_IDS.MILK).Qty > milk);
+
+            // 29, 30: the apples, once ripe, collected with the basket.
+            MapItemView tree = OfType(FACTORY_TYPE.APPLE_TREE)[0];
+            FrameDriver.DeltaTime = 1f;
+            RunUntil(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
+            FrameDriver.DeltaTime = 0.1f;
+            int apples = Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty;
+            TapOn(tree);
+            DragIcon(1, tree);
+            Assert.True(Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty > apples);
+
+            // 31-33: the hero names the market and shows the organic goods; 34: the play button, the tutorial's end.
+            Next(ftue, 31);
+            CharactorHelpUIHandler.Instance.inputField.text = "Green Corner";
+            CharactorHelpUIHandler.Instance.OnEditNameCompleted("Green Corner");
+            Next(ftue, 32);
+            Assert.Equal("Green Corner", XP.Name);
+            Next(ftue, 33);
+            Assert.Equal(34, ftue.FTUE_INDEX);
+            ((MapItemView)GameObject.Find("SUPERMALL").GetComponent(typeof(MapItemView))).OpenPage();
+            Assert.True(ftue.isHelpComplete());
+            RunUntil(() => InScene("Gameplay"), 60f);
+        }
     }
 }
