@@ -5,38 +5,20 @@ using UnityEngine;
 /// The supermarket's walk grid, built from the Tile children of this object. A tile's grid
 /// point (x, y) sits at the isometric position origin + ((x - y) * tileWidth / 2, (x + y) * tileHeight / 2).
 /// </summary>
-public class Grid : MonoBehaviour
+public class Grid : WalkGrid<Grid, ANode>
 {
     public enum NEIGHBOUR_PRIOPRTY_ORDER
     {
         D_U_R_L
     }
 
-    public static Grid Instance;
-
-    [System.NonSerialized]
-    public ANode[,] grid;
     public float tileWidth = 1f;
     public float tileHeight = 0.5f;
 
     int gridSizeX;
     int gridSizeY;
 
-    void Awake()
-    {
-        Instance = this;
-        CreateGrid();
-    }
-
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
-    void CreateGrid()
+    protected override void CreateGrid()
     {
         Tile[] tiles = GetComponentsInChildren<Tile>(true);
         gridSizeX = 0;
@@ -150,25 +132,9 @@ public class Grid : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Walk direction between two world points: 0 toward +x, 2 toward -x, 3 toward +y, 1 toward -y
-    /// on the grid, by the larger move; -1 when they share a spot.
-    /// </summary>
-    public int GetDirection(Vector3 from, Vector3 to)
+    protected override Vector2 GridPoint(Vector3 worldPoint)
     {
-        Vector2 curr = IsoToScreenPoints(from);
-        Vector2 next = IsoToScreenPoints(to);
-        float dx = next.x - curr.x;
-        float dy = next.y - curr.y;
-        if (Mathf.Abs(dx) < 0.01f && Mathf.Abs(dy) < 0.01f)
-        {
-            return -1;
-        }
-        if (Mathf.Abs(dx) >= Mathf.Abs(dy))
-        {
-            return dx > 0 ? 0 : 2;
-        }
-        return dy > 0 ? 3 : 1;
+        return IsoToScreenPoints(worldPoint);
     }
 
     /// <summary>

@@ -7,28 +7,9 @@ using UnityEngine;
 /// point on the iso world. A tile a building stands on is not walkable (Util.writeCollisionCell).
 /// Directions are numbered 0 toward +x, 1 toward -y, 2 toward -x, 3 toward +y on the grid.
 /// </summary>
-public class GridMap : MonoBehaviour
+public class GridMap : WalkGrid<GridMap, ANodeMap>
 {
-    public static GridMap Instance;
-
-    [System.NonSerialized]
-    public ANodeMap[,] grid;
-
-    void Awake()
-    {
-        Instance = this;
-        CreateGrid();
-    }
-
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
-    void CreateGrid()
+    protected override void CreateGrid()
     {
         int size = MapInfo.MAP_SIZE;
         grid = new ANodeMap[size, size];
@@ -108,25 +89,9 @@ public class GridMap : MonoBehaviour
         return grid[x, y];
     }
 
-    /// <summary>
-    /// Walk direction between two world points by the larger move on the grid; -1 when they share
-    /// a spot.
-    /// </summary>
-    public int GetDirection(Vector3 from, Vector3 to)
+    protected override Vector2 GridPoint(Vector3 worldPoint)
     {
-        Vector3 curr = IsoWorld.Instance.ScreenToIso(from);
-        Vector3 next = IsoWorld.Instance.ScreenToIso(to);
-        float dx = next.x - curr.x;
-        float dy = next.y - curr.y;
-        if (Mathf.Abs(dx) < 0.01f && Mathf.Abs(dy) < 0.01f)
-        {
-            return -1;
-        }
-        if (Mathf.Abs(dx) >= Mathf.Abs(dy))
-        {
-            return dx > 0 ? 0 : 2;
-        }
-        return dy > 0 ? 3 : 1;
+        return IsoWorld.Instance.ScreenToIso(worldPoint);
     }
 
     /// <summary>

@@ -154,64 +154,6 @@ public class PathRequestManager : MonoBehaviour
         {
             return null;
         }
-        Heap<ANode> openSet = new Heap<ANode>();
-        HashSet<ANode> closedSet = new HashSet<ANode>();
-        startNode.gCost = 0;
-        startNode.hCost = GetDistance(startNode, targetNode);
-        startNode.parent = null;
-        openSet.Add(startNode);
-        while (openSet.Count > 0)
-        {
-            ANode currentNode = openSet.RemoveFirst();
-            closedSet.Add(currentNode);
-            if (currentNode == targetNode)
-            {
-                return RetracePath(startNode, targetNode);
-            }
-            List<ANode> neighbours = grid.GetNeighbours(currentNode);
-            for (int i = 0; i < neighbours.Count; i++)
-            {
-                ANode neighbour = neighbours[i];
-                if ((!neighbour.Walkable && neighbour != targetNode) || closedSet.Contains(neighbour))
-                {
-                    continue;
-                }
-                int newCostToNeighbour = currentNode.gCost + 1;
-                bool inOpenSet = openSet.Contains(neighbour);
-                if (newCostToNeighbour < neighbour.gCost || !inOpenSet)
-                {
-                    neighbour.gCost = newCostToNeighbour;
-                    neighbour.hCost = GetDistance(neighbour, targetNode);
-                    neighbour.parent = currentNode;
-                    if (!inOpenSet)
-                    {
-                        openSet.Add(neighbour);
-                    }
-                    else
-                    {
-                        openSet.UpdateItem(neighbour);
-                    }
-                }
-            }
-        }
-        return null;
-    }
-
-    static List<ANode> RetracePath(ANode startNode, ANode endNode)
-    {
-        List<ANode> path = new List<ANode>();
-        ANode currentNode = endNode;
-        while (currentNode != startNode)
-        {
-            path.Add(currentNode);
-            currentNode = currentNode.parent;
-        }
-        path.Reverse();
-        return path;
-    }
-
-    static int GetDistance(ANode nodeA, ANode nodeB)
-    {
-        return Mathf.Abs(nodeA.gridX - nodeB.gridX) + Mathf.Abs(nodeA.gridY - nodeB.gridY);
+        return AStar.FindPath(startNode, targetNode, grid.GetNeighbours, neighbour => !neighbour.Walkable && neighbour != targetNode);
     }
 }

@@ -75,64 +75,6 @@ public class PathRequestManagerMap : MonoBehaviour
         {
             return null;
         }
-        Heap<ANodeMap> openSet = new Heap<ANodeMap>();
-        HashSet<ANodeMap> closedSet = new HashSet<ANodeMap>();
-        startNode.gCost = 0;
-        startNode.hCost = GetDistance(startNode, targetNode);
-        startNode.parent = null;
-        openSet.Add(startNode);
-        while (openSet.Count > 0)
-        {
-            ANodeMap currentNode = openSet.RemoveFirst();
-            closedSet.Add(currentNode);
-            if (currentNode == targetNode)
-            {
-                return RetracePath(startNode, targetNode);
-            }
-            List<ANodeMap> neighbours = grid.GetNeighbours(currentNode);
-            for (int i = 0; i < neighbours.Count; i++)
-            {
-                ANodeMap neighbour = neighbours[i];
-                if (!neighbour.walkable || closedSet.Contains(neighbour))
-                {
-                    continue;
-                }
-                int newCostToNeighbour = currentNode.gCost + 1;
-                bool inOpenSet = openSet.Contains(neighbour);
-                if (newCostToNeighbour < neighbour.gCost || !inOpenSet)
-                {
-                    neighbour.gCost = newCostToNeighbour;
-                    neighbour.hCost = GetDistance(neighbour, targetNode);
-                    neighbour.parent = currentNode;
-                    if (!inOpenSet)
-                    {
-                        openSet.Add(neighbour);
-                    }
-                    else
-                    {
-                        openSet.UpdateItem(neighbour);
-                    }
-                }
-            }
-        }
-        return null;
-    }
-
-    static List<ANodeMap> RetracePath(ANodeMap startNode, ANodeMap endNode)
-    {
-        List<ANodeMap> path = new List<ANodeMap>();
-        ANodeMap currentNode = endNode;
-        while (currentNode != startNode)
-        {
-            path.Add(currentNode);
-            currentNode = currentNode.parent;
-        }
-        path.Reverse();
-        return path;
-    }
-
-    static int GetDistance(ANodeMap nodeA, ANodeMap nodeB)
-    {
-        return Mathf.Abs(nodeA.gridX - nodeB.gridX) + Mathf.Abs(nodeA.gridY - nodeB.gridY);
+        return AStar.FindPath(startNode, targetNode, grid.GetNeighbours, neighbour => !neighbour.walkable);
     }
 }
