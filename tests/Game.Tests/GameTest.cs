@@ -101,6 +101,14 @@ namespace Game.Tests
             return Host;
         }
 
+        /// <summary>The player scrolls the map to the point, then taps it.</summary>
+        protected static void ScrollAndTap(Vector3 at)
+        {
+            Camera.main.transform.position = new Vector3(at.x, at.y, Camera.main.transform.position.z);
+            Vector3 point = Camera.main.WorldToScreenPoint(at);
+            Input.HostTap(new Vector2(point.x, point.y));
+        }
+
         /// <summary>Runs frames until <paramref name="done"/> holds; fails the test past the time.</summary>
         protected static void RunUntil(Func<bool> done, float maxSeconds = 60f)
         {

@@ -403,10 +403,7 @@ namespace Game.Tests
         // A tap on a map item once the camera has scrolled to it (the camera hands it the tap).
         private static void TapOn(MapItemView view)
         {
-            Vector3 at = view.transform.position;
-            Camera.main.transform.position = new Vector3(at.x, at.y, Camera.main.transform.position.z);
-            Vector3 point = Camera.main.WorldToScreenPoint(at);
-            Input.HostTap(new Vector2(point.x, point.y));
+            ScrollAndTap(view.transform.position);
             FrameDriver.RunSeconds(1.5f);
         }
 

@@ -57,10 +57,7 @@ namespace Game.Tests
         // A tap on the map item, as the player's finger gives it once the map is scrolled to it.
         private static void TapOn(MapItemView view)
         {
-            Vector3 at = view.transform.position;
-            Camera.main.transform.position = new Vector3(at.x, at.y, Camera.main.transform.position.z);
-            Vector3 point = Camera.main.WorldToScreenPoint(at);
-            Input.HostTap(new Vector2(point.x, point.y));
+            ScrollAndTap(view.transform.position);
             FrameDriver.Run(2);
             // The camera comes to the item, then hands it the tap.
             FrameDriver.RunUntil(() => Array.Exists(ShowInputUI.Instance.Object, p => p.activeSelf) || UIManager.isUIActive, 10f);

@@ -51,9 +51,8 @@ namespace Game.Tests
         // The player scrolls the map to the object, then taps it.
         private void TapOnScreen(string name)
         {
-            Vector3 at = GameObject.Find(name).transform.position;
-            Camera.main.transform.position = new Vector3(at.x, at.y, Camera.main.transform.position.z);
-            Assert.True(Host.Tap(name));
+            ScrollAndTap(GameObject.Find(name).transform.position);
+            FrameDriver.Run(2);
         }
 
         private static TreeSetController TreeSet(int index)
