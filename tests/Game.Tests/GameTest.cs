@@ -101,6 +101,34 @@ namespace Game.Tests
             return Host;
         }
 
+        /// <summary>The Map scene is up and its loading done.</summary>
+        protected static bool MapRunning()
+        {
+            return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && MapEngine.Instance.Map != null && LoadingGame.loadingComplete;
+        }
+
+        /// <summary>A data folder whose player has launched before: the story is skipped.</summary>
+        protected static void LaunchedBefore(string folder)
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA", folder);
+            Directory.CreateDirectory(folder);
+            PlayerPrefs.SetInt("launchCount", 1);
+            PlayerPrefs.Save();
+        }
+
+        /// <summary>A second launch on this test's data folder, up to the running Map scene; <paramref name="serverSetUp"/> first readies the server stand-in.</summary>
+        protected void LaunchToMap(Action<GameServer.Api> serverSetUp = null)
+        {
+            LaunchedBefore(DataFolder);
+            Launch();
+            if (serverSetUp != null)
+            {
+                serverSetUp(Host.Server.Api);
+            }
+            RunUntil(MapRunning, 120f);
+            FrameDriver.RunSeconds(3f);
+        }
+
         /// <summary>The player scrolls the map to the point, then taps it.</summary>
         protected static void ScrollAndTap(Vector3 at)
         {

@@ -22,28 +22,6 @@ namespace Game.Tests
             return SceneManager.GetActiveScene().name == name;
         }
 
-        private static bool MapRunning()
-        {
-            return InScene("Map") && MapEngine.Instance != null && MapEngine.Instance.Map != null && LoadingGame.loadingComplete;
-        }
-
-        // A data folder whose player has launched before: the story is skipped.
-        private void LaunchedBefore(string folder)
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA", folder);
-            System.IO.Directory.CreateDirectory(folder);
-            PlayerPrefs.SetInt("launchCount", 1);
-            PlayerPrefs.Save();
-        }
-
-        private void LaunchToMap()
-        {
-            LaunchedBefore(DataFolder);
-            Launch();
-            RunUntil(MapRunning, 120f);
-            FrameDriver.RunSeconds(2f);
-        }
-
         // The game quits, and starts again on that data folder against the same server.
         private void Relaunch(string folder, Action beforeStart = null)
         {

@@ -9,21 +9,10 @@ namespace Game.Tests
     /// <summary>The farm map's jobs: building, fields, factories, animals, the apple tree and pets.</summary>
     public class J06_J11_Farm : GameTest
     {
-        // A second launch: the story is skipped and the map loads.
-        private void LaunchToMap()
+        // A second launch to the map, by a player past the tutorial.
+        private void LaunchPastTutorial()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
-            System.IO.Directory.CreateDirectory(DataFolder);
-            // A fresh start of the game, as a new process has it.
-            Game.GameData.setInstance(null);
-            MapInfo.setInstanceToNull();
-            Inventory.SetInstanceToNull();
-            JobController.getInstance().jobList.Clear();
-            PlayerPrefs.SetInt("launchCount", 1);
-            PlayerPrefs.Save();
-            Launch();
-            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && MapEngine.Instance.Map != null, 120f);
-            FrameDriver.RunSeconds(5f);
+            LaunchToMap();
             // A player past the tutorial: while it runs, taps reach only the object its step points at.
             Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
         }
@@ -83,7 +72,7 @@ namespace Game.Tests
         [Fact]
         public void J06_BuildFromBuildShop()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.Coins = 1000;
             float coins = XP.Coins;
             int cowsheds = CountOnMap(FACTORY_TYPE.COWSHED);
@@ -113,7 +102,7 @@ namespace Game.Tests
         [Fact]
         public void J06_ShopPricesAndLimitsByLevel()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             // Not enough coins: the shop screen opens instead and nothing is placed.
             XP.Coins = 10;
             UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY);
@@ -144,7 +133,7 @@ namespace Game.Tests
         [Fact]
         public void J07_FieldsPlantGrowHarvest()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             MapItemView farm = FirstOfType(FACTORY_TYPE.FARM, v => v.Item.State == FactoryDetails.STATE_FACTORYBUILDING_WORKING);
             Assert.NotNull(farm);
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
@@ -171,7 +160,7 @@ namespace Game.Tests
         [Fact]
         public void J07_FullBarnRefusesTheHarvest()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             MapItemView farm = FirstOfType(FACTORY_TYPE.FARM, v => v.Item.State == FactoryDetails.STATE_FACTORYBUILDING_WORKING);
             TapOn(farm);
             Pick(1);
@@ -217,7 +206,7 @@ namespace Game.Tests
         [Fact]
         public void J08_FactoryProduction()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.CurrentXP = 3;
             XP.Coins = 5000;
             MapItemView bakery = BuildAndOpen(FACTORY_TYPE.BAKERY, 10f);
@@ -240,7 +229,7 @@ namespace Game.Tests
         [Fact]
         public void J08_QueueLimitSlotPurchaseAndSkip()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.CurrentXP = 3;
             XP.Coins = 5000;
             XP.Gems = 100;
@@ -284,7 +273,7 @@ namespace Game.Tests
         [Fact]
         public void J09_AnimalsFedThenCollected()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.Coins = 1000;
             MapItemView cowshed = BuildAndOpen(FACTORY_TYPE.COWSHED, 1f);
             Inventory.AddProductUnitQty(PRODUCT_IDS.WHEAT, 10 - Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
@@ -303,7 +292,7 @@ namespace Game.Tests
         [Fact]
         public void J09_FeedingNeedsTheFeed()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.Coins = 1000;
             MapItemView cowshed = BuildAndOpen(FACTORY_TYPE.COWSHED, 1f);
             Inventory.RemoveProductQty(PRODUCT_IDS.WHEAT, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
@@ -317,7 +306,7 @@ namespace Game.Tests
         [Fact]
         public void J10_AppleTreeHarvestAndRegrow()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             MapItemView tree = FirstOfType(FACTORY_TYPE.APPLE_TREE);
             WaitFor(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
             int apples = Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty;
@@ -332,7 +321,7 @@ namespace Game.Tests
         [Fact]
         public void J10_FullBarnLeavesTheApples()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             MapItemView tree = FirstOfType(FACTORY_TYPE.APPLE_TREE);
             WaitFor(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
             FillBarn();
@@ -348,7 +337,7 @@ namespace Game.Tests
         [Fact]
         public void J11_PetUnlockedAndFedWithMilk()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.CurrentXP = 4;
             XP.Coins = 1000;
             MapItemView house = BuildAndOpen(FACTORY_TYPE.DOG_HOUSE, 0f);

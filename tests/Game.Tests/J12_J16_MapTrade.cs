@@ -36,18 +36,6 @@ namespace Game.Tests
             }
         }
 
-        // A second launch: the story is skipped and the Map scene loads.
-        private void LaunchToMap()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
-            System.IO.Directory.CreateDirectory(DataFolder);
-            PlayerPrefs.SetInt("launchCount", 1);
-            PlayerPrefs.Save();
-            Launch();
-            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null, 120f);
-            FrameDriver.RunSeconds(3f);
-        }
-
         // The player scrolls the map to the object, then taps it.
         private void TapOnScreen(string name)
         {

@@ -17,18 +17,6 @@ namespace Game.Tests
             this.output = output;
         }
 
-        // A second launch: the story is skipped and the Map scene loads.
-        private void LaunchToMap()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
-            System.IO.Directory.CreateDirectory(DataFolder);
-            PlayerPrefs.SetInt("launchCount", 1);
-            PlayerPrefs.Save();
-            Launch();
-            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && LoadingGame.loadingComplete, 120f);
-            FrameDriver.RunSeconds(3f);
-        }
-
         // The market building's page: Sam's shop (as the camera opens it once it reaches the tapped building).
         private static void OpenMarket()
         {

@@ -12,13 +12,7 @@ namespace Game.Tests
         // A second launch to the map, products in the barn, then the mall loads as the game's SceneLoader does.
         private void ToMall(string scene)
         {
-            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
-            System.IO.Directory.CreateDirectory(DataFolder);
-            PlayerPrefs.SetInt("launchCount", 1);
-            PlayerPrefs.Save();
-            Launch();
-            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && MapEngine.Instance.Map != null, 120f);
-            FrameDriver.RunSeconds(5f);
+            LaunchToMap();
             foreach (ProductInfo product in Inventory.Instance.GetProductForMall())
             {
                 Inventory.AddProductUnitQty((PRODUCT_IDS)product.Id, 10);

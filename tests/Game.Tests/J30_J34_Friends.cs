@@ -24,18 +24,6 @@ namespace Game.Tests
             get { return Host.Server.Api.State; }
         }
 
-        // A second launch: the story is skipped and the Map scene loads.
-        private void LaunchToMap()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
-            System.IO.Directory.CreateDirectory(DataFolder);
-            PlayerPrefs.SetInt("launchCount", 1);
-            PlayerPrefs.Save();
-            Launch();
-            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && LoadingGame.loadingComplete, 120f);
-            FrameDriver.RunSeconds(3f);
-        }
-
         private User Me
         {
             get { return Server.FindUser(PlayerProfile.getInstance().UserID); }

@@ -11,22 +11,6 @@ namespace Game.Tests
     /// <summary>Shop, ads, local notifications, analytics, Facebook and Google Play, debug panel, Facebook sample menus.</summary>
     public class J35_J41_Platform : GameTest
     {
-        // A second launch: the story is skipped and the Map scene loads.
-        private void LaunchToMap(Action<GameServer.Api> serverSetUp = null)
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
-            System.IO.Directory.CreateDirectory(DataFolder);
-            PlayerPrefs.SetInt("launchCount", 1);
-            PlayerPrefs.Save();
-            Launch();
-            if (serverSetUp != null)
-            {
-                serverSetUp(Host.Server.Api);
-            }
-            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && LoadingGame.loadingComplete, 120f);
-            FrameDriver.RunSeconds(3f);
-        }
-
         // The shop as NotEnoughResourceHandler opens it.
         private static void OpenShop(int screen)
         {
