@@ -832,12 +832,7 @@ public class MapEngine : MonoBehaviour
     /// </summary>
     public void showEffect(Vector3 position, int effectId, float time)
     {
-        EffectHandler effectObject = Instantiate(effect);
-        effectObject.transform.SetParent(transform);
-        effectObject.transform.position = position;
-        effectObject.animId = effectId;
-        effectObject.gameObject.SetActive(true);
-        Destroy(effectObject.gameObject, time);
+        showEffect(effect, position, effectId, time);
     }
 
     /// <summary>
@@ -845,7 +840,12 @@ public class MapEngine : MonoBehaviour
     /// </summary>
     public void showPuffEffect(Vector3 position, int effectId, int time)
     {
-        EffectHandler effectObject = Instantiate(puffEffect);
+        showEffect(puffEffect, position, effectId, time);
+    }
+
+    private void showEffect(EffectHandler prefab, Vector3 position, int effectId, float time)
+    {
+        EffectHandler effectObject = Instantiate(prefab);
         effectObject.transform.SetParent(transform);
         effectObject.transform.position = position;
         effectObject.animId = effectId;
