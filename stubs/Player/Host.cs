@@ -3,6 +3,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Reflection;
 using System.Globalization;
 using UnityEngine;
@@ -44,8 +46,10 @@ namespace Player
         }
 
         /// <summary>
-        /// One line of input: "tap NAME", "drag NAME NAME", "press COMPONENT.METHOD [ARG]", "wait SECONDS"; '#' starts
-        /// a comment. Returns what the player is told, or null.
+        /// One line of input: "tap OBJECT", "drag OBJECT OBJECT", "press COMPONENT.METHOD [ARG] [on OBJECT]",
+        /// "wait SECONDS"; '#' starts a comment. OBJECT is a name, a path of names ("Parent/Child") or either
+        /// with "#N" for the Nth object of that name; a word with spaces is given in double quotes. Returns
+        /// what the player is told, or null.
         /// </summary>
         public string Command(string line)
         {
@@ -54,7 +58,7 @@ namespace Player
             {
                 return null;
             }
-            string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            List<string> words = Words(line);
             switch (words[0])
             {
                 case "tap":
@@ -63,7 +67,9 @@ namespace Player
                     return Drag(words[1], words[2]) ? null : "no object named " + words[1] + " or " + words[2];
                 case "press":
                     int dot = words[1].LastIndexOf('.');
-                    return Press(words[1].Substring(0, dot), words[1].Substring(dot + 1), words.Length > 2 ? words[2] : null);
+                    int on = words.IndexOf("on", 2);
+                    string argument = words.Count > 2 && on != 2 ? words[2] : null;
+                    return Press(words[1].Substring(0, dot), words[1].Substring(dot + 1), argument, on > 0 ? words[on + 1] : null);
                 case "wait":
                     FrameDriver.RunSeconds(float.Parse(words[1], CultureInfo.InvariantCulture));
                     return null;
@@ -72,10 +78,51 @@ namespace Player
             }
         }
 
+        // The line's words, split at spaces; a word in double quotes keeps its spaces.
+        private static List<string> Words(string line)
+        {
+            List<string> words = new List<string>();
+            foreach (Match word in Regex.Matches(line, "\"([^\"]*)\"|(\\S+)"))
+            {
+                words.Add(word.Groups[1].Success ? word.Groups[1].Value : word.Groups[2].Value);
+            }
+            return words;
+        }
+
+        /// <summary>
+        /// The scene's object that <paramref name="name"/> names: a name or a path of names ("Parent/Child"), and
+        /// "#N" after it for the Nth of the objects it fits (1 the first); inactive ones only when asked for.
+        /// </summary>
+        public static GameObject FindObject(string name, bool includeInactive)
+        {
+            int index = 1;
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
+            {
+                name = name.Substring(0, hash);
+            }
+            string[] path = name.Split('/');
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(includeInactive))
+            {
+                Transform at = t;
+                int i = path.Length - 1;
+                while (i >= 0 && at != null && at.name == path[i])
+                {
+                    at = at.parent;
+                    i--;
+                }
+                if (i < 0 && --index == 0)
+                {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+
         /// <summary>A press of the mouse at the named object's screen point for one frame.</summary>
         public bool Tap(string objectName)
         {
-            GameObject target = GameObject.Find(objectName);
+            GameObject target = FindObject(objectName, false);
             if (target == null)
             {
                 return false;
@@ -88,8 +135,8 @@ namespace Player
         /// <summary>A press at one named object's screen point, held while moved to the other's, released there.</summary>
         public bool Drag(string fromName, string toName)
         {
-            GameObject from = GameObject.Find(fromName);
-            GameObject to = GameObject.Find(toName);
+            GameObject from = FindObject(fromName, false);
+            GameObject to = FindObject(toName, false);
             if (from == null || to == null)
             {
                 return false;
@@ -106,32 +153,46 @@ namespace Player
         }
 
         /// <summary>
-        /// A button's persistent call: the public method of the first active component of that
-        /// type, with its argument converted to the parameter's type.
+        /// A button's persistent call: the public method of the component of that type on the named object, or
+        /// else of the scene's first one (active first), as a button calls its target whether it is active or
+        /// not; a static method (UIManager.ShowPage) needs none. Its argument is converted to the parameter's type.
         /// </summary>
-        public string Press(string componentName, string methodName, string argument)
+        public string Press(string componentName, string methodName, string argument, string objectName = null)
         {
             Type type = FindType(componentName);
             if (type == null)
             {
                 return "no component " + componentName;
             }
-            UnityEngine.Object component = UnityEngine.Object.FindObjectOfType(type);
-            if (component == null)
-            {
-                return "no active " + componentName;
-            }
             int count = argument == null ? 0 : 1;
-            MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == count);
             if (method == null)
             {
                 return "no method " + componentName + "." + methodName;
             }
+            UnityEngine.Object component = null;
+            if (objectName != null)
+            {
+                GameObject target = FindObject(objectName, true);
+                if (target == null)
+                {
+                    return "no object named " + objectName;
+                }
+                component = target.GetComponent(type);
+            }
+            else if (!method.IsStatic)
+            {
+                component = UnityEngine.Object.FindObjectOfType(type) ?? UnityEngine.Object.FindObjectsOfType<Component>(true).FirstOrDefault(c => type.IsInstanceOfType(c));
+            }
+            if (component == null && !method.IsStatic)
+            {
+                return "no " + componentName + (objectName != null ? " on " + objectName : "");
+            }
             object[] values = count == 0 ? new object[0] : new[] { Convert(argument, method.GetParameters()[0].ParameterType) };
             try
             {
-                method.Invoke(component, values);
+                method.Invoke(method.IsStatic ? null : component, values);
             }
             catch (TargetInvocationException e)
             {

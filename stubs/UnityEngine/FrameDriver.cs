@@ -212,12 +212,12 @@ namespace UnityEngine
             return gameObjects.ToArray();
         }
 
-        internal static IEnumerable<Object> FindActiveObjects(Type type, bool firstOnly)
+        internal static IEnumerable<Object> FindActiveObjects(Type type, bool firstOnly, bool includeInactive = false)
         {
             List<Object> found = new List<Object>();
             foreach (GameObject go in gameObjects)
             {
-                if (go.destroyed || !go.activeInHierarchy)
+                if (go.destroyed || (!includeInactive && !go.activeInHierarchy))
                 {
                     continue;
                 }

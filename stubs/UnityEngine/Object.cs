@@ -130,8 +130,13 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
+            return FindObjectsOfType<T>(false);
+        }
+
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        {
             List<T> result = new List<T>();
-            foreach (Object found in FrameDriver.FindActiveObjects(typeof(T), false))
+            foreach (Object found in FrameDriver.FindActiveObjects(typeof(T), false, includeInactive))
             {
                 result.Add((T)found);
             }

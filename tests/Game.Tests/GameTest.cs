@@ -137,6 +137,15 @@ namespace Game.Tests
             Input.HostTap(new Vector2(point.x, point.y));
         }
 
+        /// <summary>The player's commands, each as the Player takes a line of input; each must be taken.</summary>
+        protected void Do(params string[] commands)
+        {
+            foreach (string command in commands)
+            {
+                Xunit.Assert.Null(Host.Command(command));
+            }
+        }
+
         /// <summary>Runs frames until <paramref name="done"/> holds; fails the test past the time.</summary>
         protected static void RunUntil(Func<bool> done, float maxSeconds = 60f)
         {
