@@ -166,7 +166,7 @@ namespace Player
             }
             int count = argument == null ? 0 : 1;
             MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == count);
+                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= count && m.GetParameters().Length >= count);
             if (method == null)
             {
                 return "no method " + componentName + "." + methodName;
@@ -189,7 +189,7 @@ namespace Player
             {
                 return "no " + componentName + (objectName != null ? " on " + objectName : "");
             }
-            object[] values = count == 0 ? new object[0] : new[] { Convert(argument, method.GetParameters()[0].ParameterType) };
+            object[] values = method.GetParameters().Select(p => p.Position < count ? Convert(argument, p.ParameterType) : p.DefaultValue).ToArray();
             try
             {
                 method.Invoke(method.IsStatic ? null : component, values);
