@@ -132,7 +132,9 @@ namespace Player
             Root("IsoWorld", "IsoWorld");
             Root("GridMap", "GridMap");
             Root("PathRequestManagerMap", "PathRequestManagerMap");
-            IsoAt(Root("RewardedVideoAdsUnit", "RewardedVideoAdsUnit", "IsoObject"), 28, 32);
+            GameObject videoUnit = Root("RewardedVideoAdsUnit", "RewardedVideoAdsUnit", "IsoObject");
+            IsoAt(videoUnit, 28, 32);
+            Collider(videoUnit, new Vector2(1f, 1f));
             GameObject loading = Root("LoadingGame", "LoadingGame");
             GameObject cameraObject = Find("Main Camera");
             AddComponents(cameraObject, new[] { "CameraController" });
@@ -267,6 +269,11 @@ namespace Player
             Set("AdvertisementManager", "facebookPrefeb", PrefabComponent("FacebookLike", "FacebookLikeUI"));
             Set("AdvertisementManager", "dealsUI", PrefabComponent("DailyDeal", "DailyDealsUI"));
             Page("DAVID_POPUP", "DavidPopupHandler", "DavidPopupHandler");
+            // The Facebook SDK's sample menus, each on its own object.
+            foreach (string menu in new[] { "AccessTokenMenu", "AppLinks", "Pay" })
+            {
+                Root(menu, "Facebook.Unity.Example." + menu);
+            }
             // The supermarkets open no page of their own (the way in is a scene load).
         }
 

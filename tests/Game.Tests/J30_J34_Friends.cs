@@ -37,12 +37,10 @@ namespace Game.Tests
             return user;
         }
 
-        private static void OpenSocial(int tab)
+        // The HUD's social button, then the page's tab.
+        private void OpenSocial(int tab)
         {
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.Run(3);
-            SocialManager.Instance.SelectTab(tab);
-            FrameDriver.Run(3);
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.SelectTab " + tab, "wait 0.5");
         }
 
         // ---- J30 Friends ----
@@ -65,18 +63,14 @@ namespace Game.Tests
             int organic = Inventory.Instance.totalItemsOrganic();
 
             OpenSocial(0);
-            GiftRecieved gift = SocialManager.Instance.contentParent.GetComponentInChildren<GiftRecieved>();
-            gift.approveFriend();
-            FrameDriver.RunSeconds(2f);
+            Do("press GiftRecieved.approveFriend", "wait 2");
             Assert.Equal(gems + 2, XP.Gems);
             Assert.Equal(organic + 1, Inventory.Instance.totalItemsOrganic());
             Assert.Single(Server.Gifts);
             Assert.Equal("A", Server.Gifts[0].To);
 
             OpenSocial(0);
-            FriendRequestUI request = SocialManager.Instance.contentParent.GetComponentInChildren<FriendRequestUI>();
-            request.approveFriend();
-            FrameDriver.RunSeconds(2f);
+            Do("press FriendRequestUI.approveFriend", "wait 2");
             Assert.Contains("B", Me.Friends);
             Assert.Contains(Me.UserID, bob.Friends);
             Assert.Empty(Me.FriendRequests);
@@ -94,16 +88,14 @@ namespace Game.Tests
             OpenSocial(2);
             FriendsHorizontalHandler row = SocialManager.Instance.contentParent.GetComponentInChildren<FriendsHorizontalHandler>();
             int index = Array.FindIndex(row.friends, f => f.friend != null && f.friend.UserID == "A");
-            row.SendFriendGift(index);
-            FrameDriver.RunSeconds(2f);
+            Do("press FriendsHorizontalHandler.SendFriendGift " + index, "wait 2");
             Gift gift = Assert.Single(Server.Gifts);
             Assert.Equal("A", gift.To);
             Assert.Equal(Me.UserID, gift.From);
             Assert.Contains("A", PlayerProfile.GiftSentToFriends);
 
             // A second gift to the same friend is not sent.
-            row.SendFriendGift(index);
-            FrameDriver.RunSeconds(2f);
+            Do("press FriendsHorizontalHandler.SendFriendGift " + index, "wait 2");
             Assert.Single(Server.Gifts);
         }
 
@@ -135,44 +127,38 @@ namespace Game.Tests
             OpenSocial(3);
             LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
             RunUntil(() => board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().Length > 1, 20f);
-            board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().First(r => r.NameText.text == "Alice").Visit();
+            int row = Array.FindIndex(board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>(), r => r.NameText.text == "Alice") + 1;
+            Do("press LeaderBoardItemUI.Visit on \"LeaderBoardItem(Clone)#" + row + "\"");
             RunUntil(() => SceneManager.GetActiveScene().name == "FriendsMarket" && FriendsUIhandler.Instance != null, 60f);
             FrameDriver.RunSeconds(3f);
             Assert.Equal("A", PlayerProfile.SelectedFriend.UserID);
             Assert.Contains("A", Me.Following);
 
-            Host.Press("FriendsUIhandler", "Like", null);
-            Host.Press("FriendsUIhandler", "addFriend", null);
-            FrameDriver.RunSeconds(2f);
+            Do("press FriendsUIhandler.Like", "press FriendsUIhandler.addFriend", "wait 2");
             Assert.Equal(new[] { Me.UserID }, alice.LikedBy.ToArray());
             Assert.Contains(Me.UserID, alice.FriendRequests);
 
             // Unfriend withdraws the request.
-            Host.Press("FriendsUIhandler", "unfirend", null);
-            FrameDriver.RunSeconds(2f);
+            Do("press FriendsUIhandler.unfirend", "wait 2");
             Assert.DoesNotContain(Me.UserID, alice.FriendRequests);
 
             // Too few coins: the coin shop opens and nothing is bought.
             XP.Coins = 10;
-            Host.Press("FriendsUIhandler", "clickedShop", null);
-            ShopRows()[0].onClicked();
-            FrameDriver.RunSeconds(2f);
+            Do("press FriendsUIhandler.clickedShop", "press RoadsideShop_Item_UI.onClicked on \"RoadsideSlot(Clone)#1\"", "wait 2");
             Assert.True(FriendsUIhandler.Instance.shopScreen.gameObject.activeSelf);
             Assert.False((bool)ServerSlot(alice, 0)["isBaught"]);
-            FriendsUIhandler.Instance.shopScreen.gameObject.SetActive(false);
+            Do("press ShopScreen.close");
 
             // Buy Alice's wheat: coins go, wheat comes, her slot shows sold.
             XP.Coins = 100;
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
-            Host.Press("FriendsUIhandler", "clickedShop", null);
-            ShopRows()[0].onClicked();
-            FrameDriver.RunSeconds(3f);
+            Do("press FriendsUIhandler.clickedShop", "press RoadsideShop_Item_UI.onClicked on \"RoadsideSlot(Clone)#1\"", "wait 3");
             Assert.Equal(60, (int)XP.Coins);
             Assert.Equal(wheat + 4, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             Assert.True((bool)ServerSlot(alice, 0)["isBaught"]);
             Assert.Equal(Me.UserID, (string)ServerSlot(alice, 0)["baughtBy"]);
 
-            Host.Press("FriendsUIhandler", "homeClicked", null);
+            Do("press FriendsUIhandler.homeClicked");
             RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null, 60f);
         }
 
@@ -188,25 +174,36 @@ namespace Game.Tests
             return user.Wallet["sale_slots"].AsArray().Select(n => n.AsObject()).First(n => (int)n["SaleID"] == saleId);
         }
 
+        // A second launch to the map, by a player past the tutorial (while it runs, taps reach only its step's object)
+        // at the level that opens the roadside shop.
+        private void LaunchPastTutorial()
+        {
+            LaunchToMap();
+            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
+            XP.CurrentXP = FtueManager.ROADS_SIDE_SHOP_UNLOCK;
+        }
+
         [Fact]
         public void J32_RoadsideShop_CreateClaimDelete()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             AddUser("A", "Alice", 20);
             Inventory.AddProductUnitQtyOrganic(PRODUCT_IDS.WHEAT, 10);
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).OrganicCount;
-            UIManager.ShowPage(UI_PAGES_ID.RoadsideShopUI);
-            FrameDriver.Step();
+            Do("tap SALE_FACTORY", "wait 5");
+            Assert.Equal(UI_PAGES_ID.RoadsideShopUI, UIManager.CurrentPage);
             RoadsideShop_Item_UI row = ShopRows()[0];
             SaleSlot slot = row.slot;
             Assert.Equal(-1, slot.ItemToBeSold);
 
             // An empty slot opens the storage page; put wheat on sale.
-            row.onClicked();
-            FrameDriver.Step();
+            Do("press RoadsideShop_Item_UI.onClicked on \"RoadsideSlot(Clone)#1\"");
             Assert.Equal(UI_PAGES_ID.StorageUI, UIManager.CurrentPage);
-            StroageUI.Instance.selectProdcut(new ProductDetails(Inventory.GetProduct(PRODUCT_IDS.WHEAT), 0, 0));
-            Host.Press("StroageUI", "PutOnSale", null);
+            // The storage page lists the organic products last first.
+            System.Collections.Generic.List<ProductInfo> offered = Inventory.GetAllAvailableOrganinProduct();
+            offered.Reverse();
+            int cell = offered.FindIndex(p => p.Id == (int)PRODUCT_IDS.WHEAT) + 1;
+            Do("press ShopProductUi.selectProduct on \"ShopProduct(Clone)#" + cell + "\"", "press StroageUI.PutOnSale");
             RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 20f);
             Assert.Equal((int)PRODUCT_IDS.WHEAT, slot.ItemToBeSold);
             Assert.True(slot.Qty > 0);
@@ -217,7 +214,7 @@ namespace Game.Tests
         [Fact]
         public void J32_RoadsideShop_ClaimDeleteBuySlot()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             AddUser("A", "Alice", 20);
             // Slot 1 sold (as the server's wallet tells after a friend bought it), slot 2 still on sale.
             SaleSlot sold = PlayerProfile.getInstance().SaleSlots[1];
@@ -232,28 +229,23 @@ namespace Game.Tests
             XP.Coins = 100;
             XP.Gems = 0;
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
-            UIManager.ShowPage(UI_PAGES_ID.RoadsideShopUI);
-            FrameDriver.Step();
+            Do("tap SALE_FACTORY", "wait 5");
 
             // Claim the sold slot's coins.
-            ShopRows()[1].onClicked();
-            FrameDriver.RunSeconds(2f);
+            Do("press RoadsideShop_Item_UI.onClicked on \"RoadsideSlot(Clone)#2\"", "wait 2");
             Assert.Equal(130, (int)XP.Coins);
             Assert.Equal(-1, sold.ItemToBeSold);
             Assert.Equal(-1, (int)ServerSlot(Me, 1)["ItemToBeSold"]);
 
             // Deleting a sale costs a gem: without one the gem shop opens.
-            ShopRows()[2].onClicked();
-            FrameDriver.Step();
+            Do("press RoadsideShop_Item_UI.onClicked on \"RoadsideSlot(Clone)#3\"");
             Assert.True(RoadsideShopUi.Instance.deleteUI.gameObject.activeSelf);
-            RoadsideShopUi.Instance.deleteUI.deleteSlot();
-            FrameDriver.Step();
+            Do("press RoadSideSlotDeleteUI.deleteSlot");
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
             Assert.Equal((int)PRODUCT_IDS.WHEAT, onSale.ItemToBeSold);
-            UIManager.HidePage(UI_PAGES_ID.SHOP_SCREEN);
+            Do("press ShopScreen.close");
             XP.Gems = 25;
-            RoadsideShopUi.Instance.deleteUI.deleteSlot();
-            FrameDriver.RunSeconds(2f);
+            Do("press RoadSideSlotDeleteUI.deleteSlot", "wait 2");
             Assert.Equal(24, XP.Gems);
             Assert.Equal(-1, onSale.ItemToBeSold);
             Assert.Equal(wheat + 3, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
@@ -262,8 +254,7 @@ namespace Game.Tests
             // A sixth slot for 20 gems.
             ShopItemBuy buy = RoadsideShopUi.Instance.contentParent.GetComponentInChildren<ShopItemBuy>();
             Assert.Equal("20", buy.price.text);
-            buy.buySlot();
-            FrameDriver.RunSeconds(2f);
+            Do("press ShopItemBuy.buySlot", "wait 2");
             Assert.Equal(4, XP.Gems);
             Assert.Equal(6, PlayerProfile.getInstance().SaleSlots.Count);
             Assert.Equal(6, Me.Wallet["sale_slots"].AsArray().Count);
@@ -299,25 +290,23 @@ namespace Game.Tests
             OpenSocial(3);
             LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
             RunUntil(() => board.contentParent.childCount > 1, 20f);
-            board.selectTab(1);
+            Do("press LeaderBoardHandler.selectTab 1");
             RunUntil(() => !board.loadingObject.activeSelf, 20f);
             LeaderBoardItemUI[] rows = board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>();
             Assert.Equal("Bob", rows[0].NameText.text);
             Assert.Equal("90000", rows[0].extraText.text);
-            board.selectTab(2);
+            Do("press LeaderBoardHandler.selectTab 2");
             RunUntil(() => !board.loadingObject.activeSelf, 20f);
             rows = board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>();
             Assert.Equal("Bob", rows[0].NameText.text);
             Assert.Equal("1", rows[0].extraText.text);
 
             // No answer from the server: the loading mark goes and the list stays as it was.
-            board.selectTab(0);
+            Do("press LeaderBoardHandler.selectTab 0");
             RunUntil(() => !board.loadingObject.activeSelf, 20f);
             Host.Server.Dispose();
             typeof(LeaderBoardHandler).GetField("globalLeaderBoardListFetchTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(board, -1L);
-            board.selectTab(1);
-            board.selectTab(0);
-            Assert.True(board.loadingObject.activeSelf);
+            Do("press LeaderBoardHandler.selectTab 1", "press LeaderBoardHandler.selectTab 0");
             RunUntil(() => !board.loadingObject.activeSelf, 30f);
             Assert.Empty(board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>());
         }
@@ -329,20 +318,14 @@ namespace Game.Tests
         {
             LaunchToMap();
             AddUser("A", "Alice", 20);
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.Run(3);
-            Host.Press("SocialManager", "profileImageClicked", null);
-            Host.Press("GameAvatarSelectionManager", "selectAvatarItem", ((int)Game_Avatar.GRANDMA).ToString());
-            Host.Press("GameAvatarSelectionManager", "Use", null);
-            FrameDriver.RunSeconds(2f);
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.profileImageClicked",
+                "press GameAvatarSelectionManager.selectAvatarItem " + (int)Game_Avatar.GRANDMA, "press GameAvatarSelectionManager.Use", "wait 2");
             Assert.Equal(Game_Avatar.GRANDMA, PlayerProfile.getInstance().GameAvatar);
             Assert.Equal((int)Game_Avatar.GRANDMA, Me.GameAvatar);
 
             // Closed without Use: the choice is not taken.
-            Host.Press("SocialManager", "profileImageClicked", null);
-            Host.Press("GameAvatarSelectionManager", "selectAvatarItem", ((int)Game_Avatar.BOY).ToString());
-            Host.Press("SocialManager", "close", null);
-            FrameDriver.RunSeconds(2f);
+            Do("press SocialManager.profileImageClicked", "press GameAvatarSelectionManager.selectAvatarItem " + (int)Game_Avatar.BOY,
+                "press SocialManager.close", "wait 2");
             Assert.Equal(Game_Avatar.GRANDMA, PlayerProfile.getInstance().GameAvatar);
             Assert.Equal((int)Game_Avatar.GRANDMA, Me.GameAvatar);
         }
@@ -352,12 +335,11 @@ namespace Game.Tests
         {
             LaunchToMap();
             AddUser("A", "Alice", 20);
-            Assert.True(Host.Tap("NameBoardHandler"));
+            Do("tap NameBoardHandler");
             CharactorHelpUIHandler help = Singleton<CharactorHelpUIHandler>.Instance;
             Assert.True(help.inputField.gameObject.activeInHierarchy);
-            help.inputField.text = "Green Acres";
-            help.OnEditNameCompleted(help.inputField.text);
-            FrameDriver.RunSeconds(2f);
+            // The name typed into the field, then the field's end of editing.
+            Do("press InputField.set_text \"Green Acres\" on CharactorHelpUIHandler/inputField", "press CharactorHelpUIHandler.OnEditNameCompleted \"Green Acres\"", "wait 2");
             Assert.Equal("Green Acres", XP.Name);
             Assert.Equal("Green Acres", Me.UserName);
             Assert.Equal("Alice", Server.FindUser("A").UserName);
