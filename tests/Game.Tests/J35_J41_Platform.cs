@@ -11,14 +11,6 @@ namespace Game.Tests
     /// <summary>Shop, ads, local notifications, analytics, Facebook and Google Play, debug panel, Facebook sample menus.</summary>
     public class J35_J41_Platform : GameTest
     {
-        // The shop as NotEnoughResourceHandler opens it.
-        private static void OpenShop(int screen)
-        {
-            UIManager.ShowPage(UI_PAGES_ID.SHOP_SCREEN);
-            ShopScreen.Instance.setData(screen);
-            FrameDriver.Step();
-        }
-
         // ---- J35 Shop ----
 
         [Fact]
@@ -27,11 +19,11 @@ namespace Game.Tests
             LaunchToMap();
             XP.Gems = 10;
             int purchases = Game.GameData.PurchaseCount;
-            OpenShop(0);
+            // The HUD's gems button opens the shop on its gems tab.
+            Do("press UIManager.openGemsPage");
 
             // The store answers unpaid: nothing granted, nothing counted.
-            ShopScreen.Instance.purchaseGemsPack(0);
-            FrameDriver.Step();
+            Do("press ShopScreen.purchaseGemsPack 0");
             Assert.Equal(10, (int)XP.Gems);
             Assert.Equal(purchases, Game.GameData.PurchaseCount);
 
@@ -39,8 +31,7 @@ namespace Game.Tests
             UnityPurchasing.PaidForTests = true;
             try
             {
-                ShopScreen.Instance.purchaseGemsPack(1);
-                FrameDriver.Step();
+                Do("press ShopScreen.purchaseGemsPack 1");
             }
             finally
             {
@@ -59,12 +50,12 @@ namespace Game.Tests
             XP.Coins = 100;
             int blocks = Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty;
             int blades = Inventory.GetProduct(PRODUCT_IDS.Blade).Qty;
-            OpenShop(1);
+            // The coins tab; its special pack's button buys COINS_7 (pack 12 after the six coin packs).
+            Do("press UIManager.openGemsPage", "press ShopScreen.setData 1");
             UnityPurchasing.PaidForTests = true;
             try
             {
-                Purchaser.Instance.purchase(PURCHASE_ID.COINS_7);
-                FrameDriver.Step();
+                Do("press ShopScreen.purchaseCoinsPack " + ((int)PURCHASE_ID.COINS_7 - 6));
             }
             finally
             {
@@ -95,11 +86,10 @@ namespace Game.Tests
 
         // ---- J36 Ads ----
 
-        // The rewarded-ad popup as the map's video unit or the social page's panel opens it.
-        private static RewardedVideoAdHandler OpenAdPopup()
+        // The rewarded-ad popup, opened by a tap on the map's video unit.
+        private RewardedVideoAdHandler OpenAdPopup()
         {
-            UIManager.ShowPage(UI_PAGES_ID.RewardedAdPopUP);
-            FrameDriver.Step();
+            Do("tap RewardedVideoAdsUnit");
             return (RewardedVideoAdHandler)UnityEngine.Object.FindObjectOfType(typeof(RewardedVideoAdHandler));
         }
 
@@ -111,15 +101,15 @@ namespace Game.Tests
             XP.Coins = 100;
             RunUntil(() => AdsManager.Instance.isAdLoaded(), 10f);
 
-            OpenAdPopup().WathcVideoGems();
-            FrameDriver.RunSeconds(1f);
+            Assert.NotNull(OpenAdPopup());
+            Do("press RewardedVideoAdHandler.WathcVideoGems", "wait 1");
             Assert.Equal(10 + AdsManager.GEM_REWARD, (int)XP.Gems);
             Assert.Equal(1, PlayerPrefs.GetInt("AdsShownCount", 0));
             Assert.False(UIManager.CurrentPage == UI_PAGES_ID.RewardedAdPopUP);
 
             RunUntil(() => AdsManager.Instance.isAdLoaded(), 10f);
-            OpenAdPopup().WathcVideoCoins();
-            FrameDriver.RunSeconds(1f);
+            Assert.NotNull(OpenAdPopup());
+            Do("press RewardedVideoAdHandler.WathcVideoCoins", "wait 1");
             Assert.Equal(100 + AdsManager.COINS_REWARD, (int)XP.Coins);
             Assert.Equal(1, PlayerPrefs.GetInt("AdsCoinsShownCount", 0));
             RunUntil(() => Host.Server.Api.AnalyticsEvents.Count(e => e.Name == "Video_Ad_Shown") == 2, 10f);
@@ -139,17 +129,14 @@ namespace Game.Tests
 
             RewardedVideoAdHandler popup = OpenAdPopup();
             Assert.False(popup.WatchVideo.interactable);
-            popup.WathcVideoGems();
-            popup.WathcVideoCoins();
-            FrameDriver.RunSeconds(1f);
+            Do("press RewardedVideoAdHandler.WathcVideoGems", "press RewardedVideoAdHandler.WathcVideoCoins", "wait 1");
             Assert.Equal(10, (int)XP.Gems);
             Assert.Equal(100, (int)XP.Coins);
             Assert.Equal(UI_PAGES_ID.RewardedAdPopUP, UIManager.CurrentPage);
 
             // A day later the limits start again.
             PlayerPrefs.SetString("LastVideoAdsShownTime", (Util.getCurrentMillis(true) - 25L * 60 * 60 * 1000).ToString());
-            popup.WathcVideoGems();
-            FrameDriver.RunSeconds(1f);
+            Do("press RewardedVideoAdHandler.WathcVideoGems", "wait 1");
             Assert.Equal(10 + AdsManager.GEM_REWARD, (int)XP.Gems);
         }
 
@@ -160,9 +147,9 @@ namespace Game.Tests
             LaunchToMap(api => api.State.Config["enableInterestialAd"] = true);
             GameServer.Api server = Host.Server.Api;
             RunUntil(() => CustomAnalytics.isStarted && server.AnalyticsEvents.Count > 0, 20f);
+            // The game shows the ads popup itself (at a day's end); the player presses its OK.
             UIManager.Instance.shownAdsPopup();
-            ((AdsPopUPHandler)UnityEngine.Object.FindObjectOfType(typeof(AdsPopUPHandler))).okPressed();
-            FrameDriver.RunSeconds(2f);
+            Do("press AdsPopUPHandler.okPressed", "wait 2");
             Assert.Contains(server.AnalyticsEvents, e => e.Name == "Interstitial_Ad_Shown");
         }
 
@@ -173,8 +160,7 @@ namespace Game.Tests
             GameServer.Api server = Host.Server.Api;
             RunUntil(() => CustomAnalytics.isStarted && server.AnalyticsEvents.Count > 0, 20f);
             UIManager.Instance.shownAdsPopup();
-            ((AdsPopUPHandler)UnityEngine.Object.FindObjectOfType(typeof(AdsPopUPHandler))).okPressed();
-            FrameDriver.RunSeconds(3f);
+            Do("press AdsPopUPHandler.okPressed", "wait 3");
             Assert.DoesNotContain(server.AnalyticsEvents, e => e.Name == "Interstitial_Ad_Shown");
         }
 
@@ -209,9 +195,7 @@ namespace Game.Tests
             Assert.DoesNotContain(Scheduled(), n => n.id == (int)LocalNotificationType.CONSTRUCTION_COMPLETED);
 
             // The settings toggle turns them off: everything is cancelled and the choice saved.
-            UIManager.ShowPage(UI_PAGES_ID.settings);
-            FrameDriver.Step();
-            ((SettingsHandler)UnityEngine.Object.FindObjectOfType(typeof(SettingsHandler))).toggleNotification();
+            Do("press UIManager.ShowPage settings", "press SettingsHandler.toggleNotification");
             Assert.Empty(Scheduled());
             Assert.Equal(0, PlayerPrefs.GetInt("Notification", 1));
             manager.addItemCompletedNotification("Bread", 7200);
@@ -229,7 +213,8 @@ namespace Game.Tests
             Assert.Contains(api.AnalyticsEvents, e => e.State == "CREATE_ANALYTICS_PROFILE" || e.State == "UPDATE_OR_GET_ANALYTICS_PROFILE");
 
             // A button of the game reports its event: the rewarded-video popup's click.
-            OpenAdPopup().WathcVideoCoins();
+            Assert.NotNull(OpenAdPopup());
+            Do("press RewardedVideoAdHandler.WathcVideoCoins");
             RunUntil(() => api.AnalyticsEvents.Any(e => e.Name == "Video_Ad_Clicked"), 10f);
             GameServer.AnalyticsEvent shared = api.AnalyticsEvents.Last(e => e.Name == "Video_Ad_Clicked");
             Assert.Equal("Coins", (string)shared.Body["params"]["reward"]);
@@ -250,26 +235,26 @@ namespace Game.Tests
         public void J39_SignIn_AnsweredNotSignedInStaysGuest()
         {
             LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.settings);
-            FrameDriver.Step();
-            SettingsHandler settings = (SettingsHandler)UnityEngine.Object.FindObjectOfType(typeof(SettingsHandler));
             PlayerProfile profile = PlayerProfile.getInstance();
             string fbid = profile.Fbid;
 
-            settings.facebookClicked();
-            FrameDriver.RunSeconds(2f);
+            Do("press UIManager.ShowPage settings", "press SettingsHandler.facebookClicked", "wait 2");
             Assert.False(Facebook.Unity.FB.IsLoggedIn);
             Assert.Equal(fbid, profile.Fbid);
             Assert.NotEqual("Facebook", profile.Mode);
 
-            settings.googlePlayClicked();
-            FrameDriver.RunSeconds(1f);
+            Do("press SettingsHandler.googlePlayClicked", "wait 1");
             Assert.Equal(1, PlayerPrefs.GetInt("isUserLoginCanceled", -1));
 
             // The logged-out path: the token is dropped and the player is a guest.
-            FacebookManager.Instance.CallFBLogout();
+            Do("press FacebookManager.CallFBLogout");
             Assert.Equal("None", profile.AccessToken);
             Assert.Equal("Guest", profile.Mode);
+
+            // Share from the social page's friends tab: the native share answers and the page closes.
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.SelectTab 2", "wait 0.5", "press SocialExtraHandler.ShareText");
+            Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
+            RunUntil(() => Host.Server.Api.AnalyticsEvents.Any(e => e.Name == "App_Shared"), 10f);
         }
 
         // ---- J40 Debug panel ----
@@ -279,53 +264,46 @@ namespace Game.Tests
         {
             LaunchToMap();
             Assert.False(Game.GameData.isDebugOn);
-            UIManager.ShowPage(UI_PAGES_ID.SAVE_SHOP_SCREEN);
-            FrameDriver.Step();
-            SaveShopScreen panel = SaveShopScreen.Instance;
+            // The debug button's call.
+            Do("press UIManager.ShowPage SAVE_SHOP_SCREEN");
             int shift = AdsManager.timeIncrementer;
             long now = Util.getCurrentMillis(false);
 
-            panel.addTime();
+            Do("press SaveShopScreen.addTime");
             Assert.Equal(shift, AdsManager.timeIncrementer);
             Assert.InRange(Util.getCurrentMillis(false) - now, 0L, 60 * 60 * 1000L);
 
             // An empty tag sends nothing and the panel stays open.
-            panel.ifield.text = "";
-            panel.setData(0);
-            FrameDriver.RunSeconds(2f);
+            Assert.Equal("", SaveShopScreen.Instance.ifield.text);
+            Do("press SaveShopScreen.setData 0", "wait 2");
             Assert.Empty(Host.Server.Api.State.DebugStorage);
             Assert.Equal(UI_PAGES_ID.SAVE_SHOP_SCREEN, UIManager.CurrentPage);
         }
 
         // ---- J41 Facebook SDK sample menus ----
 
+        // The scene's sample menu of that name.
         private static Facebook.Unity.Example.MenuBase Menu(string name)
         {
-            GameObject go = new GameObject(name);
-            return (Facebook.Unity.Example.MenuBase)go.AddComponent(Player.Host.FindType("Facebook.Unity.Example." + name));
+            return (Facebook.Unity.Example.MenuBase)UnityEngine.Object.FindObjectOfType(Player.Host.FindType("Facebook.Unity.Example." + name));
         }
 
         [Fact]
         public void J41_FacebookSampleMenus_PassResultsToHandleResult()
         {
             LaunchToMap();
-            Facebook.Unity.Example.MenuBase token = Menu("AccessTokenMenu");
-            token.Press("Refresh Access Token");
-            Assert.Equal("Error", token.Status);
-
-            Facebook.Unity.Example.MenuBase links = Menu("AppLinks");
-            links.Press("Get App Link");
-            Assert.NotNull(links.Status);
-
-            Facebook.Unity.Example.MenuBase pay = Menu("Pay");
-            pay.EnterText("Product: ", "https://example.com/gems.html");
-            pay.Press("Call Pay");
-            Assert.Equal("Error", pay.Status);
-
             // A label no button has does nothing.
-            Facebook.Unity.Example.MenuBase none = Menu("AccessTokenMenu");
-            none.Press("Log Out");
-            Assert.Null(none.Status);
+            Do("press AccessTokenMenu.Press \"Log Out\"");
+            Assert.Null(Menu("AccessTokenMenu").Status);
+
+            Do("press AccessTokenMenu.Press \"Refresh Access Token\"");
+            Assert.Equal("Error", Menu("AccessTokenMenu").Status);
+
+            Do("press AppLinks.Press \"Get App Link\"");
+            Assert.NotNull(Menu("AppLinks").Status);
+
+            Do("press Pay.Press \"Call Pay\"");
+            Assert.Equal("Error", Menu("Pay").Status);
         }
     }
 }
