@@ -13,13 +13,19 @@ namespace GameServer
     {
         readonly HttpListener listener = new HttpListener();
         readonly Thread thread;
+        readonly string stateFile;
 
         public string Url { get; private set; }
         public Api Api { get; private set; }
 
-        Server(int port)
+        Server(int port, string stateFile)
         {
             Api = new Api();
+            this.stateFile = stateFile;
+            if (stateFile != null && File.Exists(stateFile))
+            {
+                Api.State = State.Load(stateFile);
+            }
             if (port == 0)
             {
                 port = FreePort();
@@ -31,10 +37,13 @@ namespace GameServer
             thread.Start();
         }
 
-        /// <summary>Starts the server on 127.0.0.1:<paramref name="port"/> (0: a free port).</summary>
-        public static Server Start(int port)
+        /// <summary>
+        /// Starts the server on 127.0.0.1:<paramref name="port"/> (0: a free port); with a state file, it goes on
+        /// from the state kept there and keeps its state there after each request.
+        /// </summary>
+        public static Server Start(int port, string stateFile = null)
         {
-            return new Server(port);
+            return new Server(port, stateFile);
         }
 
         static int FreePort()
@@ -77,6 +86,10 @@ namespace GameServer
                 lock (Api)
                 {
                     reply = Api.Handle(context.Request.HttpMethod, context.Request.Url.AbsolutePath, body, session == null ? null : session.Value);
+                    if (stateFile != null)
+                    {
+                        Api.State.Save(stateFile);
+                    }
                 }
                 if (reply.SessionId != null)
                 {

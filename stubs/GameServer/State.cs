@@ -1,18 +1,22 @@
 // Stands in for the game's HTTP server: what it holds (users and their profiles, saves, friends, gifts,
-// likes, sale slots, notifications, the welcome config and the analytics received). Tests read and arrange it.
+// likes, sale slots, notifications, the welcome config and the analytics received), kept in a file where the server
+// is given one. Tests read and arrange it.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
 
 namespace GameServer
 {
     public class State
     {
         /// <summary>The WELCOME_API config (Data.Config.Data), read from welcome.json.</summary>
+        [JsonIgnore]
         public JsonObject Config;
         /// <summary>The version WELCOME_API announces: above the game's own it shows the force-update popup.</summary>
+        [JsonIgnore]
         public string Version;
         public Dictionary<string, User> Users = new Dictionary<string, User>();
         /// <summary>Gifts sent and not yet consumed.</summary>
@@ -28,11 +32,17 @@ namespace GameServer
         /// <summary>Open sessions (PHPSESSID values).</summary>
         public List<string> Sessions = new List<string>();
         /// <summary>Server time in milliseconds since 1970.</summary>
+        [JsonIgnore]
         public Func<long> Clock = () => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
+        [JsonInclude]
         int lastUserId;
+        [JsonInclude]
         int lastGiftId;
+        [JsonInclude]
         int lastAnalyticsId;
+
+        static readonly JsonSerializerOptions fileOptions = new JsonSerializerOptions { IncludeFields = true };
 
         public State()
         {
@@ -42,6 +52,17 @@ namespace GameServer
             // The config's default friend is a market every player has.
             string friendId = (string)Config["Friend"];
             AddUser(friendId).UserName = "Fenvotro";
+        }
+
+        /// <summary>The state a server kept in the file.</summary>
+        public static State Load(string file)
+        {
+            return JsonSerializer.Deserialize<State>(File.ReadAllText(file), fileOptions);
+        }
+
+        public void Save(string file)
+        {
+            File.WriteAllText(file, JsonSerializer.Serialize(this, fileOptions));
         }
 
         /// <summary>A new user under the given id, or under the next free number when id is null.</summary>

@@ -22,9 +22,10 @@ namespace Player
 
         /// <summary>
         /// Sets the data folder and the server address (starting the server stand-in in-process on
-        /// <paramref name="port"/> when no address is given; 0 takes a free port), loads scene 0.
+        /// <paramref name="port"/> when no address is given, 0 taking a free port, and keeping its state in
+        /// <paramref name="serverState"/> where one is given), loads scene 0.
         /// </summary>
-        public static Host Start(string dataFolder, string serverUrl, int port = 5080)
+        public static Host Start(string dataFolder, string serverUrl, int port = 5080, string serverState = null)
         {
             Host host = new Host();
             FrameDriver.Reset();
@@ -35,7 +36,7 @@ namespace Player
             host.ServerUrl = serverUrl ?? Environment.GetEnvironmentVariable("GAME_SERVER_URL");
             if (host.ServerUrl == null)
             {
-                host.Server = GameServer.Server.Start(port);
+                host.Server = GameServer.Server.Start(port, serverState);
                 host.ServerUrl = host.Server.Url;
             }
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", host.ServerUrl);

@@ -9,7 +9,8 @@ namespace Player
     {
         public static int Main(string[] args)
         {
-            using (Host host = Host.Start(null, null))
+            using (Host host = Host.Start(null, null, 5080, Environment.GetEnvironmentVariable("GAME_SERVER_STATE")
+                ?? System.IO.Path.Combine(Directory.GetCurrentDirectory(), "ServerData.json")))
             {
                 string line;
                 while ((line = Console.In.ReadLine()) != null)
