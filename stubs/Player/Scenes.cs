@@ -179,6 +179,9 @@ namespace Player
             Root("PetManager", "PetManager");
             Set("PetManager", "petDog", PrefabComponent("Dog", "PetController"));
             Set("PetManager", "petCat", PrefabComponent("Cat", "PetController"));
+            // A tap on a roaming pet makes it play (PetController.OnMouseUpAsButton).
+            Collider(Prefab("Dog"), new Vector2(0.5f, 0.5f));
+            Collider(Prefab("Cat"), new Vector2(0.5f, 0.5f));
             Root("BirdsGenerator", "BirdsGenerator");
             foreach (string kind in new[] { "bird1", "bird2" })
             {
@@ -581,7 +584,7 @@ namespace Player
             }
         }
 
-        // The popups over a tapped map item: the inputs (a panel per number of choices, choice i under the child
+        // The popups over a tapped map item: the inputs (a panel per number of choices, PanelN, choice i under the child
         // named i, after a background child), and the timer (its panel: the progress, then the skip button; the
         // production queue's slots after its first child).
         private static void InputAndTimeUI()
@@ -590,7 +593,7 @@ namespace Player
             GameObject[] panels = new GameObject[10];
             for (int k = 0; k < panels.Length; k++)
             {
-                panels[k] = Blank(input, "Object" + k, false);
+                panels[k] = Blank(input, "Panel" + k, false);
                 Child(panels[k], "bg");
                 for (int i = 1; i <= Math.Max(1, k); i++)
                 {
@@ -663,8 +666,8 @@ namespace Player
                 case "BARN": tag = "Barn"; page = "BARN"; break;
                 case "DOG_HOUSE": tag = "Dog_HOuse"; break;
                 case "CAT_HOUSE": tag = "Cat_HOuse"; break;
-                default: page = "ITEM_PRODUCTION"; break;
             }
+            // A factory opens no page: its tap shows its products and production queue over it (ShowTimeUI).
             go.tag = tag;
             Set(view, "PageID", EnumValue("UI_PAGES_ID", page));
             Collider(go, new Vector2(size * 0.79f, size * 0.4f));

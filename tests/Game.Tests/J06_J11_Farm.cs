@@ -31,42 +31,40 @@ namespace Game.Tests
             return items == null ? 0 : items.Count;
         }
 
-        private static MapItemView FirstOfType(FACTORY_TYPE type, Func<MapItemView, bool> which = null)
+        // The map item the player names (FARM#2 for the second field).
+        private static MapItemView View(string name)
         {
-            foreach (MapItemView v in MapEngine.Instance.getItemsOfType((int)type).Values)
-            {
-                if (which == null || which(v))
-                {
-                    return v;
-                }
-            }
-            return null;
-        }
-
-        // A tap on the map item, as the player's finger gives it once the map is scrolled to it.
-        private static void TapOn(MapItemView view)
-        {
-            ScrollAndTap(view.transform.position);
-            FrameDriver.Run(2);
-            // The camera comes to the item, then hands it the tap.
-            FrameDriver.RunUntil(() => Array.Exists(ShowInputUI.Instance.Object, p => p.activeSelf) || UIManager.isUIActive, 10f);
-            FrameDriver.RunSeconds(0.5f);
-        }
-
-        // The input popup's choice (1 is the first), picked as the finger presses on it.
-        private static InputIconDetails Pick(int choice)
-        {
-            GameObject panel = Array.Find(ShowInputUI.Instance.Object, p => p.activeSelf);
-            Assert.NotNull(panel);
-            InputIconDetails icon = panel.transform.Find(choice.ToString()).GetComponent<InputIconDetails>();
-            icon.SelectIcon();
-            return icon;
+            return Player.Host.FindObject(name, false).GetComponent<MapItemView>();
         }
 
         // Fills the barn up to its capacity with corn.
         private static void FillBarn()
         {
             Inventory.AddProductUnitQty(PRODUCT_IDS.CORN, GameEngine.xpDetails.BARN_CAPACITY - Inventory.Instance.totalItems());
+        }
+
+        // The build shop's button for the building, then the map's OK: it stands where the shop put it.
+        private void Build(FACTORY_TYPE type)
+        {
+            Do("press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory " + (int)type, "press MapEngine.EditOk");
+        }
+
+        // A tap on the map item: the camera glides to it and hands it the tap, which shows its popups.
+        private void Open(string item)
+        {
+            Do("tap " + item, "wait 3");
+        }
+
+        // The finger goes down on the input popup's icon: the choice-th of the panel of that many choices.
+        private void Pick(int panel, int choice)
+        {
+            Do("press InputIconDetails.SelectIcon on \"Panel" + panel + "/" + choice + "\"");
+        }
+
+        // The picked icon is dragged over the map item and let go there.
+        private void DropOn(string item)
+        {
+            Do("drag " + item + " " + item, "wait 1");
         }
 
         [Fact]
@@ -76,26 +74,17 @@ namespace Game.Tests
             XP.Coins = 1000;
             float coins = XP.Coins;
             int cowsheds = CountOnMap(FACTORY_TYPE.COWSHED);
-            UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY);
-            FrameDriver.Step();
-            PlantFactoryUI.Instance.CreateFacory((int)FACTORY_TYPE.COWSHED);
-            FrameDriver.Step();
+            Do("press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory 2");
             Assert.NotNull(MapEngine.Instance.menuItem);
-            MapEngine.Instance.EditOk();
-            FrameDriver.Step();
+            Do("press MapEngine.EditOk");
             Assert.Equal(cowsheds + 1, CountOnMap(FACTORY_TYPE.COWSHED));
             Assert.Equal(coins - 50, XP.Coins);
-            MapItemView view = null;
-            foreach (MapItemView v in MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.COWSHED).Values)
-            {
-                view = v;
-            }
+            MapItemView view = View("COWSHED");
             Assert.Equal(MapItem.STATE_IS_IN_CONSTRUCTION, view.Item.State);
             float xp = XP.CurrentSubXP;
-            FrameDriver.RunSeconds(3f);
+            Do("wait 3");
             Assert.Equal(FactoryDetails.STATE_FACTORYBUILDING_CONSTRUCTION_OVER, view.Item.State);
-            Host.Tap(view.name);
-            FrameDriver.RunSeconds(3f);
+            Do("tap COWSHED", "wait 3");
             Assert.True(XP.CurrentSubXP > xp);
         }
 
@@ -105,24 +94,17 @@ namespace Game.Tests
             LaunchPastTutorial();
             // Not enough coins: the shop screen opens instead and nothing is placed.
             XP.Coins = 10;
-            UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY);
-            FrameDriver.Step();
-            PlantFactoryUI.Instance.CreateFacory((int)FACTORY_TYPE.COWSHED);
-            FrameDriver.Step();
+            Do("press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory 2");
             Assert.Null(MapEngine.Instance.menuItem);
             Assert.Equal(0, CountOnMap(FACTORY_TYPE.COWSHED));
             Assert.True(ShopScreen.Instance.gameObject.activeInHierarchy);
 
             // The first cowshed is for level 1; the second costs more and waits for level 4; the bakery for level 3.
             XP.Coins = 1000;
-            UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY);
-            FrameDriver.Step();
-            PlantFactoryUI.Instance.CreateFacory((int)FACTORY_TYPE.COWSHED);
-            MapEngine.Instance.EditOk();
-            FrameDriver.Step();
+            Build(FACTORY_TYPE.COWSHED);
             Assert.Equal(950f, XP.Coins);
             Assert.Equal(100, Factory.GetFactory(FACTORY_TYPE.COWSHED).getFactoryPrice());
-            PlantFactoryUI.Instance.CheckAvailableFactory();
+            Do("press UIManager.ShowPage PLANT_FACTORY");
             PlantFactoryUI.FactoryObj cowshed = Array.Find(PlantFactoryUI.Instance.factory, f => f.type == FACTORY_TYPE.COWSHED);
             PlantFactoryUI.FactoryObj bakery = Array.Find(PlantFactoryUI.Instance.factory, f => f.type == FACTORY_TYPE.BAKERY);
             Assert.False(cowshed.btn.interactable);
@@ -134,26 +116,26 @@ namespace Game.Tests
         public void J07_FieldsPlantGrowHarvest()
         {
             LaunchPastTutorial();
-            MapItemView farm = FirstOfType(FACTORY_TYPE.FARM, v => v.Item.State == FactoryDetails.STATE_FACTORYBUILDING_WORKING);
-            Assert.NotNull(farm);
+            MapItemView farm = View("FARM#2");
+            Assert.Equal(FactoryDetails.STATE_FACTORYBUILDING_WORKING, farm.Item.State);
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
-            TapOn(farm);
-            Pick(1);
+            Open("FARM#2");
+            Pick(1, 1);
             Assert.Equal((int)PRODUCT_IDS.WHEAT, ShowInputUI.Instance.product.Id);
-            farm.CustomMouseOver();
+            DropOn("FARM#2");
             Assert.Equal(FactoryDetails.STATE_WORKING_ON, farm.Item.State);
             Assert.Equal(PRODUCT_IDS.WHEAT, farm.Farm.plantId);
             WaitFor(() => farm.Item.State == FactoryDetails.STATE_ITEM_READY, 600f);
 
             float xp = XP.CurrentSubXP;
-            TapOn(farm);
-            Pick(1);
+            Open("FARM#2");
+            Pick(0, 1);
             Assert.Equal(COLLECT_ITEM.CUTTING_TOOL, ShowInputUI.Instance.CollectItemType);
-            farm.CustomMouseOver();
+            DropOn("FARM#2");
             Assert.Equal(FactoryDetails.STATE_FACTORYBUILDING_WORKING, farm.Item.State);
             Assert.Equal(wheat + Inventory.GetProduct(PRODUCT_IDS.WHEAT).ProductionUnit, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             Assert.Equal(PRODUCT_IDS.NONE, farm.Farm.plantId);
-            FrameDriver.RunSeconds(3f);
+            Do("wait 3");
             Assert.True(XP.CurrentSubXP > xp);
         }
 
@@ -161,16 +143,16 @@ namespace Game.Tests
         public void J07_FullBarnRefusesTheHarvest()
         {
             LaunchPastTutorial();
-            MapItemView farm = FirstOfType(FACTORY_TYPE.FARM, v => v.Item.State == FactoryDetails.STATE_FACTORYBUILDING_WORKING);
-            TapOn(farm);
-            Pick(1);
-            farm.CustomMouseOver();
+            MapItemView farm = View("FARM#1");
+            Open("FARM#1");
+            Pick(1, 1);
+            DropOn("FARM#1");
             WaitFor(() => farm.Item.State == FactoryDetails.STATE_ITEM_READY, 600f);
             FillBarn();
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
-            TapOn(farm);
-            Pick(1);
-            farm.CustomMouseOver();
+            Open("FARM#1");
+            Pick(0, 1);
+            DropOn("FARM#1");
             Assert.Equal(FactoryDetails.STATE_ITEM_READY, farm.Item.State);
             Assert.Equal(wheat, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             Assert.True(PopUp.Instance.gameObject.activeInHierarchy);
@@ -179,28 +161,18 @@ namespace Game.Tests
         // Builds a factory from the build shop, lets its construction end and opens it with a tap.
         private MapItemView BuildAndOpen(FACTORY_TYPE type, float constructionSeconds)
         {
-            UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY);
-            FrameDriver.Step();
-            PlantFactoryUI.Instance.CreateFacory((int)type);
-            MapEngine.Instance.EditOk();
-            FrameDriver.RunSeconds(constructionSeconds + 1f);
-            MapItemView view = FirstOfType(type);
-            TapOn(view);
-            FrameDriver.RunSeconds(2f);
-            return view;
+            Build(type);
+            Do("wait " + (constructionSeconds + 1f));
+            Open(type.ToString());
+            return View(type.ToString());
         }
 
-        // Picks the factory's first product on its timer popup and drops it on the production queue.
-        private static void DropFirstProduct(MapItemView factory)
+        // Opens the bakery and drops its first product on the production queue.
+        private void DropBread()
         {
-            // The camera, once it has come to the tapped factory, hands it the tap.
-            factory.CustomMouseUp();
-            RunUntil(() => ShowTimeUI.Instance.isActive(), 5f);
-            Pick(1);
-            ShowTimeUI.Instance.pointerEntered();
-            FrameDriver.RunSeconds(2f);
-            UIManager.HidePage(UI_PAGES_ID.ITEM_PRODUCTION);
-            FrameDriver.Step();
+            Open("BAKERY");
+            Pick(1, 1);
+            Do("press ShowTimeUI.pointerEntered");
         }
 
         [Fact]
@@ -214,15 +186,14 @@ namespace Game.Tests
             Inventory.AddProductUnitQty(PRODUCT_IDS.WHEAT, 10 - Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             int bread = Inventory.GetProduct(PRODUCT_IDS.BREAD).Qty;
 
-            DropFirstProduct(bakery);
+            DropBread();
             Assert.Single(bakery.Item.QueueForProduction);
             Assert.Equal(8, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             WaitFor(() => bakery.Item.ProductToCollect.Count == 1, 3600f);
             float xp = XP.CurrentSubXP;
-            TapOn(bakery);
+            Open("BAKERY");
             Assert.Equal(bread + 1, Inventory.GetProduct(PRODUCT_IDS.BREAD).Qty);
             Assert.Empty(bakery.Item.ProductToCollect);
-            FrameDriver.RunSeconds(3f);
             Assert.True(XP.CurrentSubXP > xp);
         }
 
@@ -237,34 +208,31 @@ namespace Game.Tests
             Inventory.AddProductUnitQty(PRODUCT_IDS.WHEAT, 20 - Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             for (int i = 0; i < Factory.DEFAULT_QUE_COUNT; i++)
             {
-                DropFirstProduct(bakery);
+                DropBread();
             }
             Assert.Equal(Factory.DEFAULT_QUE_COUNT, bakery.Item.QueueForProduction.Count);
             // The queue is full: no ingredients are taken, the slots popup shows.
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
-            DropFirstProduct(bakery);
+            DropBread();
             Assert.Equal(Factory.DEFAULT_QUE_COUNT, bakery.Item.QueueForProduction.Count);
             Assert.Equal(wheat, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             Assert.True(PopUp.Instance.gameObject.activeInHierarchy);
-            UIManager.HidePage(UI_PAGES_ID.POP_UP);
-            FrameDriver.Step();
+            Do("press PopUp.Cancel");
 
             // A slot bought with gems takes one more.
-            TapOn(bakery);
-            BuyProductionQueItem slot = ShowTimeUI.Instance.GetComponentInChildren<BuyProductionQueItem>();
-            Assert.NotNull(slot);
+            Open("BAKERY");
+            Assert.NotNull(ShowTimeUI.Instance.GetComponentInChildren<BuyProductionQueItem>());
             int price = Factory.QUE_PRICE[bakery.Item.CurrentQueCount];
-            slot.Buy();
+            Do("press BuyProductionQueItem.Buy");
             Assert.Equal(Factory.DEFAULT_QUE_COUNT + 1, bakery.Item.CurrentQueCount);
             Assert.Equal(100 - price, XP.Gems);
-            DropFirstProduct(bakery);
+            DropBread();
             Assert.Equal(Factory.DEFAULT_QUE_COUNT + 1, bakery.Item.QueueForProduction.Count);
 
             // Skipping the running item costs gems by its remaining time and ends it at once.
-            TapOn(bakery);
+            Open("BAKERY");
             int gems = XP.Gems;
-            ShowTimeUI.Instance.Skip();
-            FrameDriver.RunSeconds(1f);
+            Do("press ShowTimeUI.Skip", "wait 1");
             Assert.True(XP.Gems < gems);
             Assert.Single(bakery.Item.ProductToCollect);
             Assert.Equal(Factory.DEFAULT_QUE_COUNT, bakery.Item.QueueForProduction.Count);
@@ -278,14 +246,14 @@ namespace Game.Tests
             MapItemView cowshed = BuildAndOpen(FACTORY_TYPE.COWSHED, 1f);
             Inventory.AddProductUnitQty(PRODUCT_IDS.WHEAT, 10 - Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
-            TapOn(cowshed);
-            Pick(2);
-            cowshed.CustomMouseOver();
+            Open("COWSHED");
+            Pick(2, 2);
+            DropOn("COWSHED");
             Assert.Equal(8, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             WaitFor(() => cowshed.Item.ProductionItems[0].State == ProductionItem.STATE_IS_COMPLETE, 3600f);
-            TapOn(cowshed);
-            Pick(1);
-            cowshed.CustomMouseOver();
+            Open("COWSHED");
+            Pick(2, 1);
+            DropOn("COWSHED");
             Assert.Equal(milk + Inventory.GetProduct(PRODUCT_IDS.MILK).ProductionUnit, Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
         }
 
@@ -296,9 +264,9 @@ namespace Game.Tests
             XP.Coins = 1000;
             MapItemView cowshed = BuildAndOpen(FACTORY_TYPE.COWSHED, 1f);
             Inventory.RemoveProductQty(PRODUCT_IDS.WHEAT, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
-            TapOn(cowshed);
-            Pick(2);
-            cowshed.CustomMouseOver();
+            Open("COWSHED");
+            Pick(2, 2);
+            DropOn("COWSHED");
             Assert.Null(cowshed.Item.ProductionItems[0].Job);
             Assert.True(NotEnoughResourceHandler.Instance.gameObject.activeInHierarchy);
         }
@@ -307,12 +275,12 @@ namespace Game.Tests
         public void J10_AppleTreeHarvestAndRegrow()
         {
             LaunchPastTutorial();
-            MapItemView tree = FirstOfType(FACTORY_TYPE.APPLE_TREE);
+            MapItemView tree = View("APPLE_TREE");
             WaitFor(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
             int apples = Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty;
-            TapOn(tree);
-            Pick(1);
-            tree.CustomMouseOver();
+            Open("APPLE_TREE");
+            Pick(0, 1);
+            DropOn("APPLE_TREE");
             Assert.Equal(apples + Inventory.GetProduct(PRODUCT_IDS.APPLE).ProductionUnit, Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty);
             Assert.NotEqual(FactoryDetails.STATE_ITEM_READY, tree.Item.State);
             WaitFor(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
@@ -322,13 +290,13 @@ namespace Game.Tests
         public void J10_FullBarnLeavesTheApples()
         {
             LaunchPastTutorial();
-            MapItemView tree = FirstOfType(FACTORY_TYPE.APPLE_TREE);
+            MapItemView tree = View("APPLE_TREE");
             WaitFor(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
             FillBarn();
             int apples = Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty;
-            TapOn(tree);
-            Pick(1);
-            tree.CustomMouseOver();
+            Open("APPLE_TREE");
+            Pick(0, 1);
+            DropOn("APPLE_TREE");
             Assert.Equal(apples, Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty);
             Assert.Equal(FactoryDetails.STATE_ITEM_READY, tree.Item.State);
             Assert.True(PopUp.Instance.gameObject.activeInHierarchy);
@@ -340,15 +308,15 @@ namespace Game.Tests
             LaunchPastTutorial();
             XP.CurrentXP = 4;
             XP.Coins = 1000;
-            MapItemView house = BuildAndOpen(FACTORY_TYPE.DOG_HOUSE, 0f);
+            BuildAndOpen(FACTORY_TYPE.DOG_HOUSE, 0f);
             PetController pet = (PetController)UnityEngine.Object.FindObjectOfType(typeof(PetController));
             Assert.NotNull(pet);
             Inventory.AddProductUnitQty(PRODUCT_IDS.MILK, 3);
             WaitFor(() => pet.PetdataActual.State == PetState.HUNGRY, 3600f);
             int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
-            TapOn(house);
-            Pick(1);
-            house.CustomMouseOver();
+            Open("DOG_HOUSE");
+            Pick(1, 1);
+            DropOn("DOG_HOUSE");
             Assert.Equal(milk - PetManager.MILK_QTY_FOR_DOG, Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
             Assert.NotEqual(PetState.HUNGRY, pet.PetdataActual.State);
         }
