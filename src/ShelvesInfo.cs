@@ -574,6 +574,11 @@ public class ShelvesInfo
             {
                 if (i < GameEngine.xpDetails.NoOfShlefForXp && i < Singleton<SupermallEngine>.Instance.ProductItemAvailableInInvetory.Count)
                 {
+                    // A shelf placed before stands where it was left (a confirmed move in edit mode).
+                    if (shelves[i].CurrentItemId != -1)
+                    {
+                        Singleton<SupermallEngine>.Instance.Shelves[i].ChangeShelfNode(Grid.Instance.transform.Find("[" + shelves[i].NodeID[0] + "," + shelves[i].NodeID[1] + "]").GetComponent<Tile>());
+                    }
                     if(shelves[i].CurrentItemId==-1&& productsOfAll.Count > 0)
                     {
                         shelves[i].CurrentItemId = productsOfAll[0].Id;
@@ -601,6 +606,11 @@ public class ShelvesInfo
 
                 if (i < 9 && i < Singleton<SupermallEngine>.Instance.ProductItemAvailableInInvetory.Count)
                 {
+                    // A shelf placed before stands where it was left (a confirmed move in edit mode).
+                    if (shelves[i].CurrentItemId != -1)
+                    {
+                        Singleton<SupermallEngine>.Instance.Shelves[i].ChangeShelfNode(Grid.Instance.transform.Find("[" + shelves[i].NodeID[0] + "," + shelves[i].NodeID[1] + "]").GetComponent<Tile>());
+                    }
                     if (shelves[i].CurrentItemId == -1 && productsOfAll.Count > 0)
                     {
                         shelves[i].CurrentItemId = productsOfAll[0].Id;

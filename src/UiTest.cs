@@ -97,7 +97,8 @@ public class UiTest : Singleton<UiTest>
     }
 
     /// <summary>
-    /// The next day: the shutter closes and the supermarket opens again.
+    /// The next day: the shelves (their products, upgrades and places) are saved, the shutter closes and the
+    /// supermarket opens again.
     /// </summary>
     public void RestartGame()
     {
@@ -105,17 +106,19 @@ public class UiTest : Singleton<UiTest>
         PowerUpHandler.Instance.RestartClicked();
         SupermallEngine.Pause = false;
         Singleton<GameEngine>.Instance.saveData();
+        Util.WriteToBinaryFile<ShelvesInfo>(AdsManager.FilePath + Util.getCurrentSceneName(), Singleton<SupermallEngine>.Instance.Info, false);
         LoadinShutter.Instance.closeSupermall(true);
     }
 
     /// <summary>
-    /// Back to the map: the shutter closes and the map loads.
+    /// Back to the map: the shelves are saved, the shutter closes and the map loads.
     /// </summary>
     public void Factory()
     {
         SoundManager.Play(SOUND.BTN_CLICK);
         SupermallEngine.Pause = false;
         Singleton<GameEngine>.Instance.saveData();
+        Util.WriteToBinaryFile<ShelvesInfo>(AdsManager.FilePath + Util.getCurrentSceneName(), Singleton<SupermallEngine>.Instance.Info, false);
         LoadinShutter.Instance.closeSupermall();
     }
 

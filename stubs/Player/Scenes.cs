@@ -152,6 +152,10 @@ namespace Player
             List<Component> defaults = FixedBuildings();
             Set(mapEngine, "DefaultFactory", ArrayOf("MapItemView", defaults));
             Set(mapEngine, "Factories", ArrayOf("MapEngine+FactoryObj", MapItemPrefabs()));
+            // The HUD's play button (UIManager.playButton): its call is the supermarket's view (MapItemView.CustomMouseUp).
+            Component supermallView = Find("SUPERMALL").GetComponent(GameType("MapItemView"));
+            Button play = ((GameObject)Field(Get("UIManager"), "playButton")).AddComponent<Button>();
+            play.onClick.AddListener(() => GameType("MapItemView").GetMethod("CustomMouseUp").Invoke(supermallView, null));
             Type defaultItemType = GameType("DefaultItemOnMap");
             if (defaultItemType != null)
             {
@@ -1271,6 +1275,8 @@ namespace Player
                 Set(holeInImage, "postions", spots);
             }
             Root("IngGameCameraController", "IngGameCameraController");
+            // The edit-mode panel shows only while a shelf is being moved.
+            ((GameObject)Field(Get("UIManager"), "editMode")).SetActive(false);
             Root("UiTest", "UiTest");
             Page("SHELF", "ShelfViewUI", "ShelfViewUI");
             Set("ShelfViewUI", "ShelfProduct", PrefabComponent("ShelfProduct", "ShelfViewProductsUI"));
