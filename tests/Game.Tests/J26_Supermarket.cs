@@ -9,16 +9,31 @@ namespace Game.Tests
     /// <summary>The supermarket: a day, shelves, boosters and the cashier (J26 to J29).</summary>
     public class J26_Supermarket : GameTest
     {
-        // A second launch to the map, products in the barn, then the mall loads as the game's SceneLoader does.
-        private void ToMall(string scene)
+        // A second launch to the map by a player past the tutorial, with products in the barn (or none), then the
+        // way in: a tap on the supermarket points at the play button, which opens it (the glass one has its own).
+        private void ToMall(string scene, int stock = 10)
         {
             LaunchToMap();
+            FtueManager ftue = Singleton<FtueManager>.Instance;
+            ftue.SuperMarketRepaired = true;
+            ftue.BaughtFirstDeal = true;
+            ftue.FTUE_INDEX = ftue.help.Length;
             foreach (ProductInfo product in Inventory.Instance.GetProductForMall())
             {
-                Inventory.AddProductUnitQty((PRODUCT_IDS)product.Id, 10);
+                Inventory.RemoveProductQty((PRODUCT_IDS)product.Id, product.Qty);
+                Inventory.AddProductUnitQty((PRODUCT_IDS)product.Id, stock);
             }
-            ShelvesInfo.setInstace(null);
-            Singleton<SceneLoader>.Instance.LoadScene(scene);
+            if (scene == "Gameplay")
+            {
+                Do("tap SUPERMALL");
+                Assert.True(UIManager.Instance.handObject.activeSelf);
+                Do("press MapItemView.CustomMouseUp");
+            }
+            else
+            {
+                XP.CurrentXP = SupermallConstants.GLASS_MALL_UNLOCK_LEVEL;
+                Do("press MapItemView.CustomMouseUp on GLASS_SUPERMALL");
+            }
             RunUntil(() => SceneManager.GetActiveScene().name == scene && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
             FrameDriver.RunSeconds(3f);
         }
@@ -32,34 +47,30 @@ namespace Game.Tests
         // bills, baskets and dirt are seen to, until the results page shows.
         private void PlayDay(float maxSeconds, bool billing = true)
         {
-            Host.Tap("inventory");
-            FrameDriver.RunSeconds(8f);
+            Do("tap inventory", "wait 8");
             foreach (ShelfView shelf in ActiveShelves())
             {
-                Host.Tap(shelf.name);
-                FrameDriver.RunSeconds(4f);
+                Do("tap " + shelf.name, "wait 4");
             }
             float end = Time.time + maxSeconds;
             while (UIManager.CurrentPage != UI_PAGES_ID.GAME_FINISH && Time.time < end)
             {
                 if (Trolley.getInstance().CurrentItemsCount <= 0)
                 {
-                    Host.Tap("inventory");
-                    FrameDriver.RunSeconds(4f);
+                    Do("tap inventory", "wait 4");
                 }
                 foreach (ShelfView shelf in ActiveShelves())
                 {
                     if (shelf.Shelf.CurrentItemsCount == 0 && Trolley.getInstance().CurrentItemsCount > 0)
                     {
-                        Host.Tap(shelf.name);
+                        Do("tap " + shelf.name);
                     }
                 }
                 if (billing)
                 {
-                    Host.Tap("biilingCounter");
+                    Do("tap biilingCounter");
                 }
-                Host.Tap("OutBucketStand");
-                FrameDriver.RunSeconds(3f);
+                Do("tap OutBucketStand", "wait 3");
             }
         }
 
@@ -73,7 +84,7 @@ namespace Game.Tests
             float xp = XP.CurrentSubXP;
             int day = XP.CurrentDAY;
             int barn = Inventory.Instance.totalItems();
-            Host.Press("UiTest", "StartGame", null);
+            Do("press UiTest.StartGame");
             Assert.Equal(SupermallEngine.STATE.STATE_PLAY, SupermallEngine.State);
             PlayDay(900f);
             Assert.Equal(UI_PAGES_ID.GAME_FINISH, UIManager.CurrentPage);
@@ -96,11 +107,10 @@ namespace Game.Tests
             UnityEngine.Random.InitState(26);
             ToMall("GameplayGlass");
             ShelfView upstairs = ActiveShelves().First(s => s.tile.node.floor == ANode.Floor.FIRST_FLOOR);
-            Host.Press("UiTest", "StartGame", null);
-            Host.Tap("inventory");
-            FrameDriver.RunSeconds(8f);
+            Do("press UiTest.StartGame");
+            Do("tap inventory", "wait 8");
             // The hero rides the lift up to stock a first-floor shelf.
-            Host.Tap(upstairs.name);
+            Do("tap " + upstairs.name);
             RunUntil(() => upstairs.Shelf.CurrentItemsCount > 0, 120f);
             Assert.Equal(ANode.Floor.FIRST_FLOOR, Grid.Instance.NodeFromWorldPointToIsoPoint(Singleton<HeroController>.Instance.transform.position).floor);
             PlayDay(900f);
@@ -112,21 +122,7 @@ namespace Game.Tests
         public void J26_EmptyBarnShowsShortagePopup()
         {
             UnityEngine.Random.InitState(26);
-            Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
-            System.IO.Directory.CreateDirectory(DataFolder);
-            PlayerPrefs.SetInt("launchCount", 1);
-            PlayerPrefs.Save();
-            Launch();
-            RunUntil(() => SceneManager.GetActiveScene().name == "Map" && MapEngine.Instance != null && MapEngine.Instance.Map != null, 120f);
-            FrameDriver.RunSeconds(5f);
-            foreach (ProductInfo product in Inventory.Instance.GetProductForMall())
-            {
-                Inventory.RemoveProductQty((PRODUCT_IDS)product.Id, product.Qty);
-            }
-            ShelvesInfo.setInstace(null);
-            Singleton<SceneLoader>.Instance.LoadScene("Gameplay");
-            RunUntil(() => SceneManager.GetActiveScene().name == "Gameplay" && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
-            FrameDriver.RunSeconds(3f);
+            ToMall("Gameplay", 0);
             Assert.Equal(UI_PAGES_ID.POP_UP, UIManager.CurrentPage);
             Assert.False(SupermallEngine.CanPlay);
         }
@@ -135,11 +131,11 @@ namespace Game.Tests
         public void J27_ShelfUpgradeCapacity()
         {
             ToMall("Gameplay");
+            // Past the first day, a tap on a shelf opens its page.
+            XP.CurrentDAY = 2;
             ShelfView view = ActiveShelves()[0];
             XP.Gems = 0;
-            UIManager.ShowPage(UI_PAGES_ID.SHELF);
-            Singleton<ShelfViewUI>.Instance.SetData(view);
-            Host.Press("ShelfViewUI", "UpgradeCapacity", null);
+            Do("tap " + view.name, "press ShelfViewUI.UpgradeCapacity");
             Assert.Equal(0, view.Shelf.CurrentUpgradeId);
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
 
@@ -148,18 +144,14 @@ namespace Game.Tests
             int blocks = ShelvesInfo.getBlcksRequiredForThisUpgrade(0);
             XP.Gems = gems + 5;
             Inventory.RemoveProductQty(PRODUCT_IDS.Blocks, Inventory.getProduct(PRODUCT_IDS.Blocks).Qty);
-            UIManager.ShowPage(UI_PAGES_ID.SHELF);
-            Singleton<ShelfViewUI>.Instance.SetData(view);
-            Host.Press("ShelfViewUI", "UpgradeCapacity", null);
+            Do("press ShopScreen.close", "press ShelfViewUI.UpgradeCapacity");
             Assert.Equal(0, view.Shelf.CurrentUpgradeId);
             Assert.Equal(UI_PAGES_ID.MISSING_RESOURCE, UIManager.CurrentPage);
             Assert.Equal(gems + 5, XP.Gems);
 
             Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, blocks);
             int blocksHeld = Inventory.getProduct(PRODUCT_IDS.Blocks).Qty;
-            UIManager.ShowPage(UI_PAGES_ID.SHELF);
-            Singleton<ShelfViewUI>.Instance.SetData(view);
-            Host.Press("ShelfViewUI", "UpgradeCapacity", null);
+            Do("press NotEnoughResourceHandler.close", "press ShelfViewUI.UpgradeCapacity");
             Assert.Equal(1, view.Shelf.CurrentUpgradeId);
             Assert.Equal(5, XP.Gems);
             Assert.Equal(blocksHeld - blocks, Inventory.getProduct(PRODUCT_IDS.Blocks).Qty);
@@ -172,18 +164,18 @@ namespace Game.Tests
             XP.CurrentDAY = 2;
             ShelfView view = ActiveShelves()[0];
             int before = view.Shelf.CurrentItemId;
-            Host.Tap(view.name);
+            Do("tap " + view.name);
             Assert.Equal(UI_PAGES_ID.SHELF, UIManager.CurrentPage);
             ShelfViewProductsUI[] cards = Singleton<ShelfViewUI>.Instance.ShelfProductParent.GetComponentsInChildren<ShelfViewProductsUI>();
             // A product with fewer than four in the barn is refused.
             ShelfViewProductsUI scarce = cards.First(c => !ActiveShelves().Any(s => s.Shelf.CurrentItemId == c.ProductID));
             Inventory.RemoveProductQty((PRODUCT_IDS)scarce.ProductID, Inventory.GetProduct(scarce.ProductID).Qty - 3);
-            scarce.OnSelectProduct();
+            Do("press ShelfViewProductsUI.OnSelectProduct on " + scarce.name);
             Assert.Equal(before, view.Shelf.CurrentItemId);
 
             ShelfViewProductsUI card = cards.First(c => c.ProductID != scarce.ProductID && !ActiveShelves().Any(s => s.Shelf.CurrentItemId == c.ProductID)
                 && ShelvesInfo.getShelfTypeForProductID((PRODUCT_IDS)c.ProductID) != ShelvesInfo.getShelfTypeForProductID((PRODUCT_IDS)before));
-            card.OnSelectProduct();
+            Do("press ShelfViewProductsUI.OnSelectProduct on " + card.name);
             Assert.Equal(card.ProductID, view.Shelf.CurrentItemId);
             Assert.Equal(ShelvesInfo.getShelfTypeForProductID((PRODUCT_IDS)card.ProductID), view.shelfAnimator.GetInteger(SupermallConstants.Type));
             Assert.NotEqual(UI_PAGES_ID.SHELF, UIManager.CurrentPage);
@@ -196,17 +188,43 @@ namespace Game.Tests
         {
             ToMall("Gameplay");
             ShelfView view = ActiveShelves()[0];
-            Host.Press("UiTest", "EditShelves", null);
+            // In and out of edit mode with no shelf taken: the day can still start.
+            Do("press UiTest.EditShelves", "press UiTest.EditShelves");
+            Assert.Equal(SupermallEngine.STATE.ASSIGN_SHELF, SupermallEngine.State);
+            Do("press UiTest.EditShelves");
             Assert.Equal(SupermallEngine.STATE.EDIT_MODE, SupermallEngine.State);
-            Host.Tap(view.name);
+            Do("tap " + view.name);
             Assert.True(UIManager.Instance.editMode.activeSelf);
             // The shelf is carried to the tile under the next press, then the move is confirmed once every shelf stays reachable.
-            Host.Tap("Dustbin");
+            Do("tap Dustbin");
             Assert.Equal("5,6", view.tile.x + "," + view.tile.y);
-            Host.Press("SupermallEngine", "EditModeOk", null);
-            FrameDriver.RunSeconds(2f);
+            Do("press SupermallEngine.EditModeOk", "wait 2");
             Assert.False(UIManager.Instance.editMode.activeSelf);
             Assert.False(view.tile.node.Walkable);
+        }
+
+        [Fact]
+        public void J27_UpgradeAndMoveKeptOnTheNextVisit()
+        {
+            ToMall("Gameplay");
+            XP.CurrentDAY = 2;
+            XP.Gems = ShelvesInfo.getGemsRequiredForThisUpgrade(0);
+            Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, ShelvesInfo.getBlcksRequiredForThisUpgrade(0));
+            int[] products = ActiveShelves().Select(s => s.Shelf.CurrentItemId).ToArray();
+            Do("tap Shelf0", "press ShelfViewUI.UpgradeCapacity");
+            Do("press UiTest.EditShelves", "tap Shelf0", "tap Dustbin", "press SupermallEngine.EditModeOk", "wait 2", "press UiTest.EditShelves");
+            // Back to the map, and in again: the shelves are as they were left.
+            Do("press UiTest.Factory");
+            RunUntil(MapRunning, 60f);
+            Do("wait 3", "press MapItemView.CustomMouseUp");
+            RunUntil(() => SceneManager.GetActiveScene().name == "Gameplay" && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
+            Do("wait 3");
+            ShelfView view = Singleton<SupermallEngine>.Instance.Shelves[0];
+            Assert.Equal(1, view.Shelf.CurrentUpgradeId);
+            Assert.Equal("5,6", view.tile.x + "," + view.tile.y);
+            Assert.False(view.tile.node.Walkable);
+            Assert.True(Grid.GetNode(1, 7).Walkable);
+            Assert.Equal(products, ActiveShelves().Select(s => s.Shelf.CurrentItemId).ToArray());
         }
 
         [Fact]
@@ -214,21 +232,16 @@ namespace Game.Tests
         {
             ToMall("Gameplay");
             ShelfView[] shelves = ActiveShelves();
-            Host.Press("UiTest", "EditShelves", null);
+            Do("press UiTest.EditShelves");
             // Into the corner, then beside it: the corner shelf is still reached from its other side.
-            Host.Drag(shelves[0].name, "[0,0]");
-            Host.Press("SupermallEngine", "EditModeOk", null);
-            Host.Drag(shelves[1].name, "[0,1]");
-            Host.Press("SupermallEngine", "EditModeOk", null);
-            FrameDriver.RunSeconds(2f);
+            Do("drag " + shelves[0].name + " [0,0]", "press SupermallEngine.EditModeOk");
+            Do("drag " + shelves[1].name + " [0,1]", "press SupermallEngine.EditModeOk", "wait 2");
             Assert.Equal("0,1", shelves[1].tile.x + "," + shelves[1].tile.y);
             Assert.False(UIManager.Instance.editMode.activeSelf);
             // Closing its last side would leave the corner shelf out of reach: the move is not confirmed.
-            Host.Drag(shelves[2].name, "[1,0]");
-            Host.Press("SupermallEngine", "EditModeOk", null);
-            FrameDriver.RunSeconds(2f);
+            Do("drag " + shelves[2].name + " [1,0]", "press SupermallEngine.EditModeOk", "wait 2");
             Assert.True(UIManager.Instance.editMode.activeSelf);
-            Host.Press("SupermallEngine", "EditModeCancel", null);
+            Do("press SupermallEngine.EditModeCancel");
             Assert.Equal("8,7", shelves[2].tile.x + "," + shelves[2].tile.y);
             Assert.True(Grid.GetNode(1, 0).Walkable);
         }
@@ -237,11 +250,10 @@ namespace Game.Tests
         private void StartDayWithBoosters()
         {
             ToMall("Gameplay");
-            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
             Singleton<FtueManager>.Instance.HelpShownForSpeedShoe = true;
             XP.CurrentXP = Singleton<GiftManager>.Instance.boosterUnlock.First(b => b.type == POWERUP_TYPE.TYPE_HAPPYHOUR).XpLevel;
-            Host.Press("UiTest", "StartGame", null);
-            FrameDriver.RunSeconds(3f);
+            Do("press UiTest.StartGame");
+            Do("wait 3");
         }
 
         [Fact]
@@ -251,11 +263,11 @@ namespace Game.Tests
             // The booster bar shows the happy-hour button once boosters are unlocked.
             Assert.True(PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_HAPPYHOUR).gameObject.activeInHierarchy);
             XP.Gems = 0;
-            Host.Press("PowerUpHandler", "EnablePowerUP", ((int)POWERUP_TYPE.TYPE_HAPPYHOUR).ToString());
+            Do("press PowerUpHandler.EnablePowerUP " + (int)POWERUP_TYPE.TYPE_HAPPYHOUR);
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
 
             XP.Gems = PowerUpHandler.BoosterCost + 2;
-            Host.Press("PowerUpHandler", "EnablePowerUP", ((int)POWERUP_TYPE.TYPE_HAPPYHOUR).ToString());
+            Do("press PowerUpHandler.EnablePowerUP " + (int)POWERUP_TYPE.TYPE_HAPPYHOUR);
             Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
             Assert.Equal(2, XP.Gems);
             // It lasts its time of play: the day goes on around it, the tutorial's taps answered.
@@ -270,17 +282,17 @@ namespace Game.Tests
             int skate = (int)POWERUP_TYPE.TYPE_SKATE;
             Assert.True(PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_SKATE).gameObject.activeInHierarchy);
             XP.Gems = 5;
-            Host.Press("PowerUpHandler", "EnablePowerUP", skate.ToString());
+            Do("press PowerUpHandler.EnablePowerUP " + skate);
             Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
             Assert.Equal(5, XP.Gems);
             PlayDay(40f);
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
 
             // Cooling down: a press pays to end the cool-down, the next one puts the shoes on again.
-            Host.Press("PowerUpHandler", "EnablePowerUP", skate.ToString());
+            Do("press PowerUpHandler.EnablePowerUP " + skate);
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
             Assert.Equal(5 - PowerUpHandler.BoosterCost, XP.Gems);
-            Host.Press("PowerUpHandler", "EnablePowerUP", skate.ToString());
+            Do("press PowerUpHandler.EnablePowerUP " + skate);
             Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
         }
 
@@ -289,34 +301,33 @@ namespace Game.Tests
         {
             UnityEngine.Random.InitState(29);
             ToMall("Gameplay");
+            // From the level that unlocks her, a tap on the cashier offers to hire her.
+            XP.CurrentXP = CashierHandler.CashierUnlockLevel;
+            Do("tap \"Casher Girl\"");
+            Assert.Equal(UI_PAGES_ID.HireMeCashierUI, UIManager.CurrentPage);
+            // The store answers unpaid: no cashier for ever.
+            Do("press HIremePopupHandler.hireForUnlimitedDays", "wait 2");
+            Assert.False(Singleton<CashierHandler>.Instance.isCashierBaught());
+
             XP.Gems = 0;
-            UIManager.ShowPage(UI_PAGES_ID.HireMeCashierUI);
-            Host.Press("HIremePopupHandler", "hireFor7Days", null);
+            Do("press HIremePopupHandler.hireFor7Days");
             Assert.False(Singleton<CashierHandler>.Instance.isCashierBaught());
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
-            UIManager.HidePage(UI_PAGES_ID.SHOP_SCREEN);
 
             XP.Gems = CashierHandler.COST_FOR_7_DAYS + 1;
-            UIManager.ShowPage(UI_PAGES_ID.HireMeCashierUI);
-            Host.Press("HIremePopupHandler", "hireFor7Days", null);
+            Do("press ShopScreen.close", "press HIremePopupHandler.hireFor7Days");
             Assert.True(Singleton<CashierHandler>.Instance.isCashierBaught());
             Assert.Equal(1, XP.Gems);
             // The hired cashier bills the day's customers: the counter is never tapped. (A player who may hire one,
-            // from level CashierUnlockLevel, has long been shown the counter's first-bill help.)
+            // from level CashierUnlockLevel, has long been shown the counter's first-bill help and the speed shoes'.)
             FtueManager.Instance.Is_Show_BillingHelp = true;
+            FtueManager.Instance.HelpShownForSpeedShoe = true;
             float coins = XP.Coins;
-            Host.Press("UiTest", "StartGame", null);
+            Do("press UiTest.StartGame");
             PlayDay(900f, false);
             Assert.Equal(UI_PAGES_ID.GAME_FINISH, UIManager.CurrentPage);
             Assert.Equal(CustomerGenerationLogic.maxCustomers, SupermallEngine.NumberOfCustomerServed);
             Assert.True(XP.Coins > coins);
-
-            // The store answers unpaid: no cashier for ever.
-            FtueManager.Instance.CashierBaught = false;
-            UIManager.ShowPage(UI_PAGES_ID.HireMeCashierUI);
-            Host.Press("HIremePopupHandler", "hireForUnlimitedDays", null);
-            FrameDriver.RunSeconds(2f);
-            Assert.False(Singleton<CashierHandler>.Instance.isCashierBaught());
         }
     }
 }
