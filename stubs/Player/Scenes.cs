@@ -508,14 +508,15 @@ namespace Player
             Set("PathManager", "path", list);
 
             Root("MapDemandGenerationUnit", "MapDemandGenerationUnit");
-            GameObject customer = Prefab("MapCustomer", "MapCustomer");
-            customer.tag = "MapCustomer";
-            Collider(customer, new Vector2(0.5f, 1f));
-            // Walkers and carts move a world unit a second.
-            Set(customer.GetComponent(GameType("MapCustomer")), "CUSTOMER_WALK_SPEED", 1f);
-            foreach (string kind in new[] { "grandMaPrefeb", "grandPaPrefeb", "girlPrefeb", "boyPrefeb", "kidPrefeb", "boyNewPrefeb", "girlNewPrefeb", "kidNewPrefeb" })
+            // A prefab for each kind of walker, named after it (a player taps "Girl(Clone)").
+            foreach (string kind in new[] { "GrandMa", "GrandPa", "Girl", "Boy", "Kid", "BoyNew", "GirlNew", "KidNew" })
             {
-                Set("MapDemandGenerationUnit", kind, customer);
+                GameObject customer = Prefab(kind, "MapCustomer");
+                customer.tag = "MapCustomer";
+                Collider(customer, new Vector2(0.5f, 1f));
+                // Walkers and carts move a world unit a second.
+                Set(customer.GetComponent(GameType("MapCustomer")), "CUSTOMER_WALK_SPEED", 1f);
+                Set("MapDemandGenerationUnit", char.ToLowerInvariant(kind[0]) + kind.Substring(1) + "Prefeb", customer);
             }
             GameObject cart = Prefab("Cart", "MapTransport");
             GameObject truck = Prefab("Truck", "MapTransport");
