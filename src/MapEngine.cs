@@ -812,7 +812,7 @@ public class MapEngine : MonoBehaviour
     }
 
     /// <summary>
-    /// The first dairy opened: the tutorial for its first cream begins.
+    /// The first dairy opened: the tutorial for its first cream begins; it ends once the dairy is at work.
     /// </summary>
     void onFactoryStateChange(MapItem item, int state)
     {
@@ -820,6 +820,10 @@ public class MapEngine : MonoBehaviour
             && !Singleton<FtueManager>.Instance.CreateItemHelpShown && ToDoHandler.getInstance().Contains((int)PRODUCT_IDS.CREAM, TaskType.Create_Product))
         {
             isCreateCreamFtueShow = true;
+        }
+        else if (item.ItemId == (int)FACTORY_TYPE.DAIRY && state == FactoryDetails.STATE_WORKING_ON)
+        {
+            isCreateCreamFtueShow = false;
         }
     }
 
