@@ -76,6 +76,11 @@ public class DemandGenerationDetails
             {
                 instance.onAfterDeserilize();
             }
+            // A player already at Mike's level whose orders never started (the level-up popup left open) gets them now.
+            if (instance.multplDgen == null && XP.CurrentXP >= GANA_UNLOCK_XP_LEVEL)
+            {
+                instance.startMultipleDemand(false);
+            }
         }
     }
 
