@@ -505,6 +505,9 @@ namespace Player
                 list.Add(data);
                 road++;
             }
+            // The walkers' roads come first: the truck's road (the first PATH_ID) is the last a walker is given.
+            list.Add(list[0]);
+            list.RemoveAt(0);
             Set("PathManager", "path", list);
 
             Root("MapDemandGenerationUnit", "MapDemandGenerationUnit");
