@@ -36,11 +36,11 @@ namespace Game.Tests
             }
         }
 
-        // The player scrolls the map to the object, then taps it.
-        private void TapOnScreen(string name)
+        // A player past the tutorial (while it runs, taps reach only the object its step points at).
+        private void LaunchPastTutorial()
         {
-            ScrollAndTap(GameObject.Find(name).transform.position);
-            FrameDriver.Run(2);
+            LaunchToMap();
+            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
         }
 
         private static TreeSetController TreeSet(int index)
@@ -48,21 +48,40 @@ namespace Game.Tests
             return GameObject.Find("TreeSet" + index).GetComponent<TreeSetController>();
         }
 
-        // The blade is chosen on the tree set's input popup and dragged over the tree set (by a player past the
-        // tutorial: while it runs, the tree sets take no taps).
+        // A tap on the tree set opens its input popup; the blade is pressed there and dragged over the tree set.
         private void DragBladeOver(TreeSetController tree)
         {
-            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
-            TapOnScreen(tree.name);
+            Do("tap " + tree.name);
             Assert.Equal(tree.uniqueId, ShowInputUI.Instance.SelectedUniqueId);
-            ShowInputUI.Instance.Object[0].transform.Find("1").GetComponent<InputIconDetails>().SelectIcon();
-            Assert.True(Host.Tap(tree.name));
+            Do("press InputIconDetails.SelectIcon on Object0/1", "tap " + tree.name);
+        }
+
+        // The name the player taps the object by ("Girl(Clone)#2" for the second of that name).
+        private static string NameOf(Component target)
+        {
+            for (int n = 1; ; n++)
+            {
+                if (Player.Host.FindObject(target.name + "#" + n, false) == target.gameObject)
+                {
+                    return "\"" + target.name + "#" + n + "\"";
+                }
+            }
+        }
+
+        // A level-2 player (one XP short of level 3 when asked) builds a dairy or a cowshed and opens it: a new building's XP.
+        private void BuildAndOpen(FACTORY_TYPE type, bool nearLevel3 = false)
+        {
+            XP.CurrentXP = 2;
+            GameEngine.xpDetails = XP.Instance.GetXPDetails(2);
+            XP.CurrentSubXP = nearLevel3 ? GameEngine.xpDetails.SubXp - 1 : 0;
+            XP.Coins = 5000;
+            Do("press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory " + (int)type, "press MapEngine.EditOk", "wait 5", "tap " + type, "wait 3");
         }
 
         [Fact]
         public void J12_ClearTrees()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             TreeSetController tree = TreeSet(0);
             string id = tree.uniqueId;
             int blades = Inventory.GetProduct(PRODUCT_IDS.Blade).Qty;
@@ -85,10 +104,8 @@ namespace Game.Tests
         [Fact]
         public void J13_Barn()
         {
-            LaunchToMap();
-            // What the barn's OpenPage does.
-            UIManager.ShowPage(UI_PAGES_ID.BARN);
-            Singleton<BarnUI>.Instance.SetData(true);
+            LaunchPastTutorial();
+            Do("tap BARN", "wait 2");
             Assert.True(BarnUI.Instance.gameObject.activeInHierarchy);
             Assert.Equal(Inventory.Instance.totalItems().ToString(), BarnUI.Instance.currentCount.text);
             Assert.Equal(XP.getCurrentBarnCapacity().ToString(), BarnUI.Instance.limit.text);
@@ -98,9 +115,9 @@ namespace Game.Tests
             BarnProductUI row = BarnUI.Instance.BarnProductParent.GetChild(0).GetComponent<BarnProductUI>();
             ProductInfo info = row.products[0].info;
             int before = row.products[0].organic ? info.OrganicCount : info.NonOrganic;
-            row.Trash(0);
+            Do("press BarnProductUI.Trash 0 on " + row.name);
             Assert.True(BarnUI.Instance.trashUI.gameObject.activeSelf);
-            BarnUI.Instance.trashUI.Trash();
+            Do("press TrashUI.Trash");
             int after = row.products[0].organic ? info.OrganicCount : info.NonOrganic;
             Assert.Equal(Math.Max(0, before - TrashUI.defaultTrashCount), after);
             Assert.False(BarnUI.Instance.trashUI.gameObject.activeSelf);
@@ -112,7 +129,7 @@ namespace Game.Tests
             XP.Gems = gemsNeeded + 3;
             Inventory.AddProductUnitQtyOrganic(PRODUCT_IDS.Blocks, blocksNeeded);
             int blocks = Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty;
-            BarnUI.Instance.barnUpgrade();
+            Do("press BarnUI.barnUpgrade");
             Assert.Equal(3, (int)XP.Gems);
             Assert.Equal(blocks - blocksNeeded, Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty);
             Assert.True(XP.getCurrentBarnCapacity() > capacity);
@@ -122,7 +139,7 @@ namespace Game.Tests
         [Fact]
         public void J14_BuyMissingWithGems()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             TreeSetController tree = TreeSet(1);
             ProductInfo blade = Inventory.GetProduct(PRODUCT_IDS.Blade);
             blade.RemoveCount(blade.Qty);
@@ -132,7 +149,7 @@ namespace Game.Tests
             Assert.True(NotEnoughResourceHandler.Instance.gameObject.activeInHierarchy);
             Assert.Null(TreeSetDataController.getInstacne().ListOfTreeSet[tree.uniqueId].job);
             Assert.Equal((1 * Inventory.BladeCost).ToString(), NotEnoughResourceHandler.Instance.gemText.text);
-            NotEnoughResourceHandler.Instance.doitNow();
+            Do("press NotEnoughResourceHandler.doitNow");
             // Bought and used at once: the cutting goes on.
             Assert.Equal(100 - Inventory.BladeCost, (int)XP.Gems);
             Assert.Equal(0, blade.Qty);
@@ -155,20 +172,22 @@ namespace Game.Tests
         [Fact]
         public void J15_StreetCustomers()
         {
-            LaunchToMap();
-            // What the tutorial does once the first cream is made (MapItemView.startSingleDemandUnit).
-            DemandGenerationDetails.getInstance().StartedSingleDemand = true;
-            DemandGenerationDetails.getInstance().startSingleDemand();
-            // The first customer comes for the cream, Sara tells of her order; the player sells her the one given.
+            LaunchPastTutorial();
+            // The first dairy's cream: its help shows the drag, the cream dropped on the dairy ends it and the
+            // first customer comes for it; Sara tells of her order, the player sells her the one given.
+            Inventory.AddProductUnitQtyOrganic(PRODUCT_IDS.MILK, 10);
+            BuildAndOpen(FACTORY_TYPE.DAIRY);
+            Assert.True(MapEngine.isCreateCreamFtueShow);
+            Do("tap DAIRY", "wait 1", "press InputIconDetails.SelectIcon on Object1/1", "tap DAIRY");
+            Assert.False(MapEngine.isCreateCreamFtueShow);
             MapCustomer first = WaitingCustomer(true);
+            Assert.True(MapDemandGenerationUnit.isMapDemandHelpActive);
             RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.SARA_POPUP, 10f);
-            Host.Command("press SaraPopupHandler.SureButton");
-            Host.Command("press SaraPopupHandler.SureButton");
-            FrameDriver.RunSeconds(1f);
-            first.customMouseUp();
+            Do("press SaraPopupHandler.SureButton", "press SaraPopupHandler.SureButton", "press UIManager.HidePage ITEM_PRODUCTION", "tap " + NameOf(first));
             Assert.True(CustomerPopup.Instance.isActive());
-            CustomerPopup.Instance.YesSure();
+            Do("press CustomerPopup.YesSure");
             Assert.True(first.MapCustomerDetails.Served);
+            Assert.False(MapDemandGenerationUnit.isMapDemandHelpActive);
 
             // The receipts make the next demand; a customer comes for it.
             MapCustomer customer = WaitingCustomer(false);
@@ -178,50 +197,68 @@ namespace Game.Tests
             int have = product.OrganicCount;
             float coins = XP.Coins;
             float xp = XP.CurrentSubXP;
-            customer.customMouseUp();
+            int level = XP.CurrentXP;
+            Do("tap " + NameOf(customer));
             Assert.True(CustomerPopup.Instance.isActive());
             Assert.Equal(order.Qty.ToString(), CustomerPopup.Instance.countText.text);
-            CustomerPopup.Instance.YesSure();
+            Do("press CustomerPopup.YesSure");
             Assert.False(CustomerPopup.Instance.isActive());
             Assert.Equal(coins + order.Qty * product.SellingCost, XP.Coins);
             Assert.Equal(have - order.Qty, product.OrganicCount);
             Assert.True(customer.MapCustomerDetails.Served);
             FrameDriver.RunSeconds(5f);
-            Assert.True(XP.CurrentSubXP > xp || XP.CurrentXP > 1);
+            Assert.True(XP.CurrentSubXP > xp || XP.CurrentXP > level);
         }
 
         [Fact]
         public void J16_MikesOrders()
         {
-            LaunchToMap();
-            // Mike's orders start at their level.
-            DemandGenerationDetails.getInstance().startMultipleDemand(false);
+            LaunchPastTutorial();
+            // Level 3 by a new cowshed's XP: the level-up popup closed, Mike comes with his introduction.
+            BuildAndOpen(FACTORY_TYPE.COWSHED, true);
+            RunUntil(() => UIManager.Instance.LevelUpPopUp.activeSelf, 60f);
+            Do("press LevelUp.closeLevelUpPopup", "wait 2");
+            Assert.True(MapDemandGenerationUnit.isMikeHelpActive);
+            Do("press MikePopupHandler.buttonPressed", "press MikePopupHandler.buttonPressed");
+            Assert.False(MapDemandGenerationUnit.isMikeHelpActive);
             RunUntil(() => DemandGenerationDetails.getInstance().multipleDemand.Count > 0 && MapDemandGenerationUnit.Instance.cart != null, 600f);
-            // The barn holds the first order; what Mike's OpenPage does when no transport has a reward waiting.
+            // The barn holds the first order; a tap on Mike opens his orders when no transport has a reward waiting.
             ActualDemand demand = DemandGenerationDetails.getInstance().multipleDemand[0];
             foreach (Order o in demand.order)
             {
                 Inventory.AddProductUnitQtyOrganic((PRODUCT_IDS)o.ProductID, o.Qty);
             }
-            UIManager.ShowPage(UI_PAGES_ID.DemandPopup);
-            FrameDriver.RunSeconds(1f);
+            Do("tap SUPPLIER", "wait 2");
             Assert.True(((DemandPopUp)UnityEngine.Object.FindObjectOfType(typeof(DemandPopUp))).gameObject.activeInHierarchy);
             float coins = XP.Coins;
             int orders = DemandGenerationDetails.getInstance().multipleDemand.Count;
-            ((DemandPopUp)UnityEngine.Object.FindObjectOfType(typeof(DemandPopUp))).supplyByCart();
+            Do("press DemandPopUp.supplyByCart");
             // The order shown (one the barn holds everything for) is gone.
             Assert.Equal(orders - 1, DemandGenerationDetails.getInstance().multipleDemand.Count);
             MapTransport cart = MapDemandGenerationUnit.Instance.cart;
             Assert.NotNull(cart.MapTransoportDetails.Reward);
             FrameDriver.RunSeconds(1.5f);
             Assert.NotEqual(TRANSPOPRT_STATE.WAITING_FOR_ORDER, cart.MapTransoportDetails.State);
-            // The cart drives off and comes back with the reward, collected from Mike's building (as a tap opens it).
+            // The cart drives off and comes back with the reward, collected by a tap on Mike.
             RunUntil(() => cart.MapTransoportDetails.State == TRANSPOPRT_STATE.WAITING_FOR_ORDER, 600f);
             Assert.Equal(coins, XP.Coins);
-            ((MapItemView)GameObject.Find("SUPPLIER").GetComponent(typeof(MapItemView))).OpenPage();
-            FrameDriver.RunSeconds(3f);
+            Do("press DemandPopUp.close", "tap SUPPLIER", "wait 3");
             Assert.True(XP.Coins > coins);
             Assert.Null(cart.MapTransoportDetails.Reward);
+        }
+
+        [Fact]
+        public void J16_Level3PlayerWithoutOrdersGetsThem()
+        {
+            // A level-3 player whose orders never started (the level-up popup was left open): they start as the
+            // demands load, and Mike's page opens.
+            LaunchPastTutorial();
+            XP.CurrentXP = 3;
+            DemandGenerationDetails.setNull();
+            Assert.NotNull(DemandGenerationDetails.getInstance().getDemandRecieptHandlerForType(DemandRecieptType.MULTIPLE_DEMAND));
+            Do("tap SUPPLIER", "wait 2");
+            Assert.Equal(UI_PAGES_ID.DemandPopup, UIManager.CurrentPage);
+            Assert.DoesNotContain("NullReferenceException", log.ToString());
         }
     }
 }
