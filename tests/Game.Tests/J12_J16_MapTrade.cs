@@ -53,7 +53,7 @@ namespace Game.Tests
         {
             Do("tap " + tree.name);
             Assert.Equal(tree.uniqueId, ShowInputUI.Instance.SelectedUniqueId);
-            Do("press InputIconDetails.SelectIcon on Object0/1", "tap " + tree.name);
+            Do("press InputIconDetails.SelectIcon on Panel0/1", "tap " + tree.name);
         }
 
         // The name the player taps the object by ("Girl(Clone)#2" for the second of that name).
@@ -178,12 +178,12 @@ namespace Game.Tests
             Inventory.AddProductUnitQtyOrganic(PRODUCT_IDS.MILK, 10);
             BuildAndOpen(FACTORY_TYPE.DAIRY);
             Assert.True(MapEngine.isCreateCreamFtueShow);
-            Do("tap DAIRY", "wait 1", "press InputIconDetails.SelectIcon on Object1/1", "tap DAIRY");
+            Do("tap DAIRY", "wait 1", "press InputIconDetails.SelectIcon on Panel1/1", "tap DAIRY");
             Assert.False(MapEngine.isCreateCreamFtueShow);
             MapCustomer first = WaitingCustomer(true);
             Assert.True(MapDemandGenerationUnit.isMapDemandHelpActive);
             RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.SARA_POPUP, 10f);
-            Do("press SaraPopupHandler.SureButton", "press SaraPopupHandler.SureButton", "press UIManager.HidePage ITEM_PRODUCTION", "tap " + NameOf(first));
+            Do("press SaraPopupHandler.SureButton", "press SaraPopupHandler.SureButton", "tap " + NameOf(first));
             Assert.True(CustomerPopup.Instance.isActive());
             Do("press CustomerPopup.YesSure");
             Assert.True(first.MapCustomerDetails.Served);
