@@ -1,6 +1,7 @@
 /*
  * The farm map's camera. A drag scrolls the map (Scrolling while the finger moves, isMoving while
- * the camera still glides after it), kept inside the map's bounds. moveCameraToDest glides the
+ * the camera still glides after it), kept inside the map's bounds; while an item is being placed
+ * (MapEngine's STATE_BUY) a drag moves the item instead and the map stays. moveCameraToDest glides the
  * camera to an object over frames (moveCamera meanwhile) and then hands the tap on to the item
  * view that was clicked. It also holds the map's water sound and loading screen.
  */
@@ -61,7 +62,7 @@ public class CameraController : Singleton<CameraController>
     void Update()
     {
         Vector3 mouse = Input.mousePosition;
-        if (Input.GetMouseButtonDown(0) && !UIManager.isUIActive && !moveCamera)
+        if (Input.GetMouseButtonDown(0) && !UIManager.isUIActive && !moveCamera && MapEngine.Instance.MapMode != MapEngine.MAP_MODE.STATE_BUY)
         {
             dragging = true;
             pressPosition = mouse;

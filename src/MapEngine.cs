@@ -184,6 +184,8 @@ public class MapEngine : MonoBehaviour
         bool newMap = Map.ItemsOnMap.Count == 0;
         if (newMap)
         {
+            // The field products of the first level (its wheat), as closing a level-up gives a new level's.
+            Inventory.Instance.AddQtyForNewProduct(XP.CurrentXP);
             for (int i = 0; i < DefaultItemsOnMap.Length; i++)
             {
                 MapItem item = new MapItem((int)DefaultItemsOnMap[i].FactoryType, (int)Decorative_type.NONE, true);
