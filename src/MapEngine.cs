@@ -611,6 +611,9 @@ public class MapEngine : MonoBehaviour
         }
 
         view.Item = item;
+        // What reads the view's item as it is enabled (a shed's animals) takes the placed one.
+        view.gameObject.SetActive(false);
+        view.gameObject.SetActive(true);
         Map.ItemsOnMap.Add(item);
         view.Set();
         register(view);

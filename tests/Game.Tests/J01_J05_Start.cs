@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -212,11 +213,10 @@ namespace Game.Tests
 
         // ---- J03 language ----
 
+        // The settings page (a HUD button), then its language button.
         private void OpenLanguagePage()
         {
-            UIManager.ShowPage(UI_PAGES_ID.settings);
-            FrameDriver.Step();
-            Assert.Null(Host.Press("SettingsHandler", "chooselanguageClicked", null));
+            Do("press UIManager.ShowPage settings", "press SettingsHandler.chooselanguageClicked");
             Assert.True(LanguageSelectionHandler.Instance.gameObject.activeSelf);
         }
 
@@ -225,10 +225,10 @@ namespace Game.Tests
         {
             LaunchToMap();
             OpenLanguagePage();
-            Assert.Null(Host.Press("LanguageSelectionHandler", "selectLanguage", "Hindi"));
+            Do("press LanguageSelectionHandler.selectLanguage Hindi");
             Assert.True(LanguageSelectionHandler.Instance.HindiTick.gameObject.activeSelf);
             Assert.False(LanguageSelectionHandler.Instance.EnglishTick.gameObject.activeSelf);
-            Assert.Null(Host.Press("LanguageSelectionHandler", "Use", null));
+            Do("press LanguageSelectionHandler.Use");
 
             Assert.False(LanguageSelectionHandler.Instance.gameObject.activeSelf);
             Assert.Equal("Hindi", PlayerPrefs.GetString("lang"));
@@ -243,9 +243,9 @@ namespace Game.Tests
         {
             LaunchToMap();
             OpenLanguagePage();
-            Assert.Null(Host.Press("LanguageSelectionHandler", "selectLanguage", "Klingon"));
+            Do("press LanguageSelectionHandler.selectLanguage Klingon");
             Assert.True(LanguageSelectionHandler.Instance.EnglishTick.gameObject.activeSelf);
-            Assert.Null(Host.Press("LanguageSelectionHandler", "Use", null));
+            Do("press LanguageSelectionHandler.Use");
             Assert.Equal("English", PlayerPrefs.GetString("lang"));
             Assert.Equal("English", Assets.SimpleLocalization.LocalizationManager.Language);
             Assert.Same(Assets.SimpleLocalization.Localise.getEnglishFont(), Assets.SimpleLocalization.Localise.getFont());
@@ -267,25 +267,31 @@ namespace Game.Tests
             Assert.True(count > 0);
         }
 
+        // The map, then the settings page by its HUD button.
+        private SettingsHandler LaunchToSettings()
+        {
+            LaunchToMap();
+            Do("press UIManager.ShowPage settings");
+            Assert.Equal(UI_PAGES_ID.settings, UIManager.CurrentPage);
+            return (SettingsHandler)UnityEngine.Object.FindObjectOfType(typeof(SettingsHandler));
+        }
+
         [Fact]
         public void J04_MusicAndSoundTogglesMuteByType()
         {
-            LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.settings);
-            FrameDriver.Step();
-            SettingsHandler settings = (SettingsHandler)UnityEngine.Object.FindObjectOfType(typeof(SettingsHandler));
+            SettingsHandler settings = LaunchToSettings();
 
-            Assert.Null(Host.Press("SettingsHandler", "musicToggle", null));
+            Do("press SettingsHandler.musicToggle");
             Assert.Equal(0, PlayerPrefs.GetInt("musicOn", 1));
             AssertMuted(SOUND_TYPE.MUSIC, true);
             AssertMuted(SOUND_TYPE.SFX, false);
             Assert.Same(settings.musicOff, settings.music.sprite);
 
-            Assert.Null(Host.Press("SettingsHandler", "soundToggle", null));
+            Do("press SettingsHandler.soundToggle");
             Assert.Equal(0, PlayerPrefs.GetInt("soundOn", 1));
             AssertMuted(SOUND_TYPE.SFX, true);
 
-            Assert.Null(Host.Press("SettingsHandler", "musicToggle", null));
+            Do("press SettingsHandler.musicToggle");
             Assert.Equal(1, PlayerPrefs.GetInt("musicOn", 0));
             AssertMuted(SOUND_TYPE.MUSIC, false);
             AssertMuted(SOUND_TYPE.SFX, true);
@@ -293,54 +299,56 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J04_NotificationsOffAndFacebookLoginRefused()
+        public void J04_NotificationsOffAndLoginsRefused()
         {
-            LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.settings);
-            FrameDriver.Step();
-            SettingsHandler settings = (SettingsHandler)UnityEngine.Object.FindObjectOfType(typeof(SettingsHandler));
+            SettingsHandler settings = LaunchToSettings();
             Assert.True(LocalNotificationManager.Instance.Notification);
 
-            Assert.Null(Host.Press("SettingsHandler", "toggleNotification", null));
+            Do("press SettingsHandler.toggleNotification");
             Assert.False(LocalNotificationManager.Instance.Notification);
             Assert.Equal(0, PlayerPrefs.GetInt("Notification", 1));
             Assert.Same(settings.notificationOff, settings.notificationImage.sprite);
 
-            // Facebook answers "not signed in": the button still offers to connect.
-            Assert.Null(Host.Press("SettingsHandler", "facebookClicked", null));
-            FrameDriver.RunSeconds(2f);
+            // Facebook and Google Play answer "not signed in": their buttons still offer to connect.
+            Do("press SettingsHandler.facebookClicked", "press SettingsHandler.googlePlayClicked", "wait 2");
             Assert.False(Facebook.Unity.FB.IsLoggedIn);
             Assert.Equal(SupermallConstants.Facebook_Connect, settings.facebookText.text);
+            Assert.Equal(1, PlayerPrefs.GetInt("isUserLoginCanceled", -1));
+            Assert.Equal(SupermallConstants.Google_Play, settings.googleText.text);
+            Do("press SettingsHandler.rateUsClicked", "press SettingsHandler.close");
+            Assert.False(settings.gameObject.activeSelf);
         }
 
         // ---- J05 tutorial ----
+
+        // The hero's next button, at the step it ends.
+        private void Next(int step)
+        {
+            Assert.Equal(step, FtueManager.Instance.FTUE_INDEX);
+            Do("press CharactorHelpUIHandler.onNextClicked", "wait 1");
+        }
 
         [Fact]
         public void J05_TutorialStepsToTheFirstDayAndSurvivesARestart()
         {
             LaunchToMap();
             FtueManager ftue = FtueManager.Instance;
-            Assert.Equal(0, ftue.FTUE_INDEX);
             Assert.True(CharactorHelpUIHandler.Instance.isActive());
 
             // The hero has the old market renovated.
-            Assert.Null(Host.Press("CharactorHelpUIHandler", "onNextClicked", null));
-            FrameDriver.RunSeconds(1f);
+            Next(0);
             Assert.Equal(1, ftue.FTUE_INDEX);
-            Assert.True(Host.Tap("SUPERMALL"));
-            FrameDriver.RunSeconds(3f);
+            Do("tap SUPERMALL", "wait 3");
             Assert.Equal(2, ftue.FTUE_INDEX);
             Assert.True(ftue.SuperMarketRepaired);
-            Assert.Null(Host.Press("CharactorHelpUIHandler", "onNextClicked", null));
-            FrameDriver.RunSeconds(1f);
+            Next(2);
 
             // Sam speaks, then points at his market.
             for (int step = 3; step < 7; step++)
             {
                 Assert.Equal(step, ftue.FTUE_INDEX);
                 Assert.True(SamPopupHandler.Instance.gameObject.activeSelf);
-                Assert.Null(Host.Press("SamPopupHandler", "buttonPressed", null));
-                FrameDriver.RunSeconds(1f);
+                Do("press SamPopupHandler.buttonPressed", "wait 1");
             }
             Assert.Equal(7, ftue.FTUE_INDEX);
             Assert.False(SamPopupHandler.Instance.gameObject.activeSelf);
@@ -357,12 +365,10 @@ namespace Game.Tests
             Assert.True(ftue.Hand.activeSelf);
 
             // The first deal at Sam's market.
-            Assert.True(Host.Tap("MARKET"));
-            FrameDriver.RunSeconds(1f);
+            Do("tap MARKET", "wait 1");
             Assert.Equal(UI_PAGES_ID.SELLER_SHOP, UIManager.CurrentPage);
             int before = Inventory.Instance.totalItems();
-            SellerShopUI.Instance.Pakages[0].BuyPackages();
-            FrameDriver.RunSeconds(1f);
+            Do("press SellerShipmentPackagesUI.BuyPackages on Package0", "wait 1");
             Assert.Equal(8, ftue.FTUE_INDEX);
             Assert.True(ftue.BaughtFirstDeal);
             Assert.True(Inventory.Instance.totalItems() > before);
@@ -370,63 +376,17 @@ namespace Game.Tests
 
             // The shop closes by itself; out of the market, the play button opens the supermarket for its first day.
             Assert.Equal(UI_PAGES_ID.MARKETPLACE, UIManager.CurrentPage);
-            Assert.Null(Host.Press("MarketUI", "Close", null));
-            ((MapItemView)GameObject.Find("SUPERMALL").GetComponent(typeof(MapItemView))).OpenPage();
+            Do("press MarketUI.Close", "press MapItemView.OpenPage on SUPERMALL");
             RunUntil(() => InScene("Gameplay"), 60f);
             Assert.Equal(9, FtueManager.Instance.FTUE_INDEX);
             Assert.False(FtueManager.Instance.isHelpComplete());
             Assert.Contains("\"ftI\":9", Saved(DataFolder, "gameData.txt"));
         }
 
-        // A tap on a map item once the camera has scrolled to it (the camera hands it the tap).
-        private static void TapOn(MapItemView view)
+        // The input popup's icon (its panel and place, "Object2/2") held and dragged onto the map item.
+        private void DragIcon(string icon, string item)
         {
-            ScrollAndTap(view.transform.position);
-            FrameDriver.RunSeconds(1.5f);
-        }
-
-        // Drags the input popup's icon (1 is the first) over the item and lets go.
-        private static void DragIcon(int choice, params MapItemView[] over)
-        {
-            GameObject panel = Array.Find(ShowInputUI.Instance.Object, p => p.activeSelf);
-            Assert.NotNull(panel);
-            InputIconDetails icon = panel.transform.Find(choice.ToString()).GetComponent<InputIconDetails>();
-            icon.SelectIcon();
-            icon.DragIcon(null);
-            foreach (MapItemView view in over)
-            {
-                view.CustomMouseOver();
-            }
-            icon.DeselectIcon();
-            FrameDriver.RunSeconds(1f);
-        }
-
-        // Opens the build shop, takes the building and drags it to a free spot before the OK.
-        private static void Build(FACTORY_TYPE type)
-        {
-            UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY);
-            FrameDriver.Step();
-            PlantFactoryUI.Instance.CreateFacory((int)type);
-            MapItemView item = MapEngine.Instance.menuItem;
-            Assert.NotNull(item);
-            int[] free = MapEngine.Instance.getNewLocationForPlantingFactory((int)type, (int)item.decorative_type, (int)item.size.x, (int)item.size.y);
-            item.positionX = free[0];
-            item.positionY = free[1];
-            MapEngine.Instance.EditOk();
-            FrameDriver.RunSeconds(3f);
-        }
-
-        private static System.Collections.Generic.List<MapItemView> OfType(FACTORY_TYPE type)
-        {
-            return new System.Collections.Generic.List<MapItemView>(MapEngine.Instance.getItemsOfType((int)type).Values);
-        }
-
-        // The hero's next button; the step it ends.
-        private static void Next(FtueManager ftue, int step)
-        {
-            Assert.Equal(step, ftue.FTUE_INDEX);
-            CharactorHelpUIHandler.Instance.onNextClicked();
-            FrameDriver.RunSeconds(1f);
+            Do("press InputIconDetails.SelectIcon on " + icon, "drag " + icon + " " + item, "press InputIconDetails.DeselectIcon on " + icon, "wait 2");
         }
 
         [Fact]
@@ -434,85 +394,87 @@ namespace Game.Tests
         {
             LaunchToMap();
             FtueManager ftue = FtueManager.Instance;
-            // A save at step 9: the market renovated, Sam's first deal bought, the first day over. No step
-            // before brings the cows' wheat (the first deal holds none), so the barn is given some.
+            // The new map holds the wheat of the first level, what the cows are fed with at step 12.
+            Assert.Equal(3, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
+            // A save at step 9: the market renovated, Sam's first deal bought, the first day over.
             ftue.SuperMarketRepaired = true;
             ftue.BaughtFirstDeal = true;
             ftue.FTUE_INDEX = 9;
             ftue.showCurrentHelp();
             FrameDriver.RunSeconds(1f);
-            Inventory.AddProductUnitQty(PRODUCT_IDS.WHEAT, 10);
-            Next(ftue, 9);
+            Next(9);
 
-            // 10-16: a cowshed built and opened, the cows fed, the milk job skipped, the milk collected.
-            Build(FACTORY_TYPE.COWSHED);
-            MapItemView cowshed = OfType(FACTORY_TYPE.COWSHED)[0];
-            TapOn(cowshed);
+            // 10-16: a cowshed built (the tutorial's build button) and dragged to a free spot, opened, the cows fed,
+            // the milk job skipped, the milk collected.
+            Do("press PlantFactoryUI.CreateFacory 2", "drag COWSHED [33,22]", "press MapEngine.EditOk", "wait 3");
+            // The drag moved the building, not the map.
+            MapItem cowshed = MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.COWSHED).Values.Single().Item;
+            Assert.Equal(new[] { 33, 22 }, new[] { cowshed.MapItemPositionRow, cowshed.MapItemPositionCol });
+            Do("tap COWSHED", "wait 1.5");
             Assert.Equal(11, ftue.FTUE_INDEX);
-            TapOn(cowshed);
-            int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
-            DragIcon(2, cowshed);
-            Assert.Equal(wheat - 2, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
+            Do("tap COWSHED", "wait 1.5");
+            DragIcon("Object2/2", "COWSHED");
+            Assert.Equal(1, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
-            TapOn(cowshed);
+            Do("tap COWSHED", "wait 1.5");
             Assert.Equal(14, ftue.FTUE_INDEX);
-            ShowTimeUI.Instance.Skip();
-            FrameDriver.RunSeconds(1f);
-            TapOn(cowshed);
-            DragIcon(1, cowshed);
+            Do("press ShowTimeUI.Skip", "wait 1", "tap COWSHED", "wait 1.5");
+            DragIcon("Object2/1", "COWSHED");
             Assert.True(Inventory.GetProduct(PRODUCT_IDS.MILK).Qty > milk);
-            Next(ftue, 17);
+            Next(17);
 
             // 18-24: a field built, wheat planted over the free fields, skipped field by field, cut with the sickle.
-            int fields = OfType(FACTORY_TYPE.FARM).Count;
-            Build(FACTORY_TYPE.FARM);
-            Assert.Equal(fields + 1, OfType(FACTORY_TYPE.FARM).Count);
-            MapItemView field = OfType(FACTORY_TYPE.FARM).Find(f => f.Item.State == FactoryDetails.STATE_FACTORYBUILDING_WORKING);
-            TapOn(field);
-            DragIcon(1, OfType(FACTORY_TYPE.FARM).FindAll(f => f.Item.State == FactoryDetails.STATE_FACTORYBUILDING_WORKING).ToArray());
-            TapOn(field);
+            Do("press PlantFactoryUI.CreateFacory 1", "drag FARM#4 [26,19]", "press MapEngine.EditOk", "wait 3");
+            Assert.Equal(4, MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.FARM).Count);
+            Do("tap FARM#1", "wait 1.5", "press InputIconDetails.SelectIcon on Object1/1");
+            for (int field = 1; field <= 4; field++)
+            {
+                Do("drag Object1/1 FARM#" + field, "wait 1");
+            }
+            Do("tap FARM#1", "wait 1.5");
             Assert.Equal(22, ftue.FTUE_INDEX);
             while (ftue.FTUE_INDEX == 22 && ShowTimeUI.Instance.isActive())
             {
-                ShowTimeUI.Instance.Skip();
-                FrameDriver.RunSeconds(1f);
+                Do("press ShowTimeUI.Skip", "wait 1");
             }
-            wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
-            TapOn(field);
-            DragIcon(1, OfType(FACTORY_TYPE.FARM).FindAll(f => f.Item.State == FactoryDetails.STATE_ITEM_READY).ToArray());
-            Assert.Equal(wheat + fields + 1, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
+            int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
+            Do("tap FARM#1", "wait 1.5", "press InputIconDetails.SelectIcon on Object0/1");
+            for (int field = 1; field <= 4; field++)
+            {
+                Do("drag Object0/1 FARM#" + field, "wait 1");
+            }
+            Assert.Equal(wheat + 4, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
 
             // 25-28: the cows fed again; their job skipped (the skip is no step now), the milk collected.
-            TapOn(cowshed);
-            DragIcon(2, cowshed);
-            TapOn(cowshed);
-            ShowTimeUI.Instance.Skip();
-            FrameDriver.RunSeconds(1f);
+            Do("tap COWSHED", "wait 1.5");
+            DragIcon("Object2/2", "COWSHED");
+            Do("tap COWSHED", "wait 1.5", "press ShowTimeUI.Skip", "wait 1");
             Assert.Equal(28, ftue.FTUE_INDEX);
             milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
-            TapOn(cowshed);
-            DragIcon(1, cowshed);
+            Do("tap COWSHED", "wait 1.5");
+            DragIcon("Object2/1", "COWSHED");
             Assert.True(Inventory.GetProduct(PRODUCT_IDS.MILK).Qty > milk);
 
             // 29, 30: the apples, once ripe, collected with the basket.
-            MapItemView tree = OfType(FACTORY_TYPE.APPLE_TREE)[0];
+            MapItemView tree = MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.APPLE_TREE).Values.First();
             FrameDriver.DeltaTime = 1f;
             RunUntil(() => tree.Item.State == FactoryDetails.STATE_ITEM_READY, 3600f);
             FrameDriver.DeltaTime = 0.1f;
             int apples = Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty;
-            TapOn(tree);
-            DragIcon(1, tree);
+            Do("tap APPLE_TREE", "wait 1.5");
+            DragIcon("Object0/1", "APPLE_TREE");
             Assert.True(Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty > apples);
 
-            // 31-33: the hero names the market and shows the organic goods; 34: the play button, the tutorial's end.
-            Next(ftue, 31);
+            // 31-33: the hero names the market (typed in its name field) and shows the organic goods; 34: the play
+            // button, the tutorial's end.
+            Next(31);
             CharactorHelpUIHandler.Instance.inputField.text = "Green Corner";
-            CharactorHelpUIHandler.Instance.OnEditNameCompleted("Green Corner");
-            Next(ftue, 32);
+            Do("press CharactorHelpUIHandler.OnEditNameCompleted \"Green Corner\"");
+            Next(32);
             Assert.Equal("Green Corner", XP.Name);
-            Next(ftue, 33);
+            Next(33);
             Assert.Equal(34, ftue.FTUE_INDEX);
-            ((MapItemView)GameObject.Find("SUPERMALL").GetComponent(typeof(MapItemView))).OpenPage();
+            Do("press MapItemView.OpenPage on SUPERMALL");
             Assert.True(ftue.isHelpComplete());
             RunUntil(() => InScene("Gameplay"), 60f);
         }
