@@ -80,10 +80,10 @@ namespace Game.Tests
             Assert.Contains(SupermallConstants.story_2_3, StoryHandler.Instance.secondDialogue.txt.text);
             Assert.DoesNotContain(ServerState.Users.Values, u => u.UserID != "1");
 
-            Assert.Null(Host.Press("StoryHandler", "SelectAvtar", "1"));
+            Do("press StoryHandler.SelectAvtar 1");
             RunUntil(() => StoryHandler.Instance.languageSelect.activeSelf, 10f);
             Assert.Equal(1, PlayerPrefs.GetInt("avtarID", 0));
-            Assert.Null(Host.Press("LanguageSelectionHandler", "Use", null));
+            Do("press LanguageSelectionHandler.Use");
             RunUntil(MapRunning, 120f);
             FrameDriver.RunSeconds(5f);
 
@@ -122,7 +122,7 @@ namespace Game.Tests
             Assert.True(InScene("StoryBoard"));
 
             restarted = GameServer.Server.Start(port);
-            Assert.Null(Host.Press("ConnectionErrorPopup", "OkClicked", null));
+            Do("press ConnectionErrorPopup.OkClicked");
             Assert.False(StoryHandler.Instance.connectionerrorPopup.gameObject.activeSelf);
             RunUntil(MapRunning, 60f);
         }
