@@ -383,7 +383,7 @@ namespace Game.Tests
             Assert.Contains("\"ftI\":9", Saved(DataFolder, "gameData.txt"));
         }
 
-        // The input popup's icon (its panel and place, "Object2/2") held and dragged onto the map item.
+        // The input popup's icon (its panel and place, "Object2/2") pressed, dragged onto the map item and let go.
         private void DragIcon(string icon, string item)
         {
             Do("press InputIconDetails.SelectIcon on " + icon, "drag " + icon + " " + item, "press InputIconDetails.DeselectIcon on " + icon, "wait 2");
@@ -431,6 +431,7 @@ namespace Game.Tests
             {
                 Do("drag Object1/1 FARM#" + field, "wait 1");
             }
+            Do("press InputIconDetails.DeselectIcon on Object1/1");
             Do("tap FARM#1", "wait 1.5");
             Assert.Equal(22, ftue.FTUE_INDEX);
             while (ftue.FTUE_INDEX == 22 && ShowTimeUI.Instance.isActive())
@@ -443,6 +444,7 @@ namespace Game.Tests
             {
                 Do("drag Object0/1 FARM#" + field, "wait 1");
             }
+            Do("press InputIconDetails.DeselectIcon on Object0/1");
             Assert.Equal(wheat + 4, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
 
             // 25-28: the cows fed again; their job skipped (the skip is no step now), the milk collected.
