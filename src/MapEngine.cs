@@ -184,6 +184,8 @@ public class MapEngine : MonoBehaviour
         bool newMap = Map.ItemsOnMap.Count == 0;
         if (newMap)
         {
+            // The field products of the first level (its wheat), as closing a level-up gives a new level's.
+            Inventory.Instance.AddQtyForNewProduct(XP.CurrentXP);
             for (int i = 0; i < DefaultItemsOnMap.Length; i++)
             {
                 MapItem item = new MapItem((int)DefaultItemsOnMap[i].FactoryType, (int)Decorative_type.NONE, true);
@@ -609,6 +611,9 @@ public class MapEngine : MonoBehaviour
         }
 
         view.Item = item;
+        // What reads the view's item as it is enabled (a shed's animals) takes the placed one.
+        view.gameObject.SetActive(false);
+        view.gameObject.SetActive(true);
         Map.ItemsOnMap.Add(item);
         view.Set();
         register(view);
