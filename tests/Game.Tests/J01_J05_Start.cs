@@ -383,7 +383,7 @@ namespace Game.Tests
             Assert.Contains("\"ftI\":9", Saved(DataFolder, "gameData.txt"));
         }
 
-        // The input popup's icon (its panel and place, "Object2/2") pressed, dragged onto the map item and let go.
+        // The input popup's icon (its panel and place, "Panel2/2") pressed, dragged onto the map item and let go.
         private void DragIcon(string icon, string item)
         {
             Do("press InputIconDetails.SelectIcon on " + icon, "drag " + icon + " " + item, "press InputIconDetails.DeselectIcon on " + icon, "wait 2");
@@ -413,25 +413,25 @@ namespace Game.Tests
             Do("tap COWSHED", "wait 1.5");
             Assert.Equal(11, ftue.FTUE_INDEX);
             Do("tap COWSHED", "wait 1.5");
-            DragIcon("Object2/2", "COWSHED");
+            DragIcon("Panel2/2", "COWSHED");
             Assert.Equal(1, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
             Do("tap COWSHED", "wait 1.5");
             Assert.Equal(14, ftue.FTUE_INDEX);
             Do("press ShowTimeUI.Skip", "wait 1", "tap COWSHED", "wait 1.5");
-            DragIcon("Object2/1", "COWSHED");
+            DragIcon("Panel2/1", "COWSHED");
             Assert.True(Inventory.GetProduct(PRODUCT_IDS.MILK).Qty > milk);
             Next(17);
 
             // 18-24: a field built, wheat planted over the free fields, skipped field by field, cut with the sickle.
             Do("press PlantFactoryUI.CreateFacory 1", "drag FARM#4 [26,19]", "press MapEngine.EditOk", "wait 3");
             Assert.Equal(4, MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.FARM).Count);
-            Do("tap FARM#1", "wait 1.5", "press InputIconDetails.SelectIcon on Object1/1");
+            Do("tap FARM#1", "wait 1.5", "press InputIconDetails.SelectIcon on Panel1/1");
             for (int field = 1; field <= 4; field++)
             {
-                Do("drag Object1/1 FARM#" + field, "wait 1");
+                Do("drag Panel1/1 FARM#" + field, "wait 1");
             }
-            Do("press InputIconDetails.DeselectIcon on Object1/1");
+            Do("press InputIconDetails.DeselectIcon on Panel1/1");
             Do("tap FARM#1", "wait 1.5");
             Assert.Equal(22, ftue.FTUE_INDEX);
             while (ftue.FTUE_INDEX == 22 && ShowTimeUI.Instance.isActive())
@@ -439,22 +439,22 @@ namespace Game.Tests
                 Do("press ShowTimeUI.Skip", "wait 1");
             }
             int wheat = Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty;
-            Do("tap FARM#1", "wait 1.5", "press InputIconDetails.SelectIcon on Object0/1");
+            Do("tap FARM#1", "wait 1.5", "press InputIconDetails.SelectIcon on Panel0/1");
             for (int field = 1; field <= 4; field++)
             {
-                Do("drag Object0/1 FARM#" + field, "wait 1");
+                Do("drag Panel0/1 FARM#" + field, "wait 1");
             }
-            Do("press InputIconDetails.DeselectIcon on Object0/1");
+            Do("press InputIconDetails.DeselectIcon on Panel0/1");
             Assert.Equal(wheat + 4, Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
 
             // 25-28: the cows fed again; their job skipped (the skip is no step now), the milk collected.
             Do("tap COWSHED", "wait 1.5");
-            DragIcon("Object2/2", "COWSHED");
+            DragIcon("Panel2/2", "COWSHED");
             Do("tap COWSHED", "wait 1.5", "press ShowTimeUI.Skip", "wait 1");
             Assert.Equal(28, ftue.FTUE_INDEX);
             milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
             Do("tap COWSHED", "wait 1.5");
-            DragIcon("Object2/1", "COWSHED");
+            DragIcon("Panel2/1", "COWSHED");
             Assert.True(Inventory.GetProduct(PRODUCT_IDS.MILK).Qty > milk);
 
             // 29, 30: the apples, once ripe, collected with the basket.
@@ -464,7 +464,7 @@ namespace Game.Tests
             FrameDriver.DeltaTime = 0.1f;
             int apples = Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty;
             Do("tap APPLE_TREE", "wait 1.5");
-            DragIcon("Object0/1", "APPLE_TREE");
+            DragIcon("Panel0/1", "APPLE_TREE");
             Assert.True(Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty > apples);
 
             // 31-33: the hero names the market (typed in its name field) and shows the organic goods; 34: the play
