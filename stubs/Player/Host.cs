@@ -48,7 +48,7 @@ namespace Player
 
         /// <summary>
         /// One line of input: "tap OBJECT", "drag OBJECT OBJECT", "press COMPONENT.METHOD [ARG] [on OBJECT]",
-        /// "wait SECONDS"; '#' starts a comment. OBJECT is a name, a path of names ("Parent/Child") or either
+        /// "type OBJECT TEXT", "wait SECONDS"; '#' starts a comment. OBJECT is a name, a path of names ("Parent/Child") or either
         /// with "#N" for the Nth object of that name; a word with spaces is given in double quotes. Returns
         /// what the player is told, or null.
         /// </summary>
@@ -71,6 +71,8 @@ namespace Player
                     int on = words.IndexOf("on", 2);
                     string argument = words.Count > 2 && on != 2 ? words[2] : null;
                     return Press(words[1].Substring(0, dot), words[1].Substring(dot + 1), argument, on > 0 ? words[on + 1] : null);
+                case "type":
+                    return TypeText(words[1], words[2]) ? null : "no text field named " + words[1];
                 case "wait":
                     FrameDriver.RunSeconds(float.Parse(words[1], CultureInfo.InvariantCulture));
                     return null;
@@ -144,6 +146,20 @@ namespace Player
             }
             Input.HostDrag(ScreenPoint(from), ScreenPoint(to));
             FrameDriver.Run(3);
+            return true;
+        }
+
+        /// <summary>The text typed into the named object's text field (as the keyboard leaves it).</summary>
+        public bool TypeText(string objectName, string text)
+        {
+            GameObject target = FindObject(objectName, false);
+            UnityEngine.UI.InputField field = target == null ? null : target.GetComponent<UnityEngine.UI.InputField>();
+            if (field == null)
+            {
+                return false;
+            }
+            field.text = text;
+            FrameDriver.Step();
             return true;
         }
 

@@ -339,7 +339,7 @@ namespace Game.Tests
             CharactorHelpUIHandler help = Singleton<CharactorHelpUIHandler>.Instance;
             Assert.True(help.inputField.gameObject.activeInHierarchy);
             // The name typed into the field, then the field's end of editing.
-            Do("press InputField.set_text \"Green Acres\" on CharactorHelpUIHandler/inputField", "press CharactorHelpUIHandler.OnEditNameCompleted \"Green Acres\"", "wait 2");
+            Do("type CharactorHelpUIHandler/inputField \"Green Acres\"", "press CharactorHelpUIHandler.OnEditNameCompleted \"Green Acres\"", "wait 2");
             Assert.Equal("Green Acres", XP.Name);
             Assert.Equal("Green Acres", Me.UserName);
             Assert.Equal("Alice", Server.FindUser("A").UserName);
