@@ -2,7 +2,7 @@
  * The farm map's camera. A drag scrolls the map (Scrolling while the finger moves, isMoving while
  * the camera still glides after it), kept inside the map's bounds. moveCameraToDest glides the
  * camera to an object over frames (moveCamera meanwhile) and then hands the tap on to the item
- * view that was clicked. It also holds the map's water sound and loading screen.
+ * view that was clicked, or the first deal's seller help on to its page. It also holds the map's water sound and loading screen.
  */
 using System.Collections;
 using IsoTools;
@@ -153,6 +153,11 @@ public class CameraController : Singleton<CameraController>
         if (view != null)
         {
             view.CustomMouseUp();
+        }
+        // The first deal's seller, now in view, introduces himself.
+        if (SellerManagement.isShowingSellerHelp)
+        {
+            UIManager.ShowPage(UI_PAGES_ID.SellerHelp);
         }
     }
 

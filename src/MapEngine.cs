@@ -234,6 +234,11 @@ public class MapEngine : MonoBehaviour
         }
         else
         {
+            // A day's return brings its daily reward.
+            if (DayRewardsUiHandler.PhyscialDay != -1 && !DayRewardsUiHandler.alreadyShownDailyRewards)
+            {
+                UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
+            }
             startDavidHelp();
         }
     }

@@ -175,7 +175,10 @@ namespace Player
             ((GameObject)Field(mapEngine, "AdvertisementsBtnHandObject")).SetActive(false);
 
             MapCharacters();
-            Root("DealSeller", "DealSeller");
+            // Sam the deal seller stands by his market; a tap on him opens his deal.
+            GameObject dealSeller = Root("DealSeller", "DealSeller");
+            dealSeller.transform.position = MapPoint(35, 38, 0f);
+            Collider(dealSeller, new Vector2(0.6f, 1f));
             Root("PetManager", "PetManager");
             Set("PetManager", "petDog", PrefabComponent("Dog", "PetController"));
             Set("PetManager", "petCat", PrefabComponent("Cat", "PetController"));
@@ -203,7 +206,10 @@ namespace Player
                 Collider(set, new Vector2(2.4f, 1.2f));
             }
             Root("FactoryGridMap", "FactoryGridMap");
-            Root("MallUpgrader", "MallUpgrader");
+            // The market's renovation gift box, in front of the supermarket.
+            GameObject mallUpgrader = Root("MallUpgrader", "MallUpgrader");
+            mallUpgrader.transform.position = MapPoint(25, 25, 0f);
+            Collider(mallUpgrader, new Vector2(0.8f, 0.8f));
             InputAndTimeUI();
             Set("ShowInputUI", "Seeds", PrefabComponent("Seeds", "Seeds"));
             Set("ShowInputUI", "CutCrops", PrefabComponent("CutCrops", "CutCrops"));
@@ -402,8 +408,8 @@ namespace Player
             Set("SellerShopUI", "Pakages", ArrayOf("SellerShipmentPackagesUI", packages));
         }
 
-        // The lucky wheel: its body turns, its eight slots (the prize kinds round the wheel) and the prize shown when
-        // it stops.
+        // The lucky wheel: its body turns, its eight slots (the prize kinds round the wheel, the first under the stopper
+        // at the wheel's rest turn of 23 degrees) touch the stopper over its top, and the prize shown when it stops.
         private static readonly string[] wheelSlots =
         {
             "SPIN_ITEM_COINS", "SPIN_ITEM_PRODCUT", "SPIN_ITEM_GEMS", "SPIN_ITEM_STAR", "SPIN_ITEM_COINS", "SPIN_ITEM_PRODCUT",
@@ -415,14 +421,23 @@ namespace Player
             Rigidbody2D body = wheel.AddComponent<Rigidbody2D>();
             body.angularDrag = 1f;
             Component handler = wheel.GetComponent(GameType("SpinWheelHandler"));
-            Set(handler, "torqueSpeed", 100f);
+            // A spin turns the wheel three to four times round.
+            Set(handler, "torqueSpeed", 6500f);
+            const float radius = 2f;
             List<Component> slots = new List<Component>();
             for (int i = 0; i < wheelSlots.Length; i++)
             {
-                Component slot = Child(wheel, "Slot" + i, "SpeenWheelItem").GetComponent(GameType("SpeenWheelItem"));
+                Component slot = Child(wheel, "Slot" + i, "SpeenWheelItem", "CircleCollider2D").GetComponent(GameType("SpeenWheelItem"));
                 Set(slot, "type", EnumValue("SPIN_ITEM_TYPE", wheelSlots[i]));
+                CircleCollider2D round = slot.GetComponent<CircleCollider2D>();
+                round.offset = Quaternion.Euler(0f, 0f, i * 45f - 23f) * Vector3.up * radius;
+                round.radius = 0.8f;
                 slots.Add(slot);
             }
+            Transform stopper = ((Rigidbody2D)Field(handler, "stopperRigidBody")).transform;
+            stopper.SetParent(wheel.transform.parent, false);
+            stopper.localPosition = wheel.transform.localPosition + new Vector3(0f, radius, 0f);
+            stopper.gameObject.AddComponent<CircleCollider2D>().radius = 0.05f;
             Set(handler, "items", ArrayOf("SpeenWheelItem", slots));
             GameObject gift = Child(wheel, "Gift", "GiftItemUI");
             gift.SetActive(false);

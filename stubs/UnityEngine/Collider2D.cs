@@ -1,13 +1,36 @@
-// Stands in for the Unity engine: 2D colliders, answering point and ray queries by their shape.
+// Stands in for the Unity engine: 2D colliders, answering point, ray and overlap queries by their shape.
 namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
 
+        // The offset is in the object's own space: the shape's centre turns with the object.
         internal Vector2 center
         {
-            get { return (Vector2)transform.position + offset; }
+            get { return (Vector2)(transform.position + transform.rotation * (Vector3)offset); }
+        }
+
+        // The body the collider moves with: the Rigidbody2D on its object or the nearest parent.
+        internal Rigidbody2D body
+        {
+            get { return GetComponentInParent<Rigidbody2D>(); }
+        }
+
+        // Whether the two shapes overlap (a circle by its round, the others by their boxes).
+        internal virtual bool Overlaps(Collider2D other)
+        {
+            if (other is CircleCollider2D)
+            {
+                return other.Overlaps(this);
+            }
+            Vector2 min;
+            Vector2 max;
+            Vector2 otherMin;
+            Vector2 otherMax;
+            GetBox(out min, out max);
+            other.GetBox(out otherMin, out otherMax);
+            return min.x <= otherMax.x && otherMin.x <= max.x && min.y <= otherMax.y && otherMin.y <= max.y;
         }
 
         // The axis-aligned box around the shape, in world space.
@@ -84,6 +107,21 @@ namespace UnityEngine
         internal override bool OverlapPoint(Vector2 point)
         {
             return (point - center).sqrMagnitude <= radius * radius;
+        }
+
+        // The other shape's point nearest the centre lies within the radius.
+        internal override bool Overlaps(Collider2D other)
+        {
+            CircleCollider2D circle = other as CircleCollider2D;
+            if (circle != null)
+            {
+                return (circle.center - center).sqrMagnitude <= (radius + circle.radius) * (radius + circle.radius);
+            }
+            Vector2 min;
+            Vector2 max;
+            other.GetBox(out min, out max);
+            Vector2 nearest = new Vector2(Mathf.Clamp(center.x, min.x, max.x), Mathf.Clamp(center.y, min.y, max.y));
+            return (nearest - center).sqrMagnitude <= radius * radius;
         }
 
         internal override float IntersectSegment(Vector2 origin, Vector2 delta)

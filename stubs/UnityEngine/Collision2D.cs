@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: the collision report (collisions are not simulated, so none is sent).
+// Stands in for the Unity engine: the collision report sent with a contact (Physics2D.SendCollisionStay).
 namespace UnityEngine
 {
     public class Collision2D

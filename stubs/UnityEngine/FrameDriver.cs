@@ -67,12 +67,18 @@ namespace UnityEngine
                 {
                     SendToRunning("FixedUpdate");
                     bodies.RemoveAll(body => body.destroyed);
+                    bool moved = false;
                     foreach (Rigidbody2D body in bodies.ToArray())
                     {
                         if (body.gameObject.activeInHierarchy)
                         {
                             body.Step(Time.fixedDeltaTime);
+                            moved = true;
                         }
+                    }
+                    if (moved)
+                    {
+                        Physics2D.SendCollisionStay();
                     }
                 }
                 finally

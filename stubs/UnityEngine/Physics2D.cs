@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: 2D physics queries over the enabled colliders of active objects.
+// Stands in for the Unity engine: 2D physics queries over the enabled colliders of active objects, and the contacts
+// of a physics step.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -40,6 +41,50 @@ namespace UnityEngine
                 }
             }
             return found.ToArray();
+        }
+
+        // The contacts of a physics step: each two enabled colliders whose shapes overlap, on different bodies and at
+        // least one on a Rigidbody2D, are both sent OnCollisionStay2D (the overlap only: no response moves them).
+        internal static void SendCollisionStay()
+        {
+            List<Collider2D> all = new List<Collider2D>();
+            foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
+            {
+                if (c.enabled)
+                {
+                    all.Add(c);
+                }
+            }
+            List<Rigidbody2D> bodies = all.ConvertAll(c => c.body);
+            for (int i = 0; i < all.Count; i++)
+            {
+                if (bodies[i] == null)
+                {
+                    continue;
+                }
+                for (int j = 0; j < all.Count; j++)
+                {
+                    // A pair of two bodies is met once, from the first of them.
+                    if (bodies[j] != bodies[i] && (bodies[j] == null || j > i) && all[i].Overlaps(all[j]))
+                    {
+                        Send(all[i]);
+                        Send(all[j]);
+                    }
+                }
+            }
+        }
+
+        private static void Send(Collider2D to)
+        {
+            Collision2D collision = new Collision2D();
+            foreach (Component c in to.gameObject.components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb.destroyed && to.gameObject.activeInHierarchy)
+                {
+                    Messages.Send(mb, "OnCollisionStay2D", collision);
+                }
+            }
         }
 
         // Enabled colliders on active objects, except those on the Ignore Raycast layer.

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: the 2D rigid body, turning under torque and angular drag (no collisions).
+// Stands in for the Unity engine: the 2D rigid body, turning under torque and angular drag (its colliders' contacts
+// are reported by Physics2D, with no response).
 namespace UnityEngine
 {
     public class Rigidbody2D : Component

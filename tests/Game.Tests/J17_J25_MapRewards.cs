@@ -17,11 +17,11 @@ namespace Game.Tests
             this.output = output;
         }
 
-        // The market building's page: Sam's shop (as the camera opens it once it reaches the tapped building).
-        private static void OpenMarket()
+        // A second launch to the map, by a player past the tutorial (while it runs, taps reach only its step's object).
+        private void LaunchPastTutorial()
         {
-            ((MapItemView)GameObject.Find("MARKET").GetComponent(typeof(MapItemView))).OpenPage();
-            FrameDriver.Step();
+            LaunchToMap();
+            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
         }
 
         private static void Fill(int free)
@@ -35,12 +35,12 @@ namespace Game.Tests
         [Fact]
         public void J17_SamShipment_BuyTimerSkip()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             Singleton<FtueManager>.Instance.BaughtFirstDeal = true;
             XP.CurrentXP = 5;
             XP.Coins = 5000;
             XP.Gems = 100;
-            OpenMarket();
+            Do("tap MARKET", "wait 3");
             Assert.Equal(UI_PAGES_ID.SELLER_SHOP, UIManager.CurrentPage);
             SellerShipmentPackagesUI package = SellerShopUI.Instance.Pakages[0];
             SellerPackages sam = Market.getSamSeller().Packages[0];
@@ -53,21 +53,25 @@ namespace Game.Tests
             Assert.Equal(price.ToString(), package.PackagePrice.text);
             int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
 
-            package.BuyPackages();
-            FrameDriver.RunSeconds(2f);
+            Do("press SellerShipmentPackagesUI.BuyPackages on Package0", "wait 2");
 
             Assert.Equal(5000 - price, (int)XP.Coins);
             Assert.Equal(milk + SellerProduct.FIRST_SELLER_PACK_QTY, Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
             Assert.Equal(SellerPackages.STATE_IS_WORKING, sam.State);
             Assert.InRange(sam.Job.RemainingTime, 29 * 60 * 1000L, 30 * 60 * 1000L);
 
+            // The shop closes with the purchase, back to the market; the second package by its own button, with its
+            // longer timer.
+            Assert.Equal(UI_PAGES_ID.MARKETPLACE, UIManager.CurrentPage);
+            Do("press MarketUI.Close", "tap MARKET", "wait 3", "press SellerShipmentPackagesUI.BuyPackages on Package1", "wait 2");
+            Assert.Equal(SellerPackages.STATE_IS_WORKING, Market.getSamSeller().Packages[1].State);
+            Assert.InRange(Market.getSamSeller().Packages[1].Job.RemainingTime, 119 * 60 * 1000L, 120 * 60 * 1000L);
+
             // Skip the wait with the gems its timer asks for.
-            OpenMarket();
-            FrameDriver.Step();
+            Do("press MarketUI.Close", "tap MARKET", "wait 3");
             int gems = int.Parse(package.GemPrice.text);
             Assert.True(gems > 0);
-            package.Skip();
-            FrameDriver.RunSeconds(1f);
+            Do("press SellerShipmentPackagesUI.Skip on Package0", "wait 1");
             Assert.Equal(100 - gems, XP.Gems);
             Assert.Equal(SellerPackages.STATE_IS_COMPLETE, sam.State);
         }
@@ -75,24 +79,19 @@ namespace Game.Tests
         [Fact]
         public void J17_SamShipment_NoBarnRoomOrCoins()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             Singleton<FtueManager>.Instance.BaughtFirstDeal = true;
             XP.CurrentXP = 5;
             XP.Coins = 5000;
             Fill(10);
-            OpenMarket();
-            SellerShipmentPackagesUI package = SellerShopUI.Instance.Pakages[0];
-            package.BuyPackages();
-            FrameDriver.Step();
+            Do("tap MARKET", "wait 3", "press SellerShipmentPackagesUI.BuyPackages on Package0");
             Assert.Equal(UI_PAGES_ID.POP_UP, UIManager.CurrentPage);
             Assert.Equal(5000, (int)XP.Coins);
 
-            UIManager.HidePage(UI_PAGES_ID.POP_UP);
+            Do("press PopUp.Cancel", "press SellerShopUI.Close", "press MarketUI.Close");
             Inventory.GetProduct(PRODUCT_IDS.WHEAT).RemoveCount(Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             XP.Coins = 10;
-            OpenMarket();
-            SellerShopUI.Instance.Pakages[0].BuyPackages();
-            FrameDriver.Step();
+            Do("tap MARKET", "wait 3", "press SellerShipmentPackagesUI.BuyPackages on Package0");
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
             Assert.Equal(10, (int)XP.Coins);
             Assert.Equal(SellerPackages.STATE_IS_FREE, Market.getSamSeller().Packages[0].State);
