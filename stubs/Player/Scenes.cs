@@ -422,7 +422,7 @@ namespace Player
             body.angularDrag = 1f;
             Component handler = wheel.GetComponent(GameType("SpinWheelHandler"));
             // A spin turns the wheel three to four times round.
-            Set(handler, "torqueSpeed", 6500f);
+            Set(handler, "torqueSpeed", 6000f);
             const float radius = 2f;
             List<Component> slots = new List<Component>();
             for (int i = 0; i < wheelSlots.Length; i++)
@@ -2211,6 +2211,12 @@ namespace Player
         {
             animator = GetComponent<Animator>();
             clips = Scenes.ClipsFor(gameObject);
+        }
+
+        // Shown again, the object plays its clip from the start.
+        private void OnDisable()
+        {
+            playing = false;
         }
 
         private void Update()

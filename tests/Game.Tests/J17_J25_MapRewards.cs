@@ -99,18 +99,45 @@ namespace Game.Tests
 
         // ---- J19 Market renovation ----
 
+        // The player gains the XP the level asks for (a harvest's XP flying to the bar) and closes the level-up popup.
+        private void LevelUpTo(int level)
+        {
+            XP.CurrentXP = level - 1;
+            if (level > DemandGenerationDetails.GANA_UNLOCK_XP_LEVEL)
+            {
+                // Mike's orders, which begin at their level, run already.
+                DemandGenerationDetails.getInstance().startMultipleDemand(false);
+            }
+            HudEffect.Insatnce.addXpEffect(Vector3.zero, GameEngine.xpDetails.SubXp - (int)XP.CurrentSubXP);
+            RunUntil(() => XP.CurrentXP == level, 30f);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null, 10f);
+            FrameDriver.RunSeconds(5f);
+            Do("press LevelUp.closeLevelUpPopup");
+        }
+
         [Fact]
         public void J19_MallRenovation_Buy()
         {
-            LaunchToMap();
-            XP.CurrentXP = MallUpgrader.XP_LEVEL_TO_ULCOK;
+            LaunchPastTutorial();
+            // A player who has met David and Sam: at the renovation's level the camera shows the hidden gift box.
+            Singleton<FtueManager>.Instance.IsDavidHelpShown = true;
+            typeof(SellerManagement).GetField("sellerHelpShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(SellerManagement.getInstance(), true);
+            LevelUpTo(MallUpgrader.XP_LEVEL_TO_ULCOK);
+            RunUntil(() => !CameraController.moveCamera, 10f);
+            Assert.True(MallUpgrader.isShowingHelp);
+            Assert.False(Singleton<MallUpgrader>.Instance.giftBox.activeSelf);
+            // The next tap on the map unwraps it.
+            Do("tap SUPERMALL");
+            Assert.False(MallUpgrader.isShowingHelp);
+            Assert.True(Singleton<MallUpgrader>.Instance.giftBox.activeSelf);
+
             XP.Gems = 20;
             Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, 3);
             int blocks = Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty;
             Assert.Equal(0, MallUpgrader.getProfitPercentage(Singleton<FtueManager>.Instance.SupermMallIndex));
-            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
-            FrameDriver.Step();
-            Assert.Null(Host.Command("press MalllUpgradePopupHandler.Buy"));
+            Do("tap MallUpgrader", "wait 1.5");
+            Assert.Equal(UI_PAGES_ID.MallUpGradePopup, UIManager.CurrentPage);
+            Do("press MalllUpgradePopupHandler.Buy");
             Assert.Equal(1, Singleton<FtueManager>.Instance.SupermMallIndex);
             Assert.Equal(10, MallUpgrader.getProfitPercentage(Singleton<FtueManager>.Instance.SupermMallIndex));
             Assert.Equal(17, XP.Gems);
@@ -121,21 +148,20 @@ namespace Game.Tests
         [Fact]
         public void J19_MallRenovation_MissingBlocksOrGems()
         {
-            LaunchToMap();
-            XP.CurrentXP = MallUpgrader.XP_LEVEL_TO_ULCOK;
+            LaunchPastTutorial();
+            Singleton<FtueManager>.Instance.IsDavidHelpShown = true;
+            LevelUpTo(MallUpgrader.XP_LEVEL_TO_ULCOK);
             XP.Gems = 20;
             Inventory.GetProduct(PRODUCT_IDS.Blocks).RemoveCount(Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty);
-            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
-            Host.Command("press MalllUpgradePopupHandler.Buy");
+            Do("tap MallUpgrader", "wait 1.5", "press MalllUpgradePopupHandler.Buy");
             Assert.Equal(UI_PAGES_ID.MISSING_RESOURCE, UIManager.CurrentPage);
             Assert.Equal(0, Singleton<FtueManager>.Instance.SupermMallIndex);
             Assert.Equal(20, XP.Gems);
 
-            UIManager.HidePage(UI_PAGES_ID.MISSING_RESOURCE);
+            Do("press NotEnoughResourceHandler.close");
             XP.Gems = 2;
             Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, 3);
-            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
-            Host.Command("press MalllUpgradePopupHandler.Buy");
+            Do("tap MallUpgrader", "wait 1.5", "press MalllUpgradePopupHandler.Buy");
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
             Assert.Equal(0, Singleton<FtueManager>.Instance.SupermMallIndex);
         }
@@ -150,35 +176,31 @@ namespace Game.Tests
         [Fact]
         public void J20_LuckyWheel_FreeSpinPaysCoins()
         {
-            LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.LuckkyWheelUI);
-            FrameDriver.Step();
+            LaunchPastTutorial();
+            Do("tap LUCKY_WHEEL", "wait 3");
+            Assert.Equal(UI_PAGES_ID.LuckkyWheelUI, UIManager.CurrentPage);
             Assert.Equal(30 * 60 * 1000L, SpinWheelHandler.SPINNER_HOLD_TIME);
             int coins = (int)XP.Coins;
-            Assert.Null(Host.Command("press SpinWheelUIHandler.spinWheelClicked"));
-            FrameDriver.RunSeconds(1f);
+            // The spin's strength (seeded) brings the stopper to rest on a coins slot.
+            UnityEngine.Random.InitState(0);
+            Do("press SpinWheelUIHandler.spinWheelClicked", "wait 1");
             Assert.True(SpinWheelHandler.Instance.Spinning);
             Assert.False(SpinWheelUIHandler.isSpinWheelAvaible());
-
-            // The stopper comes to rest on a coins slot.
-            SpinWheelHandler.Instance.currentItemSelected = Slot(SPIN_ITEM_TYPE.SPIN_ITEM_COINS);
             RunUntil(() => !SpinWheelHandler.Instance.Spinning, 60f);
+            Assert.Equal(SPIN_ITEM_TYPE.SPIN_ITEM_COINS, SpinWheelHandler.Instance.currentItemSelected.type);
             RunUntil(() => !SpinWheelHandler.Instance.giftUi.gameObject.activeSelf, 10f);
             Assert.Equal(coins + 50, (int)XP.Coins);
 
             // No second free spin within the hold time.
-            SpinWheelHandler.Instance.currentItemSelected = null;
-            Host.Command("press SpinWheelUIHandler.spinWheelClicked");
-            FrameDriver.RunSeconds(1f);
+            Do("press SpinWheelUIHandler.spinWheelClicked", "wait 1");
             Assert.False(SpinWheelHandler.Instance.Spinning);
         }
 
         [Fact]
         public void J20_LuckyWheel_PrizeKinds()
         {
-            LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.LuckkyWheelUI);
-            FrameDriver.Step();
+            LaunchPastTutorial();
+            Do("tap LUCKY_WHEEL", "wait 3");
             GiftItemUI gift = SpinWheelHandler.Instance.giftUi;
             Singleton<FtueManager>.Instance.LastSpinnTime = Util.getCurrentMillis(true) - 1000;
 
@@ -225,23 +247,64 @@ namespace Game.Tests
 
         // ---- J21 Daily rewards ----
 
+        private Player.Host earlier;
+
+        // The game quits and the player comes back the given hours after its last start (the day counted from it), on
+        // this data folder and server, in a new process: nothing of the farm in memory.
+        private void ComeBack(int hours)
+        {
+            FrameDriver.Quit();
+            PlayerPrefs.SetString("app_StartTime", (long.Parse(PlayerPrefs.GetString("app_StartTime", "-1")) - hours * 3600000L).ToString());
+            PlayerPrefs.Save();
+            XP.Coins = 0f;
+            Game.GameData.setInstance(null);
+            MapInfo.setInstanceToNull();
+            Inventory.SetInstanceToNull();
+            typeof(PlayerProfile).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            DayRewardsUiHandler.alreadyShownDailyRewards = false;
+            earlier = Host;
+            Host = Player.Host.Start(DataFolder, earlier.ServerUrl, 0);
+            RunUntil(MapRunning, 120f);
+            FrameDriver.RunSeconds(3f);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            if (earlier != null && earlier.Server != null)
+            {
+                earlier.Server.Dispose();
+            }
+        }
+
         [Fact]
         public void J21_DailyRewards_ByDay()
         {
-            // The first day of play (day 0 pays 100 coins); the server's welcome counts the days.
-            LaunchToMap();
+            // The first day of play: its reward (day 0 pays 100 coins) comes with level 2.
+            LaunchPastTutorial();
             Assert.Equal(0, DayRewardsUiHandler.PhyscialDay);
+            LevelUpTo(2);
+            Assert.Equal(UI_PAGES_ID.DailyRewards, UIManager.CurrentPage);
+            DayRewardsUiHandler page = (DayRewardsUiHandler)UnityEngine.Object.FindObjectOfType(typeof(DayRewardsUiHandler));
+            Assert.Equal("100", page.rewardText.text);
             int coins = (int)XP.Coins;
-            UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
-            FrameDriver.Step();
-            Assert.Equal("100", ((DayRewardsUiHandler)UnityEngine.Object.FindObjectOfType(typeof(DayRewardsUiHandler))).rewardText.text);
-            Host.Command("press DayRewardsUiHandler.Collect");
+            Do("press DayRewardsUiHandler.Collect");
             Assert.Equal(coins + 100, (int)XP.Coins);
-            // Collected once only.
-            UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
-            FrameDriver.Step();
-            Host.Command("press DayRewardsUiHandler.Collect");
-            Assert.Equal(coins + 100, (int)XP.Coins);
+
+            // The next day the map opens on that day's reward (the server's welcome counts the days).
+            ComeBack(25);
+            Assert.Equal(1, DayRewardsUiHandler.PhyscialDay);
+            Assert.Equal(UI_PAGES_ID.DailyRewards, UIManager.CurrentPage);
+            page = (DayRewardsUiHandler)UnityEngine.Object.FindObjectOfType(typeof(DayRewardsUiHandler));
+            Assert.Equal("150", page.rewardText.text);
+            coins = (int)XP.Coins;
+            Do("press DayRewardsUiHandler.Collect");
+            Assert.Equal(coins + 150, (int)XP.Coins);
+
+            // Back later the same day: no reward.
+            ComeBack(2);
+            Assert.Equal(-1, DayRewardsUiHandler.PhyscialDay);
+            Assert.NotEqual(UI_PAGES_ID.DailyRewards, UIManager.CurrentPage);
         }
 
         // ---- J22 Level up ----
