@@ -312,7 +312,7 @@ namespace Game.Tests
         [Fact]
         public void J22_LevelUp_PaysGifts()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             Assert.Equal(1, XP.CurrentXP);
             GIFT gift = Singleton<GiftManager>.Instance.getGiftForXpLevel(2);
             int giftCoins = gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS).Sum(g => g.giftAmount);
@@ -320,35 +320,33 @@ namespace Game.Tests
             output.WriteLine("gift " + giftCoins + " coins " + giftGems + " gems");
             int coins = (int)XP.Coins;
             int gems = XP.Gems;
-            int need = GameEngine.xpDetails.SubXp - (int)XP.CurrentSubXP;
-            HudEffect.Insatnce.addXpEffect(Vector3.zero, need);
-            RunUntil(() => XP.CurrentXP == 2, 30f);
-            RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null, 10f);
-            FrameDriver.RunSeconds(5f);
+            LevelUpTo(2);
             Assert.Equal(coins + giftCoins, (int)XP.Coins);
             Assert.Equal(gems + giftGems, XP.Gems);
             Assert.True(giftCoins + giftGems > 0);
+            Assert.False(UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null);
         }
 
         // ---- J23 Tasks and achievements ----
 
-        // The achievement's row on the social page's achievements tab.
-        private static AchivementUI Row(ACHIVEMENT_ID id)
+        // The press that claims the achievement on its row of the social page's achievements tab: the row found by its
+        // title, named by its object's name and its place among the objects of that name.
+        private static string Claim(ACHIVEMENT_ID id)
         {
             Transform rows = ((AchivementsHandler)SocialManager.Instance.achivementsObject.GetComponent(typeof(AchivementsHandler))).contentParent;
-            return rows.GetComponentsInChildren<AchivementUI>().First(r => r.title.text == ToDoHandler.getAchivementsTitle(id));
+            Transform row = rows.GetComponentsInChildren<AchivementUI>().First(r => r.title.text == ToDoHandler.getAchivementsTitle(id)).transform;
+            int place = Array.IndexOf(UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.name == row.name).ToArray(), row) + 1;
+            return "press AchivementUI.Claim on \"" + row.name + "#" + place + "\"";
         }
 
         [Fact]
         public void J23_TaskDone_AchievementClaimed()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.CurrentXP = 5;
             // A task to grow corn (as a new product brings it): its "Do it" points at a field and the task is done.
             ToDoHandler.getInstance().addTaskToClollectProduct((int)PRODUCT_IDS.CORN, TaskType.Create_Product);
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.RunSeconds(0.5f);
-            SocialManager.Instance.taskItemsFromPool.Single().Doit();
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press TaskItemUI.Doit");
             Assert.False(ToDoHandler.getInstance().Contains((int)PRODUCT_IDS.CORN, TaskType.Create_Product));
             Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
 
@@ -356,50 +354,48 @@ namespace Game.Tests
             ProductsCountMaintainer.getInstance().addSoldProductsCount(100, PRODUCT_IDS.WHEAT);
             float xp = XP.CurrentSubXP;
             int gems = XP.Gems;
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.RunSeconds(0.5f);
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5");
             Assert.True(SocialManager.Instance.achivementsObject.activeSelf);
-            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
-            FrameDriver.RunSeconds(1f);
+            Do(Claim(ACHIVEMENT_ID.Smart_Seller), "wait 1");
             Assert.Equal(xp + 5, XP.CurrentSubXP);
             Assert.Equal(gems, XP.Gems);
             Assert.False(ToDoHandler.getInstance().IsOnlyAchivementAvailableToCollect());
 
             // Not yet at the silver target: no claim. At it: XP and a gem.
-            UIManager.HidePage(UI_PAGES_ID.SocialUi);
+            Do("press SocialManager.close");
             ProductsCountMaintainer.getInstance().addSoldProductsCount(399, PRODUCT_IDS.WHEAT);
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.RunSeconds(0.5f);
-            SocialManager.Instance.SelectTab(1);
-            FrameDriver.RunSeconds(0.5f);
-            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
-            FrameDriver.RunSeconds(1f);
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.SelectTab 1", "wait 0.5");
+            Do(Claim(ACHIVEMENT_ID.Smart_Seller), "wait 1");
             Assert.Equal(xp + 5, XP.CurrentSubXP);
-            UIManager.HidePage(UI_PAGES_ID.SocialUi);
+            Do("press SocialManager.close");
             ProductsCountMaintainer.getInstance().addSoldProductsCount(1, PRODUCT_IDS.WHEAT);
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.RunSeconds(0.5f);
-            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
-            FrameDriver.RunSeconds(1f);
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5");
+            Do(Claim(ACHIVEMENT_ID.Smart_Seller), "wait 1");
             Assert.Equal(xp + 15, XP.CurrentSubXP);
             Assert.Equal(gems + 1, XP.Gems);
         }
 
         // ---- J18 Seller deals and sales ----
 
-        private static void Idle(int xp)
+        // A player at the level who has met David: the seller comes with a deal.
+        private void DealAt(int xp)
         {
+            LaunchPastTutorial();
             XP.CurrentXP = xp;
             Singleton<FtueManager>.Instance.IsDavidHelpShown = true;
-            UIManager.isUIActive = false;
+            RunUntil(() => SellerManagement.getInstance().currentDeal != null, 10f);
+            // The first deal: the camera takes the player to Sam, who introduces himself; then the map takes taps again.
+            RunUntil(() => !CameraController.moveCamera, 10f);
+            Assert.Equal(UI_PAGES_ID.SellerHelp, UIManager.CurrentPage);
+            Do("press SellerHelpUI.buttonPressed");
+            Assert.False(SellerManagement.isShowingSellerHelp);
+            Assert.False(UIManager.isUIActive);
         }
 
         [Fact]
         public void J18_SellerDeal_ByXpBoughtWithCoins()
         {
-            LaunchToMap();
-            Idle(6);
-            RunUntil(() => SellerManagement.getInstance().currentDeal != null, 10f);
+            DealAt(6);
             Deal deal = SellerManagement.getInstance().currentDeal;
             Assert.Equal(Deal_Type.DEAL_SURPRISE, deal.dealID);
             Assert.All(deal.actualDeal.dealItemsToGift, d => Assert.Equal(SellerManagement.getShortDealItemCount(), d.countToReward));
@@ -409,10 +405,9 @@ namespace Game.Tests
             XP.Coins = 5000;
             int first = deal.actualDeal.dealItemsToGift[0].prodcutID;
             int qty = Inventory.GetProduct(first).Qty;
-            UIManager.ShowPage(UI_PAGES_ID.SupriseDeals);
-            FrameDriver.Step();
-            Assert.Null(Host.Command("press SurpriseDealUI.Buy"));
-            FrameDriver.RunSeconds(3f);
+            Do("tap DealSeller");
+            Assert.Equal(UI_PAGES_ID.SupriseDeals, UIManager.CurrentPage);
+            Do("press SurpriseDealUI.Buy", "wait 3");
             Assert.True(XP.Coins < 5000);
             Assert.Equal(qty + SellerManagement.getShortDealItemCount(), Inventory.GetProduct(first).Qty);
             Assert.True(SellerManagement.getInstance().currentDeal.isBaught);
@@ -438,24 +433,20 @@ namespace Game.Tests
         [Fact]
         public void J18_StoreDeal_UnpaidThenPaid()
         {
-            LaunchToMap();
-            Idle(13);
-            RunUntil(() => SellerManagement.getInstance().currentDeal != null, 10f);
+            DealAt(13);
             Assert.Equal(Deal_Type.DEAL_SURPRISE_ONE_TIME, SellerManagement.getInstance().currentDeal.dealID);
             int gems = XP.Gems;
             int coins = (int)XP.Coins;
-            UIManager.ShowPage(UI_PAGES_ID.SupriseDealsOneTime);
-            FrameDriver.Step();
-            Host.Command("press SurpriseDealUI.Buy");
-            FrameDriver.RunSeconds(3f);
+            Do("tap DealSeller");
+            Assert.Equal(UI_PAGES_ID.SupriseDealsOneTime, UIManager.CurrentPage);
+            Do("press SurpriseDealUI.Buy", "wait 3");
             Assert.Equal(gems, XP.Gems);
             Assert.False(SellerManagement.getInstance().currentDeal.isBaught);
 
             UnityEngine.Purchasing.UnityPurchasing.PaidForTests = true;
             try
             {
-                Host.Command("press SurpriseDealUI.Buy");
-                FrameDriver.RunSeconds(3f);
+                Do("press SurpriseDealUI.Buy", "wait 3");
             }
             finally
             {
