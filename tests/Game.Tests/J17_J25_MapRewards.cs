@@ -461,10 +461,19 @@ namespace Game.Tests
         [Fact]
         public void J25_Advertisements_FilledFromServer()
         {
-            LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.Advertisements);
+            // At the roadside shop's level David introduces his shop; closed, the hand points at the advertisements.
+            LaunchPastTutorial();
+            LevelUpTo(FtueManager.ROADS_SIDE_SHOP_UNLOCK);
+            Assert.Equal(UI_PAGES_ID.DAVID_POPUP, UIManager.CurrentPage);
+            Do("press DavidPopupHandler.SureButton", "press DavidPopupHandler.SureButton");
+            Assert.Equal(UI_PAGES_ID.RoadsideShopUI, UIManager.CurrentPage);
+            Do("press RoadsideShopUi.close");
+            Assert.False(DavidPopupHandler.isActive);
+            Assert.True(MapEngine.Instance.AdvertisementsBtnHandObject.activeSelf);
+            Do("press MapEngine.OpenAdvertisements");
+            Assert.Equal(UI_PAGES_ID.Advertisements, UIManager.CurrentPage);
+            Assert.False(MapEngine.Instance.AdvertisementsBtnHandObject.activeSelf);
             AdvertisementManager page = AdvertisementManager.Instance;
-            Assert.True(page.loadingObject.activeSelf);
             RunUntil(() => !page.loadingObject.activeSelf, 20f);
             output.WriteLine("advertised friends " + PlayerProfile.AdvertisedFriends.Count + ", cards " + page.contentParent.childCount);
             Assert.True(page.contentParent.childCount > 0);
@@ -473,20 +482,18 @@ namespace Game.Tests
         [Fact]
         public void J24_DailyDeal_Buy()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.CurrentXP = 4;
             XP.Gems = 100;
             // What the level up does: Mike's orders start, the most demanded product is the day's deal.
             DemandGenerationDetails.getInstance().xpLevelUP();
             RunUntil(() => DemandGenerationDetails.getInstance().getMaxDemandedProduct() != null, 30f);
             ProductInfo demanded = DemandGenerationDetails.getInstance().getMaxDemandedProduct();
-            UIManager.ShowPage(UI_PAGES_ID.Advertisements);
-            FrameDriver.Step();
+            Do("press MapEngine.OpenAdvertisements");
             DailyDealsUI card = AdvertisementManager.Instance.contentParent.GetComponentsInChildren<DailyDealsUI>(true).First();
             int cost = int.Parse(card.productGemCost.text);
             int qty = Inventory.GetProduct(demanded.Id).Qty;
-            card.dailyDealsBuy();
-            FrameDriver.Step();
+            Do("press DailyDealsUI.dailyDealsBuy");
             Assert.Equal(100 - cost, XP.Gems);
             Assert.Equal(qty + demanded.Qty, Inventory.GetProduct(demanded.Id).Qty);
         }
