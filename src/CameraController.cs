@@ -2,7 +2,8 @@
  * The farm map's camera. A drag scrolls the map (Scrolling while the finger moves, isMoving while
  * the camera still glides after it), kept inside the map's bounds. moveCameraToDest glides the
  * camera to an object over frames (moveCamera meanwhile) and then hands the tap on to the item
- * view that was clicked, or the first deal's seller help on to its page. It also holds the map's water sound and loading screen.
+ * view that was clicked, and the first deal's seller help on to its page. It also holds the map's
+ * water sound and loading screen.
  */
 using System.Collections;
 using IsoTools;
