@@ -3,7 +3,8 @@
  * the camera still glides after it), kept inside the map's bounds; while an item is being placed
  * (MapEngine's STATE_BUY) a drag moves the item instead and the map stays. moveCameraToDest glides the
  * camera to an object over frames (moveCamera meanwhile) and then hands the tap on to the item
- * view that was clicked. It also holds the map's water sound and loading screen.
+ * view that was clicked, and the first deal's seller help on to its page. It also holds the map's
+ * water sound and loading screen.
  */
 using System.Collections;
 using IsoTools;
@@ -154,6 +155,11 @@ public class CameraController : Singleton<CameraController>
         if (view != null)
         {
             view.CustomMouseUp();
+        }
+        // The first deal's seller, now in view, introduces himself.
+        if (SellerManagement.isShowingSellerHelp)
+        {
+            UIManager.ShowPage(UI_PAGES_ID.SellerHelp);
         }
     }
 

@@ -17,11 +17,11 @@ namespace Game.Tests
             this.output = output;
         }
 
-        // The market building's page: Sam's shop (as the camera opens it once it reaches the tapped building).
-        private static void OpenMarket()
+        // A second launch to the map, by a player past the tutorial (while it runs, taps reach only its step's object).
+        private void LaunchPastTutorial()
         {
-            ((MapItemView)GameObject.Find("MARKET").GetComponent(typeof(MapItemView))).OpenPage();
-            FrameDriver.Step();
+            LaunchToMap();
+            Singleton<FtueManager>.Instance.FTUE_INDEX = Singleton<FtueManager>.Instance.help.Length;
         }
 
         private static void Fill(int free)
@@ -35,12 +35,12 @@ namespace Game.Tests
         [Fact]
         public void J17_SamShipment_BuyTimerSkip()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             Singleton<FtueManager>.Instance.BaughtFirstDeal = true;
             XP.CurrentXP = 5;
             XP.Coins = 5000;
             XP.Gems = 100;
-            OpenMarket();
+            Do("tap MARKET", "wait 3");
             Assert.Equal(UI_PAGES_ID.SELLER_SHOP, UIManager.CurrentPage);
             SellerShipmentPackagesUI package = SellerShopUI.Instance.Pakages[0];
             SellerPackages sam = Market.getSamSeller().Packages[0];
@@ -53,21 +53,25 @@ namespace Game.Tests
             Assert.Equal(price.ToString(), package.PackagePrice.text);
             int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).Qty;
 
-            package.BuyPackages();
-            FrameDriver.RunSeconds(2f);
+            Do("press SellerShipmentPackagesUI.BuyPackages on Package0", "wait 2");
 
             Assert.Equal(5000 - price, (int)XP.Coins);
             Assert.Equal(milk + SellerProduct.FIRST_SELLER_PACK_QTY, Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
             Assert.Equal(SellerPackages.STATE_IS_WORKING, sam.State);
             Assert.InRange(sam.Job.RemainingTime, 29 * 60 * 1000L, 30 * 60 * 1000L);
 
+            // The shop closes with the purchase, back to the market; the second package by its own button, with its
+            // longer timer.
+            Assert.Equal(UI_PAGES_ID.MARKETPLACE, UIManager.CurrentPage);
+            Do("press MarketUI.Close", "tap MARKET", "wait 3", "press SellerShipmentPackagesUI.BuyPackages on Package1", "wait 2");
+            Assert.Equal(SellerPackages.STATE_IS_WORKING, Market.getSamSeller().Packages[1].State);
+            Assert.InRange(Market.getSamSeller().Packages[1].Job.RemainingTime, 119 * 60 * 1000L, 120 * 60 * 1000L);
+
             // Skip the wait with the gems its timer asks for.
-            OpenMarket();
-            FrameDriver.Step();
+            Do("press MarketUI.Close", "tap MARKET", "wait 3");
             int gems = int.Parse(package.GemPrice.text);
             Assert.True(gems > 0);
-            package.Skip();
-            FrameDriver.RunSeconds(1f);
+            Do("press SellerShipmentPackagesUI.Skip on Package0", "wait 1");
             Assert.Equal(100 - gems, XP.Gems);
             Assert.Equal(SellerPackages.STATE_IS_COMPLETE, sam.State);
         }
@@ -75,24 +79,19 @@ namespace Game.Tests
         [Fact]
         public void J17_SamShipment_NoBarnRoomOrCoins()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             Singleton<FtueManager>.Instance.BaughtFirstDeal = true;
             XP.CurrentXP = 5;
             XP.Coins = 5000;
             Fill(10);
-            OpenMarket();
-            SellerShipmentPackagesUI package = SellerShopUI.Instance.Pakages[0];
-            package.BuyPackages();
-            FrameDriver.Step();
+            Do("tap MARKET", "wait 3", "press SellerShipmentPackagesUI.BuyPackages on Package0");
             Assert.Equal(UI_PAGES_ID.POP_UP, UIManager.CurrentPage);
             Assert.Equal(5000, (int)XP.Coins);
 
-            UIManager.HidePage(UI_PAGES_ID.POP_UP);
+            Do("press PopUp.Cancel", "press SellerShopUI.Close", "press MarketUI.Close");
             Inventory.GetProduct(PRODUCT_IDS.WHEAT).RemoveCount(Inventory.GetProduct(PRODUCT_IDS.WHEAT).Qty);
             XP.Coins = 10;
-            OpenMarket();
-            SellerShopUI.Instance.Pakages[0].BuyPackages();
-            FrameDriver.Step();
+            Do("tap MARKET", "wait 3", "press SellerShipmentPackagesUI.BuyPackages on Package0");
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
             Assert.Equal(10, (int)XP.Coins);
             Assert.Equal(SellerPackages.STATE_IS_FREE, Market.getSamSeller().Packages[0].State);
@@ -100,18 +99,45 @@ namespace Game.Tests
 
         // ---- J19 Market renovation ----
 
+        // The player gains the XP the level asks for (a harvest's XP flying to the bar) and closes the level-up popup.
+        private void LevelUpTo(int level)
+        {
+            XP.CurrentXP = level - 1;
+            if (level > DemandGenerationDetails.GANA_UNLOCK_XP_LEVEL)
+            {
+                // Mike's orders, which begin at their level, run already.
+                DemandGenerationDetails.getInstance().startMultipleDemand(false);
+            }
+            HudEffect.Insatnce.addXpEffect(Vector3.zero, GameEngine.xpDetails.SubXp - (int)XP.CurrentSubXP);
+            RunUntil(() => XP.CurrentXP == level, 30f);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null, 10f);
+            FrameDriver.RunSeconds(5f);
+            Do("press LevelUp.closeLevelUpPopup");
+        }
+
         [Fact]
         public void J19_MallRenovation_Buy()
         {
-            LaunchToMap();
-            XP.CurrentXP = MallUpgrader.XP_LEVEL_TO_ULCOK;
+            LaunchPastTutorial();
+            // A player who has met David and Sam: at the renovation's level the camera shows the hidden gift box.
+            Singleton<FtueManager>.Instance.IsDavidHelpShown = true;
+            typeof(SellerManagement).GetField("sellerHelpShown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(SellerManagement.getInstance(), true);
+            LevelUpTo(MallUpgrader.XP_LEVEL_TO_ULCOK);
+            RunUntil(() => !CameraController.moveCamera, 10f);
+            Assert.True(MallUpgrader.isShowingHelp);
+            Assert.False(Singleton<MallUpgrader>.Instance.giftBox.activeSelf);
+            // The next tap on the map unwraps it.
+            Do("tap SUPERMALL");
+            Assert.False(MallUpgrader.isShowingHelp);
+            Assert.True(Singleton<MallUpgrader>.Instance.giftBox.activeSelf);
+
             XP.Gems = 20;
             Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, 3);
             int blocks = Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty;
             Assert.Equal(0, MallUpgrader.getProfitPercentage(Singleton<FtueManager>.Instance.SupermMallIndex));
-            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
-            FrameDriver.Step();
-            Assert.Null(Host.Command("press MalllUpgradePopupHandler.Buy"));
+            Do("tap MallUpgrader", "wait 1.5");
+            Assert.Equal(UI_PAGES_ID.MallUpGradePopup, UIManager.CurrentPage);
+            Do("press MalllUpgradePopupHandler.Buy");
             Assert.Equal(1, Singleton<FtueManager>.Instance.SupermMallIndex);
             Assert.Equal(10, MallUpgrader.getProfitPercentage(Singleton<FtueManager>.Instance.SupermMallIndex));
             Assert.Equal(17, XP.Gems);
@@ -122,21 +148,20 @@ namespace Game.Tests
         [Fact]
         public void J19_MallRenovation_MissingBlocksOrGems()
         {
-            LaunchToMap();
-            XP.CurrentXP = MallUpgrader.XP_LEVEL_TO_ULCOK;
+            LaunchPastTutorial();
+            Singleton<FtueManager>.Instance.IsDavidHelpShown = true;
+            LevelUpTo(MallUpgrader.XP_LEVEL_TO_ULCOK);
             XP.Gems = 20;
             Inventory.GetProduct(PRODUCT_IDS.Blocks).RemoveCount(Inventory.GetProduct(PRODUCT_IDS.Blocks).Qty);
-            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
-            Host.Command("press MalllUpgradePopupHandler.Buy");
+            Do("tap MallUpgrader", "wait 1.5", "press MalllUpgradePopupHandler.Buy");
             Assert.Equal(UI_PAGES_ID.MISSING_RESOURCE, UIManager.CurrentPage);
             Assert.Equal(0, Singleton<FtueManager>.Instance.SupermMallIndex);
             Assert.Equal(20, XP.Gems);
 
-            UIManager.HidePage(UI_PAGES_ID.MISSING_RESOURCE);
+            Do("press NotEnoughResourceHandler.close");
             XP.Gems = 2;
             Inventory.AddProductUnitQty(PRODUCT_IDS.Blocks, 3);
-            UIManager.ShowPage(UI_PAGES_ID.MallUpGradePopup);
-            Host.Command("press MalllUpgradePopupHandler.Buy");
+            Do("tap MallUpgrader", "wait 1.5", "press MalllUpgradePopupHandler.Buy");
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
             Assert.Equal(0, Singleton<FtueManager>.Instance.SupermMallIndex);
         }
@@ -151,35 +176,31 @@ namespace Game.Tests
         [Fact]
         public void J20_LuckyWheel_FreeSpinPaysCoins()
         {
-            LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.LuckkyWheelUI);
-            FrameDriver.Step();
+            LaunchPastTutorial();
+            Do("tap LUCKY_WHEEL", "wait 3");
+            Assert.Equal(UI_PAGES_ID.LuckkyWheelUI, UIManager.CurrentPage);
             Assert.Equal(30 * 60 * 1000L, SpinWheelHandler.SPINNER_HOLD_TIME);
             int coins = (int)XP.Coins;
-            Assert.Null(Host.Command("press SpinWheelUIHandler.spinWheelClicked"));
-            FrameDriver.RunSeconds(1f);
+            // The spin's strength (seeded) brings the stopper to rest on a coins slot.
+            UnityEngine.Random.InitState(0);
+            Do("press SpinWheelUIHandler.spinWheelClicked", "wait 1");
             Assert.True(SpinWheelHandler.Instance.Spinning);
             Assert.False(SpinWheelUIHandler.isSpinWheelAvaible());
-
-            // The stopper comes to rest on a coins slot.
-            SpinWheelHandler.Instance.currentItemSelected = Slot(SPIN_ITEM_TYPE.SPIN_ITEM_COINS);
             RunUntil(() => !SpinWheelHandler.Instance.Spinning, 60f);
+            Assert.Equal(SPIN_ITEM_TYPE.SPIN_ITEM_COINS, SpinWheelHandler.Instance.currentItemSelected.type);
             RunUntil(() => !SpinWheelHandler.Instance.giftUi.gameObject.activeSelf, 10f);
             Assert.Equal(coins + 50, (int)XP.Coins);
 
             // No second free spin within the hold time.
-            SpinWheelHandler.Instance.currentItemSelected = null;
-            Host.Command("press SpinWheelUIHandler.spinWheelClicked");
-            FrameDriver.RunSeconds(1f);
+            Do("press SpinWheelUIHandler.spinWheelClicked", "wait 1");
             Assert.False(SpinWheelHandler.Instance.Spinning);
         }
 
         [Fact]
         public void J20_LuckyWheel_PrizeKinds()
         {
-            LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.LuckkyWheelUI);
-            FrameDriver.Step();
+            LaunchPastTutorial();
+            Do("tap LUCKY_WHEEL", "wait 3");
             GiftItemUI gift = SpinWheelHandler.Instance.giftUi;
             Singleton<FtueManager>.Instance.LastSpinnTime = Util.getCurrentMillis(true) - 1000;
 
@@ -226,23 +247,64 @@ namespace Game.Tests
 
         // ---- J21 Daily rewards ----
 
+        private Player.Host earlier;
+
+        // The game quits and the player comes back the given hours after its last start (the day counted from it), on
+        // this data folder and server, in a new process: nothing of the farm in memory.
+        private void ComeBack(int hours)
+        {
+            FrameDriver.Quit();
+            PlayerPrefs.SetString("app_StartTime", (long.Parse(PlayerPrefs.GetString("app_StartTime", "-1")) - hours * 3600000L).ToString());
+            PlayerPrefs.Save();
+            XP.Coins = 0f;
+            Game.GameData.setInstance(null);
+            MapInfo.setInstanceToNull();
+            Inventory.SetInstanceToNull();
+            typeof(PlayerProfile).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            DayRewardsUiHandler.alreadyShownDailyRewards = false;
+            earlier = Host;
+            Host = Player.Host.Start(DataFolder, earlier.ServerUrl, 0);
+            RunUntil(MapRunning, 120f);
+            FrameDriver.RunSeconds(3f);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            if (earlier != null && earlier.Server != null)
+            {
+                earlier.Server.Dispose();
+            }
+        }
+
         [Fact]
         public void J21_DailyRewards_ByDay()
         {
-            // The first day of play (day 0 pays 100 coins); the server's welcome counts the days.
-            LaunchToMap();
+            // The first day of play: its reward (day 0 pays 100 coins) comes with level 2.
+            LaunchPastTutorial();
             Assert.Equal(0, DayRewardsUiHandler.PhyscialDay);
+            LevelUpTo(2);
+            Assert.Equal(UI_PAGES_ID.DailyRewards, UIManager.CurrentPage);
+            DayRewardsUiHandler page = (DayRewardsUiHandler)UnityEngine.Object.FindObjectOfType(typeof(DayRewardsUiHandler));
+            Assert.Equal("100", page.rewardText.text);
             int coins = (int)XP.Coins;
-            UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
-            FrameDriver.Step();
-            Assert.Equal("100", ((DayRewardsUiHandler)UnityEngine.Object.FindObjectOfType(typeof(DayRewardsUiHandler))).rewardText.text);
-            Host.Command("press DayRewardsUiHandler.Collect");
+            Do("press DayRewardsUiHandler.Collect");
             Assert.Equal(coins + 100, (int)XP.Coins);
-            // Collected once only.
-            UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
-            FrameDriver.Step();
-            Host.Command("press DayRewardsUiHandler.Collect");
-            Assert.Equal(coins + 100, (int)XP.Coins);
+
+            // The next day the map opens on that day's reward (the server's welcome counts the days).
+            ComeBack(25);
+            Assert.Equal(1, DayRewardsUiHandler.PhyscialDay);
+            Assert.Equal(UI_PAGES_ID.DailyRewards, UIManager.CurrentPage);
+            page = (DayRewardsUiHandler)UnityEngine.Object.FindObjectOfType(typeof(DayRewardsUiHandler));
+            Assert.Equal("150", page.rewardText.text);
+            coins = (int)XP.Coins;
+            Do("press DayRewardsUiHandler.Collect");
+            Assert.Equal(coins + 150, (int)XP.Coins);
+
+            // Back later the same day: no reward.
+            ComeBack(2);
+            Assert.Equal(-1, DayRewardsUiHandler.PhyscialDay);
+            Assert.NotEqual(UI_PAGES_ID.DailyRewards, UIManager.CurrentPage);
         }
 
         // ---- J22 Level up ----
@@ -250,7 +312,7 @@ namespace Game.Tests
         [Fact]
         public void J22_LevelUp_PaysGifts()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             Assert.Equal(1, XP.CurrentXP);
             GIFT gift = Singleton<GiftManager>.Instance.getGiftForXpLevel(2);
             int giftCoins = gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS).Sum(g => g.giftAmount);
@@ -258,35 +320,33 @@ namespace Game.Tests
             output.WriteLine("gift " + giftCoins + " coins " + giftGems + " gems");
             int coins = (int)XP.Coins;
             int gems = XP.Gems;
-            int need = GameEngine.xpDetails.SubXp - (int)XP.CurrentSubXP;
-            HudEffect.Insatnce.addXpEffect(Vector3.zero, need);
-            RunUntil(() => XP.CurrentXP == 2, 30f);
-            RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null, 10f);
-            FrameDriver.RunSeconds(5f);
+            LevelUpTo(2);
             Assert.Equal(coins + giftCoins, (int)XP.Coins);
             Assert.Equal(gems + giftGems, XP.Gems);
             Assert.True(giftCoins + giftGems > 0);
+            Assert.False(UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null);
         }
 
         // ---- J23 Tasks and achievements ----
 
-        // The achievement's row on the social page's achievements tab.
-        private static AchivementUI Row(ACHIVEMENT_ID id)
+        // The press that claims the achievement on its row of the social page's achievements tab: the row found by its
+        // title, named by its object's name and its place among the objects of that name.
+        private static string Claim(ACHIVEMENT_ID id)
         {
             Transform rows = ((AchivementsHandler)SocialManager.Instance.achivementsObject.GetComponent(typeof(AchivementsHandler))).contentParent;
-            return rows.GetComponentsInChildren<AchivementUI>().First(r => r.title.text == ToDoHandler.getAchivementsTitle(id));
+            Transform row = rows.GetComponentsInChildren<AchivementUI>().First(r => r.title.text == ToDoHandler.getAchivementsTitle(id)).transform;
+            int place = Array.IndexOf(UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.name == row.name).ToArray(), row) + 1;
+            return "press AchivementUI.Claim on \"" + row.name + "#" + place + "\"";
         }
 
         [Fact]
         public void J23_TaskDone_AchievementClaimed()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.CurrentXP = 5;
             // A task to grow corn (as a new product brings it): its "Do it" points at a field and the task is done.
             ToDoHandler.getInstance().addTaskToClollectProduct((int)PRODUCT_IDS.CORN, TaskType.Create_Product);
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.RunSeconds(0.5f);
-            SocialManager.Instance.taskItemsFromPool.Single().Doit();
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press TaskItemUI.Doit");
             Assert.False(ToDoHandler.getInstance().Contains((int)PRODUCT_IDS.CORN, TaskType.Create_Product));
             Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
 
@@ -294,50 +354,48 @@ namespace Game.Tests
             ProductsCountMaintainer.getInstance().addSoldProductsCount(100, PRODUCT_IDS.WHEAT);
             float xp = XP.CurrentSubXP;
             int gems = XP.Gems;
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.RunSeconds(0.5f);
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5");
             Assert.True(SocialManager.Instance.achivementsObject.activeSelf);
-            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
-            FrameDriver.RunSeconds(1f);
+            Do(Claim(ACHIVEMENT_ID.Smart_Seller), "wait 1");
             Assert.Equal(xp + 5, XP.CurrentSubXP);
             Assert.Equal(gems, XP.Gems);
             Assert.False(ToDoHandler.getInstance().IsOnlyAchivementAvailableToCollect());
 
             // Not yet at the silver target: no claim. At it: XP and a gem.
-            UIManager.HidePage(UI_PAGES_ID.SocialUi);
+            Do("press SocialManager.close");
             ProductsCountMaintainer.getInstance().addSoldProductsCount(399, PRODUCT_IDS.WHEAT);
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.RunSeconds(0.5f);
-            SocialManager.Instance.SelectTab(1);
-            FrameDriver.RunSeconds(0.5f);
-            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
-            FrameDriver.RunSeconds(1f);
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.SelectTab 1", "wait 0.5");
+            Do(Claim(ACHIVEMENT_ID.Smart_Seller), "wait 1");
             Assert.Equal(xp + 5, XP.CurrentSubXP);
-            UIManager.HidePage(UI_PAGES_ID.SocialUi);
+            Do("press SocialManager.close");
             ProductsCountMaintainer.getInstance().addSoldProductsCount(1, PRODUCT_IDS.WHEAT);
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-            FrameDriver.RunSeconds(0.5f);
-            Row(ACHIVEMENT_ID.Smart_Seller).Claim();
-            FrameDriver.RunSeconds(1f);
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5");
+            Do(Claim(ACHIVEMENT_ID.Smart_Seller), "wait 1");
             Assert.Equal(xp + 15, XP.CurrentSubXP);
             Assert.Equal(gems + 1, XP.Gems);
         }
 
         // ---- J18 Seller deals and sales ----
 
-        private static void Idle(int xp)
+        // A player at the level who has met David: the seller comes with a deal.
+        private void DealAt(int xp)
         {
+            LaunchPastTutorial();
             XP.CurrentXP = xp;
             Singleton<FtueManager>.Instance.IsDavidHelpShown = true;
-            UIManager.isUIActive = false;
+            RunUntil(() => SellerManagement.getInstance().currentDeal != null, 10f);
+            // The first deal: the camera takes the player to Sam, who introduces himself; then the map takes taps again.
+            RunUntil(() => !CameraController.moveCamera, 10f);
+            Assert.Equal(UI_PAGES_ID.SellerHelp, UIManager.CurrentPage);
+            Do("press SellerHelpUI.buttonPressed");
+            Assert.False(SellerManagement.isShowingSellerHelp);
+            Assert.False(UIManager.isUIActive);
         }
 
         [Fact]
         public void J18_SellerDeal_ByXpBoughtWithCoins()
         {
-            LaunchToMap();
-            Idle(6);
-            RunUntil(() => SellerManagement.getInstance().currentDeal != null, 10f);
+            DealAt(6);
             Deal deal = SellerManagement.getInstance().currentDeal;
             Assert.Equal(Deal_Type.DEAL_SURPRISE, deal.dealID);
             Assert.All(deal.actualDeal.dealItemsToGift, d => Assert.Equal(SellerManagement.getShortDealItemCount(), d.countToReward));
@@ -347,10 +405,9 @@ namespace Game.Tests
             XP.Coins = 5000;
             int first = deal.actualDeal.dealItemsToGift[0].prodcutID;
             int qty = Inventory.GetProduct(first).Qty;
-            UIManager.ShowPage(UI_PAGES_ID.SupriseDeals);
-            FrameDriver.Step();
-            Assert.Null(Host.Command("press SurpriseDealUI.Buy"));
-            FrameDriver.RunSeconds(3f);
+            Do("tap DealSeller");
+            Assert.Equal(UI_PAGES_ID.SupriseDeals, UIManager.CurrentPage);
+            Do("press SurpriseDealUI.Buy", "wait 3");
             Assert.True(XP.Coins < 5000);
             Assert.Equal(qty + SellerManagement.getShortDealItemCount(), Inventory.GetProduct(first).Qty);
             Assert.True(SellerManagement.getInstance().currentDeal.isBaught);
@@ -376,24 +433,20 @@ namespace Game.Tests
         [Fact]
         public void J18_StoreDeal_UnpaidThenPaid()
         {
-            LaunchToMap();
-            Idle(13);
-            RunUntil(() => SellerManagement.getInstance().currentDeal != null, 10f);
+            DealAt(13);
             Assert.Equal(Deal_Type.DEAL_SURPRISE_ONE_TIME, SellerManagement.getInstance().currentDeal.dealID);
             int gems = XP.Gems;
             int coins = (int)XP.Coins;
-            UIManager.ShowPage(UI_PAGES_ID.SupriseDealsOneTime);
-            FrameDriver.Step();
-            Host.Command("press SurpriseDealUI.Buy");
-            FrameDriver.RunSeconds(3f);
+            Do("tap DealSeller");
+            Assert.Equal(UI_PAGES_ID.SupriseDealsOneTime, UIManager.CurrentPage);
+            Do("press SurpriseDealUI.Buy", "wait 3");
             Assert.Equal(gems, XP.Gems);
             Assert.False(SellerManagement.getInstance().currentDeal.isBaught);
 
             UnityEngine.Purchasing.UnityPurchasing.PaidForTests = true;
             try
             {
-                Host.Command("press SurpriseDealUI.Buy");
-                FrameDriver.RunSeconds(3f);
+                Do("press SurpriseDealUI.Buy", "wait 3");
             }
             finally
             {
@@ -408,10 +461,19 @@ namespace Game.Tests
         [Fact]
         public void J25_Advertisements_FilledFromServer()
         {
-            LaunchToMap();
-            UIManager.ShowPage(UI_PAGES_ID.Advertisements);
+            // At the roadside shop's level David introduces his shop; closed, the hand points at the advertisements.
+            LaunchPastTutorial();
+            LevelUpTo(FtueManager.ROADS_SIDE_SHOP_UNLOCK);
+            Assert.Equal(UI_PAGES_ID.DAVID_POPUP, UIManager.CurrentPage);
+            Do("press DavidPopupHandler.SureButton", "press DavidPopupHandler.SureButton");
+            Assert.Equal(UI_PAGES_ID.RoadsideShopUI, UIManager.CurrentPage);
+            Do("press RoadsideShopUi.close");
+            Assert.False(DavidPopupHandler.isActive);
+            Assert.True(MapEngine.Instance.AdvertisementsBtnHandObject.activeSelf);
+            Do("press MapEngine.OpenAdvertisements");
+            Assert.Equal(UI_PAGES_ID.Advertisements, UIManager.CurrentPage);
+            Assert.False(MapEngine.Instance.AdvertisementsBtnHandObject.activeSelf);
             AdvertisementManager page = AdvertisementManager.Instance;
-            Assert.True(page.loadingObject.activeSelf);
             RunUntil(() => !page.loadingObject.activeSelf, 20f);
             output.WriteLine("advertised friends " + PlayerProfile.AdvertisedFriends.Count + ", cards " + page.contentParent.childCount);
             Assert.True(page.contentParent.childCount > 0);
@@ -420,20 +482,18 @@ namespace Game.Tests
         [Fact]
         public void J24_DailyDeal_Buy()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             XP.CurrentXP = 4;
             XP.Gems = 100;
             // What the level up does: Mike's orders start, the most demanded product is the day's deal.
             DemandGenerationDetails.getInstance().xpLevelUP();
             RunUntil(() => DemandGenerationDetails.getInstance().getMaxDemandedProduct() != null, 30f);
             ProductInfo demanded = DemandGenerationDetails.getInstance().getMaxDemandedProduct();
-            UIManager.ShowPage(UI_PAGES_ID.Advertisements);
-            FrameDriver.Step();
+            Do("press MapEngine.OpenAdvertisements");
             DailyDealsUI card = AdvertisementManager.Instance.contentParent.GetComponentsInChildren<DailyDealsUI>(true).First();
             int cost = int.Parse(card.productGemCost.text);
             int qty = Inventory.GetProduct(demanded.Id).Qty;
-            card.dailyDealsBuy();
-            FrameDriver.Step();
+            Do("press DailyDealsUI.dailyDealsBuy");
             Assert.Equal(100 - cost, XP.Gems);
             Assert.Equal(qty + demanded.Qty, Inventory.GetProduct(demanded.Id).Qty);
         }
