@@ -215,7 +215,8 @@ namespace Game.Tests
             // Back to the map, and in again: the shelves are as they were left.
             Do("press UiTest.Factory");
             RunUntil(MapRunning, 60f);
-            Do("wait 3", "press MapItemView.CustomMouseUp");
+            // The map's first start past the tutorial brings the day's reward.
+            Do("wait 3", "press DayRewardsUiHandler.Collect", "press MapItemView.CustomMouseUp");
             RunUntil(() => SceneManager.GetActiveScene().name == "Gameplay" && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
             Do("wait 3");
             ShelfView view = Singleton<SupermallEngine>.Instance.Shelves[0];
