@@ -154,10 +154,10 @@ namespace Player
             List<Component> defaults = FixedBuildings();
             Set(mapEngine, "DefaultFactory", ArrayOf("MapItemView", defaults));
             Set(mapEngine, "Factories", ArrayOf("MapEngine+FactoryObj", MapItemPrefabs()));
-            // The HUD's play button (UIManager.playButton): its call is the supermarket's view (MapItemView.CustomMouseUp).
+            // The HUD's play button (UIManager.playButton): its call is the supermarket's view (MapItemView.OpenPage).
             Component supermallView = Find("SUPERMALL").GetComponent(GameType("MapItemView"));
             Button play = ((GameObject)Field(Get("UIManager"), "playButton")).AddComponent<Button>();
-            play.onClick.AddListener(() => GameType("MapItemView").GetMethod("CustomMouseUp").Invoke(supermallView, null));
+            play.onClick.AddListener(() => GameType("MapItemView").GetMethod("OpenPage").Invoke(supermallView, null));
             Type defaultItemType = GameType("DefaultItemOnMap");
             if (defaultItemType != null)
             {
@@ -778,7 +778,7 @@ namespace Player
         }
 
         // The scene's fixed buildings, in the order of DefaultFactory (Mike's first). The supermarket's object comes
-        // first in the scene: the map's play button calls its view (MapItemView.CustomMouseUp).
+        // first in the scene: the map's play button calls its view (MapItemView.OpenPage).
         private static List<Component> FixedBuildings()
         {
             Dictionary<string, Component> views = new Dictionary<string, Component>();

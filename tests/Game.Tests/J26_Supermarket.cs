@@ -26,12 +26,12 @@ namespace Game.Tests
             {
                 Do("tap SUPERMALL");
                 Assert.True(UIManager.Instance.handObject.activeSelf);
-                Do("press MapItemView.CustomMouseUp");
+                Do("press MapItemView.OpenPage on SUPERMALL");
             }
             else
             {
                 XP.CurrentXP = SupermallConstants.GLASS_MALL_UNLOCK_LEVEL;
-                Do("press MapItemView.CustomMouseUp on GLASS_SUPERMALL");
+                Do("press MapItemView.OpenPage on GLASS_SUPERMALL");
             }
             RunUntil(() => SceneManager.GetActiveScene().name == scene && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
             FrameDriver.RunSeconds(3f);
@@ -216,7 +216,7 @@ namespace Game.Tests
             Do("press UiTest.Factory");
             RunUntil(MapRunning, 60f);
             // The map's first start past the tutorial brings the day's reward.
-            Do("wait 3", "press DayRewardsUiHandler.Collect", "press MapItemView.CustomMouseUp");
+            Do("wait 3", "press DayRewardsUiHandler.Collect", "press MapItemView.OpenPage on SUPERMALL");
             RunUntil(() => SceneManager.GetActiveScene().name == "Gameplay" && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
             Do("wait 3");
             ShelfView view = Singleton<SupermallEngine>.Instance.Shelves[0];
