@@ -39,7 +39,7 @@ namespace GameServer
 
         /// <summary>
         /// Starts the server on 127.0.0.1:<paramref name="port"/> (0: a free port); with a state file, it goes on
-        /// from the state kept there and keeps its state there after each request.
+        /// from the state kept there and keeps its state there when it is closed.
         /// </summary>
         public static Server Start(int port, string stateFile = null)
         {
@@ -86,10 +86,6 @@ namespace GameServer
                 lock (Api)
                 {
                     reply = Api.Handle(context.Request.HttpMethod, context.Request.Url.AbsolutePath, body, session == null ? null : session.Value);
-                    if (stateFile != null)
-                    {
-                        Api.State.Save(stateFile);
-                    }
                 }
                 if (reply.SessionId != null)
                 {
@@ -127,6 +123,13 @@ namespace GameServer
         public void Dispose()
         {
             listener.Close();
+            if (stateFile != null)
+            {
+                lock (Api)
+                {
+                    Api.State.Save(stateFile);
+                }
+            }
         }
     }
 
