@@ -237,6 +237,7 @@ public class StoryHandler : MonoBehaviour {
             PlayerPrefs.SetInt("avtarID", avtarID);
             PlayerPrefs.Save();
             Game.GameData.AvtarID = (AVTAR_ID)avtarID;
+            PlayerProfile.getInstance().AvtarId = Game.GameData.AvtarID;
             playSelectedAvtarEffect(Game.GameData.AvtarID);
             // The method name is passed as a string, so it must match selectAvatarComplet exactly.
             Invoke("selectAvatarComplet", 2f);

@@ -90,6 +90,7 @@ namespace Game.Tests
             string id = PlayerProfile.getInstance().UserID;
             Assert.NotNull(ServerState.FindUser(id));
             Assert.Equal(AVTAR_ID.BOY, Game.GameData.AvtarID);
+            Assert.Equal((int)AVTAR_ID.BOY, ServerState.FindUser(id).AvtarId);
         }
 
         [Fact]
