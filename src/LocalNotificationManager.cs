@@ -161,7 +161,7 @@ public class LocalNotificationManager : Singleton<LocalNotificationManager> {
 
 		if(Notification)
 		{
-			if(remainingTime > 0)
+			if(remainigTimeForConstruction > 0)
 			{
 				remainigTimeForConstruction -= Mathf.RoundToInt( CustomTimer.Time_Since_Start - costructionStartTime);
 				if(remainigTimeForConstruction < 0)
@@ -176,6 +176,8 @@ public class LocalNotificationManager : Singleton<LocalNotificationManager> {
 				// Keeps the item so cancelConstructionNotification can match its UniqueId. The old
 				// notification is cancelled before a new one is registered under the same id.
 				itemInConstruction = constructionItem;
+				remainigTimeForConstruction = time;
+				costructionStartTime = CustomTimer.Time_Since_Start;
 				CancelNotification((int)LocalNotificationType.CONSTRUCTION_COMPLETED);
 				RegisterLocalNotification(time, getMessegeForNotification(LocalNotificationType.CONSTRUCTION_COMPLETED, FactoryName),getTitleForNotification(LocalNotificationType.CONSTRUCTION_COMPLETED), (int)LocalNotificationType.CONSTRUCTION_COMPLETED);
 			}

@@ -193,6 +193,10 @@ namespace Game.Tests
             Assert.Contains(Scheduled(), n => n.id == (int)LocalNotificationType.CONSTRUCTION_COMPLETED);
             manager.cancelConstructionNotification(item.UniqueId);
             Assert.DoesNotContain(Scheduled(), n => n.id == (int)LocalNotificationType.CONSTRUCTION_COMPLETED);
+            // A snack center's reminder stays when a shorter hen coop starts after it.
+            Do("press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory 9", "press MapEngine.EditOk", "wait 1",
+                "press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory 4", "press MapEngine.EditOk", "wait 1");
+            Assert.Equal(21600, Scheduled().Single(n => n.id == (int)LocalNotificationType.CONSTRUCTION_COMPLETED).delayTime);
 
             // The settings toggle turns them off: everything is cancelled and the choice saved.
             Do("press UIManager.ShowPage settings", "press SettingsHandler.toggleNotification");
