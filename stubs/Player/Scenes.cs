@@ -485,6 +485,9 @@ namespace Player
                 rows.Add(row);
             }
             Set(popup, "allCustomerUI", rows);
+            // The truck's price is on its buy button, in a holder the page hides once the truck is bought.
+            GameObject truckBuy = Child(Child(popup.gameObject, "TruckBuyHolder"), "TruckBuyButton");
+            ((Component)Field(popup, "truckBuyText")).transform.SetParent(truckBuy.transform, false);
         }
 
         // The map's roads: a graph per PATH_ID, each a two-way chain from where its walkers come in (111) by the
@@ -1886,7 +1889,7 @@ namespace Player
         private static readonly string[] heldFields =
         {
             "AchivementUI.gemReward", "CustomerController.msgBox", "DemandPopUp.cartButton+Animator", "DemandPopUp.messegeText",
-            "DemandPopUp.truckButton+Animator", "DemandPopUp.truckBuyText", "GameOverScreen.mapCount+Image", "InputIconDetails.Count",
+            "DemandPopUp.truckButton+Animator", "GameOverScreen.mapCount+Image", "InputIconDetails.Count",
             "MapCustomer.productIcon", "MapEngine.factoryCountText", "MapItemView.countUi", "MapItemView.cowBoyObject+Animator",
             "RoadsideShop_Item_UI.price", "SamPopupHandler.marketCountUI", "SellerShipmentPackagesUI.profitText",
             "StoreCapacityBarControl.marketCountUI", "SurpriseDealUI.xpText", "UiTest.marketCountUI", "XPEffect.text",

@@ -245,6 +245,22 @@ namespace Game.Tests
             Do("press DemandPopUp.close", "tap SUPPLIER", "wait 3");
             Assert.True(XP.Coins > coins);
             Assert.Null(cart.MapTransoportDetails.Reward);
+
+            // The truck bought with gems: its buy button goes, the page stays; the next order goes by truck.
+            foreach (Order o in DemandGenerationDetails.getInstance().multipleDemand.SelectMany(d => d.order))
+            {
+                Inventory.AddProductUnitQtyOrganic((PRODUCT_IDS)o.ProductID, o.Qty);
+            }
+            XP.Gems = DemandPopUp.TRUCK_BUY_COST;
+            Do("tap SUPPLIER", "wait 2", "press DemandPopUp.BuyTruck");
+            DemandPopUp popup = (DemandPopUp)UnityEngine.Object.FindObjectOfType(typeof(DemandPopUp));
+            Assert.Equal(0, XP.Gems);
+            Assert.False(popup.truckBuyText.gameObject.activeInHierarchy);
+            Assert.True(popup.gameObject.activeInHierarchy);
+            orders = DemandGenerationDetails.getInstance().multipleDemand.Count;
+            Do("press DemandPopUp.supplyByTruck", "wait 2");
+            Assert.Equal(orders - 1, DemandGenerationDetails.getInstance().multipleDemand.Count);
+            Assert.NotEqual(TRANSPOPRT_STATE.WAITING_FOR_ORDER, MapDemandGenerationUnit.Instance.truck.MapTransoportDetails.State);
         }
 
         [Fact]
