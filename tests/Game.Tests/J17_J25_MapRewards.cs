@@ -67,8 +67,9 @@ namespace Game.Tests
             Assert.Equal(SellerPackages.STATE_IS_WORKING, Market.getSamSeller().Packages[1].State);
             Assert.InRange(Market.getSamSeller().Packages[1].Job.RemainingTime, 119 * 60 * 1000L, 120 * 60 * 1000L);
 
-            // Skip the wait with the gems its timer asks for.
+            // Skip the wait with the gems its timer's skip button asks for.
             Do("press MarketUI.Close", "tap MARKET", "wait 3");
+            Assert.True(package.Timer.transform.GetChild(0).gameObject.activeInHierarchy);
             int gems = int.Parse(package.GemPrice.text);
             Assert.True(gems > 0);
             Do("press SellerShipmentPackagesUI.Skip on Package0", "wait 1");
