@@ -149,7 +149,7 @@ namespace Player
             return true;
         }
 
-        /// <summary>The text typed into the named object's text field (as the keyboard leaves it).</summary>
+        /// <summary>The text typed into the named object's text field, then its edit ended (as the keyboard leaves it).</summary>
         public bool TypeText(string objectName, string text)
         {
             GameObject target = FindObject(objectName, false);
@@ -159,6 +159,7 @@ namespace Player
                 return false;
             }
             field.text = text;
+            field.onEndEdit.Invoke(text);
             FrameDriver.Step();
             return true;
         }

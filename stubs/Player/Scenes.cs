@@ -229,8 +229,11 @@ namespace Player
             {
                 Set("SaleUIManager", sale, Hidden(sale, "SaleUi"));
             }
-            Root("CharactorHelpUIHandler", "CharactorHelpUIHandler");
-            Root("NameBoardHandler", "NameBoardHandler");
+            // The market's name field: its end of editing names the market (CharactorHelpUIHandler.OnEditNameCompleted).
+            Component help = Root("CharactorHelpUIHandler", "CharactorHelpUIHandler").GetComponent(GameType("CharactorHelpUIHandler"));
+            ((InputField)Field(help, "inputField")).onEndEdit.AddListener(value => GameType("CharactorHelpUIHandler").GetMethod("OnEditNameCompleted").Invoke(help, new object[] { value }));
+            // A tap on the name board opens the prompt to rename the market (NameBoardHandler.OnMouseUpAsButton).
+            Collider(Root("NameBoardHandler", "NameBoardHandler"), new Vector2(1.5f, 0.5f));
             // The street customer's popup: its object is awake, its panel shown on a tap.
             GameObject customerPopup = Root("CustomerPopup", "CustomerPopup");
             ((GameObject)Field(customerPopup.GetComponent(GameType("CustomerPopup")), "popup")).SetActive(false);

@@ -470,7 +470,7 @@ namespace Game.Tests
             // 31-33: the hero names the market (typed in its name field) and shows the organic goods; 34: the play
             // button, the tutorial's end.
             Next(31);
-            Do("type CharactorHelpUIHandler/inputField \"Green Corner\"", "press CharactorHelpUIHandler.OnEditNameCompleted \"Green Corner\"");
+            Do("type CharactorHelpUIHandler/inputField \"Green Corner\"");
             Next(32);
             Assert.Equal("Green Corner", XP.Name);
             Next(33);

@@ -333,13 +333,14 @@ namespace Game.Tests
         [Fact]
         public void J34_Profile_MarketNameSavedToServer()
         {
-            LaunchToMap();
+            LaunchPastTutorial();
             AddUser("A", "Alice", 20);
             Do("tap NameBoardHandler");
             CharactorHelpUIHandler help = Singleton<CharactorHelpUIHandler>.Instance;
+            Assert.Equal(SupermallConstants.CHANGE_MARKET_NAME, help.messegeText.text);
             Assert.True(help.inputField.gameObject.activeInHierarchy);
-            // The name typed into the field, then the field's end of editing.
-            Do("type CharactorHelpUIHandler/inputField \"Green Acres\"", "press CharactorHelpUIHandler.OnEditNameCompleted \"Green Acres\"", "wait 2");
+            // The name typed into the field, its edit ended.
+            Do("type CharactorHelpUIHandler/inputField \"Green Acres\"", "wait 2");
             Assert.Equal("Green Acres", XP.Name);
             Assert.Equal("Green Acres", Me.UserName);
             Assert.Equal("Alice", Server.FindUser("A").UserName);

@@ -1,5 +1,7 @@
-// Stands in for the Unity engine: UnityAction, the delegate a UnityEvent listener is.
+// Stands in for the Unity engine: UnityAction and UnityAction<T0>, the delegates a UnityEvent's listeners are.
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
 }

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEvent, a list of listeners called in the order they were added.
+// Stands in for the Unity engine: UnityEvent and UnityEvent<T0>, lists of listeners called in the order they were added.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -27,6 +27,24 @@ namespace UnityEngine.Events
             foreach (UnityAction call in listeners.ToArray())
             {
                 call();
+            }
+        }
+    }
+
+    public abstract class UnityEvent<T0>
+    {
+        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            listeners.Add(call);
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in listeners.ToArray())
+            {
+                call(arg0);
             }
         }
     }

@@ -1,4 +1,6 @@
-// Stands in for the Unity engine: InputField, a Selectable holding the text typed into it.
+// Stands in for the Unity engine: InputField, a Selectable holding the text typed into it, with its end-of-edit event.
+using UnityEngine.Events;
+
 namespace UnityEngine.UI
 {
     public class InputField : Selectable
@@ -17,7 +19,13 @@ namespace UnityEngine.UI
             Custom
         }
 
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
         private ContentType contentTypeValue = ContentType.Standard;
+
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
         public string text { get; set; } = "";
 
