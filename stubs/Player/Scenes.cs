@@ -229,8 +229,11 @@ namespace Player
             {
                 Set("SaleUIManager", sale, Hidden(sale, "SaleUi"));
             }
-            Root("CharactorHelpUIHandler", "CharactorHelpUIHandler");
-            Root("NameBoardHandler", "NameBoardHandler");
+            // The market's name field: its end of editing names the market (CharactorHelpUIHandler.OnEditNameCompleted).
+            Component help = Root("CharactorHelpUIHandler", "CharactorHelpUIHandler").GetComponent(GameType("CharactorHelpUIHandler"));
+            ((InputField)Field(help, "inputField")).onEndEdit.AddListener(value => GameType("CharactorHelpUIHandler").GetMethod("OnEditNameCompleted").Invoke(help, new object[] { value }));
+            // A tap on the name board opens the prompt to rename the market (NameBoardHandler.OnMouseUpAsButton).
+            Collider(Root("NameBoardHandler", "NameBoardHandler"), new Vector2(1.5f, 0.5f));
             // The street customer's popup: its object is awake, its panel shown on a tap.
             GameObject customerPopup = Root("CustomerPopup", "CustomerPopup");
             ((GameObject)Field(customerPopup.GetComponent(GameType("CustomerPopup")), "popup")).SetActive(false);
@@ -485,6 +488,9 @@ namespace Player
                 rows.Add(row);
             }
             Set(popup, "allCustomerUI", rows);
+            // The truck's price is on its buy button, in a holder the page hides once the truck is bought.
+            GameObject truckBuy = Child(Child(popup.gameObject, "TruckBuyHolder"), "TruckBuyButton");
+            ((Component)Field(popup, "truckBuyText")).transform.SetParent(truckBuy.transform, false);
         }
 
         // The map's roads: a graph per PATH_ID, each a two-way chain from where its walkers come in (111) by the
@@ -1886,7 +1892,7 @@ namespace Player
         private static readonly string[] heldFields =
         {
             "AchivementUI.gemReward", "CustomerController.msgBox", "DemandPopUp.cartButton+Animator", "DemandPopUp.messegeText",
-            "DemandPopUp.truckButton+Animator", "DemandPopUp.truckBuyText", "GameOverScreen.mapCount+Image", "InputIconDetails.Count",
+            "DemandPopUp.truckButton+Animator", "GameOverScreen.mapCount+Image", "InputIconDetails.Count",
             "MapCustomer.productIcon", "MapEngine.factoryCountText", "MapItemView.countUi", "MapItemView.cowBoyObject+Animator",
             "RoadsideShop_Item_UI.price", "SamPopupHandler.marketCountUI", "SellerShipmentPackagesUI.profitText",
             "StoreCapacityBarControl.marketCountUI", "SurpriseDealUI.xpText", "UiTest.marketCountUI", "XPEffect.text",
