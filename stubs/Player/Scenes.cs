@@ -1271,7 +1271,12 @@ namespace Player
             Set("InvetoryView", "sprites", ListOf("InventorySprites", 4));
             Collider(At(Root("Dustbin"), 5, 6), new Vector2(0.5f, 0.5f));
             Root("AutoFiller", "AutoFiller");
-            Set("AutoFiller", "parabolicFill", Prefab("ParabolicFill", "ParabolicFill"));
+            // Its children are the fills under way (IsFilling): the blank the engine gave its prefab's field goes.
+            SetNull(Get("AutoFiller"), "parabolicFill");
+            GameObject parabolicFill = Prefab("ParabolicFill", "ParabolicFill");
+            // The product it flies to the shelf is a sprite.
+            ((Transform)Field(parabolicFill.GetComponent(GameType("ParabolicFill")), "product")).gameObject.AddComponent<SpriteRenderer>();
+            Set("AutoFiller", "parabolicFill", parabolicFill);
             Root("ParabolicAnimation", "ParabolicAnimation");
             Root("ItemsAddeerCollectItem", "ItemsAddeerCollectItem");
             PowerUps();
@@ -1501,7 +1506,8 @@ namespace Player
                 button.SetActive(false);
                 Component power = button.GetComponent(GameType("powerUP"));
                 Set(power, "type", type);
-                Set(power, "time", 30f);
+                // The instant ones (refill, gem, items, VIP customer) do their job at once, with no time to run.
+                Set(power, "time", new[] { "TYPE_AUTOFILL", "TYPE_COLLECT_GEM", "TYPE_COLLECT_ITEM", "TYPE_VIP_CUSTOMER" }.Contains(type.ToString()) ? 0f : 30f);
                 Set(power, "considerCoolDown", type.ToString() == "TYPE_SKATE");
                 object detail = Activator.CreateInstance(detailType);
                 detail = SetBoxed(detail, "type", type);
@@ -1890,7 +1896,7 @@ namespace Player
             "MapCustomer.productIcon", "MapEngine.factoryCountText", "MapItemView.countUi", "MapItemView.cowBoyObject+Animator",
             "RoadsideShop_Item_UI.price", "SamPopupHandler.marketCountUI", "SellerShipmentPackagesUI.profitText",
             "StoreCapacityBarControl.marketCountUI", "SurpriseDealUI.xpText", "UiTest.marketCountUI", "XPEffect.text",
-            "powerUP.ProgressBar", "HelpArrow.tapToContine"
+            "HelpArrow.tapToContine"
         };
 
         // Array references the code reads element by element (by fixed indices): how many elements the scene

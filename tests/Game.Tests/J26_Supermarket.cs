@@ -260,6 +260,11 @@ namespace Game.Tests
         public void J28_BoosterCostsGems()
         {
             StartDayWithBoosters();
+            // Auto-fill stocks the empty shelves from the storage room at once.
+            XP.Gems = 3;
+            Do("press PowerUpHandler.EnablePowerUP " + (int)POWERUP_TYPE.TYPE_AUTOFILL, "wait 5");
+            Assert.True(ActiveShelves().All(s => s.Shelf.CurrentItemsCount > 0));
+            Assert.Equal(2, XP.Gems);
             // The booster bar shows the happy-hour button once boosters are unlocked.
             Assert.True(PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_HAPPYHOUR).gameObject.activeInHierarchy);
             XP.Gems = 0;
@@ -273,6 +278,10 @@ namespace Game.Tests
             // It lasts its time of play: the day goes on around it, the tutorial's taps answered.
             PlayDay(40f);
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
+            // The box the day dropped (the first one ever: auto-collect), fetched by the hero, runs its booster.
+            Do("tap \"InagamePowerUp(Clone)\"");
+            RunUntil(() => PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_AUTOCOLLECT), 60f);
+            Assert.True(PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_AUTOCOLLECT).gameObject.activeInHierarchy);
         }
 
         [Fact]
@@ -294,6 +303,13 @@ namespace Game.Tests
             Assert.Equal(5 - PowerUpHandler.BoosterCost, XP.Gems);
             Do("press PowerUpHandler.EnablePowerUP " + skate);
             Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
+
+            // A gem box (the day's drop made one: the game's drop never picks that kind) pays its gem once fetched.
+            PowerUpHandler.Instance.PowerUPGenerated.setData(0, true, POWERUP_TYPE.TYPE_COLLECT_GEM);
+            int gems = XP.Gems;
+            Do("tap \"InagamePowerUp(Clone)\"");
+            RunUntil(() => PowerUpHandler.Instance.PowerUPGenerated == null, 60f);
+            Assert.Equal(gems + 1, XP.Gems);
         }
 
         [Fact]
