@@ -392,6 +392,7 @@ namespace Player
             Set("SocialManager", "giftRecieved", PrefabComponent("GiftRecieved", "GiftRecieved"));
             Set("SocialManager", "socialExtraItem", PrefabComponent("SocialExtra", "SocialExtraHandler"));
             Set("SocialManager", "SocialUiMessege", Prefab("SocialUiMessege", "SocialUiMessege"));
+            Set("SocialManager", "watchVideoItem", Prefab("WatchVideoSocial", "WatchVideoSocialUI"));
             // The achievements tab, shown by its tab, lists its rows.
             GameObject achivements = (GameObject)Field(Get("SocialManager"), "achivementsObject");
             AddComponents(achivements, new[] { "AchivementsHandler" });

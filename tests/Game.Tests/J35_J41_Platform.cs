@@ -101,7 +101,9 @@ namespace Game.Tests
             XP.Coins = 100;
             RunUntil(() => AdsManager.Instance.isAdLoaded(), 10f);
 
-            Assert.NotNull(OpenAdPopup());
+            // The social page's tasks tab offers a video too.
+            Do("press UIManager.ShowPage SocialUi", "press SocialManager.SelectTab 0", "press WatchVideoSocialUI.watchVideo");
+            Assert.Equal(UI_PAGES_ID.RewardedAdPopUP, UIManager.CurrentPage);
             Do("press RewardedVideoAdHandler.WathcVideoGems", "wait 1");
             Assert.Equal(10 + AdsManager.GEM_REWARD, (int)XP.Gems);
             Assert.Equal(1, PlayerPrefs.GetInt("AdsShownCount", 0));
