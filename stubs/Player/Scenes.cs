@@ -1344,6 +1344,12 @@ namespace Player
             Set("OrganicPopup", "productSoldPrefeb", Prefab("ProductSold", "ProductSold"));
             Set("GameOverScreen", "more", Hidden("Summary", "Summary"));
             Set("Summary", "productSoldPrefeb", Prefab("ProductSold", "ProductSold"));
+            // The results page is awake from the scene's start (the day-end ads popup reads GameOverScreen.Instance),
+            // then hidden; its OnEnable (the day's results and rewards) runs when UIManager shows it.
+            Behaviour results = (Behaviour)Get("GameOverScreen");
+            results.enabled = false;
+            rootActive[roots.IndexOf(finish)] = true;
+            afterWake.Add(delegate { finish.SetActive(false); results.enabled = true; });
             Page("Objctive_PopUp", "ObjectiveContainer", "ObjectiveContainer", "ObjectiveAnimationListner");
             Page("Pause", "PauseMenuHandler", "PauseMenuHandler");
             Page("HireMeCashierUI", "HIremePopupHandler", "HIremePopupHandler");

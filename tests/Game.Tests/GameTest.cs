@@ -137,6 +137,71 @@ namespace Game.Tests
             Input.HostTap(new Vector2(point.x, point.y));
         }
 
+        // A second launch to the map by a player past the tutorial, with products in the barn (or none), then the
+        // way in: a tap on the supermarket points at the play button, which opens it (the glass one has its own).
+        protected void ToMall(string scene, int stock = 10)
+        {
+            LaunchToMap();
+            FtueManager ftue = Singleton<FtueManager>.Instance;
+            ftue.SuperMarketRepaired = true;
+            ftue.BaughtFirstDeal = true;
+            ftue.FTUE_INDEX = ftue.help.Length;
+            foreach (ProductInfo product in Inventory.Instance.GetProductForMall())
+            {
+                Inventory.RemoveProductQty((PRODUCT_IDS)product.Id, product.Qty);
+                Inventory.AddProductUnitQty((PRODUCT_IDS)product.Id, stock);
+            }
+            if (scene == "Gameplay")
+            {
+                Do("tap SUPERMALL");
+                Xunit.Assert.True(UIManager.Instance.handObject.activeSelf);
+                Do("press MapItemView.OpenPage on SUPERMALL");
+            }
+            else
+            {
+                XP.CurrentXP = SupermallConstants.GLASS_MALL_UNLOCK_LEVEL;
+                Do("press MapItemView.OpenPage on GLASS_SUPERMALL");
+            }
+            RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == scene && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
+            FrameDriver.RunSeconds(3f);
+        }
+
+        protected static ShelfView[] ActiveShelves()
+        {
+            return Singleton<SupermallEngine>.Instance.Shelves.Where(s => s.gameObject.activeInHierarchy).ToArray();
+        }
+
+        // The player's part of a day: the storage room refills the trolley, each shelf is stocked, the counter
+        // bills, baskets and dirt are seen to, until the results page shows.
+        protected void PlayDay(float maxSeconds, bool billing = true)
+        {
+            Do("tap inventory", "wait 8");
+            foreach (ShelfView shelf in ActiveShelves())
+            {
+                Do("tap " + shelf.name, "wait 4");
+            }
+            float end = Time.time + maxSeconds;
+            while (UIManager.CurrentPage != UI_PAGES_ID.GAME_FINISH && Time.time < end)
+            {
+                if (Trolley.getInstance().CurrentItemsCount <= 0)
+                {
+                    Do("tap inventory", "wait 4");
+                }
+                foreach (ShelfView shelf in ActiveShelves())
+                {
+                    if (shelf.Shelf.CurrentItemsCount == 0 && Trolley.getInstance().CurrentItemsCount > 0)
+                    {
+                        Do("tap " + shelf.name);
+                    }
+                }
+                if (billing)
+                {
+                    Do("tap biilingCounter");
+                }
+                Do("tap OutBucketStand", "wait 3");
+            }
+        }
+
         /// <summary>The player's commands, each as the Player takes a line of input; each must be taken.</summary>
         protected void Do(params string[] commands)
         {

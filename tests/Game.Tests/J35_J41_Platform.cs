@@ -158,10 +158,19 @@ namespace Game.Tests
         [Fact]
         public void J36_Ads_NoInterstitialWhenConfigLeavesItOff()
         {
-            LaunchToMap();
+            // Past the third day, a player who never paid is shown the ads popup at the day's last bill.
+            ToMall("Gameplay");
             GameServer.Api server = Host.Server.Api;
-            RunUntil(() => CustomAnalytics.isStarted && server.AnalyticsEvents.Count > 0, 20f);
-            UIManager.Instance.shownAdsPopup();
+            XP.CurrentDAY = 4;
+            // (A player at that day has long been shown the first day's helps.)
+            FtueManager ftue = Singleton<FtueManager>.Instance;
+            ftue.Is_Show_StockAll = ftue.Is_firstCustomerHelpShown = true;
+            Do("press UiTest.StartGame");
+            PlayDay(900f);
+            AdsPopUPHandler popup = UIManager.Instance.adsPopUp.GetComponent<AdsPopUPHandler>();
+            Assert.True(popup.gameObject.activeSelf);
+            Assert.Equal(SupermallConstants.Ok, popup.okText.text);
+            Assert.Equal(SupermallConstants.EARNINGS, GameOverScreen.Instance.EarningsText.text);
             Do("press AdsPopUPHandler.okPressed", "wait 3");
             Assert.DoesNotContain(server.AnalyticsEvents, e => e.Name == "Interstitial_Ad_Shown");
         }
