@@ -395,6 +395,7 @@ namespace Player
             Set("SocialManager", "giftRecieved", PrefabComponent("GiftRecieved", "GiftRecieved"));
             Set("SocialManager", "socialExtraItem", PrefabComponent("SocialExtra", "SocialExtraHandler"));
             Set("SocialManager", "SocialUiMessege", Prefab("SocialUiMessege", "SocialUiMessege"));
+            Set("SocialManager", "watchVideoItem", Prefab("WatchVideoSocial", "WatchVideoSocialUI"));
             // The achievements tab, shown by its tab, lists its rows.
             GameObject achivements = (GameObject)Field(Get("SocialManager"), "achivementsObject");
             AddComponents(achivements, new[] { "AchivementsHandler" });
@@ -1277,7 +1278,12 @@ namespace Player
             Set("InvetoryView", "sprites", ListOf("InventorySprites", 4));
             Collider(At(Root("Dustbin"), 5, 6), new Vector2(0.5f, 0.5f));
             Root("AutoFiller", "AutoFiller");
-            Set("AutoFiller", "parabolicFill", Prefab("ParabolicFill", "ParabolicFill"));
+            // Its children are the fills under way (IsFilling): the blank the engine gave its prefab's field goes.
+            SetNull(Get("AutoFiller"), "parabolicFill");
+            GameObject parabolicFill = Prefab("ParabolicFill", "ParabolicFill");
+            // The product it flies to the shelf is a sprite.
+            ((Transform)Field(parabolicFill.GetComponent(GameType("ParabolicFill")), "product")).gameObject.AddComponent<SpriteRenderer>();
+            Set("AutoFiller", "parabolicFill", parabolicFill);
             Root("ParabolicAnimation", "ParabolicAnimation");
             Root("ItemsAddeerCollectItem", "ItemsAddeerCollectItem");
             PowerUps();
@@ -1344,6 +1350,12 @@ namespace Player
             Set("OrganicPopup", "productSoldPrefeb", Prefab("ProductSold", "ProductSold"));
             Set("GameOverScreen", "more", Hidden("Summary", "Summary"));
             Set("Summary", "productSoldPrefeb", Prefab("ProductSold", "ProductSold"));
+            // The results page is awake from the scene's start (the day-end ads popup reads GameOverScreen.Instance),
+            // then hidden; its OnEnable (the day's results and rewards) runs when UIManager shows it.
+            Behaviour results = (Behaviour)Get("GameOverScreen");
+            results.enabled = false;
+            rootActive[roots.IndexOf(finish)] = true;
+            afterWake.Add(delegate { finish.SetActive(false); results.enabled = true; });
             Page("Objctive_PopUp", "ObjectiveContainer", "ObjectiveContainer", "ObjectiveAnimationListner");
             Page("Pause", "PauseMenuHandler", "PauseMenuHandler");
             Page("HireMeCashierUI", "HIremePopupHandler", "HIremePopupHandler");
@@ -1507,7 +1519,8 @@ namespace Player
                 button.SetActive(false);
                 Component power = button.GetComponent(GameType("powerUP"));
                 Set(power, "type", type);
-                Set(power, "time", 30f);
+                // The instant ones (refill, gem, items, VIP customer) do their job at once, with no time to run.
+                Set(power, "time", new[] { "TYPE_AUTOFILL", "TYPE_COLLECT_GEM", "TYPE_COLLECT_ITEM", "TYPE_VIP_CUSTOMER" }.Contains(type.ToString()) ? 0f : 30f);
                 Set(power, "considerCoolDown", type.ToString() == "TYPE_SKATE");
                 object detail = Activator.CreateInstance(detailType);
                 detail = SetBoxed(detail, "type", type);
@@ -1896,7 +1909,7 @@ namespace Player
             "MapCustomer.productIcon", "MapEngine.factoryCountText", "MapItemView.countUi", "MapItemView.cowBoyObject+Animator",
             "RoadsideShop_Item_UI.price", "SamPopupHandler.marketCountUI", "SellerShipmentPackagesUI.profitText",
             "StoreCapacityBarControl.marketCountUI", "SurpriseDealUI.xpText", "UiTest.marketCountUI", "XPEffect.text",
-            "powerUP.ProgressBar", "HelpArrow.tapToContine"
+            "HelpArrow.tapToContine"
         };
 
         // Array references the code reads element by element (by fixed indices): how many elements the scene

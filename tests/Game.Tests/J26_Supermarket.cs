@@ -8,71 +8,6 @@ namespace Game.Tests
     /// <summary>The supermarket: a day, shelves, boosters and the cashier (J26 to J29).</summary>
     public class J26_Supermarket : GameTest
     {
-        // A second launch to the map by a player past the tutorial, with products in the barn (or none), then the
-        // way in: a tap on the supermarket points at the play button, which opens it (the glass one has its own).
-        private void ToMall(string scene, int stock = 10)
-        {
-            LaunchToMap();
-            FtueManager ftue = Singleton<FtueManager>.Instance;
-            ftue.SuperMarketRepaired = true;
-            ftue.BaughtFirstDeal = true;
-            ftue.FTUE_INDEX = ftue.help.Length;
-            foreach (ProductInfo product in Inventory.Instance.GetProductForMall())
-            {
-                Inventory.RemoveProductQty((PRODUCT_IDS)product.Id, product.Qty);
-                Inventory.AddProductUnitQty((PRODUCT_IDS)product.Id, stock);
-            }
-            if (scene == "Gameplay")
-            {
-                Do("tap SUPERMALL");
-                Assert.True(UIManager.Instance.handObject.activeSelf);
-                Do("press MapItemView.OpenPage on SUPERMALL");
-            }
-            else
-            {
-                XP.CurrentXP = SupermallConstants.GLASS_MALL_UNLOCK_LEVEL;
-                Do("press MapItemView.OpenPage on GLASS_SUPERMALL");
-            }
-            RunUntil(() => SceneManager.GetActiveScene().name == scene && SupermallEngine.State == SupermallEngine.STATE.ASSIGN_SHELF, 60f);
-            FrameDriver.RunSeconds(3f);
-        }
-
-        private static ShelfView[] ActiveShelves()
-        {
-            return Singleton<SupermallEngine>.Instance.Shelves.Where(s => s.gameObject.activeInHierarchy).ToArray();
-        }
-
-        // The player's part of a day: the storage room refills the trolley, each shelf is stocked, the counter
-        // bills, baskets and dirt are seen to, until the results page shows.
-        private void PlayDay(float maxSeconds, bool billing = true)
-        {
-            Do("tap inventory", "wait 8");
-            foreach (ShelfView shelf in ActiveShelves())
-            {
-                Do("tap " + shelf.name, "wait 4");
-            }
-            float end = Time.time + maxSeconds;
-            while (UIManager.CurrentPage != UI_PAGES_ID.GAME_FINISH && Time.time < end)
-            {
-                if (Trolley.getInstance().CurrentItemsCount <= 0)
-                {
-                    Do("tap inventory", "wait 4");
-                }
-                foreach (ShelfView shelf in ActiveShelves())
-                {
-                    if (shelf.Shelf.CurrentItemsCount == 0 && Trolley.getInstance().CurrentItemsCount > 0)
-                    {
-                        Do("tap " + shelf.name);
-                    }
-                }
-                if (billing)
-                {
-                    Do("tap biilingCounter");
-                }
-                Do("tap OutBucketStand", "wait 3");
-            }
-        }
-
         [Fact]
         public void J26_SupermarketDay()
         {
@@ -260,6 +195,11 @@ namespace Game.Tests
         public void J28_BoosterCostsGems()
         {
             StartDayWithBoosters();
+            // Auto-fill stocks the empty shelves from the storage room at once.
+            XP.Gems = 3;
+            Do("press PowerUpHandler.EnablePowerUP " + (int)POWERUP_TYPE.TYPE_AUTOFILL, "wait 5");
+            Assert.True(ActiveShelves().All(s => s.Shelf.CurrentItemsCount > 0));
+            Assert.Equal(2, XP.Gems);
             // The booster bar shows the happy-hour button once boosters are unlocked.
             Assert.True(PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_HAPPYHOUR).gameObject.activeInHierarchy);
             XP.Gems = 0;
@@ -273,6 +213,10 @@ namespace Game.Tests
             // It lasts its time of play: the day goes on around it, the tutorial's taps answered.
             PlayDay(40f);
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_HAPPYHOUR));
+            // The box the day dropped (the first one ever: auto-collect), fetched by the hero, runs its booster.
+            Do("tap \"InagamePowerUp(Clone)\"");
+            RunUntil(() => PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_AUTOCOLLECT), 60f);
+            Assert.True(PowerUpHandler.Instance.getPowerup(POWERUP_TYPE.TYPE_AUTOCOLLECT).gameObject.activeInHierarchy);
         }
 
         [Fact]
@@ -294,6 +238,13 @@ namespace Game.Tests
             Assert.Equal(5 - PowerUpHandler.BoosterCost, XP.Gems);
             Do("press PowerUpHandler.EnablePowerUP " + skate);
             Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
+
+            // A gem box (the day's drop made one: the game's drop never picks that kind) pays its gem once fetched.
+            PowerUpHandler.Instance.PowerUPGenerated.setData(0, true, POWERUP_TYPE.TYPE_COLLECT_GEM);
+            int gems = XP.Gems;
+            Do("tap \"InagamePowerUp(Clone)\"");
+            RunUntil(() => PowerUpHandler.Instance.PowerUPGenerated == null, 60f);
+            Assert.Equal(gems + 1, XP.Gems);
         }
 
         [Fact]
