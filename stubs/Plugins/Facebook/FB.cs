@@ -1,6 +1,9 @@
 // Stands in for the Facebook SDK for Unity: FB and its Mobile and Canvas parts. Facebook cannot be reached here:
-// sign-in answers "not signed in" and calls that need a signed-in user answer with an error.
+// a sign-in signs in a user of the stand-in's own (id and token made here, kept in the data folder as the SDK
+// keeps its token, found by Init, dropped by LogOut); the other calls that need Facebook answer with an error.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -32,6 +35,11 @@ namespace Facebook.Unity
     {
         private const string NotSignedIn = "Not signed in to Facebook";
 
+        private static string TokenFile
+        {
+            get { return System.IO.Path.Combine(Application.persistentDataPath, "FacebookAccessToken.txt"); }
+        }
+
         public static bool IsInitialized { get; private set; }
 
         public static bool IsLoggedIn
@@ -45,6 +53,11 @@ namespace Facebook.Unity
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
             IsInitialized = true;
+            if (File.Exists(TokenFile))
+            {
+                string[] kept = File.ReadAllLines(TokenFile);
+                AccessToken.CurrentAccessToken = new AccessToken(kept[0], kept[1]);
+            }
             if (onInitComplete != null)
             {
                 onInitComplete();
@@ -68,16 +81,23 @@ namespace Facebook.Unity
 
         private static void LogIn(FacebookDelegate<ILoginResult> callback)
         {
-            Debug.Log("Facebook: sign-in is not available, not signed in");
+            if (AccessToken.CurrentAccessToken == null)
+            {
+                string userId = (BitConverter.ToUInt64(Guid.NewGuid().ToByteArray(), 0) % 1000000000000000UL).ToString();
+                AccessToken.CurrentAccessToken = new AccessToken(Guid.NewGuid().ToString("N"), userId);
+                File.WriteAllLines(TokenFile, new[] { AccessToken.CurrentAccessToken.TokenString, userId });
+            }
+            Debug.Log("Facebook: signed in as " + AccessToken.CurrentAccessToken.UserId);
             if (callback != null)
             {
-                callback(new Result("Facebook sign-in is not available"));
+                callback(new Result(null) { AccessToken = AccessToken.CurrentAccessToken });
             }
         }
 
         public static void LogOut()
         {
             AccessToken.CurrentAccessToken = null;
+            File.Delete(TokenFile);
             Debug.Log("Facebook: signed out");
         }
 

@@ -35,8 +35,14 @@ namespace Facebook.Unity
 
     public class AccessToken
     {
-        // Set by a sign-in; no sign-in succeeds here, so it stays null.
+        // Set by a sign-in, or by FB.Init from the token kept; null when signed out.
         public static AccessToken CurrentAccessToken { get; internal set; }
+
+        internal AccessToken(string tokenString, string userId)
+        {
+            TokenString = tokenString;
+            UserId = userId;
+        }
 
         public string TokenString { get; private set; }
         public string UserId { get; private set; }
@@ -48,7 +54,7 @@ namespace Facebook.Unity
         public bool Cancelled { get; private set; }
         public string RawResult { get; private set; }
         public IDictionary<string, object> ResultDictionary { get; private set; }
-        public AccessToken AccessToken { get; private set; }
+        public AccessToken AccessToken { get; internal set; }
 
         // A result carrying an error, or with a null error an empty successful one.
         internal Result(string error)
