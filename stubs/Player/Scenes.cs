@@ -105,6 +105,9 @@ namespace Player
             Hidden("ConnectionErrorPopup", "ConnectionErrorPopup");
             Hidden("ForceUpdatePopUp", "ForceUpdatePopUp");
             Hidden("BlockedUiPopup", "BlockedUiPopup");
+            // The gifts the welcome's requests fetch are toasted here, while the map loads.
+            Root("ToastManager", "ToastManager");
+            Set("ToastManager", "toast", PrefabComponent("Toast", "ToastHandler"));
 
             Root("FenvotroLogoHandler", "FenvotroLogoHandler");
         }
