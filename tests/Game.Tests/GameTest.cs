@@ -37,6 +37,12 @@ namespace Game.Tests
         /// <summary>Each test starts as a new process would: the game's statics back to their first values.</summary>
         protected GameTest()
         {
+            FreshStatics();
+        }
+
+        /// <summary>The game's statics back to their first values, as a new process holds them.</summary>
+        protected static void FreshStatics()
+        {
             foreach (KeyValuePair<FieldInfo, object> entry in freshStatics)
             {
                 entry.Key.SetValue(null, Copy(entry.Value));

@@ -309,10 +309,8 @@ namespace Game.Tests
             Assert.Equal(0, PlayerPrefs.GetInt("Notification", 1));
             Assert.Same(settings.notificationOff, settings.notificationImage.sprite);
 
-            // Facebook and Google Play answer "not signed in": their buttons still offer to connect.
-            Do("press SettingsHandler.facebookClicked", "press SettingsHandler.googlePlayClicked", "wait 2");
-            Assert.False(Facebook.Unity.FB.IsLoggedIn);
-            Assert.Equal(SupermallConstants.Facebook_Connect, settings.facebookText.text);
+            // Google Play answers "not signed in": its button still offers to connect (Facebook's sign-in: J39).
+            Do("press SettingsHandler.googlePlayClicked", "wait 2");
             Assert.Equal(1, PlayerPrefs.GetInt("isUserLoginCanceled", -1));
             Assert.Equal(SupermallConstants.Google_Play, settings.googleText.text);
             Do("press SettingsHandler.rateUsClicked", "press SettingsHandler.close");

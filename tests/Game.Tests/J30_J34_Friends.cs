@@ -21,7 +21,7 @@ namespace Game.Tests
 
         private State Server
         {
-            get { return Host.Server.Api.State; }
+            get { return (earlier.Count > 0 ? earlier[0] : Host).Server.Api.State; }
         }
 
         private User Me
@@ -45,58 +45,101 @@ namespace Game.Tests
 
         // ---- J30 Friends ----
 
-        [Fact]
-        public void J30_Friends_AcceptGiftAndApproveRequest()
+        // Hosts of earlier launches in this test: the first one's server serves the later ones.
+        private readonly System.Collections.Generic.List<Player.Host> earlier = new System.Collections.Generic.List<Player.Host>();
+
+        public override void Dispose()
         {
-            LaunchToMap();
-            User alice = AddUser("A", "Alice", 20);
-            User bob = AddUser("B", "Bob", 10);
-            alice.Friends.Add(Me.UserID);
-            Me.Friends.Add("A");
-            Me.FriendRequests.Add("B");
-            Server.Gifts.Add(new Gift { GiftAutoId = Server.NextGiftId(), From = "A", To = Me.UserID, GiftProductId = (int)PRODUCT_IDS.WHEAT, GiftGemsCount = 2 });
-            Server.Gifts.Add(new Gift { GiftAutoId = Server.NextGiftId(), From = "B", To = "A", GiftProductId = (int)PRODUCT_IDS.WHEAT });
-            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.RECEIVE_GIFT_API);
-            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.GET_CUSTOM_FRIENDS);
-            RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1 && PlayerProfile.UnApporvedFriends.Count == 1, 20f);
-            int gems = XP.Gems;
-            int organic = Inventory.Instance.totalItemsOrganic();
+            base.Dispose();
+            foreach (Player.Host host in earlier)
+            {
+                if (host.Server != null)
+                {
+                    host.Server.Dispose();
+                }
+            }
+            try
+            {
+                System.IO.Directory.Delete(DataFolder + "-b", true);
+            }
+            catch (System.IO.IOException)
+            {
+            }
+        }
 
-            OpenSocial(0);
-            Do("press GiftRecieved.approveFriend", "wait 2");
-            Assert.Equal(gems + 2, XP.Gems);
-            Assert.Equal(organic + 1, Inventory.Instance.totalItemsOrganic());
-            Assert.Single(Server.Gifts);
-            Assert.Equal("A", Server.Gifts[0].To);
+        // The game quits; the player of that data folder starts it on this test's server, as a new process.
+        private void Play(string folder)
+        {
+            FrameDriver.Quit();
+            earlier.Add(Host);
+            FreshStatics();
+            LaunchedBefore(folder);
+            Host = Player.Host.Start(folder, earlier[0].ServerUrl, 0);
+            RunUntil(MapRunning, 120f);
+            FrameDriver.RunSeconds(3f);
+        }
 
-            OpenSocial(0);
-            Do("press FriendRequestUI.approveFriend", "wait 2");
-            Assert.Contains("B", Me.Friends);
-            Assert.Contains(Me.UserID, bob.Friends);
-            Assert.Empty(Me.FriendRequests);
+        private void FacebookButton()
+        {
+            Do("press UIManager.ShowPage settings", "press SettingsHandler.facebookClicked", "wait 3", "press SettingsHandler.close");
         }
 
         [Fact]
-        public void J30_Friends_SendGiftArrivesForFriend()
+        public void J30_Friends_TwoPlayersRequestApproveAndGift()
         {
+            // A signs in and builds a cowshed (her market is saved to the server).
             LaunchToMap();
-            User alice = AddUser("A", "Alice", 20);
-            alice.Friends.Add(Me.UserID);
-            Me.Friends.Add("A");
-            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.GET_CUSTOM_FRIENDS);
-            RunUntil(() => PlayerProfile.Friends.Any(f => f.UserID == "A"), 20f);
+            FacebookButton();
+            Do("press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory 2", "press MapEngine.EditOk", "wait 3");
+            User a = Me;
+            string aFacebook = PlayerProfile.getInstance().Fbid;
+            Assert.Equal(aFacebook, a.FbId);
+            Assert.NotNull(a.Storage);
+            a.UserName = "Alice";
+
+            // B signs in, visits A from the leaderboard and adds her.
+            Play(DataFolder + "-b");
+            FacebookButton();
+            User b = Me;
+            Assert.NotEqual(aFacebook, b.FbId);
+            OpenSocial(3);
+            LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
+            RunUntil(() => board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().Length > 1, 20f);
+            int row = Array.FindIndex(board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>(), r => r.NameText.text == "Alice") + 1;
+            Do("press LeaderBoardItemUI.Visit on \"LeaderBoardItem(Clone)#" + row + "\"");
+            RunUntil(() => SceneManager.GetActiveScene().name == "FriendsMarket" && FriendsUIhandler.Instance != null, 60f);
+            Do("wait 3", "press FriendsUIhandler.addFriend", "wait 2");
+            Assert.Contains(b.UserID, a.FriendRequests);
+
+            // A, signed in as before, approves B's request on the tasks tab and sends B a gift from the friends tab.
+            Play(DataFolder);
+            FacebookButton();
+            Assert.Equal(aFacebook, PlayerProfile.getInstance().Fbid);
+            OpenSocial(0);
+            Do("press FriendRequestUI.approveFriend", "wait 2");
+            Assert.Contains(b.UserID, a.Friends);
+            Assert.Contains(a.UserID, b.Friends);
             OpenSocial(2);
-            FriendsHorizontalHandler row = SocialManager.Instance.contentParent.GetComponentInChildren<FriendsHorizontalHandler>();
-            int index = Array.FindIndex(row.friends, f => f.friend != null && f.friend.UserID == "A");
+            FriendsHorizontalHandler friends = SocialManager.Instance.contentParent.GetComponentInChildren<FriendsHorizontalHandler>();
+            int index = Array.FindIndex(friends.friends, f => f.friend != null && f.friend.UserID == b.UserID);
             Do("press FriendsHorizontalHandler.SendFriendGift " + index, "wait 2");
             Gift gift = Assert.Single(Server.Gifts);
-            Assert.Equal("A", gift.To);
-            Assert.Equal(Me.UserID, gift.From);
-            Assert.Contains("A", PlayerProfile.GiftSentToFriends);
-
+            Assert.Equal(b.UserID, gift.To);
             // A second gift to the same friend is not sent.
             Do("press FriendsHorizontalHandler.SendFriendGift " + index, "wait 2");
             Assert.Single(Server.Gifts);
+
+            // B, not signed in this time, sees only the default friend; he accepts A's gift on the tasks tab.
+            Play(DataFolder + "-b");
+            Assert.Equal(new[] { PlayerProfile.defaultFriendId }, PlayerProfile.Friends.Select(f => f.UserID).ToArray());
+            int organic = Inventory.Instance.totalItemsOrganic();
+            OpenSocial(0);
+            Do("press GiftRecieved.approveFriend", "wait 2");
+            Assert.Equal(organic + 1, Inventory.Instance.totalItemsOrganic());
+            Assert.Empty(Server.Gifts);
+            // Signed in, he finds A on the friends tab.
+            FacebookButton();
+            Assert.Contains(PlayerProfile.Friends, f => f.UserID == a.UserID);
         }
 
         // ---- J31 Visit a friend ----

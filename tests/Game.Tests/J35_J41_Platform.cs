@@ -232,22 +232,25 @@ namespace Game.Tests
         // ---- J39 Facebook and Google Play ----
 
         [Fact]
-        public void J39_SignIn_AnsweredNotSignedInStaysGuest()
+        public void J39_SignInAndOutFromSettings()
         {
             LaunchToMap();
             PlayerProfile profile = PlayerProfile.getInstance();
-            string fbid = profile.Fbid;
 
+            // The stand-in signs in a user of its own; the server gets the token.
             Do("press UIManager.ShowPage settings", "press SettingsHandler.facebookClicked", "wait 2");
-            Assert.False(Facebook.Unity.FB.IsLoggedIn);
-            Assert.Equal(fbid, profile.Fbid);
-            Assert.NotEqual("Facebook", profile.Mode);
+            Assert.True(Facebook.Unity.FB.IsLoggedIn);
+            Assert.Equal("Facebook", profile.Mode);
+            GameServer.User me = Host.Server.Api.State.FindUser(profile.UserID);
+            Assert.Equal(profile.Fbid, me.FbId);
+            Assert.Equal(profile.AccessToken, me.AccessToken);
 
             Do("press SettingsHandler.googlePlayClicked", "wait 1");
             Assert.Equal(1, PlayerPrefs.GetInt("isUserLoginCanceled", -1));
 
-            // The logged-out path: the token is dropped and the player is a guest.
-            Do("press FacebookManager.CallFBLogout");
+            // The same button signs out: the token is dropped and the player is a guest.
+            Do("press SettingsHandler.facebookClicked");
+            Assert.False(Facebook.Unity.FB.IsLoggedIn);
             Assert.Equal("None", profile.AccessToken);
             Assert.Equal("Guest", profile.Mode);
 
