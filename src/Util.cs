@@ -21,20 +21,24 @@ public static class Util
     /// </summary>
     public static long ServerTimeDiffernceInSeconds = 0;
 
-    // The wall-clock instant the game clock counts from; taken on first use.
+    // The wall-clock instant the game clock counts from; taken on first use, no earlier than where the
+    // last launch's clock ended (kept under this PlayerPrefs key).
+    private const string DEVICE_TIME_KEY = "deviceTime";
     private static long startMillis = -1;
     private static long lastSinceStart;
 
     private static uint buildCrc;
 
     /// <summary>
-    /// The game clock in milliseconds: the wall-clock instant taken at first use plus the engine's
-    /// real time since start, plus the debug day shift and (USE_TRUE_TIME, the default) the server's
-    /// time difference; without it, the device's own clock.
+    /// The game clock in milliseconds: this device's clock (kept as it stands, for the next launch), plus
+    /// the debug day shift and (USE_TRUE_TIME, the default) the server's time difference; without it,
+    /// the device's own clock.
     /// </summary>
     public static long getCurrentMillis(bool USE_TRUE_TIME = true)
     {
-        long millis = deviceMillis() + (long)AdsManager.timeIncrementer * MILLIS_PER_DAY;
+        long device = deviceMillis();
+        PlayerPrefs.SetString(DEVICE_TIME_KEY, device.ToString());
+        long millis = device + (long)AdsManager.timeIncrementer * MILLIS_PER_DAY;
         if (USE_TRUE_TIME)
         {
             millis += ServerTimeDiffernceInSeconds * 1000;
@@ -42,12 +46,16 @@ public static class Util
         return millis;
     }
 
-    private static long deviceMillis()
+    /// <summary>
+    /// This device's clock in milliseconds: the wall-clock instant taken at first use plus the engine's
+    /// real time since start.
+    /// </summary>
+    public static long deviceMillis()
     {
         long sinceStart = (long)(Time.realtimeSinceStartup * 1000);
         if (startMillis < 0)
         {
-            startMillis = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - sinceStart;
+            startMillis = Math.Max(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), long.Parse(PlayerPrefs.GetString(DEVICE_TIME_KEY, "0"))) - sinceStart;
         }
         else if (sinceStart < lastSinceStart)
         {

@@ -34,6 +34,8 @@ namespace GameServer
         /// <summary>Server time in milliseconds since 1970.</summary>
         [JsonIgnore]
         public Func<long> Clock = () => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        /// <summary>The clock's time when the state was kept: a server going on from it starts its clock no earlier.</summary>
+        public long ClockEnd;
 
         [JsonInclude]
         int lastUserId;
@@ -62,6 +64,7 @@ namespace GameServer
 
         public void Save(string file)
         {
+            ClockEnd = Clock();
             File.WriteAllText(file, JsonSerializer.Serialize(this, fileOptions));
         }
 

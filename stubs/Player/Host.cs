@@ -38,6 +38,10 @@ namespace Player
             {
                 host.Server = GameServer.Server.Start(port, serverState);
                 host.ServerUrl = host.Server.Url;
+                // On this machine the server's clock runs with the game's (simulated time), from no earlier than it ended.
+                GameServer.State state = host.Server.Api.State;
+                long ahead = Math.Max(state.Clock(), state.ClockEnd) - Util.deviceMillis();
+                state.Clock = () => Util.deviceMillis() + ahead;
             }
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", host.ServerUrl);
             SceneManager.HostSceneBuilder = Scenes.Build;

@@ -162,6 +162,20 @@ namespace Game.Tests
             MapInfo.setInstanceToNull();
             Inventory.SetInstanceToNull();
             typeof(PlayerProfile).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            typeof(Util).GetField("startMillis", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1L);
+        }
+
+        // The Player quits (if running) and starts again as a new process, its server stand-in kept in the state file.
+        private void NewLaunch(string serverState)
+        {
+            if (Host != null)
+            {
+                Host.Dispose();
+            }
+            NewProcess();
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            Host = Player.Host.Start(DataFolder, null, 0, serverState);
+            RunUntil(MapRunning, 120f);
         }
 
         [Fact]
@@ -179,6 +193,25 @@ namespace Game.Tests
             RunUntil(MapRunning, 120f);
             Assert.Equal(99f, XP.Coins);
             Assert.True(me.LastSavedTime < PlayerProfile.getInstance().LastSavedTime);
+        }
+
+        [Fact]
+        public void J02_ProgressAfterALaunchWithALongWaitStays()
+        {
+            string serverState = DataFolder + "/server.json";
+            LaunchedBefore(DataFolder);
+            NewLaunch(serverState);
+            FtueManager.Instance.FTUE_INDEX = FtueManager.Instance.help.Length;
+            // A long wait (game time runs far ahead of the wall clock), then a field built: the save is uploaded.
+            Do("wait 300", "press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory 1", "press MapEngine.EditOk", "wait 3");
+            Assert.NotNull(ServerState.FindUser(PlayerProfile.getInstance().UserID).Storage);
+
+            // The next launch buys Sam's shipment, uploads nothing; the one after still has it.
+            NewLaunch(serverState);
+            Do("tap MARKET", "wait 3", "press SellerShipmentPackagesUI.BuyPackages on Package0", "wait 5");
+            Assert.Equal(1, Game.GameData.TotalShipenetsPurchased);
+            NewLaunch(serverState);
+            Assert.Equal(1, Game.GameData.TotalShipenetsPurchased);
         }
 
         [Fact]
