@@ -84,6 +84,17 @@ namespace Game.Tests
             Do("press UIManager.ShowPage settings", "press SettingsHandler.facebookClicked", "wait 3", "press SettingsHandler.close");
         }
 
+        // Alice's market, visited from her row on the social page's leaderboard.
+        private void VisitAlice()
+        {
+            OpenSocial(3);
+            LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
+            RunUntil(() => board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().Length > 1, 20f);
+            int row = Array.FindIndex(board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>(), r => r.NameText.text == "Alice") + 1;
+            Do("press LeaderBoardItemUI.Visit on \"LeaderBoardItem(Clone)#" + row + "\"");
+            RunUntil(() => SceneManager.GetActiveScene().name == "FriendsMarket" && FriendsUIhandler.Instance != null, 60f);
+        }
+
         [Fact]
         public void J30_Friends_TwoPlayersRequestApproveAndGift()
         {
@@ -102,12 +113,7 @@ namespace Game.Tests
             FacebookButton();
             User b = Me;
             Assert.NotEqual(aFacebook, b.FbId);
-            OpenSocial(3);
-            LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
-            RunUntil(() => board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().Length > 1, 20f);
-            int row = Array.FindIndex(board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>(), r => r.NameText.text == "Alice") + 1;
-            Do("press LeaderBoardItemUI.Visit on \"LeaderBoardItem(Clone)#" + row + "\"");
-            RunUntil(() => SceneManager.GetActiveScene().name == "FriendsMarket" && FriendsUIhandler.Instance != null, 60f);
+            VisitAlice();
             Do("wait 3", "press FriendsUIhandler.addFriend", "wait 2");
             Assert.Contains(b.UserID, a.FriendRequests);
 
@@ -167,12 +173,7 @@ namespace Game.Tests
         {
             LaunchToMap();
             User alice = FriendWithMarket();
-            OpenSocial(3);
-            LeaderBoardHandler board = SocialManager.Instance.leaderBoardHandler;
-            RunUntil(() => board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>().Length > 1, 20f);
-            int row = Array.FindIndex(board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>(), r => r.NameText.text == "Alice") + 1;
-            Do("press LeaderBoardItemUI.Visit on \"LeaderBoardItem(Clone)#" + row + "\"");
-            RunUntil(() => SceneManager.GetActiveScene().name == "FriendsMarket" && FriendsUIhandler.Instance != null, 60f);
+            VisitAlice();
             FrameDriver.RunSeconds(3f);
             Assert.Equal("A", PlayerProfile.SelectedFriend.UserID);
             Assert.Contains("A", Me.Following);
