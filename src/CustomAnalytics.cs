@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using SimpleJSON;
 
 /// <summary>
@@ -99,11 +100,19 @@ public class CustomAnalytics : Singleton<CustomAnalytics>
     }
 
     /// <summary>
-    /// Called once the welcome answer gave the game's profile: the analytics profile is updated,
-    /// or created first when this player has none yet.
+    /// Called once the welcome answer gave the game's profile: when the next scene has read the save
+    /// (the server's copy may come meanwhile), the analytics profile is updated with its values, or
+    /// created first when this player has none yet.
     /// </summary>
     public void startAnalytics()
     {
+        SceneManager.sceneLoaded += startWithSave;
+    }
+
+    void startWithSave(Scene scene, LoadSceneMode mode)
+    {
+        SceneManager.sceneLoaded -= startWithSave;
+        Game.GameData save = Game.GameData.Instance;
         gotRequiredInfo = true;
         if (gameAliveUserID == -1)
         {

@@ -11,6 +11,14 @@ public class FacebookManager : Singleton<FacebookManager>
 {
     static readonly List<string> permissions = new List<string>() { "public_profile", "user_friends" };
 
+    void Awake()
+    {
+        if (!FB.IsInitialized)
+        {
+            FB.Init();
+        }
+    }
+
     public void CallFBLogin()
     {
         if (!FB.IsInitialized)

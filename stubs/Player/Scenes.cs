@@ -373,7 +373,7 @@ namespace Player
             GameObject avatars = Child(social, "GameAvatarSelectionManager", "GameAvatarSelectionManager");
             avatars.SetActive(false);
             IList items = (IList)Field(avatars.GetComponent(GameType("GameAvatarSelectionManager")), "avatarItems");
-            foreach (string avatar in new[] { "GRANDPA", "GIRL", "BOY", "GRANDMA" })
+            foreach (string avatar in new[] { "FACEBOOK", "GRANDPA", "GIRL", "BOY", "GRANDMA" })
             {
                 Component item = Child(avatars, avatar, "GameAvatarItem").GetComponent(GameType("GameAvatarItem"));
                 Set(item, "avatar", EnumValue("Game_Avatar", avatar));

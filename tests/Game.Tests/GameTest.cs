@@ -18,6 +18,14 @@ namespace Game.Tests
         protected readonly string DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         protected Host Host;
 
+        /// <summary>Hosts of earlier launches in this test: the first one's server serves the later ones.</summary>
+        protected readonly List<Host> earlier = new List<Host>();
+
+        protected GameServer.State ServerState
+        {
+            get { return (earlier.Count > 0 ? earlier[0] : Host).Server.Api.State; }
+        }
+
         /// <summary>The game's static fields as a fresh process holds them, taken before any test runs.</summary>
         private static readonly List<KeyValuePair<FieldInfo, object>> freshStatics = typeof(Game.GameData).Assembly.GetTypes()
             .Where(type => !type.ContainsGenericParameters)
@@ -135,6 +143,18 @@ namespace Game.Tests
             FrameDriver.RunSeconds(3f);
         }
 
+        /// <summary>The game quits; the player of that data folder starts it again on this test's server, as a new process, up to the running map.</summary>
+        protected void RelaunchToMap(string folder)
+        {
+            FrameDriver.Quit();
+            earlier.Add(Host);
+            FreshStatics();
+            LaunchedBefore(folder);
+            Host = Host.Start(folder, earlier[0].ServerUrl, 0);
+            RunUntil(MapRunning, 120f);
+            FrameDriver.RunSeconds(3f);
+        }
+
         /// <summary>The player scrolls the map to the point, then taps it.</summary>
         protected static void ScrollAndTap(Vector3 at)
         {
@@ -145,9 +165,9 @@ namespace Game.Tests
 
         // A second launch to the map by a player past the tutorial, with products in the barn (or none), then the
         // way in: a tap on the supermarket points at the play button, which opens it (the glass one has its own).
-        protected void ToMall(string scene, int stock = 10)
+        protected void ToMall(string scene, int stock = 10, Action<GameServer.Api> serverSetUp = null)
         {
-            LaunchToMap();
+            LaunchToMap(serverSetUp);
             FtueManager ftue = Singleton<FtueManager>.Instance;
             ftue.SuperMarketRepaired = true;
             ftue.BaughtFirstDeal = true;
@@ -228,6 +248,13 @@ namespace Game.Tests
             if (Host != null)
             {
                 Host.Dispose();
+            }
+            foreach (Host host in earlier)
+            {
+                if (host.Server != null)
+                {
+                    host.Server.Dispose();
+                }
             }
             FrameDriver.Reset();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);

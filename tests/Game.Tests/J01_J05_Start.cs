@@ -9,14 +9,7 @@ namespace Game.Tests
     /// <summary>The start: launch and intro, save and restore, language, settings, tutorial.</summary>
     public class J01_J05_Start : GameTest
     {
-        // Hosts of earlier launches in this test: their server stays up for the later ones.
-        private readonly System.Collections.Generic.List<Player.Host> earlier = new System.Collections.Generic.List<Player.Host>();
         private GameServer.Server restarted;
-
-        private GameServer.State ServerState
-        {
-            get { return (earlier.Count > 0 ? earlier[0] : Host).Server.Api.State; }
-        }
 
         private static bool InScene(string name)
         {
@@ -38,13 +31,6 @@ namespace Game.Tests
         public override void Dispose()
         {
             base.Dispose();
-            foreach (Player.Host host in earlier)
-            {
-                if (host.Server != null)
-                {
-                    host.Server.Dispose();
-                }
-            }
             if (restarted != null)
             {
                 restarted.Dispose();

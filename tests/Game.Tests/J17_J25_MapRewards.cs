@@ -248,8 +248,6 @@ namespace Game.Tests
 
         // ---- J21 Daily rewards ----
 
-        private Player.Host earlier;
-
         // The game quits and the player comes back the given hours after its last start (the day counted from it), on
         // this data folder and server, in a new process: nothing of the farm in memory.
         private void ComeBack(int hours)
@@ -263,19 +261,10 @@ namespace Game.Tests
             Inventory.SetInstanceToNull();
             typeof(PlayerProfile).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             DayRewardsUiHandler.alreadyShownDailyRewards = false;
-            earlier = Host;
-            Host = Player.Host.Start(DataFolder, earlier.ServerUrl, 0);
+            earlier.Add(Host);
+            Host = Player.Host.Start(DataFolder, earlier[0].ServerUrl, 0);
             RunUntil(MapRunning, 120f);
             FrameDriver.RunSeconds(3f);
-        }
-
-        public override void Dispose()
-        {
-            base.Dispose();
-            if (earlier != null && earlier.Server != null)
-            {
-                earlier.Server.Dispose();
-            }
         }
 
         [Fact]

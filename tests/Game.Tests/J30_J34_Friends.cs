@@ -19,19 +19,14 @@ namespace Game.Tests
             this.output = output;
         }
 
-        private State Server
-        {
-            get { return (earlier.Count > 0 ? earlier[0] : Host).Server.Api.State; }
-        }
-
         private User Me
         {
-            get { return Server.FindUser(PlayerProfile.getInstance().UserID); }
+            get { return ServerState.FindUser(PlayerProfile.getInstance().UserID); }
         }
 
         private User AddUser(string id, string name, int level)
         {
-            User user = Server.AddUser(id);
+            User user = ServerState.AddUser(id);
             user.UserName = name;
             user.XpLevel = level;
             return user;
@@ -45,19 +40,9 @@ namespace Game.Tests
 
         // ---- J30 Friends ----
 
-        // Hosts of earlier launches in this test: the first one's server serves the later ones.
-        private readonly System.Collections.Generic.List<Player.Host> earlier = new System.Collections.Generic.List<Player.Host>();
-
         public override void Dispose()
         {
             base.Dispose();
-            foreach (Player.Host host in earlier)
-            {
-                if (host.Server != null)
-                {
-                    host.Server.Dispose();
-                }
-            }
             try
             {
                 System.IO.Directory.Delete(DataFolder + "-b", true);
@@ -67,21 +52,11 @@ namespace Game.Tests
             }
         }
 
-        // The game quits; the player of that data folder starts it on this test's server, as a new process.
-        private void Play(string folder)
+        // The social page's Facebook avatar: picked, it signs the player in; at later launches the page fetches the friends.
+        private void FacebookAvatar()
         {
-            FrameDriver.Quit();
-            earlier.Add(Host);
-            FreshStatics();
-            LaunchedBefore(folder);
-            Host = Player.Host.Start(folder, earlier[0].ServerUrl, 0);
-            RunUntil(MapRunning, 120f);
-            FrameDriver.RunSeconds(3f);
-        }
-
-        private void FacebookButton()
-        {
-            Do("press UIManager.ShowPage settings", "press SettingsHandler.facebookClicked", "wait 3", "press SettingsHandler.close");
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.profileImageClicked",
+                "press GameAvatarSelectionManager.selectAvatarItem " + (int)Game_Avatar.FACEBOOK, "press GameAvatarSelectionManager.Use", "wait 3", "press SocialManager.close");
         }
 
         // Alice's market, visited from her row on the social page's leaderboard.
@@ -100,7 +75,7 @@ namespace Game.Tests
         {
             // A signs in and builds a cowshed (her market is saved to the server).
             LaunchToMap();
-            FacebookButton();
+            FacebookAvatar();
             Do("press UIManager.ShowPage PLANT_FACTORY", "press PlantFactoryUI.CreateFacory 2", "press MapEngine.EditOk", "wait 3");
             User a = Me;
             string aFacebook = PlayerProfile.getInstance().Fbid;
@@ -108,18 +83,18 @@ namespace Game.Tests
             Assert.NotNull(a.Storage);
             a.UserName = "Alice";
 
-            // B signs in, visits A from the leaderboard and adds her.
-            Play(DataFolder + "-b");
-            FacebookButton();
+            // B, not signed in yet, sees only the default friend; he signs in, visits A from the leaderboard and adds her.
+            RelaunchToMap(DataFolder + "-b");
+            Assert.Equal(new[] { PlayerProfile.defaultFriendId }, PlayerProfile.Friends.Select(f => f.UserID).ToArray());
+            FacebookAvatar();
             User b = Me;
             Assert.NotEqual(aFacebook, b.FbId);
             VisitAlice();
             Do("wait 3", "press FriendsUIhandler.addFriend", "wait 2");
             Assert.Contains(b.UserID, a.FriendRequests);
 
-            // A, signed in as before, approves B's request on the tasks tab and sends B a gift from the friends tab.
-            Play(DataFolder);
-            FacebookButton();
+            // A, still signed in, approves B's request on the tasks tab and sends B a gift from the friends tab.
+            RelaunchToMap(DataFolder);
             Assert.Equal(aFacebook, PlayerProfile.getInstance().Fbid);
             OpenSocial(0);
             Do("press FriendRequestUI.approveFriend", "wait 2");
@@ -129,22 +104,20 @@ namespace Game.Tests
             FriendsHorizontalHandler friends = SocialManager.Instance.contentParent.GetComponentInChildren<FriendsHorizontalHandler>();
             int index = Array.FindIndex(friends.friends, f => f.friend != null && f.friend.UserID == b.UserID);
             Do("press FriendsHorizontalHandler.SendFriendGift " + index, "wait 2");
-            Gift gift = Assert.Single(Server.Gifts);
+            Gift gift = Assert.Single(ServerState.Gifts);
             Assert.Equal(b.UserID, gift.To);
             // A second gift to the same friend is not sent.
             Do("press FriendsHorizontalHandler.SendFriendGift " + index, "wait 2");
-            Assert.Single(Server.Gifts);
+            Assert.Single(ServerState.Gifts);
 
-            // B, not signed in this time, sees only the default friend; he accepts A's gift on the tasks tab.
-            Play(DataFolder + "-b");
-            Assert.Equal(new[] { PlayerProfile.defaultFriendId }, PlayerProfile.Friends.Select(f => f.UserID).ToArray());
+            // B, still signed in, accepts A's gift on the tasks tab and finds A on the friends tab.
+            RelaunchToMap(DataFolder + "-b");
             int organic = Inventory.Instance.totalItemsOrganic();
             OpenSocial(0);
             Do("press GiftRecieved.approveFriend", "wait 2");
             Assert.Equal(organic + 1, Inventory.Instance.totalItemsOrganic());
-            Assert.Empty(Server.Gifts);
-            // Signed in, he finds A on the friends tab.
-            FacebookButton();
+            Assert.Empty(ServerState.Gifts);
+            OpenSocial(2);
             Assert.Contains(PlayerProfile.Friends, f => f.UserID == a.UserID);
         }
 
@@ -387,7 +360,7 @@ namespace Game.Tests
             Do("type CharactorHelpUIHandler/inputField \"Green Acres\"", "wait 2");
             Assert.Equal("Green Acres", XP.Name);
             Assert.Equal("Green Acres", Me.UserName);
-            Assert.Equal("Alice", Server.FindUser("A").UserName);
+            Assert.Equal("Alice", ServerState.FindUser("A").UserName);
         }
     }
 }

@@ -143,23 +143,11 @@ namespace Game.Tests
         }
 
 
-        [Fact]
-        public void J36_Ads_InterstitialOnlyWhenConfigEnablesIt()
+        // Past the third day, a player who never paid is shown the ads popup at the day's last bill; its OK
+        // shows an interstitial when the server's config enables them.
+        private void AdsPopupAtDayEnd(bool interstitials)
         {
-            LaunchToMap(api => api.State.Config["enableInterestialAd"] = true);
-            GameServer.Api server = Host.Server.Api;
-            RunUntil(() => CustomAnalytics.isStarted && server.AnalyticsEvents.Count > 0, 20f);
-            // The game shows the ads popup itself (at a day's end); the player presses its OK.
-            UIManager.Instance.shownAdsPopup();
-            Do("press AdsPopUPHandler.okPressed", "wait 2");
-            Assert.Contains(server.AnalyticsEvents, e => e.Name == "Interstitial_Ad_Shown");
-        }
-
-        [Fact]
-        public void J36_Ads_NoInterstitialWhenConfigLeavesItOff()
-        {
-            // Past the third day, a player who never paid is shown the ads popup at the day's last bill.
-            ToMall("Gameplay");
+            ToMall("Gameplay", serverSetUp: api => api.State.Config["enableInterestialAd"] = interstitials);
             GameServer.Api server = Host.Server.Api;
             XP.CurrentDAY = 4;
             // (A player at that day has long been shown the first day's helps.)
@@ -172,7 +160,19 @@ namespace Game.Tests
             Assert.Equal(SupermallConstants.Ok, popup.okText.text);
             Assert.Equal(SupermallConstants.EARNINGS, GameOverScreen.Instance.EarningsText.text);
             Do("press AdsPopUPHandler.okPressed", "wait 3");
-            Assert.DoesNotContain(server.AnalyticsEvents, e => e.Name == "Interstitial_Ad_Shown");
+            Assert.Equal(interstitials, server.AnalyticsEvents.Any(e => e.Name == "Interstitial_Ad_Shown"));
+        }
+
+        [Fact]
+        public void J36_Ads_InterstitialOnlyWhenConfigEnablesIt()
+        {
+            AdsPopupAtDayEnd(true);
+        }
+
+        [Fact]
+        public void J36_Ads_NoInterstitialWhenConfigLeavesItOff()
+        {
+            AdsPopupAtDayEnd(false);
         }
 
         // ---- J37 Local notifications ----
@@ -244,7 +244,25 @@ namespace Game.Tests
             Assert.DoesNotContain(shared.Session, api.State.Sessions);
         }
 
+        [Fact]
+        public void J38_Analytics_ProfileHoldsTheSaveAtLaunch()
+        {
+            LaunchToMap();
+            XP.CurrentXP = 6;
+            XP.Coins = 400;
+            XP.Gems = 50;
+            RelaunchToMap(DataFolder);
+            RunUntil(() => CustomAnalytics.isStarted, 20f);
+            System.Text.Json.Nodes.JsonObject saved = ServerState.AnalyticsProfiles[CustomAnalytics.gameAliveUserID].Parameters;
+            Assert.Equal(new[] { 6, 400, 50 }, new[] { (int)saved["xpLevel"], (int)saved["coins"], (int)saved["gems"] });
+        }
+
         // ---- J39 Facebook and Google Play ----
+
+        private static string FacebookButtonText()
+        {
+            return ((SettingsHandler)UnityEngine.Object.FindObjectOfType(typeof(SettingsHandler))).facebookText.text;
+        }
 
         [Fact]
         public void J39_SignInAndOutFromSettings()
@@ -256,23 +274,40 @@ namespace Game.Tests
             Do("press UIManager.ShowPage settings", "press SettingsHandler.facebookClicked", "wait 2");
             Assert.True(Facebook.Unity.FB.IsLoggedIn);
             Assert.Equal("Facebook", profile.Mode);
-            GameServer.User me = Host.Server.Api.State.FindUser(profile.UserID);
+            GameServer.User me = ServerState.FindUser(profile.UserID);
             Assert.Equal(profile.Fbid, me.FbId);
             Assert.Equal(profile.AccessToken, me.AccessToken);
 
             Do("press SettingsHandler.googlePlayClicked", "wait 1");
             Assert.Equal(1, PlayerPrefs.GetInt("isUserLoginCanceled", -1));
 
-            // The same button signs out: the token is dropped and the player is a guest.
-            Do("press SettingsHandler.facebookClicked");
+            // Signed in at the next launch: settings say so, and the social page of a player with the Facebook avatar fetches the friends.
+            Do("press SettingsHandler.close", "press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.profileImageClicked",
+                "press GameAvatarSelectionManager.selectAvatarItem " + (int)Game_Avatar.FACEBOOK, "press GameAvatarSelectionManager.Use", "press SocialManager.close");
+            me.Friends.Add(ServerState.AddUser("A").UserID);
+            ServerState.FindUser("A").Friends.Add(me.UserID);
+            RelaunchToMap(DataFolder);
+            Do("press UIManager.ShowPage settings");
+            Assert.Equal(SupermallConstants.Connected, FacebookButtonText());
+            Do("press SettingsHandler.close", "press UIManager.ShowPage SocialUi", "wait 2", "press SocialManager.close");
+            Assert.Contains(PlayerProfile.Friends, f => f.UserID == "A");
+
+            // The same button signs out: the token is dropped and the player is a guest, at the next launch too.
+            profile = PlayerProfile.getInstance();
+            Do("press UIManager.ShowPage settings", "press SettingsHandler.facebookClicked");
             Assert.False(Facebook.Unity.FB.IsLoggedIn);
             Assert.Equal("None", profile.AccessToken);
             Assert.Equal("Guest", profile.Mode);
+            RelaunchToMap(DataFolder);
+            Assert.False(Facebook.Unity.FB.IsLoggedIn);
+            Do("press UIManager.ShowPage settings");
+            Assert.Equal(SupermallConstants.Facebook_Connect, FacebookButtonText());
+            Do("press SettingsHandler.close");
 
             // Share from the social page's friends tab: the native share answers and the page closes.
             Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.SelectTab 2", "wait 0.5", "press SocialExtraHandler.ShareText");
             Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
-            RunUntil(() => Host.Server.Api.AnalyticsEvents.Any(e => e.Name == "App_Shared"), 10f);
+            RunUntil(() => ServerState.AnalyticsEvents.Any(e => e.Name == "App_Shared"), 10f);
         }
 
         // ---- J40 Debug panel ----
