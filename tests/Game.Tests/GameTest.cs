@@ -155,6 +155,13 @@ namespace Game.Tests
             FrameDriver.RunSeconds(3f);
         }
 
+        // The social page's Facebook avatar: picked, it signs the player in; at later launches the page fetches the friends.
+        protected void FacebookAvatar()
+        {
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.profileImageClicked",
+                "press GameAvatarSelectionManager.selectAvatarItem " + (int)Game_Avatar.FACEBOOK, "press GameAvatarSelectionManager.Use", "wait 3", "press SocialManager.close");
+        }
+
         /// <summary>The player scrolls the map to the point, then taps it.</summary>
         protected static void ScrollAndTap(Vector3 at)
         {

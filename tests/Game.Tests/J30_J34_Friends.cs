@@ -52,13 +52,6 @@ namespace Game.Tests
             }
         }
 
-        // The social page's Facebook avatar: picked, it signs the player in; at later launches the page fetches the friends.
-        private void FacebookAvatar()
-        {
-            Do("press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.profileImageClicked",
-                "press GameAvatarSelectionManager.selectAvatarItem " + (int)Game_Avatar.FACEBOOK, "press GameAvatarSelectionManager.Use", "wait 3", "press SocialManager.close");
-        }
-
         // Alice's market, visited from her row on the social page's leaderboard.
         private void VisitAlice()
         {

@@ -282,8 +282,8 @@ namespace Game.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("isUserLoginCanceled", -1));
 
             // Signed in at the next launch: settings say so, and the social page of a player with the Facebook avatar fetches the friends.
-            Do("press SettingsHandler.close", "press UIManager.ShowPage SocialUi", "wait 0.5", "press SocialManager.profileImageClicked",
-                "press GameAvatarSelectionManager.selectAvatarItem " + (int)Game_Avatar.FACEBOOK, "press GameAvatarSelectionManager.Use", "press SocialManager.close");
+            Do("press SettingsHandler.close");
+            FacebookAvatar();
             me.Friends.Add(ServerState.AddUser("A").UserID);
             ServerState.FindUser("A").Friends.Add(me.UserID);
             RelaunchToMap(DataFolder);
