@@ -60,7 +60,7 @@ public  class ActualDemand  {
 		convert.Add("postionId", new JSONNumber(postionId));
 		JSONArray tempOrderArray = new JSONArray ();
 		
-		for (int i=0; i<order.Count; i++) {
+		for (int i=0; order != null && i<order.Count; i++) {
 			tempOrderArray.Add (order[i].get_OrderJsonObject ());
 		}
 		convert.Add ("order", tempOrderArray);
