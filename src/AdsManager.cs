@@ -94,6 +94,7 @@ public class AdsManager : MonoBehaviour {
         {
             this.savePrefs();
         }
+        Int64.TryParse(PlayerPrefs.GetString("LastVideoAdsShownTimeCoins", lastVideoAdsShownTimeCoins.ToString()), out lastVideoAdsShownTimeCoins);
 
         if(Util.getCurrentMillis(true) - lastVideoAdsShownTime >= 1000*60*60*24)
         {
