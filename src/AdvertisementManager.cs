@@ -218,6 +218,7 @@ public class AdvertisementManager : MonoBehaviour
 		{
 			Singleton<GameObjectPooling>.Instance.addSalePRofileUIbacktoPool(saleProfiles[i]);
         }
+		saleProfiles.Clear();
 
 		for (int i = 0; i < contentParent.childCount; i++)
 		{
