@@ -68,6 +68,7 @@ public class AnalyticsRequest : MonoBehaviour
                 }
                 responce(www.downloadHandler.text);
             }
+            www.Dispose();
             Singleton<CustomAnalytics>.Instance.addHttpRequestbackToPool(this);
         }
         else
@@ -117,7 +118,7 @@ public class AnalyticsRequest : MonoBehaviour
     public void responce(string json)
     {
         JSONNode jsonNode = JSON.Parse(json);
-        string status = (string)jsonNode["Result"];
+        string status = jsonNode != null ? (string)jsonNode["Result"] : null;
         if (status != null && status.Equals("OK"))
         {
             switch ((ANALYTICS_STATE)state)
