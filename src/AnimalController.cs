@@ -84,7 +84,7 @@ public class AnimalController : MonoBehaviour
 
         if (!AnimalAnim)
             return;
-        if (corutine != null)
+        if (corutine != null && _item.Parent.UniqueId == mapItemView.Item.UniqueId)
         {
             isloopRunning = false;
             StopCoroutine(corutine);
@@ -97,7 +97,7 @@ public class AnimalController : MonoBehaviour
 
     public int GetDirectionInQueue(Vector2 currentPos, Vector2 nextPos)
     {
-        if (Mathf.RoundToInt(currentPos.x) > nextPos.x)
+        if (currentPos.x > nextPos.x)
             return 2;
         if (currentPos.x < nextPos.x)
             return 0;
@@ -217,7 +217,7 @@ public class AnimalController : MonoBehaviour
             transform.localScale = new Vector3(0.37f, transform.localScale.y, transform.localScale.z);
         }
 
-        float speedTime = Time.deltaTime;
+        float speedTime = 1f;
         speed = 0.2f * speedTime;
         if (mapItemView.FactoryType == FACTORY_TYPE.HENCOOP)
         {
@@ -231,7 +231,7 @@ public class AnimalController : MonoBehaviour
         {
             speedTime = Time.deltaTime;
             flyTime += speedTime;
-            transform.localPosition = Vector2.MoveTowards(transform.localPosition, dest, speed);
+            transform.localPosition = Vector2.MoveTowards(transform.localPosition, dest, speed * speedTime);
             currentPostion = transform.localPosition;
             int dir1 = GetDirectionInQueue((Vector2)transform.localPosition, dest);
             if (dir1 == 0 || dir1 == 3)
@@ -377,7 +377,7 @@ public class AnimalController : MonoBehaviour
                         HudEffect.Insatnce.addXpEffect(mapItemView.transform.position, Util.CalculateXp(Inventory.GetProduct(productionItem.ItemID).Time));
                         MapEngine.Instance.showEffect(mapItemView.transform.position, 3, 1.5f);
                         Sprite sp = LoadAllAssets.GetProductIconO(productionItem.ProductInfo.OrganincProductIconName);
-                        HudEffect.Insatnce.Effect(mapItemView.transform.position, EFFECT_TYPE.BARN, "3", sp, true);
+                        HudEffect.Insatnce.Effect(mapItemView.transform.position, EFFECT_TYPE.BARN, productionItem.ProductInfo.ProductionUnit.ToString(), sp, true);
                         HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.SAVE_STORAGE_DATA, null, null, null);
                     }
                     else
