@@ -74,7 +74,7 @@ public class ButtonSelectionController : MonoBehaviour
         }
         totalbuttons -= 1;
         M_index = getDecorativeIndex(name);
-        m_HorixontalPosition = (float)M_index / totalbuttons;
+        m_HorixontalPosition = totalbuttons > 0 ? (float)M_index / totalbuttons : 0f;
         m_scrollRect.horizontalNormalizedPosition = 0f;
         StartCoroutine("scrollTopos");
     }
@@ -98,7 +98,7 @@ public class ButtonSelectionController : MonoBehaviour
         }
         totalbuttons -= 1;
         M_index = 0;
-        m_HorixontalPosition = (float)M_index / totalbuttons;
+        m_HorixontalPosition = totalbuttons > 0 ? (float)M_index / totalbuttons : 0f;
         m_scrollRect.horizontalNormalizedPosition = 0f;
         StartCoroutine("scrollTopos");
     }
