@@ -380,7 +380,7 @@ public class CartSpriteSorting : MonoBehaviour
         //--Back
 
 
-        Back_Hairs.sortingOrder = SortingOrderBackCart + c_Back_Hairs;
+        Back_Hairs.sortingOrder = SortingOrderBackHorse + c_Back_Hairs;
 		Back_Head.sortingOrder = SortingOrderBackHorse + c_Back_Head;
 		Back_Neck.sortingOrder = SortingOrderBackHorse + c_Back_Neck;
 
