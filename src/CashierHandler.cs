@@ -22,7 +22,11 @@ public class CashierHandler : Singleton<CashierHandler>
 
     public static void resetCashierUnlockLevel(string _CashierUnlockLevel)
     {
-        int.TryParse(_CashierUnlockLevel, out CashierUnlockLevel);
+        int parsedLevel;
+        if (int.TryParse(_CashierUnlockLevel, out parsedLevel))
+        {
+            CashierUnlockLevel = parsedLevel;
+        }
     }
 
     public void setDetails()
