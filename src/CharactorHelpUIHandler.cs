@@ -178,6 +178,7 @@ public class CharactorHelpUIHandler : Singleton<CharactorHelpUIHandler> {
 			helpText.font = Assets.SimpleLocalization.Localise.getFont();
 
 			expression.SetInteger(SupermallConstants.EMOTION,(int)emotion);
+			expressionBoy.SetInteger(SupermallConstants.EMOTION,(int)emotion);
 		}
 
 		postionToset = Vector3.zero;
