@@ -78,7 +78,7 @@ public class CrabHandler : MonoBehaviour {
                 dir= GetDirectionInQueue(crabTransform.position,path[i].transform.position);
                 if (dir == -1)
                     dir = 2;
-                walkAnimator.SetInteger(SupermallConstants.Walk, 1);
+                walkAnimator.SetInteger(SupermallConstants.Walk, dir);
                 changeAnimatorState();
                 while (true)
                 {
@@ -112,6 +112,7 @@ public class CrabHandler : MonoBehaviour {
                     }                   
                 yield return null;
             }
+            currentNode = path[path.Count - 1];
         }
         isWalking = false;
         changeAnimatorState();
