@@ -14,8 +14,13 @@ public class CreateMap : MonoBehaviour
 	void Start()
 	{
 		// Remove existing children
-		for (int i = 0; i < transform.childCount; i++)
-			Destroy(transform.GetChild(i).gameObject);
+		for (int i = transform.childCount - 1; i >= 0; i--)
+		{
+			if (Application.isPlaying)
+				Destroy(transform.GetChild(i).gameObject);
+			else
+				DestroyImmediate(transform.GetChild(i).gameObject);
+		}
 
 		// spawn tiles in iso map
 		for (int x = 0; x < size; x++)

@@ -45,6 +45,12 @@ namespace UnityEngine
             get { return "com.fenvotro.supermarket"; }
         }
 
+        // The game runs in play mode, never in the editor.
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
         public static int targetFrameRate { get; set; } = -1;
 
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
