@@ -30,7 +30,7 @@ public class DailyDealsUI : MonoBehaviour
 			time = ((long)count / pinfo.ProductionUnit) * pinfo.Time;
             GemsAmountRequired = Util.CalculateGems(time);
         }
-		gemsToDeduct = GemsAmountRequired - Mathf.RoundToInt((float)((percentInForGemsSale * GemsAmountRequired) / 100));
+		gemsToDeduct = GemsAmountRequired - Mathf.RoundToInt((float)(percentInForGemsSale * GemsAmountRequired) / 100f);
         if (gemsToDeduct == GemsAmountRequired)
         {
             gemsToDeduct = GemsAmountRequired - 1;
