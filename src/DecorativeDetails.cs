@@ -446,6 +446,7 @@ public class DecorativeDetails
             { 
                         new NoOfDecoratives(2,2)
             };
+            case Decorative_type.BUSH_1:
             case Decorative_type.BUSH_3:
             case Decorative_type.BUSH_4:
             case Decorative_type.BUSH_5: return  new NoOfDecoratives[]
