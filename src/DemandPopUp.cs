@@ -647,7 +647,12 @@ public class DemandPopUp : MonoBehaviour
             }
         }
         setAnimatorStates();
-        Invoke("updateUi", .2f);
+        Invoke("updateUiForSelected", .2f);
+    }
+    private void updateUiForSelected()
+    {
+        if (customerSelected != DEMAND_CUSTOMERS.NONE)
+            updateUi((int)customerSelected);
     }
     void OnDisable()
     {
