@@ -134,9 +134,15 @@ public  class DemandReciept : JobCallbacks{
 					tempOrder = new Order (productsAvailableToSale [selectedProductForThisDemand].Id, qty, false, 0);
 				} else {
 					qty=productsAvailableToSale [selectedProductForThisDemand].OrganicCount+orderCount;
+					if(qty<=0){
+						qty=1;
+					}
 					tempOrder = new Order (productsAvailableToSale [selectedProductForThisDemand].Id, qty, false, 0);
 				}
 				
+				if (tempOrder != null && !doesOrderListCOntainsOrderForThisProdcutID (tempOrderList, tempOrder.ProductID)) {
+					tempOrderList.Add (tempOrder);
+				}
 				for (int i = 0; i < tempOrderList.Count; i++) {
 					if (tempOrderList[i].Qty > 10) {
 						tempOrderList [i].Qty = UnityEngine.Random.Range (60 * tempOrderList [i].Qty / 100, tempOrderList [i].Qty);
@@ -144,9 +150,6 @@ public  class DemandReciept : JobCallbacks{
 						tempOrderList [i].Qty =  UnityEngine.Random.Range (1, tempOrderList [i].Qty);
 						
 					}
-				}
-				if (tempOrder != null && !doesOrderListCOntainsOrderForThisProdcutID (tempOrderList, tempOrder.ProductID)) {
-					tempOrderList.Add (tempOrder);
 				}
 				tempActualDemand.order = tempOrderList;
 				
@@ -193,8 +196,6 @@ public  class DemandReciept : JobCallbacks{
 					percentage = orderCount * 100 / 100;
 					if (percentage > 0) {
 						tempOrder = new Order ( productsAvailableToSale[selectedProductIndex].Id,percentage, false, 0);
-					} else {
-						selectedProductIndex++;
 					}
 				
 					if (tempOrder != null && !doesOrderListCOntainsOrderForThisProdcutID (temporderList, tempOrder.ProductID)) {
@@ -467,7 +468,9 @@ public  class DemandReciept : JobCallbacks{
 						orderToRemove.Add (olist [i]);
 					}
 				}
-				olist.RemoveAll ((Order x) => orderToRemove.Contains (x));
+				if (avoidAddingMultiPleOrders) {
+					olist.RemoveAll ((Order x) => orderToRemove.Contains (x));
+				}
 				if (avoidAddingMultiPleOrders) {
 					olist.Clear ();
 					for (int i=0; i<numberOfOrders; i++) {
