@@ -26,7 +26,7 @@ public class ExampleClass : MonoBehaviour
 		Debug.Log((object)"OnMouseOver");
 		// Removes 0.1 of red per second, so after 2 seconds of hovering the red channel falls from
 		// 1 to 0.8.
-		rend.material.color -= new Color(0.1f, 0f, 0f) * Time.deltaTime;
+		rend.material.color -= new Color(0.1f, 0f, 0f, 0f) * Time.deltaTime;
 	}
 
 	public void OnMouseExit()
