@@ -76,6 +76,8 @@ public class FactoryCurrentProductionItemUI : MonoBehaviour
 	public void Skip()
 	{
 		SoundManager.Play (SOUND.BTN_CLICK);
+		if (Job == null)
+			return;
 		if (XP.Gems >= requiredGems)
 		{
 			XP.Gems -= requiredGems ;
