@@ -158,6 +158,7 @@ public class FriendsHorizontalHandler : MonoBehaviour
 					{
 						friends[item].defaultImage = LoadAllAssets.DefaultProfileImageGirl;
 					}
+					friends[item].Icon.sprite = friends[item].defaultImage;
                     Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.DOWNLOAD_FRIENDS_IMAGE, friends[item], friend.PicUrl, null);
                 }
             }
