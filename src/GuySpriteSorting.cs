@@ -20,7 +20,7 @@ public class GuySpriteSorting : CustomerSpriteSorting
     private const int c_B_Back_ahnd_basket = -61;
     private const int c_B_Back_Lag_1 = -40;
     private const int c_B_Back_Lag_2 = -41;
-    private const int c_B_Back_Lag_3 = 42;
+    private const int c_B_Back_Lag_3 = -42;
     private const int c_B_Front_Lag_1 = -50;
     private const int c_B_Front_Lag_2 = -51;
     private const int c_B_Front_Lag_3 = -52;
