@@ -1068,7 +1068,6 @@ public class HeroController : Singleton<HeroController>
 						SoundManager.Play(SOUND.SHELF_FILLING);
 						while (Time.time < this.timeRequire)
 						{
-							shelf.ShelfView.ProgressBar.fillAmount += 0.666666687f * Time.deltaTime;
 							if (PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE))
 							{
 								this.timeRequire = speedUpTime;
