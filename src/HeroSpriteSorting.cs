@@ -564,6 +564,7 @@ public class HeroSpriteSorting : MonoBehaviour
         girl_L_lag_2.sortingLayerName = layer;
         girl_L_lag_3.sortingLayerName = layer;
             girl_L_lag_Skate.sortingLayerName = layer;
+            girl_Box.sortingLayerName = layer;
     }
         else
         {
@@ -657,6 +658,7 @@ public class HeroSpriteSorting : MonoBehaviour
             Hero_Front_Empty_Trolly.sortingLayerName = layer;
             Hero_Front_HalfFill_Trolly.sortingLayerName = layer;
             Hero_Front_FullFill_Trolly.sortingLayerName = layer;
+            boy_Box.sortingLayerName = layer;
         }
     }
    
