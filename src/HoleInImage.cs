@@ -101,11 +101,16 @@ public class HoleInImage : Singleton<HoleInImage>
                     xx = xx + (t2d.width - (xx + size));
                 }
 
+                if (yy + size > t2d.height)
+                {
+                    yy = t2d.height - size;
+                }
+
                 t2d.SetPixels(xx, yy, size, size, transParentColors);
             }
             catch (UnityException e)
             {
-
+                Debug.LogException(e);
             }
         }
 
