@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Text;
 using System.Timers;
@@ -246,6 +247,7 @@ using UnityFx.Async.Helpers;
                 responce(www.downloadHandler.text);
 
             }
+            www.Dispose();
         }
         else
         {
@@ -258,9 +260,11 @@ using UnityFx.Async.Helpers;
                     www.SetRequestHeader("Cookie", sessionID);
                 }
                 command.Start();
+                bool requestDone = false;
 
                 command.Completed += (sender, e) =>
                 {
+                    requestDone = true;
                     if (command.WebRequest.isError)
                     {
                         Debug.Log("Intenet error  :  " + www.error);
@@ -291,6 +295,10 @@ using UnityFx.Async.Helpers;
 
                     }
                 };
+                while (!requestDone)
+                {
+                    yield return null;
+                }
             }
         }
         Singleton<HttpRequestHandler>.Instance.addHttpRequestbackToPool(this);
@@ -392,8 +400,10 @@ using UnityFx.Async.Helpers;
                     string sale_discount_lvl17 = "35";
                     string version = Application.version;
                     version = (string)config["Version"];
-                    double serverVersion = Double.Parse(version);
-                    double thisVersion = Double.Parse(Application.version);
+                    double serverVersion;
+                    double thisVersion;
+                    Double.TryParse(version, NumberStyles.Float, CultureInfo.InvariantCulture, out serverVersion);
+                    bool thisVersionRead = Double.TryParse(Application.version, NumberStyles.Float, CultureInfo.InvariantCulture, out thisVersion);
                     bool serverMaintainance = false;
                     if(config["subXp"]!=null)
                     {
@@ -405,6 +415,10 @@ using UnityFx.Async.Helpers;
                         ConnectionErrorPopup.resetMaintainanceTime((string)config["serverMaintainanceTime"]);
                     }
                     
+                    if (config["serverMaintainance"] != null)
+                    {
+                        serverMaintainance =(bool)config["serverMaintainance"].AsBool;
+                    }
                     if (serverMaintainance)
                     {
                         StoryHandler.Instance.EnableConnectionErrorPopUP(true, false);
@@ -418,16 +432,12 @@ using UnityFx.Async.Helpers;
                     {
                         CustomerGenerationLogic.setServerSettingsGlass(config["InGameSettingsGlass"]);
                     }
-                    if (config["serverMaintainance"] != null)
-                    {
-                        serverMaintainance =(bool)config["serverMaintainance"].AsBool;
-                    }
                     if (config["CashierUnlockLevel"]!=null)
                     {
                         CashierHandler.resetCashierUnlockLevel((string)config["CashierUnlockLevel"]);
                     }
                     
-                    if (serverVersion > thisVersion)
+                    if (thisVersionRead && serverVersion > thisVersion)
                     {
                         StoryHandler.Instance.EnableForceUpdatePopUP(true);
                         return;
