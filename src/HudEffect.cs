@@ -213,8 +213,8 @@ public class HudEffect : MonoBehaviour
                 float dist = x1 - x0;
                 float nextX = Mathf.Lerp(effectList[i].transform.position.x, x1, effectList[i].elapsedTime / speed);
                 effectList[i].elapsedTime += Time.deltaTime;
-                float baseY = Mathf.Lerp(effectList[i].startPos.y, targetVector.y, (nextX - x0) / dist);
-                float arc = arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
+                float baseY = dist == 0 ? Mathf.Lerp(effectList[i].transform.position.y, targetVector.y, effectList[i].elapsedTime / speed) : Mathf.Lerp(effectList[i].startPos.y, targetVector.y, (nextX - x0) / dist);
+                float arc = dist == 0 ? 0f : arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
                 Vector3 nextPos = new Vector3(nextX, baseY + arc, effectList[i].position.z);
                 effectList[i].transform.position = nextPos;
                 if (nextPos == targetVector || Vector3.Distance(effectList[i].transform.position, targetVector) <= destroyDis)
