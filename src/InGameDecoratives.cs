@@ -160,9 +160,9 @@ public class InGameDecoratives
 			}
 			Instance.enabledDecoratives.Clear();
 
-				for (int i = 0; i < array.Count; i++)
+				for (int i = 0; i < Earray.Count; i++)
 			{				
-				Instance.enabledDecoratives.Add ((INGAME_DECORATIVE_TYPE)array[i].AsInt);				
+				Instance.enabledDecoratives.Add ((INGAME_DECORATIVE_TYPE)Earray[i].AsInt);				
 			}
 
 			Instance.AdditionalBaskets = additionalBaskets;
