@@ -9,9 +9,11 @@ public class InstallRefferer {
 
     public static string  getInstallRefferer()
     {
-        AndroidJavaClass unityActivityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject unityActivity = unityActivityClass.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass pluginClass = new AndroidJavaClass(PackageName);
-        return pluginClass.CallStatic<string>("retrieveCSIReferrer", unityActivity);
+        using (AndroidJavaClass unityActivityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject unityActivity = unityActivityClass.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaClass pluginClass = new AndroidJavaClass(PackageName))
+        {
+            return pluginClass.CallStatic<string>("retrieveCSIReferrer", unityActivity);
+        }
     }
 }

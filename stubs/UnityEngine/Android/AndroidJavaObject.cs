@@ -1,7 +1,9 @@
 // Stands in for the Unity engine: AndroidJavaObject, a Java object reached through JNI; off Android there is none and calls give their type's default.
+using System;
+
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly string className;
 
@@ -18,6 +20,11 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args)
         {
             return default(T);
+        }
+
+        // Releases the JNI reference; off Android there is none.
+        public void Dispose()
+        {
         }
     }
 }
