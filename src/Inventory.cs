@@ -111,8 +111,11 @@ public class Inventory {
 	}
 
 	public static void resetBladeBlocksCost(string bladecost,string blockscost){
-		int.TryParse (bladecost,out BladeCost);
-		int.TryParse (blockscost,out BlocksCost);
+		int parsed;
+		if (int.TryParse (bladecost,out parsed))
+			BladeCost = parsed;
+		if (int.TryParse (blockscost,out parsed))
+			BlocksCost = parsed;
 	}
 	
 	public static Inventory Instance {
