@@ -1,5 +1,5 @@
 /*
- * An Image that sets its rendering material's stencil comparison to Equal each time the material
+ * An Image that sets its rendering material's stencil comparison to NotEqual each time the material
  * is requested.
  */
 using UnityEngine;
@@ -13,7 +13,7 @@ public class InvertMaskImage : Image
 		get
 		{
 			Material material = base.materialForRendering;
-			material.SetInt("_StencilComp", (int)UnityEngine.Rendering.CompareFunction.Equal);
+			material.SetInt("_StencilComp", (int)UnityEngine.Rendering.CompareFunction.NotEqual);
 
 			return material;
 		}
