@@ -46,6 +46,7 @@ public class LeaderBoardHandler : MonoBehaviour
         }
         OnDisable();
         scrollrect.enabled = false;
+        loadingObject.SetActive(false);
         if (tabId == 0)
         {
             if (globalLeaderBoardListFetchTime == -1 || (Util.getCurrentMillis(true) - globalLeaderBoardListFetchTime) >= ThresholdTimeToFetchLeaderBoard)
@@ -227,12 +228,18 @@ public class LeadBoardItemCallback : HttpRequestCallback
                 img.sprite = sp;
             }
         }
-        loadingObj.SetActive(false);
+        if (loadingObj != null)
+        {
+            loadingObj.SetActive(false);
+        }
     }
 
     public override void Failed()
     {
-        loadingObj.SetActive(false);
+        if (loadingObj != null)
+        {
+            loadingObj.SetActive(false);
+        }
     }
 }
 
