@@ -45,7 +45,7 @@ public class LeaderBoardItemUI : MonoBehaviour
             extraText.gameObject.SetActive(true);
             extraImage.gameObject.SetActive(true);
             extraText.text = item.Value;
-            if (item.Type == LeaderboardItemType.Richest)
+            if (item.Type == LeaderboardItemType.Richest && isCurrentUser)
             {
                 xpText.text = XP.CurrentXP.ToString();
             }
