@@ -457,11 +457,11 @@ public class LevelUp : MonoBehaviour
 
     private IEnumerator GiftGems(GameObject gameobject)
     {
-        yield return new WaitForSeconds(1);
         XP.Gems += this.giftGemsRecievedCount;
         Game.GameData.GemsMadeCount += this.giftGemsRecievedCount;
 
         Singleton<CustomAnalytics>.Instance.logSourceEvent(CustomAnalytics.Gems_Key, this.giftGemsRecievedCount , "Level up");
+        yield return new WaitForSeconds(1);
 
         HudEffect.Insatnce.Effect(gameobject.transform.position, EFFECT_TYPE.GEMS, this.giftGemsRecievedCount.ToString(), LoadAllAssets.Gems);
      }
@@ -469,11 +469,11 @@ public class LevelUp : MonoBehaviour
 
     private IEnumerator GiftCoins(GameObject gameobject)
     {
-        yield return new WaitForSeconds(1);
         XP.Coins += this.giftCoinsRecievedCount;
         Game.GameData.CoinsMadeCount += this.giftCoinsRecievedCount;
          
         Singleton<CustomAnalytics>.Instance.logSourceEvent(CustomAnalytics.Coins_Key, this.giftCoinsRecievedCount , "Level up");
+        yield return new WaitForSeconds(1);
 
         HudEffect.Insatnce.Effect(gameobject.transform.position, EFFECT_TYPE.COINS, this.giftCoinsRecievedCount.ToString(), LoadAllAssets.Coins);
      }
