@@ -51,9 +51,9 @@ public class LoadingRotator : MonoBehaviour
 			{
 				childs[count].SetActive(true);
 				count--;
-                if (count < 1)
+                if (count < 0)
 				{
-					count = 1;
+					count = 0;
 					disable = true;
                 }
 			}
