@@ -181,6 +181,11 @@ public class MapCustomer : MonoBehaviour
         {
             walkSide.SetInteger(SupermallConstants.Walk, 1);
             changeAnimatorStates(CustomerState.HAPPYCUSTOMER);
+            if (handRoutine != null)
+            {
+                StopCoroutine(handRoutine);
+                isWaiting = false;
+            }
             handRoutine = StartCoroutine("handAnimation");
         }
 
