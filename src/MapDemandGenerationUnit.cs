@@ -256,6 +256,18 @@ public class MapDemandGenerationUnit : MonoBehaviour {
 	}
 
 
+	bool hasOtherPathCustomerWithPath(MapCustomer candidate)
+	{
+		for (int i = 0; i < listofMapCustomers.Count; i++) {
+			if (listofMapCustomers [i] != candidate
+			    && candidate.MapCustomerDetails.Path_ID == listofMapCustomers [i].MapCustomerDetails.Path_ID
+			    && !listofMapCustomers [i].MapCustomerDetails.Served) {
+				return true;
+			}
+		}
+		return false;
+	}
+
 	public MapCustomer getMapCustomerForOrder(){
 
 		for (int i = 0; i < listofMapCustomers.Count; i++) {
@@ -267,7 +279,7 @@ public class MapDemandGenerationUnit : MonoBehaviour {
 			} else {
 				if (listofMapCustomers [i].MapCustomerDetails.Order == null
 				    && !hasCustomerWithType (listofMapCustomers [i].MapCustomerDetails.Customer_Type)
-				    && !hasPathCustomerWithPath (listofMapCustomers [i].MapCustomerDetails.Path_ID)) {
+				    && !hasOtherPathCustomerWithPath (listofMapCustomers [i])) {
 					return listofMapCustomers [i];
 				}
 			}
