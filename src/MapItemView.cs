@@ -512,7 +512,7 @@ public class MapItemView : MonoBehaviour
 			{
 				if (Item.FlipID == 1 || Item.FlipID == 3)
 				{
-					Layer.transform.localScale = new Vector3(Layer.transform.localScale.x * 1, Layer.transform.localScale.y, Layer.transform.localScale.z);
+					Layer.transform.localScale = new Vector3(Mathf.Abs(Layer.transform.localScale.x), Layer.transform.localScale.y, Layer.transform.localScale.z);
 				}
 				else
 				{
@@ -525,7 +525,7 @@ public class MapItemView : MonoBehaviour
 				{
 					if (Item.FlipID == 1 || Item.FlipID == 3)
 					{
-						Layer.transform.localScale = new Vector3(Layer.transform.localScale.x * 1, Layer.transform.localScale.y, Layer.transform.localScale.z);
+						Layer.transform.localScale = new Vector3(Mathf.Abs(Layer.transform.localScale.x), Layer.transform.localScale.y, Layer.transform.localScale.z);
 					}
 					else
 					{
@@ -1438,7 +1438,7 @@ public class MapItemView : MonoBehaviour
 							ShowInputUI.Instance.DisableObject(true);
 							ShowTimeUI.Instance.DisableObject();
 							// Barn capacity not full, so collect the items instead of Deamge...
-							if (GameEngine.xpDetails.BARN_CAPACITY >= (Inventory.Instance.totalItems() + item.ProductionItems[0].ProductInfo.ProductionUnit))
+							if (GameEngine.xpDetails.BARN_CAPACITY >= (Inventory.Instance.totalItems() + item.getProductionItem(item.ProductToCollect[0]).ProductInfo.ProductionUnit))
 							{
 								PRODUCT_IDS pi = item.ProductToCollect[0];
 								item.ProductToCollect.RemoveAt(0);
