@@ -606,6 +606,8 @@ public class MapTransport : MonoBehaviour
             yield return new WaitForSeconds(0.2f);
         }
         yield return new WaitForSeconds(0.2f);
+        if (mapTransoportDetails.Reward == null)
+            yield break;
         XP.Coins += mapTransoportDetails.Reward.COINS;
         Game.GameData.CoinsMadeCount += mapTransoportDetails.Reward.COINS;
 
