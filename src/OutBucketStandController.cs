@@ -69,6 +69,7 @@ public class OutBucketStandController : Singleton<OutBucketStandController>
     }
     public void EnableSuggestiveHand()
     {
+        if (isSuggesionActive) return;
         routine= StartCoroutine(startHandAnimation());
     }
 
@@ -96,6 +97,7 @@ public class OutBucketStandController : Singleton<OutBucketStandController>
             StopCoroutine(routine);
             routine = null;
             isSuggesionActive = false;
+            suggestiveHand.SetActive(false);
         }
     }
 }
