@@ -67,8 +67,8 @@ public class ParabolicFill : MonoBehaviour
             // x moves at most speed times frame time. y follows the straight line to the target
             // plus a parabola that peaks at arcHeight halfway and is zero at both ends.
             var nextX = Mathf.MoveTowards(AnimationItem[i].position.x, x1, speed * Time.deltaTime);
-            var baseY = Mathf.Lerp(startPos.y, targetPos.position.y, (nextX - x0) / dist);
-            var arc = arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
+            var baseY = Mathf.Lerp(startPos.y, targetPos.position.y, dist == 0 ? 1f : (nextX - x0) / dist);
+            var arc = dist == 0 ? 0f : arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
             var nextPos = new Vector3(nextX, baseY + arc, AnimationItem[i].position.z);
             AnimationItem[i].position = nextPos;
             vTargetPos = targetPos.position;
