@@ -138,6 +138,7 @@ public class PetController : MonoBehaviour
         // checkPetGoingToBeHungry turns false again.
         petData.EnergyLevel = PetData.getPetEnergyLevelInMinutes(petData.PetType,petData.Stage);
         petData.State = PetState.IDLE;
+        if(corutine != null) StopCoroutine(corutine);
         isplaying=true;
         corutine = StartCoroutine(play());
 
