@@ -498,7 +498,7 @@ public class PlantFactoryUI : Singleton<PlantFactoryUI>
 	            bool changeFenceType = false;
 				if (tempdict == null || (tempdict != null && tempdict.Count == 0) || (tempdict != null && tempdict.Count == 1)) {
 	                index = getFenceDecorativeIndex(Decorative_type.FENCE);
-	                PrevPlantedFactory = index;
+	                PrevPlantedFactory = (int)Decorative_type.FENCE;
 	                changeFenceType = true;
 				}
 				if (index != -1)
