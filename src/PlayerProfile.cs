@@ -304,7 +304,7 @@ public class PlayerProfile {
 	/// <param name="array">Array.</param>
 	static public bool isAlreadyFriendRequestSent(JSONArray array , string userId) {
 		for (int i = 0; i < array.Count; i++) {
-			if (array [i][MiveRiaConstants.ATTRIBUTE_USER_ID].Equals (userId)) {
+			if (array [i][MiveRiaConstants.ATTRIBUTE_USER_ID].Value.Equals (userId)) {
 				return true;
 			}
 		}
