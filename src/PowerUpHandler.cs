@@ -232,7 +232,7 @@ public class PowerUpHandler : MonoBehaviour
 
         
         PowerUPGenerated.setData(0, true, type);
-        int index = UnityEngine.Random.Range(0,spawnPoints.Count-1 ); // rnadom position
+        int index = UnityEngine.Random.Range(0,spawnPoints.Count ); // rnadom position
 		PowerUPGenerated.transform.position=spawnPoints[index].transform.position;
 		PowerUPGenerated.tile = spawnPoints[index];
 	}
