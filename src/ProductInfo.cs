@@ -277,12 +277,18 @@ public class ProductInfo : IComparable<ProductInfo>
             int res = Qty.CompareTo(obj.Qty);
             if(OrganicCount >= 4)
             {
-                res = bFromSeller.CompareTo(obj.BFromSeller);
+                res = bFromSeller.CompareTo(obj.BFromSeller && obj.OrganicCount >= 4);
+            }
+            else if (obj.BFromSeller && obj.OrganicCount >= 4)
+            {
+                res = -1;
             }
             return res;
         }
         else
         {
+            if (obj.BFromSeller && obj.OrganicCount >= 4)
+                return -1;
             return Qty.CompareTo(obj.Qty);
         }
     }
