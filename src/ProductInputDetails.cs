@@ -20,11 +20,11 @@ public class ProductInputDetails : Singleton<ProductInputDetails> {
 		Vector3 offset = Vector3.zero;
 		offset.x = multiplier;
 		offset.y = multiplier;
-		detailObject.transform.position = postionToSet + offset;
+		postionToSet += offset;
+		detailObject.transform.position = postionToSet;
 		float height = recttra.rect.height + recttra.rect.height/4;
 		float width = recttra.rect.width + recttra.rect.width/4;
 		if (Screen.height < detailObject.transform.position.y + height) {
-			postionToSet+=offset;
 			postionToSet.y -= (detailObject.transform.position.y + height) - Screen.height;
 			detailObject.transform.position = postionToSet ;
 	
@@ -132,11 +132,11 @@ public class ProductInputDetails : Singleton<ProductInputDetails> {
 				details[i].requredCount.text = required.ToString();
 				details[i].requredCount.font = Assets.SimpleLocalization.Localise.getFont();
 				details[i].currentItemsInInventory.text = current.ToString();
-				details[i].requredCount.font = Assets.SimpleLocalization.Localise.getFont();
+				details[i].currentItemsInInventory.font = Assets.SimpleLocalization.Localise.getFont();
 
 				details[i].productionIcon.sprite=LoadAllAssets.GetProductIcon ((PRODUCT_IDS)product.Id);
 				details[i].productionUnit.text = product.ProductionUnit.ToString();
-				details[i].requredCount.font = Assets.SimpleLocalization.Localise.getFont();
+				details[i].productionUnit.font = Assets.SimpleLocalization.Localise.getFont();
 				details[i].requredCount.color = new Color (0.25f, 0.25f, 0.25f, 1.0f);
 				if (required <= current) {
 					details[i].currentItemsInInventory.color = LoadAllAssets.Instance.greenDark;
