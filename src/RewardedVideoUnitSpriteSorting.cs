@@ -109,7 +109,7 @@ public class RewardedVideoUnitSpriteSorting : MonoBehaviour
 			Story_left_u_leg.sortingOrder = SortingOrder + c_Story_left_u_leg;
 			Story_left_l_leg.sortingOrder = SortingOrder + c_Story_left_l_leg;
 			Story_12.sortingOrder = SortingOrder + c_Story_12;
-			Story_right_u_leg.sortingOrder = SortingOrder;
+			Story_right_u_leg.sortingOrder = SortingOrder + c_Story_right_u_leg;
 			Story_right_l_leg.sortingOrder = SortingOrder + c_Story_right_l_leg;
 			Story_11.sortingOrder = SortingOrder + c_Story_11;
 			Story_4.sortingOrder = SortingOrder + c_Story_4;
