@@ -232,6 +232,7 @@ public class RoadSideItemCallback : HttpRequestCallback
 
     public override void Failed()
     {
+        img.sprite = defaultImage;
         loadingObj.SetActive(false);
     }
 }
