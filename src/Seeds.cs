@@ -10,6 +10,7 @@ public class Seeds : MonoBehaviour
     public void SetDetails(Sprite sp, int count)
     {
         sprite.sprite = sp;
+        countText.gameObject.SetActive(true);
         if(count != 0)
             countText.text = Util.AppendString(new string[] { Assets.SimpleLocalization.LocalizationManager.getKritidevString("-"), count.ToString() });
         else
