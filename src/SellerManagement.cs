@@ -795,6 +795,10 @@ public class SellerManagement : JobCallbacks
         lastIapDoneTiming = 0;
         lastSaleGeneratedTime = 0;
 
+        firstSaleGenerated = false;
+        secondSaleGenerated = false;
+        thirdSaleGenerated = false;
+
         job = null;
         currentDeal = null;
         currentSale = null;
@@ -849,9 +853,7 @@ public class SellerManagement : JobCallbacks
         }
 
         SimpleJSON.JSONArray _productsListForConsumedProduct = _sellerManagementJson["consumedProductsForFeatureDeal"].AsArray;
-        // A missing or empty array leaves the existing consumed list as it was instead of clearing
-        // it.
-        if (_productsListForConsumedProduct != null && _productsListForConsumedProduct.Count > 0)
+        if (_productsListForConsumedProduct != null)
         {
             consumedProductsForFeatureDeal.Clear();
             for (int i = 0; i < _productsListForConsumedProduct.Count; i++)
