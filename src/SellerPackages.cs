@@ -34,6 +34,7 @@ public class SellerPackages:JobCallbacks
 		LevelForUnlock		  = _levelForUnlock;
 		ProfitValues		  = _profitValues;
 		state = _state;
+		parent = _parent;
 		if(Util.getCurrentSceneName().Equals(SupermallConstants.FRIENDS_SCENE_NAME)) 
 		{ 
 			State = STATE_IS_WORKING;
@@ -157,8 +158,9 @@ public class SellerProduct
 	}
 
 	public static void resetSellerQty(string pack1,string pack2){
-		int.TryParse(pack1,out FIRST_SELLER_PACK_QTY);
-		int.TryParse(pack2,out SECOND_SELLER_PACK_QTY);
+		int parsedQty;
+		if(int.TryParse(pack1,out parsedQty)) FIRST_SELLER_PACK_QTY = parsedQty;
+		if(int.TryParse(pack2,out parsedQty)) SECOND_SELLER_PACK_QTY = parsedQty;
 	}
 
 public int getProductID {
