@@ -102,6 +102,7 @@ public class SettingsHandler : MonoBehaviour
     void OnEnable()
     {
         userId.text = "UserId-" + PlayerProfile.getInstance().UserID;
+        updateUI -= updateActualUI;
         updateUI += updateActualUI;
 
 
