@@ -117,6 +117,8 @@ public class SELECTED_SETTING
         else { sellingCount = shelfItemCount / 2; }
 
         this.sellingCount = sellingCount;
+        percentSelected.Clear();
+        countOfCategories.Clear();
         resetCategoryPool();
         resetTaskPool();
     }
@@ -135,6 +137,10 @@ public class SELECTED_SETTING
         if(taskPool.Count == 0)
         {
             resetTaskPool();
+            if(taskPool.Count == 0)
+            {
+                return (int)modeSetting.maxTasks.MIN_TASKS;
+            }
         }
         int index = Random.Range(0, taskPool.Count);
         int task = taskPool[index];
