@@ -297,6 +297,8 @@ public class ShelfView : MonoBehaviour
                     ShlefIcon.gameObject.SetActive(false);
                     ShelfIconSoldOut.gameObject.SetActive(true);
                 }
+                else
+                    ShelfIconSoldOut.gameObject.SetActive(false);
                 ShelfCount.SetActive(false);
             }
             else
