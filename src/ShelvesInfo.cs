@@ -240,12 +240,9 @@ public class ShelvesInfo
     }
     public void upgradeShelfType(int shelfType)
     {
-        if (ShelvesUpgradePerType != null)
-        {
-            ShelvesUpgradePerType[shelfType] = ShelvesUpgradePerType[shelfType] + 1;
-        }
-        else
+        if (ShelvesUpgradePerType == null)
             ShelvesUpgradePerType = new int[4];
+        ShelvesUpgradePerType[shelfType] = ShelvesUpgradePerType[shelfType] + 1;
         
         
     }
