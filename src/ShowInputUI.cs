@@ -112,6 +112,7 @@ public class ShowInputUI : MonoBehaviour
 		}
 
 		if (UIManager.isUIActive) {
+			EditButton.SetActive (false);
 			return;
 		}
 		int xOffset = 0;
@@ -282,7 +283,7 @@ public class ShowInputUI : MonoBehaviour
 			popUpPosition.x -= xOffset * 1.1f;
 			popUpPosition.y += yOffset * 0.5f;
 
-			transform.position = popUpPosition;
+			transform.position = CameraController.mainCamera.WorldToScreenPoint (popUpPosition);
 			break;
 
 		case FACTORY_TYPE.DOG_HOUSE:
