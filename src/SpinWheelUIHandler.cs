@@ -18,6 +18,7 @@ public class SpinWheelUIHandler : Singleton<SpinWheelUIHandler>
 
     private float duration = 0.5f;
     private float speed = 1f;
+    private bool waitingForFreeSpin;
 
     private void OnEnable()
     {
@@ -199,11 +200,17 @@ public class SpinWheelUIHandler : Singleton<SpinWheelUIHandler>
         {
             spinnText.text = Util.GetTimeStringfromMilliseconnds(SpinWheelHandler.SPINNER_HOLD_TIME - (Util.getCurrentMillis(true) - Singleton<FtueManager>.Instance.LastSpinnTime));
             spinnText.font = Assets.SimpleLocalization.Localise.getEnglishFont();
+            waitingForFreeSpin = true;
         }
         else
         {
             spinnText.text = SupermallConstants.FREE_SPIN;
             spinnText.font = Assets.SimpleLocalization.Localise.getFont();
+            if (waitingForFreeSpin && !spinWheel.Spinning)
+            {
+                waitingForFreeSpin = false;
+                spinButton.interactable = true;
+            }
         }
     }
 
