@@ -128,13 +128,14 @@ public class SpriteSorting : MonoBehaviour
                 {
                     SpriteRenderer spriteRenderer = Root.GetChild(i).GetComponent<SpriteRenderer>();
                     // All DIRT children share one order, 13 above the base.
-                    spriteRenderer.sortingOrder = SortingOrder + 13;
+                    if (spriteRenderer != null)
+                        spriteRenderer.sortingOrder = SortingOrder + 13;
                 }
             }
             else if (Type != ObjectType.TreeSet)
             {
                 // NONE, HERO_BACK and HERO_FRONT give child i the base plus i. The Canvas lookup
-                // reads child i of this object's own transform.
+                // reads child i of Root.
                 for (int i = 0; i < Root.childCount; i++)
                 {
                     // GET SPRITE RENDERER
@@ -145,7 +146,7 @@ public class SpriteSorting : MonoBehaviour
                     }
                     else
                     {
-                        Canvas canvasComponent = transform.GetChild(i).GetComponent<Canvas>();
+                        Canvas canvasComponent = Root.GetChild(i).GetComponent<Canvas>();
                         if (canvasComponent != null)
                         {
                             canvasComponent.sortingOrder = SortingOrder + i;
