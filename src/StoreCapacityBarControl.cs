@@ -526,7 +526,8 @@ public class StoreCapacityBarControl : MonoBehaviour
 
     public static void notiffyCapacityCalculater()
     {
-        calclualeCapacity();
+        if (calclualeCapacity != null)
+            calclualeCapacity();
     }
     public static StoreCapacityBarControl Instance
     {
