@@ -239,6 +239,7 @@ public class StroageUI : Singleton<StroageUI> {
 			selectedIcon.sprite = LoadAllAssets.GetProductIconO(pinfo.OrganincProductIconName);
 			sellingPrice.text = saleSot.Price.ToString() ; 
 			selectedProdcut = new ProductDetails(pinfo, saleSot.Qty,saleSot.Qty);
+			sellingCount.text = Util.AppendString(new string[]{saleSot.Qty.ToString(),"x"});
 			sellingCount.font = Assets.SimpleLocalization.Localise.getFont();
 			sellingPrice.font = Assets.SimpleLocalization.Localise.getFont();
 		}
@@ -390,7 +391,7 @@ public class StroageUI : Singleton<StroageUI> {
 			minusPriceBtn.interactable =false;
 		}
 		
-		if(saleSot.Price == 1)
+		else if(saleSot.Price == 1)
 		{
 			sellingPrice.text = Util.AppendString("1");
 			sellingPrice.font = Assets.SimpleLocalization.Localise.getFont();
