@@ -49,7 +49,7 @@ public class SupermallDesigner
             return TROLLEY_LIMIT_PER_UPGRADE[upgradeIndex];
         }
 
-        int lastupgradeOffset = (upgradeIndex - TROLLEY_LIMIT_PER_UPGRADE.Length) * 2;
+        int lastupgradeOffset = (upgradeIndex - TROLLEY_LIMIT_PER_UPGRADE.Length + 1) * 2;
 
         return TROLLEY_LIMIT_PER_UPGRADE[TROLLEY_LIMIT_PER_UPGRADE.Length - 1] + lastupgradeOffset;
     }
@@ -62,7 +62,7 @@ public class SupermallDesigner
             return TROLLEY_LIMIT_PER_UPGRADE[upgradeIndex];
         }
 
-        int lastupgradeOffset = (upgradeIndex - TROLLEY_LIMIT_PER_UPGRADE.Length) * 2;
+        int lastupgradeOffset = (upgradeIndex - TROLLEY_LIMIT_PER_UPGRADE.Length + 1) * 2;
 
         return TROLLEY_LIMIT_PER_UPGRADE[TROLLEY_LIMIT_PER_UPGRADE.Length - 1] + lastupgradeOffset;
     }
