@@ -943,6 +943,7 @@ public class SupermallEngine : Singleton<SupermallEngine>
                     else if (value == 2)
                     {
                         inProcess = false;
+                        value = 0;
                         if (j == target.Count - 1 && shelf.TargetNode == null)
                         {
                             assignShelfNode.SetTargetShelf(target[j]);
