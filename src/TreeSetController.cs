@@ -35,7 +35,6 @@ public class TreeSetController : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
 
-        callback = new JobCallBackForTreeset(this);
         int posX = Mathf.RoundToInt(isoObj.positionX);
         int posY = Mathf.RoundToInt(isoObj.positionY);
         sb.Length = 0;
@@ -44,6 +43,7 @@ public class TreeSetController : MonoBehaviour
         sb.Append(SupermallConstants.UNDERSCORE);
         sb.Append(posY);
         uniqueId = sb.ToString();
+        callback = new JobCallBackForTreeset(this);
 
         if(Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME))
         {
@@ -345,9 +345,12 @@ public class TreeSetController : MonoBehaviour
         public bool jobCompleted()
         {
 
-            int posX = Mathf.RoundToInt(parent.isoObj.positionX);
-            int posY = Mathf.RoundToInt(parent.isoObj.positionY);
-            Util.writeCollisionCell(posX, posY, TreeSetData.REQUIRED_ROWS_COLS, true);
+            if (parent != null && parent.isoObj != null)
+            {
+                int posX = Mathf.RoundToInt(parent.isoObj.positionX);
+                int posY = Mathf.RoundToInt(parent.isoObj.positionY);
+                Util.writeCollisionCell(posX, posY, TreeSetData.REQUIRED_ROWS_COLS, true);
+            }
 
             if(Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME))
             {
