@@ -116,7 +116,7 @@ public class TreeSetDataController : ISerializationCallbackReceiver
         JSONNode N = JSONNode.Parse(the_JSON_string);
         JSONArray ja = N["treesetData"].AsArray;
 
-        if(ja.Count > 0)
+        if(ja != null)
         {
             instance.listOfTreeSet.Clear();
             instance.ListOfTreeSetCleared.Clear();
