@@ -77,7 +77,7 @@ public class TreeSetVisibilityHandler : MonoBehaviour
 		{
 			return 25;
 		}
-		else if(XP.CurrentXP > 20 && XP.CurrentXP <= 25)
+		else if(XP.CurrentXP > 15 && XP.CurrentXP <= 25)
 		{
 			return 25;
 		}
