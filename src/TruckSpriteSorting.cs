@@ -177,7 +177,7 @@ public class TruckSpriteSorting : MonoBehaviour
 		Back_Boxes_4.sortingOrder 		= backFrontSpriteSorting + cBack_Boxes_4;
 		Back_Boxes_3.sortingOrder		= backFrontSpriteSorting + cBack_Boxes_3;
 		Back_Boxes.sortingOrder 			= backFrontSpriteSorting + cBack_Boxes;
-		Back_Boxes_2.sortingOrder 	= backFrontSpriteSorting + 8;
+		Back_Boxes_2.sortingOrder 	= backFrontSpriteSorting + cBack_Boxes_2;
 
 
 		BACK_SHADDOW.sortingOrder 			= backSpriteSorting + cBACK_SHADDOW;
