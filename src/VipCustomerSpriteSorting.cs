@@ -122,7 +122,7 @@ public class VipCustomerSpriteSorting : CustomerSpriteSorting
 		Back_Vip_Custmer_R_hand_L.sortingOrder = SortingOrder+c_Back_Vip_Custmer_R_hand_L;
 		Back_Vip_Custmer_R_hand_Palm.sortingOrder = SortingOrder+c_Back_Vip_Custmer_R_hand_Palm;
 		Back_Vip_Custmer_R_hand_Palm_02.sortingOrder = SortingOrder+c_Back_Vip_Custmer_R_hand_Palm_02;
-		Back_Vip_Custmer_Basket.sortingOrder = SortingOrder+c_Front_Vip_Custmer_Basket;
+		Back_Vip_Custmer_Basket.sortingOrder = SortingOrder+c_Back_Vip_Custmer_Basket;
 		SHADDOW.sortingOrder = SortingOrder+c_Shaddow;
 	}
 
