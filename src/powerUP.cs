@@ -144,7 +144,7 @@ public class powerUP : MonoBehaviour
         {
             if (considerCoolDown && Util.getCurrentMillis(true) - Singleton<FtueManager>.Instance.ShoeBosterStartTime < coolDownTime)
             {
-                if (XP.Gems > PowerUpHandler.BoosterCost)
+                if (XP.Gems >= PowerUpHandler.BoosterCost)
                 {
                     XP.Gems -= PowerUpHandler.BoosterCost;
 
