@@ -73,14 +73,20 @@ public class AdsManager : MonoBehaviour {
     public static int timeIncrementer;
     public void resetAdsConstraints(string maxAds, string timegap, string gemsReward, string coinsReward , string maxAdsCoins)
     {
-        int.TryParse(maxAds, out maxAdsWithinDay);
-        int.TryParse(maxAdsCoins, out maxAdsWithinDayCoins);
-        int iTimeGaps = 2;
-        int.TryParse(timegap, out iTimeGaps);
+        int parsed;
+        if (int.TryParse(maxAds, out parsed))
+            maxAdsWithinDay = parsed;
+        if (int.TryParse(maxAdsCoins, out parsed))
+            maxAdsWithinDayCoins = parsed;
+        int iTimeGaps;
+        if (!int.TryParse(timegap, out iTimeGaps))
+            iTimeGaps = 2;
         TIME_GAP_BETWEEN_ADS = iTimeGaps * 60000;
 
-        int.TryParse(gemsReward, out GEM_REWARD);
-        int.TryParse(coinsReward, out COINS_REWARD);
+        if (int.TryParse(gemsReward, out parsed))
+            GEM_REWARD = parsed;
+        if (int.TryParse(coinsReward, out parsed))
+            COINS_REWARD = parsed;
 
     }
 

@@ -22,7 +22,9 @@ public class ConnectionErrorPopup : MonoBehaviour
 
 	public static void resetMaintainanceTime(string time)
 	{
-		int.TryParse (time, out serverUndermainainanceTime);
+		int parsed;
+		if (int.TryParse (time, out parsed))
+			serverUndermainainanceTime = parsed;
 	}
 
 	void OnEnable()

@@ -36,8 +36,11 @@ public class ObjectiveHandler
 
     public static void resetBonusReward(string bonus, string rewardFactor)
     {
-        int.TryParse(bonus, out Bonus_Reward);
-        int.TryParse(rewardFactor, out WinScreenReward);
+        int parsed;
+        if (int.TryParse(bonus, out parsed))
+            Bonus_Reward = parsed;
+        if (int.TryParse(rewardFactor, out parsed))
+            WinScreenReward = parsed;
     }
 
     /// <summary>

@@ -412,7 +412,9 @@ public class PlayerProfile {
 	}
 
 	static public void resetSlotContrains(string slots) {
-		int.TryParse (slots, out DEFAULT_SLOTS);
+		int parsed;
+		if (int.TryParse (slots, out parsed))
+			DEFAULT_SLOTS = parsed;
 	}
 	//EVERY USER HAS ONLY LOCAL
 	[SerializeField]

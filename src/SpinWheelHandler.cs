@@ -17,7 +17,9 @@ public class SpinWheelHandler : MonoBehaviour
 
     public static void resetHoldTime(string holdTime, bool considerHalf)
     {
-        int.TryParse(holdTime, out holdTimeConst);
+        int parsed;
+        if (int.TryParse(holdTime, out parsed))
+            holdTimeConst = parsed;
         SpinWheelHandler.SPINNER_HOLD_TIME = holdTimeConst * 3600000;
         if (considerHalf)
             SpinWheelHandler.SPINNER_HOLD_TIME /= 2;
