@@ -135,13 +135,13 @@ public class InGamePowerUp : MonoBehaviour {
 			//convert point from 2 space to normalized range
 			float fraction = (nextX - x0) / dist;
 			//guard against single point case
-			if (float.IsNaN (fraction))	fraction = 0;
+			if (float.IsNaN (fraction))	fraction = 1;
 
 
 			// calculate y based on fraction travelled
 			float baseY = Mathf.Lerp (startPos.y, target.y, fraction);
 			// compute height offset
-			float arc = arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
+			float arc = dist == 0 ? 0f : arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
 
 
 			// our new position is y based position plus height offset 

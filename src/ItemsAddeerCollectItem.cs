@@ -49,8 +49,8 @@ public class ItemsAddeerCollectItem : MonoBehaviour
 			float dist = (x1 - x0);
 
 			float nextX = Mathf.MoveTowards (AnimationItem [i].position.x, x1, speed * Time.deltaTime);
-			float baseY = Mathf.Lerp (startPos.y, targetPos.position.y, (nextX - x0) / dist);
-			float arc = arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
+			float baseY = Mathf.Lerp (startPos.y, targetPos.position.y, dist == 0 ? 1f : (nextX - x0) / dist);
+			float arc = dist == 0 ? 0f : arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
 
 			Vector3 movePosition = new Vector3 (nextX, baseY + arc, AnimationItem [i].position.z);
 

@@ -74,10 +74,10 @@ public class ParabolicAnimation : MonoBehaviour
             float dist = x1 - x0;
             // MoveTowards moves x by at most speed times frame time and stops exactly on x1.
             var nextX = Mathf.MoveTowards(AnimationItem[i].position.x, x1, speed * Time.deltaTime);
-            var baseY = Mathf.Lerp(startPos.y, targetPos.position.y, (nextX - x0) / dist);
+            var baseY = Mathf.Lerp(startPos.y, targetPos.position.y, dist == 0 ? 1f : (nextX - x0) / dist);
             // This parabola is zero at both ends and equals arcHeight halfway: with x0 0 and x1 4,
             // nextX 2 gives 2*(-2)/(-4) = 1.
-            var arc = arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
+            var arc = dist == 0 ? 0f : arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
             var nextPos = new Vector3(nextX, baseY + arc, AnimationItem[i].position.z);
             AnimationItem[i].position = nextPos;
             vTargetPos = targetPos.position;
