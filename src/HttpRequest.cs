@@ -326,7 +326,7 @@ using UnityFx.Async.Helpers;
     /// <param name="json">Json.</param>
     public void responce(string json)
     {
-        var root = JSON.Parse(json);
+        var root = JSON.Parse(json) ?? new JSONObject();
         string result = (string)root["Result"];
         if(result!=null&&result.Equals("OK"))
         {
