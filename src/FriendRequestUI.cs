@@ -107,6 +107,9 @@ public class FriendRequestUICallback : HttpRequestCallback
 	
 	public override void Failed ()
 	{
-		loadingObj.SetActive (false);
+		if (loadingObj != null)
+		{
+			loadingObj.SetActive (false);
+		}
 	}
 }

@@ -36,7 +36,10 @@ public class GiftRecievedUICallback : HttpRequestCallback
     }
     public override void Failed()
     {
-        loadingObj.SetActive(false);
+        if (loadingObj != null)
+        {
+            loadingObj.SetActive(false);
+        }
     }
 }
 public class GiftRecieved : MonoBehaviour

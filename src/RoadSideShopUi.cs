@@ -232,8 +232,11 @@ public class RoadSideItemCallback : HttpRequestCallback
 
     public override void Failed()
     {
-        img.sprite = defaultImage;
-        loadingObj.SetActive(false);
+        if (img != null)
+        {
+            img.sprite = defaultImage;
+            loadingObj.SetActive(false);
+        }
     }
 }
 
@@ -616,7 +619,11 @@ public class SaleProfileUICallback : HttpRequestCallback
 
     public override void Failed()
     {
-        loadingObj.SetActive(false);
+        if (img != null)
+        {
+            img.sprite = defaultImage;
+            loadingObj.SetActive(false);
+        }
     }
 }
 
