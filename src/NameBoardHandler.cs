@@ -50,18 +50,16 @@ public class NameBoardHandler : MonoBehaviour
 
 	#region Private Methods
 
-	/// <summary>
-	/// Invokes the event with no null check, so at least one board must be enabled and subscribed,
-	/// or the call throws.
-	/// </summary>
 	public static void EnableNameUI()
     {
-		enableNameCanvas();
+		if (enableNameCanvas != null)
+			enableNameCanvas();
 	}
 
 	public static void Change()
 	{
-		nameChanged();
+		if (nameChanged != null)
+			nameChanged();
 	}
 
 	void EnableNameCanvas()
