@@ -126,6 +126,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J01_ServerMaintenanceHoldsTheStartAndOddConfigValuesDoNot()
+        {
+            LaunchedBefore(DataFolder);
+            Launch();
+            Host.Server.Api.State.Config["serverMaintainance"] = true;
+            RunUntil(() => StoryHandler.Instance.connectionerrorPopup.gameObject.activeSelf, 60f);
+            Assert.False(StoryHandler.Instance.connectionerrorPopup.InternetLost);
+            FrameDriver.RunSeconds(5f);
+            Assert.True(InScene("StoryBoard"));
+
+            // Over: a version the game can't read as a number and empty numbers don't hold the start or zero the defaults.
+            Host.Server.Api.State.Config["serverMaintainance"] = false;
+            Host.Server.Api.State.Version = "1.0.1";
+            Host.Server.Api.State.Config["bladeCost"] = "";
+            Host.Server.Api.State.Config["FIRST_SELLER_PACK_QTY"] = "";
+            Do("press ConnectionErrorPopup.OkClicked");
+            RunUntil(MapRunning, 60f);
+            Assert.Equal(5, Inventory.BladeCost);
+            Assert.Equal(13, SellerProduct.FIRST_SELLER_PACK_QTY);
+        }
+
+        [Fact]
         public void J01_BlockedProfileShowsBlockedPopup()
         {
             LaunchToMap();

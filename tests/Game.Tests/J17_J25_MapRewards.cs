@@ -101,7 +101,7 @@ namespace Game.Tests
         // ---- J19 Market renovation ----
 
         // The player gains the XP the level asks for (a harvest's XP flying to the bar) and closes the level-up popup.
-        private void LevelUpTo(int level)
+        private void LevelUpTo(int level, float secondsOpen = 5f)
         {
             XP.CurrentXP = level - 1;
             if (level > DemandGenerationDetails.GANA_UNLOCK_XP_LEVEL)
@@ -112,7 +112,7 @@ namespace Game.Tests
             HudEffect.Insatnce.addXpEffect(Vector3.zero, GameEngine.xpDetails.SubXp - (int)XP.CurrentSubXP);
             RunUntil(() => XP.CurrentXP == level, 30f);
             RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null, 10f);
-            FrameDriver.RunSeconds(5f);
+            FrameDriver.RunSeconds(secondsOpen);
             Do("press LevelUp.closeLevelUpPopup");
         }
 
@@ -315,6 +315,15 @@ namespace Game.Tests
             Assert.Equal(gems + giftGems, XP.Gems);
             Assert.True(giftCoins + giftGems > 0);
             Assert.False(UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null);
+
+            // The popup closed at once still pays the next level's gifts.
+            gift = Singleton<GiftManager>.Instance.getGiftForXpLevel(3);
+            coins = (int)XP.Coins + gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS).Sum(g => g.giftAmount);
+            gems = XP.Gems + gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_GEMS).Sum(g => g.giftAmount);
+            LevelUpTo(3, 0f);
+            FrameDriver.RunSeconds(3f);
+            Assert.Equal(coins, (int)XP.Coins);
+            Assert.Equal(gems, XP.Gems);
         }
 
         // ---- J23 Tasks and achievements ----
@@ -481,6 +490,11 @@ namespace Game.Tests
             ProductInfo demanded = DemandGenerationDetails.getInstance().getMaxDemandedProduct();
             Do("press MapEngine.OpenAdvertisements");
             DailyDealsUI card = AdvertisementManager.Instance.contentParent.GetComponentsInChildren<DailyDealsUI>(true).First();
+            // A deal worth 5 gems (a batch of milk) costs 3: its 30 percent off is rounded, not cut.
+            card.setData(new ProductInfo((int)PRODUCT_IDS.MILK, 2, 0));
+            Assert.Equal("5", card.productGemCostPrev.text);
+            Assert.Equal("3", card.productGemCost.text);
+            card.setData(demanded);
             int cost = int.Parse(card.productGemCost.text);
             int qty = Inventory.GetProduct(demanded.Id).Qty;
             Do("press DailyDealsUI.dailyDealsBuy");

@@ -36,6 +36,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J26_EachTrolleyUpgradeHoldsMore()
+        {
+            for (int upgrade = 0; upgrade < SupermallDesigner.TROLLEY_LIMIT_PER_UPGRADE.Length + 2; upgrade++)
+            {
+                Assert.Equal(SupermallDesigner.getTrolleyLimit(upgrade + 1), SupermallDesigner.getTrolleyLimitNext(upgrade));
+                Assert.True(SupermallDesigner.getTrolleyLimitNext(upgrade) > SupermallDesigner.getTrolleyLimit(upgrade));
+            }
+        }
+
+        [Fact]
         public void J26_GlassMallLiftToFirstFloor()
         {
             UnityEngine.Random.InitState(26);
@@ -182,9 +192,9 @@ namespace Game.Tests
         }
 
         // A player past the tutorial, at the level that opens the happy hour (and the boosters before it), starts a day.
-        private void StartDayWithBoosters()
+        private void StartDayWithBoosters(string scene = "Gameplay")
         {
-            ToMall("Gameplay");
+            ToMall(scene);
             Singleton<FtueManager>.Instance.HelpShownForSpeedShoe = true;
             XP.CurrentXP = Singleton<GiftManager>.Instance.boosterUnlock.First(b => b.type == POWERUP_TYPE.TYPE_HAPPYHOUR).XpLevel;
             Do("press UiTest.StartGame");
@@ -220,6 +230,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J28_AutoFillStocksEveryGlassMallShelf()
+        {
+            StartDayWithBoosters("GameplayGlass");
+            XP.Gems = PowerUpHandler.BoosterCost;
+            Do("press PowerUpHandler.EnablePowerUP " + (int)POWERUP_TYPE.TYPE_AUTOFILL, "wait 5");
+            Assert.True(ActiveShelves().All(s => s.Shelf.CurrentItemsCount > 0));
+            Assert.False(Singleton<AutoFiller>.Instance.IsFilling());
+        }
+
+        [Fact]
         public void J28_SpeedShoeCoolsDown()
         {
             StartDayWithBoosters();
@@ -232,10 +252,11 @@ namespace Game.Tests
             PlayDay(40f);
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
 
-            // Cooling down: a press pays to end the cool-down, the next one puts the shoes on again.
+            // Cooling down: a press pays to end the cool-down, all the gems it costs, the next one puts the shoes on again.
+            XP.Gems = PowerUpHandler.BoosterCost;
             Do("press PowerUpHandler.EnablePowerUP " + skate);
             Assert.False(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
-            Assert.Equal(5 - PowerUpHandler.BoosterCost, XP.Gems);
+            Assert.Equal(0, XP.Gems);
             Do("press PowerUpHandler.EnablePowerUP " + skate);
             Assert.True(PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE));
 

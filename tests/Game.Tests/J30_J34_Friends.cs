@@ -305,6 +305,7 @@ namespace Game.Tests
             LeaderBoardItemUI[] rows = board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>();
             Assert.Equal("Bob", rows[0].NameText.text);
             Assert.Equal("90000", rows[0].extraText.text);
+            Assert.Equal("10", rows[0].xpText.text);
             Do("press LeaderBoardHandler.selectTab 2");
             RunUntil(() => !board.loadingObject.activeSelf, 20f);
             rows = board.contentParent.GetComponentsInChildren<LeaderBoardItemUI>();
