@@ -558,12 +558,12 @@ public class CustomerController : MonoBehaviour
                 {
                     Think.SetActive(true);
                     productIconThink.gameObject.SetActive(true);
-                    PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(3).position, OnPathFound);
+                    PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(SupermallConstants.START_QUEUE_FOR_BUCKET).position, OnPathFound);
                 }
                 else
                 {
                     state = STATE.DIRECT_EXIT_FROM_MALL;
-                    PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(16).position, OnPathFound);
+                    PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(SupermallConstants.OUT_GATE_NODE).position, OnPathFound);
                 }
                 break;
 
@@ -938,7 +938,7 @@ public class CustomerController : MonoBehaviour
 
                     currentQueueNode.available = true;
                     state = STATE.BUCKET_NOT_AVAILABLE;
-                    PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(14).position, OnPathFound);
+                    PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(SupermallConstants.EXIT_NODE).position, OnPathFound);
                 }
                 break;
 
@@ -982,12 +982,12 @@ public class CustomerController : MonoBehaviour
                     if (currentNode.floor == ANode.Floor.FIRST_FLOOR)
                     {
                         state = STATE.LIFT;
-                        PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(6).position, OnPathFound);
+                        PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_CUSTOMER).position, OnPathFound);
                     }
                     else
                     {
                         state = STATE.GO_FOR_BILLING;
-                        PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(2).position, OnPathFound);
+                        PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_CUSTOMER).position, OnPathFound);
                     }
                 }
                 yield return null;
@@ -1002,7 +1002,7 @@ public class CustomerController : MonoBehaviour
                 else
                 {
                     state = STATE.GO_FOR_BILLING;
-                    PathRequestManager.RequestPath(string.Empty, transform.position, Grid.GetNodeFromId(2).position, OnPathFound);
+                    PathRequestManager.RequestPath(string.Empty, transform.position, Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_CUSTOMER).position, OnPathFound);
                 }
                 break;
 
@@ -1017,12 +1017,12 @@ public class CustomerController : MonoBehaviour
                     if (currentNode.floor == ANode.Floor.FIRST_FLOOR)
                     {
                         state = STATE.LIFT;
-                        PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(6).position, OnPathFound);
+                        PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_CUSTOMER).position, OnPathFound);
                     }
                     else
                     {
                         state = STATE.GO_FOR_BILLING;
-                        PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(2).position, OnPathFound);
+                        PathRequestManager.RequestPath("Customer id:" + customerId + " State : " + state, transform.position, Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_CUSTOMER).position, OnPathFound);
                     }
                 }
                 break;
@@ -1109,7 +1109,7 @@ public class CustomerController : MonoBehaviour
                     }
                     else
                     {
-                        if (Singleton<HeroController>.Instance.currentNode.Equals(Grid.GetNodeFromId(1)) && Singleton<HeroController>.Instance.State == HeroController.STATE.STANDING)
+                        if (Singleton<HeroController>.Instance.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO)) && Singleton<HeroController>.Instance.State == HeroController.STATE.STANDING)
                         {
                             Singleton<HeroController>.Instance.State = HeroController.STATE.BILLING;
                             BillingPopularity = (1f - ProgressBar.fillAmount) * 100f;
@@ -1158,7 +1158,7 @@ public class CustomerController : MonoBehaviour
 
                 if (PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_AUTOCOLLECT) || Singleton<CashierHandler>.Instance.isCashierBaught())
                 {
-                    if (Singleton<HeroController>.Instance.currentNode.Equals(Grid.GetNodeFromId(1)) && Singleton<HeroController>.Instance.State == HeroController.STATE.BILLING)
+                    if (Singleton<HeroController>.Instance.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO)) && Singleton<HeroController>.Instance.State == HeroController.STATE.BILLING)
                     {
                         Singleton<HeroController>.Instance.State = HeroController.STATE.STANDING;
                     }
@@ -1250,14 +1250,14 @@ public class CustomerController : MonoBehaviour
                 state = STATE.LIFT;
                 Think.SetActive(true);
                 productIconThink.gameObject.SetActive(true);
-                PathRequestManager.RequestPath(request, base.transform.position, Grid.GetNodeFromId(5).position, OnPathFound);
+                PathRequestManager.RequestPath(request, base.transform.position, Grid.GetNodeFromId(SupermallConstants.GROUND_FLOOR_LIFT_CUSTOMER).position, OnPathFound);
             }
             else if (startNode.floor == ANode.Floor.FIRST_FLOOR && targetNode.floor == ANode.Floor.GROUND_FLOOR)
             {
                 state = STATE.LIFT;
                 Think.SetActive(true);
                 productIconThink.gameObject.SetActive(true);
-                PathRequestManager.RequestPath(request, base.transform.position, Grid.GetNodeFromId(6).position, OnPathFound);
+                PathRequestManager.RequestPath(request, base.transform.position, Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_CUSTOMER).position, OnPathFound);
             }
             else
             {

@@ -188,7 +188,7 @@ public class HeroController : Singleton<HeroController>
 							int num2 = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).y);
 							if (aNode.floor == ANode.Floor.FIRST_FLOOR)
 							{
-								this.PathToFollow.Add(Grid.GetNodeFromId(7));
+								this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO));
 							}
 							Singleton<TickManager>.Instance.AddTick(this.hit.transform.gameObject);
 							ANode node = Grid.GetNode(num, num2);
@@ -242,7 +242,7 @@ public class HeroController : Singleton<HeroController>
 						if (!Singleton<TickManager>.Instance.isLastTickAvailable(this.hit.collider.name))
 						{
 							Singleton<TickManager>.Instance.AddTick(this.hit.transform.gameObject);
-							this.PathToFollow.Add(Grid.GetNodeFromId(15));
+							this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.DUSTBIN));
 						}
 					}
 					else if (this.hit.collider.name == "InBucketStand")
@@ -278,10 +278,10 @@ public class HeroController : Singleton<HeroController>
 							Singleton<TickManager>.Instance.AddTick(this.hit.transform.gameObject);
 							if (aNode.floor == ANode.Floor.FIRST_FLOOR)
 							{
-								this.PathToFollow.Add(Grid.GetNodeFromId(7));
+								this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO));
 							}
-							this.PathToFollow.Add(Grid.GetNodeFromId(12));
-							this.PathToFollow.Add(Grid.GetNodeFromId(11));
+							this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.OUT_BUCKET_NODE));
+							this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.IN_BUCKET_NODE));
 						}
 					}
 					else if ((this.hit.transform.name == "biilingCounter" || this.hit.transform.name == "Casher Girl" || (this.hit.transform.tag != null && this.hit.transform.tag.Equals(SupermallConstants.TAG_Customer))) && !Singleton<CashierHandler>.Instance.isCashierBaught() && !PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_AUTOCOLLECT))
@@ -313,10 +313,10 @@ public class HeroController : Singleton<HeroController>
 									Singleton<TickManager>.Instance.AddTick(BillingCounter.Instance.transform.gameObject);
 									if (aNode.floor == ANode.Floor.FIRST_FLOOR)
 									{
-										this.PathToFollow.Add(Grid.GetNodeFromId(7));
+										this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO));
 									}
-									this.PathToFollow.Add(Grid.GetNodeFromId(1));
-									this.ShelvesNodesInfo.Add(new HeroController.ShelvesNodes(Grid.GetNodeFromId(1), Grid.GetNodeFromId(1)));
+									this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO));
+									this.ShelvesNodesInfo.Add(new HeroController.ShelvesNodes(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO), Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO)));
 									return;
 								}
 							}
@@ -326,10 +326,10 @@ public class HeroController : Singleton<HeroController>
 							}
 							if (aNode.floor == ANode.Floor.FIRST_FLOOR)
 							{
-								this.PathToFollow.Add(Grid.GetNodeFromId(7));
+								this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO));
 							}
-							this.PathToFollow.Add(Grid.GetNodeFromId(1));
-							this.ShelvesNodesInfo.Add(new HeroController.ShelvesNodes(Grid.GetNodeFromId(1), Grid.GetNodeFromId(1)));
+							this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO));
+							this.ShelvesNodesInfo.Add(new HeroController.ShelvesNodes(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO), Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO)));
 						}
 					}
 					else if (this.hit.transform.gameObject.name == "inventory")
@@ -344,10 +344,10 @@ public class HeroController : Singleton<HeroController>
 							Singleton<TickManager>.Instance.AddTick(this.hit.transform.gameObject);
 							if (aNode.floor == ANode.Floor.FIRST_FLOOR)
 							{
-								this.PathToFollow.Add(Grid.GetNodeFromId(7));
+								this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO));
 							}
-							this.PathToFollow.Add(Grid.GetNodeFromId(0));
-							this.ShelvesNodesInfo.Add(new HeroController.ShelvesNodes(Grid.GetNodeFromId(0), Grid.GetNodeFromId(0)));
+							this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.INVENTORY));
+							this.ShelvesNodesInfo.Add(new HeroController.ShelvesNodes(Grid.GetNodeFromId(SupermallConstants.INVENTORY), Grid.GetNodeFromId(SupermallConstants.INVENTORY)));
 						}
 					}
 					else
@@ -386,11 +386,11 @@ public class HeroController : Singleton<HeroController>
 							}
 							if ((aNode.floor == ANode.Floor.GROUND_FLOOR && component2.tile.node.floor == ANode.Floor.FIRST_FLOOR) || (aNode.Equals(component2.tile.node) && this.currentNode.floor == ANode.Floor.GROUND_FLOOR))
 							{
-								this.PathToFollow.Add(Grid.GetNodeFromId(8));
+								this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.GROUND_FLOOR_LIFT_HERO));
 							}
 							else if ((aNode.floor == ANode.Floor.FIRST_FLOOR && component2.tile.node.floor == ANode.Floor.GROUND_FLOOR) || (aNode.Equals(component2.tile.node) && this.currentNode.floor == ANode.Floor.FIRST_FLOOR))
 							{
-								this.PathToFollow.Add(Grid.GetNodeFromId(7));
+								this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO));
 							}
 							if (component2)
 							{
@@ -422,11 +422,11 @@ public class HeroController : Singleton<HeroController>
 									}
 									if (aNode.floor == ANode.Floor.GROUND_FLOOR && component2.tile.node.floor == ANode.Floor.FIRST_FLOOR)
 									{
-										vector = Grid.GetNodeFromId(7).position;
+										vector = Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO).position;
 									}
 									else if (aNode.floor == ANode.Floor.FIRST_FLOOR && component2.tile.node.floor == ANode.Floor.GROUND_FLOOR)
 									{
-										vector = Grid.GetNodeFromId(8).position;
+										vector = Grid.GetNodeFromId(SupermallConstants.GROUND_FLOOR_LIFT_HERO).position;
 									}
 									ANode aNode2 = Grid.Instance.NodeFromWorldPointToIsoPoint(vector);
 									List<Vector3> list = new List<Vector3>();
@@ -447,7 +447,7 @@ public class HeroController : Singleton<HeroController>
 		switch (this.State)
 		{
 		case HeroController.STATE.STANDING:
-			if (Singleton<HeroController>.Instance.currentNode.Equals(Grid.GetNodeFromId(1)))
+			if (Singleton<HeroController>.Instance.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO)))
 			{
 				this.setHeroAnimations(4);
 				this.billingCounterTrolly.SetActive(true);
@@ -479,7 +479,7 @@ public class HeroController : Singleton<HeroController>
 				this.nodeForWalk = this.PathToFollow[0];
 				this.findingPath = true;
 				PathRequestManager.RequestPath("Hero", vector2, this.PathToFollow[0].position, new Action<ANode, ANode, List<ANode>, bool>(this.OnPathFound));
-				if (!this.PathToFollow[0].Equals(Grid.GetNodeFromId(1)))
+				if (!this.PathToFollow[0].Equals(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO)))
 				{
 					this.billingCounterTrolly.SetActive(false);
 				}
@@ -839,7 +839,7 @@ public class HeroController : Singleton<HeroController>
 				}
 				yield return null;
 			}
-			if (this.currentNode.Equals(Grid.GetNodeFromId(0)))
+			if (this.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.INVENTORY)))
 			{
 				Singleton<TickManager>.Instance.RemoveTick();
 				if (!Singleton<FtueManager>.Instance.Is_Show_StockCartFromInventory)
@@ -883,7 +883,7 @@ public class HeroController : Singleton<HeroController>
 					}
 					if (this.PathToFollow.Count <= 0)
 					{
-						this.PathToFollow.Add(Grid.GetNodeFromId(13));
+						this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.INVENTORY_OUT_NODE));
 					}
 					this.State = HeroController.STATE.STANDING;
 				}
@@ -891,12 +891,12 @@ public class HeroController : Singleton<HeroController>
 				{
 					if (this.PathToFollow.Count <= 0)
 					{
-						this.PathToFollow.Add(Grid.GetNodeFromId(13));
+						this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.INVENTORY_OUT_NODE));
 					}
 					Singleton<TextManager>.Instance.addText(Singleton<InvetoryView>.Instance.gameObject, TextManager.TEXTS.INVENTORY_IS_EMPTY, string.Empty, false, -1);
 				}
 			}
-			else if (this.currentNode.Equals(Grid.GetNodeFromId(13)))
+			else if (this.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.INVENTORY_OUT_NODE)))
 			{
 				if (!Singleton<FtueManager>.Instance.Is_Show_StockAll && Singleton<FtueManager>.Instance.Is_Show_StockCartFromInventory && Singleton<FtueManager>.Instance.isHelpShowingFor("inventory"))
 				{
@@ -910,18 +910,18 @@ public class HeroController : Singleton<HeroController>
 					}
 				}
 			}
-			else if (this.currentNode.Equals(Grid.GetNodeFromId(11)))
+			else if (this.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.IN_BUCKET_NODE)))
 			{
 				Singleton<InBucketStandController>.Instance.BucketsAvailableCount += this.OutGateBucketCount;
 				this.OutGateBucketCount = 0;
 			}
-			else if (this.currentNode.Equals(Grid.GetNodeFromId(12)))
+			else if (this.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.OUT_BUCKET_NODE)))
 			{
 				Singleton<TickManager>.Instance.RemoveTick();
 				this.OutGateBucketCount = Singleton<OutBucketStandController>.Instance.bucketsAvailableCount;
 				Singleton<OutBucketStandController>.Instance.bucketsAvailableCount = 0;
 			}
-			else if (this.currentNode.Equals(Grid.GetNodeFromId(1)))
+			else if (this.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO)))
 			{
 				Singleton<TickManager>.Instance.RemoveTick();
 				this.billingCounterTrolly.SetActive(true);
@@ -1134,7 +1134,7 @@ public class HeroController : Singleton<HeroController>
 				}
 				this.State = HeroController.STATE.STANDING;
 			}
-			else if (this.currentNode.Equals(Grid.GetNodeFromId(8)) || this.currentNode.Equals(Grid.GetNodeFromId(7)))
+			else if (this.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.GROUND_FLOOR_LIFT_HERO)) || this.currentNode.Equals(Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO)))
 			{
 				this.State = HeroController.STATE.IN_LIFT;
 				LiftSystem.RequestToGoInLift(this, this.currentNode.floor);

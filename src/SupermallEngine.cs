@@ -732,7 +732,7 @@ public class SupermallEngine : Singleton<SupermallEngine>
         if (shelfObjForEdit != null && (int)shelfObjForEdit.tile.node.floor == 0)
         {
             var target = Grid.GetNode(SupermallConstants.NODE_IDS[0]).position;
-            PathRequestManager.RequestPath(Grid.GetNodeFromId(9).position, target, checkInvReachability);
+            PathRequestManager.RequestPath(Grid.GetNodeFromId(SupermallConstants.NODE_REACHABILITY_GROUND_FLOOR).position, target, checkInvReachability);
         }
         else if (shelfObjForEdit != null && OtherNodecanSet.Count == 0)
         {
@@ -752,12 +752,12 @@ public class SupermallEngine : Singleton<SupermallEngine>
                 if ((int)shelfObjForEdit.tile.node.floor == 0 && (int)Info.shelves[i1].ShelfView.tile.node.floor == 0)
                 {
                     shelfCountInFloor++;
-                    PathRequestManager.RequestNodeFromTargets(Grid.GetNodeFromId(9).position, targetNodes.ToArray(), Info.shelves[i1], CheckReachability);
+                    PathRequestManager.RequestNodeFromTargets(Grid.GetNodeFromId(SupermallConstants.NODE_REACHABILITY_GROUND_FLOOR).position, targetNodes.ToArray(), Info.shelves[i1], CheckReachability);
                 }
                 else if (shelfObjForEdit.tile.node.floor == ANode.Floor.FIRST_FLOOR && Info.shelves[i1].ShelfView.tile.node.floor == ANode.Floor.FIRST_FLOOR)
                 {
                     shelfCountInFloor++;
-                    PathRequestManager.RequestNodeFromTargets(Grid.GetNodeFromId(10).position, targetNodes.ToArray(), Info.shelves[i1], CheckReachability);
+                    PathRequestManager.RequestNodeFromTargets(Grid.GetNodeFromId(SupermallConstants.NODE_REACHABILITY_FIRST_FLOOR).position, targetNodes.ToArray(), Info.shelves[i1], CheckReachability);
                 }
             }
         }
@@ -781,12 +781,12 @@ public class SupermallEngine : Singleton<SupermallEngine>
                 if ((int)shelfObjForEdit.tile.node.floor == 0 && (int)Info.shelves[i1].ShelfView.tile.node.floor == 0)
                 {
                     shelfCountInFloor++;
-                    PathRequestManager.RequestNodeFromTargets(Grid.GetNodeFromId(9).position, targetNodes.ToArray(), Info.shelves[i1], CheckReachability);
+                    PathRequestManager.RequestNodeFromTargets(Grid.GetNodeFromId(SupermallConstants.NODE_REACHABILITY_GROUND_FLOOR).position, targetNodes.ToArray(), Info.shelves[i1], CheckReachability);
                 }
                 else if (shelfObjForEdit.tile.node.floor == ANode.Floor.FIRST_FLOOR && Info.shelves[i1].ShelfView.tile.node.floor == ANode.Floor.FIRST_FLOOR)
                 {
                     shelfCountInFloor++;
-                    PathRequestManager.RequestNodeFromTargets(Grid.GetNodeFromId(10).position, targetNodes.ToArray(), Info.shelves[i1], CheckReachability);
+                    PathRequestManager.RequestNodeFromTargets(Grid.GetNodeFromId(SupermallConstants.NODE_REACHABILITY_FIRST_FLOOR).position, targetNodes.ToArray(), Info.shelves[i1], CheckReachability);
                 }
             }
         }
@@ -925,11 +925,11 @@ public class SupermallEngine : Singleton<SupermallEngine>
                     inProcess = true;
                     if (assignShelfNode.tile.node.floor == ANode.Floor.FIRST_FLOOR)
                     {
-                        PathRequestManager.RequestPath(Grid.GetNodeFromId(10).position, target[j].position, PathReachable);
+                        PathRequestManager.RequestPath(Grid.GetNodeFromId(SupermallConstants.NODE_REACHABILITY_FIRST_FLOOR).position, target[j].position, PathReachable);
                     }
                     else if ((int)assignShelfNode.tile.node.floor == 0)
                     {
-                        PathRequestManager.RequestPath(Grid.GetNodeFromId(9).position, target[j].position, PathReachable);
+                        PathRequestManager.RequestPath(Grid.GetNodeFromId(SupermallConstants.NODE_REACHABILITY_GROUND_FLOOR).position, target[j].position, PathReachable);
                     }
                 }
                 else
