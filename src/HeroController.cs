@@ -119,12 +119,12 @@ public class HeroController : Singleton<HeroController>
 	{
 		if (SupermallEngine.State != SupermallEngine.STATE.STATE_PLAY && this.State != HeroController.STATE.CLEANING_FLOOR)
 		{
-			bool flag = false;
+			bool allCustomersServed = false;
 			if (CustomerGenerationLogic.maxCustomers == SupermallEngine.NumberOfCustomerServed && !PowerUpHandler.Instance.VIPCUSTOMER_Generated)
 			{
-				flag = true;
+				allCustomersServed = true;
 			}
-			if (flag || this.State == HeroController.STATE.FINISH || this.isHappyAnimation())
+			if (allCustomersServed || this.State == HeroController.STATE.FINISH || this.isHappyAnimation())
 			{
 				if (!this.called && !PowerUpHandler.Instance.VIPCUSTOMER_Generated)
 				{
@@ -184,14 +184,14 @@ public class HeroController : Singleton<HeroController>
 						{
 							Vector3 position = this.hit.transform.position;
 							position.z = 0f;
-							int num = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).x);
-							int num2 = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).y);
+							int gridX = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).x);
+							int gridY = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).y);
 							if (aNode.floor == ANode.Floor.FIRST_FLOOR)
 							{
 								this.PathToFollow.Add(Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO));
 							}
 							Singleton<TickManager>.Instance.AddTick(this.hit.transform.gameObject);
-							ANode node = Grid.GetNode(num, num2);
+							ANode node = Grid.GetNode(gridX, gridY);
 							this.PathToFollow.Add(node);
 							this.powerUpCollectClicked = true;
 							PowerUpHandler.Instance.PowerUPGenerated.disableHelp();
@@ -210,19 +210,19 @@ public class HeroController : Singleton<HeroController>
 						}
 						Vector3 position = this.hit.transform.position;
 						position.z = 0f;
-						int num = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).x);
-						int num2 = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).y);
+						int gridX = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).x);
+						int gridY = Mathf.RoundToInt(Grid.Instance.IsoToScreenPoints(position).y);
 						DirtInfo component = this.hit.collider.transform.parent.GetComponent<DirtInfo>();
 						if (!Singleton<TickManager>.Instance.isLastTickAvailable(this.hit.collider.name))
 						{
 							if (!component.shelfview.throwable)
 							{
-								ANode node2 = Grid.GetNode(num, num2);
+								ANode node2 = Grid.GetNode(gridX, gridY);
 								if (!this.dirts.ContainsKey(node2))
 								{
 									Singleton<TickManager>.Instance.AddTick(this.hit.transform.gameObject);
 									this.PathToFollow.Add(node2);
-									this.PathToFollow.Add(Grid.GetNode(num - 1, num2 + 1));
+									this.PathToFollow.Add(Grid.GetNode(gridX - 1, gridY + 1));
 									this.type1DirtCollected = true;
 									this.dirts.Add(node2, this.hit.collider.gameObject);
 								}
@@ -399,18 +399,18 @@ public class HeroController : Singleton<HeroController>
 								{
 									Singleton<TickManager>.Instance.AddTick(this.hit.transform.gameObject);
 									List<ANode> neighboursByPriority = Grid.Instance.GetNeighboursByPriority(Grid.Instance.grid[component2.tile.node.gridX, component2.tile.node.gridY], Grid.NEIGHBOUR_PRIOPRTY_ORDER.D_U_R_L);
-									Vector3 vector;
+									Vector3 pathStart;
 									if (this.PathToFollow.Count > 0)
 									{
-										vector = this.PathToFollow[this.PathToFollow.Count - 1].position;
+										pathStart = this.PathToFollow[this.PathToFollow.Count - 1].position;
 									}
 									else if (this.nodesToWalk.Count > 0)
 									{
-										vector = this.nodesToWalk[this.nodesToWalk.Count - 1].position;
+										pathStart = this.nodesToWalk[this.nodesToWalk.Count - 1].position;
 									}
 									else if (base.transform.position == this.billingPosition)
 									{
-										vector = Grid.GetNode(new int[]
+										pathStart = Grid.GetNode(new int[]
 										{
 											11,
 											12
@@ -418,17 +418,17 @@ public class HeroController : Singleton<HeroController>
 									}
 									else
 									{
-										vector = base.transform.position;
+										pathStart = base.transform.position;
 									}
 									if (aNode.floor == ANode.Floor.GROUND_FLOOR && component2.tile.node.floor == ANode.Floor.FIRST_FLOOR)
 									{
-										vector = Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO).position;
+										pathStart = Grid.GetNodeFromId(SupermallConstants.FIRST_FLOOR_LIFT_HERO).position;
 									}
 									else if (aNode.floor == ANode.Floor.FIRST_FLOOR && component2.tile.node.floor == ANode.Floor.GROUND_FLOOR)
 									{
-										vector = Grid.GetNodeFromId(SupermallConstants.GROUND_FLOOR_LIFT_HERO).position;
+										pathStart = Grid.GetNodeFromId(SupermallConstants.GROUND_FLOOR_LIFT_HERO).position;
 									}
-									ANode aNode2 = Grid.Instance.NodeFromWorldPointToIsoPoint(vector);
+									ANode aNode2 = Grid.Instance.NodeFromWorldPointToIsoPoint(pathStart);
 									List<Vector3> list = new List<Vector3>();
 									for (int i = 0; i < neighboursByPriority.Count; i++)
 									{
@@ -436,7 +436,7 @@ public class HeroController : Singleton<HeroController>
 										list.Add(aNode3.position);
 										break;
 									}
-									PathRequestManager.RequestNodeFromTargets(vector, list.ToArray(), shelf, new PathRequestManager.Action<ANode, ANode, ANode, List<ANode>, bool>(this.OnTargetNodeFound));
+									PathRequestManager.RequestNodeFromTargets(pathStart, list.ToArray(), shelf, new PathRequestManager.Action<ANode, ANode, ANode, List<ANode>, bool>(this.OnTargetNodeFound));
 								}
 							}
 						}
@@ -463,10 +463,10 @@ public class HeroController : Singleton<HeroController>
 			}
 			if (this.PathToFollow.Count > 0 && !this.doingJob && !this.findingPath && !this.isInLift && !this.donotRemoveNode && !this.disableWalk)
 			{
-				Vector3 vector2;
+				Vector3 pathStart;
 				if (base.transform.position == this.billingPosition)
 				{
-					vector2 = Grid.GetNode(new int[]
+					pathStart = Grid.GetNode(new int[]
 					{
 						11,
 						12
@@ -474,11 +474,11 @@ public class HeroController : Singleton<HeroController>
 				}
 				else
 				{
-					vector2 = base.transform.position;
+					pathStart = base.transform.position;
 				}
 				this.nodeForWalk = this.PathToFollow[0];
 				this.findingPath = true;
-				PathRequestManager.RequestPath("Hero", vector2, this.PathToFollow[0].position, new Action<ANode, ANode, List<ANode>, bool>(this.OnPathFound));
+				PathRequestManager.RequestPath("Hero", pathStart, this.PathToFollow[0].position, new Action<ANode, ANode, List<ANode>, bool>(this.OnPathFound));
 				if (!this.PathToFollow[0].Equals(Grid.GetNodeFromId(SupermallConstants.BILLING_NODE_FOR_HERO)))
 				{
 					this.billingCounterTrolly.SetActive(false);
@@ -521,16 +521,16 @@ public class HeroController : Singleton<HeroController>
 				{
 					this.dir = Grid.Instance.GetDirection(base.transform.position, this.nodesToWalk[0].position);
 					this.setHeroWalkAnim(this.dir);
-					float num3 = 0f;
+					float step = 0f;
 					if (PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_SKATE) || PowerUpHandler.Instance.isPowerUPEnabled(POWERUP_TYPE.TYPE_GAME_BOOST))
 					{
-						num3 = (5.5f + PowerUpHandler.HERO_SPEED_ADDER) * Time.deltaTime;
+						step = (HERO_WALK_SPEED + PowerUpHandler.HERO_SPEED_ADDER) * Time.deltaTime;
 					}
 					else
 					{
-						num3 = 5.5f * Time.deltaTime;
+						step = HERO_WALK_SPEED * Time.deltaTime;
 					}
-					base.transform.position = Vector3.MoveTowards(base.transform.position, this.nodesToWalk[0].position, num3);
+					base.transform.position = Vector3.MoveTowards(base.transform.position, this.nodesToWalk[0].position, step);
 					if (base.transform.position == this.nodesToWalk[0].position)
 					{
 						this.currentNode = this.nodesToWalk[0];
@@ -622,7 +622,7 @@ public class HeroController : Singleton<HeroController>
 				this.setHeroAnimations(5);
 				this.dir = Grid.Instance.GetDirection(base.transform.position, this.nodesToWalk[0].position);
 				this.setHeroWalkAnim(this.dir);
-				base.transform.position = Vector3.MoveTowards(base.transform.position, this.nodesToWalk[0].position, 5.5f * Time.deltaTime);
+				base.transform.position = Vector3.MoveTowards(base.transform.position, this.nodesToWalk[0].position, HERO_WALK_SPEED * Time.deltaTime);
 				if (base.transform.position == this.nodesToWalk[0].position)
 				{
 					this.currentNode = this.nodesToWalk[0];
