@@ -145,10 +145,10 @@ public class LevelUp : MonoBehaviour
 
                 case ITEM_UNLOCK_TYPE.ITEM_TYPE_FACTORY:
 
-                    GameObject obj2 = (GameObject)GameObject.Instantiate(FactoryUnlockItem);
-                    obj2.transform.parent = itemParent;
-                    obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-                    obj2.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetFactoryIcon((FACTORY_TYPE)eachItem.ItemId), eachItem.CountUnlocked, -1, false);
+                    GameObject factoryUnlocked = (GameObject)GameObject.Instantiate(FactoryUnlockItem);
+                    factoryUnlocked.transform.parent = itemParent;
+                    factoryUnlocked.transform.localScale = new Vector3(1f, 1f, 1f);
+                    factoryUnlocked.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetFactoryIcon((FACTORY_TYPE)eachItem.ItemId), eachItem.CountUnlocked, -1, false);
                     break;
 
                 case ITEM_UNLOCK_TYPE.ITEM_TYPE_PRODUCTS:
@@ -159,17 +159,17 @@ public class LevelUp : MonoBehaviour
                     }
                     else
                     {
-                        GameObject obj3 = (GameObject)GameObject.Instantiate(otherUnlockItem);
-                        obj3.transform.parent = itemParent;
-                        obj3.transform.localScale = new Vector3(1f, 1f, 1f);
+                        GameObject productUnlocked = (GameObject)GameObject.Instantiate(otherUnlockItem);
+                        productUnlocked.transform.parent = itemParent;
+                        productUnlocked.transform.localScale = new Vector3(1f, 1f, 1f);
 
                         if (eachItem.ItemName.Contains("Blade") || eachItem.ItemName.Contains("Wodden_Blocks") )
                         {
-                            obj3.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetProductIcon(eachItem.ItemName, true), eachItem.CountUnlocked, -1, false);
+                            productUnlocked.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetProductIcon(eachItem.ItemName, true), eachItem.CountUnlocked, -1, false);
                         }
                         else
                         {
-                            obj3.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetProductIconO((eachItem.ItemName + "_o")), eachItem.CountUnlocked, -1, false);
+                            productUnlocked.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetProductIconO((eachItem.ItemName + "_o")), eachItem.CountUnlocked, -1, false);
                         }
                     }
                     break;
@@ -177,54 +177,54 @@ public class LevelUp : MonoBehaviour
 
                 case ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_GEMS:
 
-                    GameObject obj4 = (GameObject)GameObject.Instantiate(otherUnlockItem);
-                    obj4.transform.parent = itemParent;
-                    obj4.transform.localScale = new Vector3(1f, 1f, 1f);
-                    obj4.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.Gems, eachItem.CountUnlocked, -1, false);
+                    GameObject giftGems = (GameObject)GameObject.Instantiate(otherUnlockItem);
+                    giftGems.transform.parent = itemParent;
+                    giftGems.transform.localScale = new Vector3(1f, 1f, 1f);
+                    giftGems.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.Gems, eachItem.CountUnlocked, -1, false);
                     this.giftGemsRecievedCount = eachItem.CountUnlocked;
-                    StartCoroutine("GiftGems", obj4);
+                    StartCoroutine("GiftGems", giftGems);
                     break;
 
                 case ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS:
-                    GameObject obj5 = (GameObject)GameObject.Instantiate(otherUnlockItem);
-                    obj5.transform.parent = itemParent;
-                    obj5.transform.localScale = new Vector3(1f, 1f, 1f);
-                    obj5.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.Coins, eachItem.CountUnlocked, -1, false);
+                    GameObject giftCoins = (GameObject)GameObject.Instantiate(otherUnlockItem);
+                    giftCoins.transform.parent = itemParent;
+                    giftCoins.transform.localScale = new Vector3(1f, 1f, 1f);
+                    giftCoins.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.Coins, eachItem.CountUnlocked, -1, false);
                     this.giftCoinsRecievedCount = eachItem.CountUnlocked;
-                    StartCoroutine("GiftCoins", obj5);
+                    StartCoroutine("GiftCoins", giftCoins);
                     break;
 
 
                 case ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_PRODUCT:
 
-                    GameObject obj6 = (GameObject)GameObject.Instantiate(otherUnlockItem);
-                    obj6.transform.parent = itemParent;
-                    obj6.transform.localScale = new Vector3(1f, 1f, 1f);
+                    GameObject giftProduct = (GameObject)GameObject.Instantiate(otherUnlockItem);
+                    giftProduct.transform.parent = itemParent;
+                    giftProduct.transform.localScale = new Vector3(1f, 1f, 1f);
                     if (eachItem.ItemName.Contains("Blade") || eachItem.ItemName.Contains("Wodden_Blocks"))
                     {
-                        obj6.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetProductIcon(eachItem.ItemName, true), eachItem.CountUnlocked, -1, false);
+                        giftProduct.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetProductIcon(eachItem.ItemName, true), eachItem.CountUnlocked, -1, false);
                     }
                     else
                     {
-                        obj6.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetProductIconO(Util.AppendString(eachItem.ItemName, "_o")), eachItem.CountUnlocked, -1, false);
+                        giftProduct.GetComponent<ItemUnlockedDetails>().setData(LoadAllAssets.GetProductIconO(Util.AppendString(eachItem.ItemName, "_o")), eachItem.CountUnlocked, -1, false);
                     }
                     Inventory.AddProductUnitQtyOrganic((PRODUCT_IDS)eachItem.ItemId, eachItem.CountUnlocked);
                     break;
 
                 case ITEM_UNLOCK_TYPE.ITEM_TYPE_SHELF_UNLCOOKED:
 
-                    GameObject obj7 = (GameObject)GameObject.Instantiate(Shelfunlocked);
-                    obj7.transform.parent = itemParent;
-                    obj7.transform.localScale = new Vector3(1f, 1f, 1f);
-                    obj7.GetComponent<ItemUnlockedDetails>().setData(null, eachItem.CountUnlocked, -1, false);
+                    GameObject shelfUnlocked = (GameObject)GameObject.Instantiate(Shelfunlocked);
+                    shelfUnlocked.transform.parent = itemParent;
+                    shelfUnlocked.transform.localScale = new Vector3(1f, 1f, 1f);
+                    shelfUnlocked.GetComponent<ItemUnlockedDetails>().setData(null, eachItem.CountUnlocked, -1, false);
                     break;
 
                 case ITEM_UNLOCK_TYPE.ITEM_TYPE_CUSTOMER_UNLOCKED:
 
-                    GameObject obj1 = (GameObject)GameObject.Instantiate(CusotomerUnlocked);
-                    obj1.transform.parent = itemParent;
-                    obj1.transform.localScale = new Vector3(1f, 1f, 1f);
-                    obj1.GetComponent<ItemUnlockedDetails>().setData(null, eachItem.CountUnlocked, eachItem.ItemId, false);
+                    GameObject customerUnlocked = (GameObject)GameObject.Instantiate(CusotomerUnlocked);
+                    customerUnlocked.transform.parent = itemParent;
+                    customerUnlocked.transform.localScale = new Vector3(1f, 1f, 1f);
+                    customerUnlocked.GetComponent<ItemUnlockedDetails>().setData(null, eachItem.CountUnlocked, eachItem.ItemId, false);
                     break;
             }
 
