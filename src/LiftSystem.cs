@@ -97,20 +97,20 @@ public class LiftSystem : MonoBehaviour {
 
     object DequeueForGroundFloor()
     {
-        object obj1 = WaitingForLift_GroundFloor[0];
-        if (obj1.GetType() == typeof(CustomerController))
+        object firstInQueue = WaitingForLift_GroundFloor[0];
+        if (firstInQueue.GetType() == typeof(CustomerController))
         {
-            CustomerController customer = (CustomerController)obj1;
+            CustomerController customer = (CustomerController)firstInQueue;
             if (customer.currentWaitingNodeIndex < 1)
             {
                 WaitingForLift_GroundFloor.RemoveAt(0);
-                return obj1;
+                return firstInQueue;
             }
         }else
-        if (obj1.GetType() == typeof(HeroController))
+        if (firstInQueue.GetType() == typeof(HeroController))
         {
             WaitingForLift_GroundFloor.RemoveAt(0);
-            return obj1;
+            return firstInQueue;
         }
 
         return null;
@@ -118,20 +118,20 @@ public class LiftSystem : MonoBehaviour {
     object DequeueForFirstFloor()
     {
 
-        object obj1 = WaitingForLift_FirstFloor[0];
-        if (obj1.GetType() == typeof(CustomerController))
+        object firstInQueue = WaitingForLift_FirstFloor[0];
+        if (firstInQueue.GetType() == typeof(CustomerController))
         {
-            CustomerController customer = (CustomerController)obj1;
+            CustomerController customer = (CustomerController)firstInQueue;
             if (customer.currentWaitingNodeIndex < 1)
             {
                 WaitingForLift_FirstFloor.RemoveAt(0);
-                return obj1;
+                return firstInQueue;
             }            
         }else
-        if (obj1.GetType() == typeof(HeroController))
+        if (firstInQueue.GetType() == typeof(HeroController))
         {
             WaitingForLift_FirstFloor.RemoveAt(0);
-            return obj1;
+            return firstInQueue;
         }
 
         return null;
