@@ -15,23 +15,23 @@ public class RepeatSpriteBoundary : MonoBehaviour
 		sprite = GetComponent<SpriteRenderer>();
 		// Dividing the world bounds by scale gives the sprite's unscaled size, and its y value is
 		// the step between tiles.
-		Vector2 vector = new Vector2(sprite.bounds.size.x / base.transform.localScale.x, sprite.bounds.size.y / base.transform.localScale.y);
-		GameObject gameObject = new GameObject();
-		SpriteRenderer spriteRenderer = gameObject.AddComponent<SpriteRenderer>();
-		gameObject.transform.position = base.transform.position;
+		Vector2 unscaledSize = new Vector2(sprite.bounds.size.x / base.transform.localScale.x, sprite.bounds.size.y / base.transform.localScale.y);
+		GameObject template = new GameObject();
+		SpriteRenderer spriteRenderer = template.AddComponent<SpriteRenderer>();
+		template.transform.position = base.transform.position;
 		spriteRenderer.sprite = sprite.sprite;
-		int num = 1;
+		int copy = 1;
 		// The tile count is the rounded world height. For example, a height of 3 gives the
 		// template plus copies one and two steps down.
-		int num2 = (int)Mathf.Round(sprite.bounds.size.y);
-		while (num < num2)
+		int tileCount = (int)Mathf.Round(sprite.bounds.size.y);
+		while (copy < tileCount)
 		{
-			GameObject gameObject2 = Object.Instantiate(gameObject);
-			gameObject2.transform.position = base.transform.position - new Vector3(0f, vector.y, 0f) * num;
-			gameObject2.transform.parent = base.transform;
-			num++;
+			GameObject tile = Object.Instantiate(template);
+			tile.transform.position = base.transform.position - new Vector3(0f, unscaledSize.y, 0f) * copy;
+			tile.transform.parent = base.transform;
+			copy++;
 		}
-		gameObject.transform.parent = base.transform;
+		template.transform.parent = base.transform;
 		// Hidden so that only the tiles are drawn.
 		sprite.enabled = false;
 	}
