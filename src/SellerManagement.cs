@@ -858,7 +858,6 @@ public class SellerManagement : JobCallbacks
             consumedProductsForFeatureDeal.Clear();
             for (int i = 0; i < _productsListForConsumedProduct.Count; i++)
             {
-                int num = _productsListForConsumedProduct[i].AsInt;
                 consumedProductsForFeatureDeal.Add((PRODUCT_IDS)_productsListForConsumedProduct[i].AsInt);
             }
         }
@@ -910,11 +909,9 @@ public class SellerManagement : JobCallbacks
             SimpleJSON.JSONArray _productsListForConsumedProduct = new SimpleJSON.JSONArray();
 
             // Enum values are written as their int codes, which setJson casts back to PRODUCT_IDS.
-            PRODUCT_IDS num;
             for (int i = 0; i < consumedProductsForFeatureDeal.Count; i++)
             {
-                num = consumedProductsForFeatureDeal[i];
-                _productsListForConsumedProduct.Add(new SimpleJSON.JSONNumber((int)num));
+                _productsListForConsumedProduct.Add(new SimpleJSON.JSONNumber((int)consumedProductsForFeatureDeal[i]));
             }
 
             _sellerManagementJson.Add("consumedProductsForFeatureDeal", _productsListForConsumedProduct);
