@@ -359,7 +359,7 @@ public class MapItemView : MonoBehaviour
 
 	public void StartConstruction()
 	{
-		item.State = 0;
+		item.State = FactoryDetails.STATE_FACTORYBUILDING_UNDER_CONSTRUCTION;
 		if (ConstructionAnimator != null)
 		{
 			ConstructionAnimator.SetInteger(SupermallConstants.Construction, 0);
@@ -1059,7 +1059,7 @@ public class MapItemView : MonoBehaviour
 				Singleton<SoundManager>.Instance.Factory.Add(FactoryType);
 				SoundManager.AnimalSound(FactoryType);
 			}
-			if(!Singleton<FtueManager>.Instance.isHelpComplete() && Singleton<FtueManager>.Instance.getActualCurrentHelp().actionObjectTag != null && Singleton<FtueManager>.Instance.getActualCurrentHelp().action == ACTION_TO_DO.DRAG && Singleton<FtueManager>.Instance.getActualCurrentHelp().actionObjectTag.Equals(SupermallConstants.TAG_Farm) && item.State != 3 && item.State != 4)
+			if(!Singleton<FtueManager>.Instance.isHelpComplete() && Singleton<FtueManager>.Instance.getActualCurrentHelp().actionObjectTag != null && Singleton<FtueManager>.Instance.getActualCurrentHelp().action == ACTION_TO_DO.DRAG && Singleton<FtueManager>.Instance.getActualCurrentHelp().actionObjectTag.Equals(SupermallConstants.TAG_Farm) && item.State != FactoryDetails.STATE_FACTORYBUILDING_WORKING && item.State != FactoryDetails.STATE_ITEM_READY)
 			{
 				return;
 			}

@@ -98,7 +98,7 @@ public class ShowTimeUI : MonoBehaviour
                 case FACTORY_TYPE.BAKERY:
                 case FACTORY_TYPE.DAIRY:
                 case FACTORY_TYPE.ICECREAM:
-                if(item.State != 0 && item.State != 1 && item.HasOpeningEffect()){
+                if(item.State != FactoryDetails.STATE_FACTORYBUILDING_UNDER_CONSTRUCTION && item.State != FactoryDetails.STATE_FACTORYBUILDING_CONSTRUCTION_OVER && item.HasOpeningEffect()){
                 productionQueueObject.SetActive(true);
                 productionQueueObjectlower.SetActive(true);
                 if (mapItem.QueueForProduction.Count > 0)
@@ -222,7 +222,7 @@ public class ShowTimeUI : MonoBehaviour
                 ShowInputUI.Instance.SetData(productionQueueObject.transform, mapItem, factoryType);
                 factoryName.text = Factory.getFactoryName(mapItem.FactoryDetails.TYPE);
                 factoryName.font = Localise.getFont();
-            }else if (item.State == 0 && item.HasOpeningEffect()){
+            }else if (item.State == FactoryDetails.STATE_FACTORYBUILDING_UNDER_CONSTRUCTION && item.HasOpeningEffect()){
                     if (!SoundManager.isplaying(SOUND.CONSTRUCTION))
                     {
                         SoundManager.Play(SOUND.CONSTRUCTION);
@@ -481,7 +481,7 @@ public class ShowTimeUI : MonoBehaviour
             {
                 foreach (KeyValuePair<string, MapItemView> entry in temp)
                 {
-                    if (entry.Value.Item.State == 2)
+                    if (entry.Value.Item.State == FactoryDetails.STATE_WORKING_ON)
                     {
                         itemObjectForFTUE = entry.Value.gameObject;
                         break;
@@ -512,7 +512,7 @@ public class ShowTimeUI : MonoBehaviour
             for (int i = 0; i < farms.Length; i++)
             {
                 GameObject obj = farms[i];
-                if (obj.GetComponent<MapItemView>().Item.State == 2)
+                if (obj.GetComponent<MapItemView>().Item.State == FactoryDetails.STATE_WORKING_ON)
                 {
                     itemObjectForFTUE = obj;
                     break;
