@@ -10,20 +10,20 @@ public class ExampleClass : MonoBehaviour
 
 	private void Start()
 	{
-		Debug.Log((object)base.gameObject.name);
+		Debug.Log(base.gameObject.name);
 		// The mouse handlers use this cached renderer.
 		rend = GetComponent<Renderer>();
 	}
 
 	public void OnMouseEnter()
 	{
-		Debug.Log((object)"OnMouseEnter");
+		Debug.Log("OnMouseEnter");
 		rend.material.color = Color.red;
 	}
 
 	public void OnMouseOver()
 	{
-		Debug.Log((object)"OnMouseOver");
+		Debug.Log("OnMouseOver");
 		// Removes 0.1 of red per second, so after 2 seconds of hovering the red channel falls from
 		// 1 to 0.8.
 		rend.material.color -= new Color(0.1f, 0f, 0f, 0f) * Time.deltaTime;
@@ -31,12 +31,12 @@ public class ExampleClass : MonoBehaviour
 
 	public void OnMouseExit()
 	{
-		Debug.Log((object)"OnMouseExit");
+		Debug.Log("OnMouseExit");
 		rend.material.color = Color.white;
 	}
 
 	private void OnMouseUpAsButton()
 	{
-		Debug.Log((object)base.gameObject.name);
+		Debug.Log(base.gameObject.name);
 	}
 }

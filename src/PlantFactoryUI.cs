@@ -165,7 +165,7 @@ public class PlantFactoryUI : Singleton<PlantFactoryUI>
     {
         int index = -1;
         FactoryDetails factory_;
-        if (((int)selectedTab) == (int)TAB_SELECTED.FACTORIES)
+        if (selectedTab == TAB_SELECTED.FACTORIES)
         {//check for all the factories
             Help now = Singleton<FtueManager>.Instance.getActualCurrentHelp();
             if (factory != null)

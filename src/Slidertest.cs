@@ -9,7 +9,7 @@ public class Slidertest : Scrollbar
 {
 	public override Selectable FindSelectableOnDown()
 	{
-		Debug.Log((object)"Working");
+		Debug.Log("Working");
 		return base.FindSelectableOnDown();
 	}
 
@@ -20,7 +20,7 @@ public class Slidertest : Scrollbar
 
 	public override Selectable FindSelectableOnRight()
 	{
-		Debug.Log((object)"Working");
+		Debug.Log("Working");
 		return base.FindSelectableOnRight();
 	}
 

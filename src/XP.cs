@@ -222,23 +222,23 @@ public class XP
 	public static int getnextBarnCapacity ()
 	{
 		switch (barnUpgradeIndex + 1) {
-		case 0: return (int)300;
-		case 1: return (int)350;
-		case 2: return (int)400;
-		case 3: return (int)450;
-		case 4: return (int)500;
-		case 5: return (int)550;
-		case 6: return (int)600;
-		case 7: return (int)650;
-		case 8: return (int)700;
-		case 9: return (int)750;
-		case 10: return (int)800;
-		case 11: return (int)850;
-		case 12: return (int)900;
-		case 13: return (int)950;
-		case 14: return (int)1000;
-		case 15: return(int) 1050;
-		case 16: return (int)1100;
+		case 0: return 300;
+		case 1: return 350;
+		case 2: return 400;
+		case 3: return 450;
+		case 4: return 500;
+		case 5: return 550;
+		case 6: return 600;
+		case 7: return 650;
+		case 8: return 700;
+		case 9: return 750;
+		case 10: return 800;
+		case 11: return 850;
+		case 12: return 900;
+		case 13: return 950;
+		case 14: return 1000;
+		case 15: return 1050;
+		case 16: return 1100;
 				
 				default:
 						return 1100;
@@ -251,23 +251,23 @@ public class XP
 		public static int getCurrentBarnCapacity ()
 		{
 				switch (barnUpgradeIndex) {
-				case 0: return (int)300;
-				case 1: return (int)350;
-				case 2: return (int)400;
-				case 3: return (int)450;
-				case 4: return (int)500;
-				case 5: return (int)550;
-				case 6: return (int)600;
-				case 7: return (int)650;
-				case 8: return (int)700;
-				case 9: return (int)750;
-				case 10: return (int)800;
-				case 11: return (int)850;
-				case 12: return (int)900;
-				case 13: return (int)950;
-				case 14: return (int)1000;
-				case 15: return (int)1050;
-				case 16: return (int)1100;
+				case 0: return 300;
+				case 1: return 350;
+				case 2: return 400;
+				case 3: return 450;
+				case 4: return 500;
+				case 5: return 550;
+				case 6: return 600;
+				case 7: return 650;
+				case 8: return 700;
+				case 9: return 750;
+				case 10: return 800;
+				case 11: return 850;
+				case 12: return 900;
+				case 13: return 950;
+				case 14: return 1000;
+				case 15: return 1050;
+				case 16: return 1100;
 				
 				default:
 						return 1100;
