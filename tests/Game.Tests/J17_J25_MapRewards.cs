@@ -304,9 +304,8 @@ namespace Game.Tests
         {
             LaunchPastTutorial();
             Assert.Equal(1, XP.CurrentXP);
-            GIFT gift = Singleton<GiftManager>.Instance.getGiftForXpLevel(2);
-            int giftCoins = gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS).Sum(g => g.giftAmount);
-            int giftGems = gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_GEMS).Sum(g => g.giftAmount);
+            int giftCoins = Gift(2, ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS);
+            int giftGems = Gift(2, ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_GEMS);
             output.WriteLine("gift " + giftCoins + " coins " + giftGems + " gems");
             int coins = (int)XP.Coins;
             int gems = XP.Gems;
@@ -317,13 +316,18 @@ namespace Game.Tests
             Assert.False(UnityEngine.Object.FindObjectOfType(typeof(LevelUp)) != null);
 
             // The popup closed at once still pays the next level's gifts.
-            gift = Singleton<GiftManager>.Instance.getGiftForXpLevel(3);
-            coins = (int)XP.Coins + gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS).Sum(g => g.giftAmount);
-            gems = XP.Gems + gift.gifts.Where(g => g.giftType == ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_GEMS).Sum(g => g.giftAmount);
+            coins = (int)XP.Coins + Gift(3, ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_COINS);
+            gems = XP.Gems + Gift(3, ITEM_UNLOCK_TYPE.ITEM_TYPE_GIFT_GEMS);
             LevelUpTo(3, 0f);
             FrameDriver.RunSeconds(3f);
             Assert.Equal(coins, (int)XP.Coins);
             Assert.Equal(gems, XP.Gems);
+
+            // What a level's gifts pay of one kind.
+            static int Gift(int level, ITEM_UNLOCK_TYPE kind)
+            {
+                return Singleton<GiftManager>.Instance.getGiftForXpLevel(level).gifts.Where(g => g.giftType == kind).Sum(g => g.giftAmount);
+            }
         }
 
         // ---- J23 Tasks and achievements ----
