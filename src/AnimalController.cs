@@ -469,26 +469,26 @@ public class AnimalController : MonoBehaviour
 						{
 							productionItem.Parent.State = 5;
 						} else{
-                            SoundManager.Stop(SOUND.COLLECT_ITEM);
-                            SoundManager.Play(SOUND.COLLECT_ITEM);
-                            Inventory.AddProductUnitQty(productionItem.ItemID);
-                            HudEffect.Insatnce.addXpEffect(mapItemView.transform.position, Util.CalculateXp(Inventory.GetProduct(productionItem.ItemID).Time));
-                            MapEngine.Instance.showEffect(mapItemView.transform.position, 3, 1.5f);
-                            Sprite sp = LoadAllAssets.GetProductIconO(productionItem.ProductInfo.OrganincProductIconName);
-                            HudEffect.Insatnce.Effect(mapItemView.transform.position, EFFECT_TYPE.BARN, productionItem.ProductInfo.ProductionUnit.ToString(), sp, true);
-                            ToDoHandler.getInstance().updateAchivement(productionItem.ProductInfo.Id, TaskType.Collect_Product, productionItem.ProductInfo.ProductionUnit);
-                            ToDoHandler.getInstance().updateTask(productionItem.ProductInfo.Id, TaskType.Collect_Product, productionItem.ProductInfo.ProductionUnit);
                             productionItem.Parent.State = 3;
-                            if (Singleton<FtueManager>.Instance.getActualCurrentHelp().actionObjectTag != null && Singleton<FtueManager>.Instance.getActualCurrentHelp().action == ACTION_TO_DO.DRAG)
-                            {
-                                if (Singleton<FtueManager>.Instance.getActualCurrentHelp().actionObjectTag.Equals(SupermallConstants.TAG_CowShed))
-                                {
-                                    FtueManager.callHelpActionDone();
-                                }
-                            }
-
-                            HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.SAVE_STORAGE_DATA, null, null, null);
                         }
+                        SoundManager.Stop(SOUND.COLLECT_ITEM);
+                        SoundManager.Play(SOUND.COLLECT_ITEM);
+                        Inventory.AddProductUnitQty(productionItem.ItemID);
+                        HudEffect.Insatnce.addXpEffect(mapItemView.transform.position, Util.CalculateXp(Inventory.GetProduct(productionItem.ItemID).Time));
+                        MapEngine.Instance.showEffect(mapItemView.transform.position, 3, 1.5f);
+                        Sprite sp = LoadAllAssets.GetProductIconO(productionItem.ProductInfo.OrganincProductIconName);
+                        HudEffect.Insatnce.Effect(mapItemView.transform.position, EFFECT_TYPE.BARN, productionItem.ProductInfo.ProductionUnit.ToString(), sp, true);
+                        ToDoHandler.getInstance().updateAchivement(productionItem.ProductInfo.Id, TaskType.Collect_Product, productionItem.ProductInfo.ProductionUnit);
+                        ToDoHandler.getInstance().updateTask(productionItem.ProductInfo.Id, TaskType.Collect_Product, productionItem.ProductInfo.ProductionUnit);
+                        if (Singleton<FtueManager>.Instance.getActualCurrentHelp().actionObjectTag != null && Singleton<FtueManager>.Instance.getActualCurrentHelp().action == ACTION_TO_DO.DRAG)
+                        {
+                            if (Singleton<FtueManager>.Instance.getActualCurrentHelp().actionObjectTag.Equals(SupermallConstants.TAG_CowShed))
+                            {
+                                FtueManager.callHelpActionDone();
+                            }
+                        }
+
+                        HttpRequestHandler.Instance.addHttpRequest(HTTP_STATE.SAVE_STORAGE_DATA, null, null, null);
                     }
                     else
                     {
