@@ -81,9 +81,10 @@ public class FactoryProductViewUI : MonoBehaviour
 				productQueue.transform.parent = FactoryProductionViewScreen.Instance.QueueItemParent;
 				productQueue.transform.localScale = Vector3.one;
 				
-				productQueue.SetData(productItem,productInfo,ProductIcon.sprite);
+				ProductionItem queued = productItem.Parent.getProductionItem(productItem.ItemID);
+				productQueue.SetData(queued,productInfo,ProductIcon.sprite);
 				
-				productItem.Parent.QueueForProduction.Add(productItem);
+				productItem.Parent.QueueForProduction.Add(queued);
 				FactoryCurrentProductionItemUI.Insatance.SetQueueLength(productItem.Parent.QueueForProduction.Count);
 				
 				for (int j = 0; j < productInfo.Ingredient.Length; j++) {
