@@ -33,7 +33,7 @@ public class LevelCreator {
 	};
 	/// <summary>
 	/// Each row lists the product numbers a factory makes, here 10 and 11. These match
-	/// ProductsDesigne.PRODUCT_MILK (also the value of PRODUCT_STRWBERRY) and PRODUCT_EGG.
+	/// ProductsDesigne.PRODUCT_STRWBERRY and PRODUCT_MILK.
 	/// </summary>
 	public static int[,] PRODUCTS_PRODUCED_BY_FACTORY = {
 		{ 10 }, //appletree produces

@@ -1,6 +1,5 @@
 /*
- * Defines integer product ids and a recipe table built from them. PRODUCT_STRWBERRY and
- * PRODUCT_MILK share the value 10.
+ * Defines integer product ids and a recipe table built from them.
  */
 using UnityEngine;
 
@@ -16,8 +15,8 @@ public class ProductsDesigne {
 	public const int PRODUCT_COTTON = 8;
 	public const int PRODUCT_SILK = 9;
     public const int PRODUCT_STRWBERRY = 10;
-    public const int PRODUCT_MILK = 10;
-    public const int PRODUCT_EGG = 11;
+    public const int PRODUCT_MILK = 11;
+    public const int PRODUCT_EGG = 12;
 
     /// <summary>
     /// Instance field holding one recipe per row as {product id, quantity} pairs; for example, row
