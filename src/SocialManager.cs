@@ -146,8 +146,8 @@ public class SocialManager : MonoBehaviour
 		if (selectedTab != -1) {
 			OnDisable ();
 			yield return null;
-			actualSelectTab ();
 			tabActual = selectedTab;
+			actualSelectTab ();
 			selectedTab = -1;
 			yield return null;
 		}

@@ -253,6 +253,12 @@ namespace Player
             {
                 return text;
             }
+            if (type == typeof(Vector2))
+            {
+                // "X,Y": a scroll view's position, as its scroll event hands it on.
+                string[] xy = text.Split(',');
+                return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+            }
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 

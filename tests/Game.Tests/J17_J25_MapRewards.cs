@@ -378,6 +378,21 @@ namespace Game.Tests
             Assert.Equal(gems + 1, XP.Gems);
         }
 
+        [Fact]
+        public void J23_LongTaskListShowsMoreAtItsEnd()
+        {
+            LaunchPastTutorial();
+            // Twelve tasks: the tasks tab shows the first four, and one more each time the list is scrolled to its end.
+            for (int id = 0; id < 12; id++)
+            {
+                ToDoHandler.getInstance().addTaskToClollectProduct(id, TaskType.Collect_Product);
+            }
+            Do("press UIManager.ShowPage SocialUi", "wait 0.5");
+            Assert.Equal(4, SocialManager.Instance.taskItemsFromPool.Count);
+            Do("press SocialManager.scrollChanged 0,0");
+            Assert.Equal(5, SocialManager.Instance.taskItemsFromPool.Count);
+        }
+
         // ---- J18 Seller deals and sales ----
 
         // A player at the level who has met David: the seller comes with a deal.
