@@ -339,6 +339,9 @@ public class SurpriseDealUI : MonoBehaviour
                 for (int i = 0; i < deal.actualDeal.dealItemsToGift.Count; i++)
                 {
                     ProductInfo _prodcut = Inventory.GetProduct(deal.actualDeal.dealItemsToGift[i].prodcutID);
+                    // A gift that is no product, which setData left out of the price, is skipped.
+                    if (_prodcut == null)
+                        continue;
                     _prodcut.AddCount(deal.actualDeal.dealItemsToGift[i].countToReward, true, true);
                     // Marks each product as coming from the seller after its count is added.
                     _prodcut.BFromSeller = true;
@@ -384,7 +387,7 @@ public class SurpriseDealUI : MonoBehaviour
         Deal deal = SellerManagement.getInstance().currentDeal;
         for (int i = 0; i < deal.actualDeal.dealItemsToGift.Count; i++)
         {
-            if (prodcutsUI[i].gameObject.activeSelf && deal.actualDeal.dealItemsToGift[i].type == DealItemType.Item_Product)
+            if (i < prodcutsUI.Count && prodcutsUI[i].gameObject.activeSelf && deal.actualDeal.dealItemsToGift[i].type == DealItemType.Item_Product)
             {
                 Sprite _sprite = LoadAllAssets.GetProductIconO(prodcutsUI[i].IconName + "_o");
                 // On the map scene the icon's position is converted through the main camera to
