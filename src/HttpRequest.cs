@@ -1014,7 +1014,7 @@ using UnityFx.Async.Helpers;
                     imageCallback.PurchaseResponce(root);
                     break;
                 case HTTP_STATE.SET_ACCESS_TOKEN:
-                    Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SET_ACCESS_TOKEN);
+                    Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.FRIENDS_FETCH);
                     break;
                 case HTTP_STATE.WELCOME_API:
                     StoryHandler.Instance.EnableConnectionErrorPopUP(true, false);
